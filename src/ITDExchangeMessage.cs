@@ -1,0 +1,5 @@
+using TDMedia;
+
+namespace TDDrawUser
+{   
+}

@@ -1,0 +1,4902 @@
+using IOSystem;
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Windows.Forms;
+using TDDraw;
+using TDDrawUser.Properties;
+using TDMedia;
+
+namespace TDDrawUser
+{
+	public class TDHelpReaderPageControl : TDDrawControl
+	{
+		public delegate bool LinkHandle(string LinkPath);
+
+		public delegate void ShowFieldHandle(bool UseHorizontal, bool UseVertical, string ID);
+
+		public delegate void LanguageHandle(TDDrawControlLanguageItem Item);
+
+		private const int Symbol_Close = 0;
+
+		private const int Symbol_Language = 1;
+
+		private const int Symbol_Action = 2;
+
+		private const int Symbol_Tip = 3;
+
+		private const int Symbol_Link = 4;
+
+		private const int Symbol_Player = 5;
+
+		private const int Symbol_FullScreen = 6;
+
+		private const int Symbol_ShowField = 7;
+
+		private const int Symbol_Play = 8;
+
+		private const int Symbol_Pause = 9;
+
+		private const int Symbol_Stop = 10;
+
+		private const int Symbol_Sound = 11;
+
+		private const int Symbol_SoundLess = 12;
+
+		private const int Symbol_PageScreen = 13;
+
+		private const int Symbol_No = 14;
+
+		private const int Symbol_Default = 15;
+
+		private const int Index_Nothing = 0;
+
+		private const int Index_Various = 1;
+
+		private const int Index_Field = 2;
+
+		private const int Index_Zoom = 3;
+
+		private const int Index_Close = 4;
+
+		private const int Index_Play = 5;
+
+		private const int Index_Stop = 6;
+
+		private const int Index_FullScreen = 7;
+
+		private const int Index_Sound = 8;
+
+		private const int Index_Position = 9;
+
+		private const int Index_Volume = 10;
+
+		private const int Index_Count = 11;
+
+		private const int LanguageIndex_Nothing = 0;
+
+		private const int LanguageIndex_Choose = 1;
+
+		private const int LanguageIndex_Item = 2;
+
+		private uint MyBackColor;
+
+		private TDDrawColor MyButtonDrawColor;
+
+		private TDDrawColor MyButtonDrawColorHover;
+
+		private TDDrawColor MyButtonDrawColorPress;
+
+		private TDDrawColor MyLanguageDrawColor;
+
+		private uint MyLanguageTextColor;
+
+		private uint MyLanguageShadowColor;
+
+		private uint MyLanguageBackColor;
+
+		private uint MyLanguageBorderColor;
+
+		private uint MyLanguageDisableTextColor;
+
+		private uint MyLanguageSelectBorderColor;
+
+		private uint MyLanguageHoverBorderColor;
+
+		private bool MyMouseDown;
+
+		private Padding MyPagePadding;
+
+		private int MyBorderSize;
+
+		private TDHelpPage MyPage;
+
+		private TDHelpMain MyMainItem;
+
+		private string MyFilePath;
+
+		private Size MyButtonSize;
+
+		private Point MyButtonSymbolLocation;
+
+		private Point MyButtonRundLocation;
+
+		private Point MyButtonShadowLocation;
+
+		private int MyButtonBorderDistance;
+
+		private int MyButtonBorderSize;
+
+		private TDDrawImage MyImageStrip;
+
+		private Size MyImageItemSize;
+
+		private Point MyActionSymbolLocation;
+
+		private double MyZoomFactor;
+
+		private TDHelpFieldImageThread MyFieldImageThread;
+
+		private TDHelpPageImageThread MyPageImageThread;
+
+		private TDTipItem MyTipItem;
+
+		private TDDrawFont MyFont;
+
+		private TDMainScroll MyScroll;
+
+		private int MyWidth;
+
+		private int MyHeight;
+
+		private string[] MyLanguage;
+
+		private TDHelpPageItem MyHoverPageItem;
+
+		private TDHelpPageVarious MyHoverVarious;
+
+		private int MyHoverPageIndex;
+
+		private Rectangle MyHoverRect;
+
+		private Timer MyTimer;
+
+		private List<TDHelpPageItem> MyTimerList;
+
+		private bool MyUseLanguage;
+
+		private List<TDDrawControlLanguageItem> MyLanguageList;
+
+		private Dictionary<string, TDDrawControlLanguageItem> MyLanguageDictionary;
+
+		private int MyLanguageRowHeight;
+
+		private int MyLanguageColumnHeight;
+
+		private Padding MyLanguageColumnPadding;
+
+		private string MyLanguageColumnText;
+
+		private Size MyLanguageSize;
+
+		private Padding MyLanguageTextPadding;
+
+		private Padding MyLanguageListPadding;
+
+		private int MyLanguageListWidth;
+
+		private Point MyLanguageShadowLocation;
+
+		private Point MyLanguageSymbolLocation;
+
+		private TDDrawControlLanguageItem MyLanguageHoverItem;
+
+		private TDDrawControlLanguageItem MyLanguageSelectItem;
+
+		private TDDrawControlLanguageItem MyLanguageDefaultItem;
+
+		private bool MyFullScreenZoom;
+
+		private TDDrawMode MyFullScreenMode;
+
+		private TDHelpPageItem MyFullScreenItem;
+
+		private ITDHelpPageItem MyFullScreenPageItem;
+
+		private int MyFullScreenIndex;
+
+		private Point MyFullScreenScroll;
+
+		private TDDrawImage MyFullScreenImage;
+
+		private Padding MyFullScreenPadding;
+
+		private Rectangle MyFullScreenRect;
+
+		private TDHelpPageItem MyPlayerPageItem;
+
+		private TDHelpPlayerItem MyPlayerItem;
+
+		private bool MyPlayerError;
+
+		private bool MyPlayerRepeat;
+
+		private uint MyPlayerBackColor;
+
+		private long MyPlayerDuration;
+
+		private TDDrawImage MyPlayerErrorImage;
+
+		private Point MyPlayerErrorImageShadow;
+
+		private int MyPlayerStripEndX;
+
+		private double MyPlayerVolume;
+
+		private int MyPlayerVolumeItemWidth;
+
+		private Padding MyPlayerVolumePadding;
+
+		private long MyPlayerPosition;
+
+		private int MyPlayerPositionMin;
+
+		private int MyPlayerPositionY;
+
+		private int MyPlayerPositionHeight;
+
+		private int MyPlayerPositionDistance;
+
+		private Padding MyPlayerPositionPadding;
+
+		private TDDrawMode MyPlayerMode;
+
+		private TDPlayerState MyPlayerState;
+
+		private TDDrawImage MyPlayerImage;
+
+		private Rectangle MyPlayerRect;
+
+		private Rectangle MyPlayerRectBackup;
+
+		private RectangleF MyPlayerSourceRect;
+
+		private Size MyPlayerMinSize;
+
+		private Point MyPlayerButtonShadow;
+
+		private Point MyPlayerButtonLocation;
+
+		private int MyPlayerButtonHover;
+
+		private int MyPlayerButtonDistanceX;
+
+		private TDField[] MyPlayerFieldArray;
+
+		private Rectangle MyPlayerFieldRect;
+
+		private Rectangle MyPlayerFieldRectBackup;
+
+		private TDFileMemory MyPlayerMemory;
+
+		private string MyPlayerFilePath;
+
+		private TDDownloadMemory MyPlayerDownload;
+
+		private long MyPlayerDownloadPosition;
+
+		private bool MyPlayerThreadRun;
+
+		private TDVideoThread MyVideoThread;
+
+		private TDSoundThread MySoundThread;
+
+		private TDGifThread MyGifThread;
+
+		private TDPictureAnimationThread MyPictureAnimationThread;
+
+		private TDInternetThread MyImageInternet;
+
+		private TDHelpDownloadImage MyDownloadImage;
+
+		private TDHelpDownloadImageThread MyDownloadImageThread;
+
+		private List<TDHelpDownloadImage> MyDownloadImageList;
+
+		private TDDrawImage MyWaitImage;
+
+		private Size MyWaitImageSize;
+
+		private Point MyWaitImageShadow;
+
+		private string MyPlayerInternetUrl;
+
+		private string MyPlayerInternetMainFolder;
+
+		private string MyPlayerInternetFolder;
+
+		private Dictionary<string, string> MyPlayerInternetDictionary;
+
+		private Random MyPlayerInternetRandom;
+
+		private string MyPlayerInternetLetter;
+
+		private long MyPlayerInternetTime;
+
+		private bool MyPlayerInternetWait;
+
+		private long MyPlayerInternetWaitTime;
+
+		private int MyPlayerInternetWaitIndex;
+
+		private TDInternetThread MyPlayerInternet;
+
+		public bool UseFullscreen
+		{
+			get
+			{
+				if (MyFullScreenItem != null)
+				{
+					return true;
+				}
+				return false;
+			}
+		}
+
+		public bool UsePlayer
+		{
+			get
+			{
+				if (MyPlayerItem != null)
+				{
+					return true;
+				}
+				return false;
+			}
+		}
+
+		public bool UseLanguage
+		{
+			get
+			{
+				return MyUseLanguage;
+			}
+			set
+			{
+				if (MyUseLanguage != value)
+				{
+					FullScreenEnd();
+					PlayerEnd();
+					MyUseLanguage = value;
+					UpdateList();
+					MyScroll.PosX = 0;
+					MyScroll.PosY = 0;
+				}
+			}
+		}
+
+		public Padding BorderPadding
+		{
+			get
+			{
+				return MyPagePadding;
+			}
+			set
+			{
+				MyPagePadding = value;
+			}
+		}
+
+		public uint BackColor
+		{
+			get
+			{
+				return MyBackColor;
+			}
+			set
+			{
+				if (value == 0)
+				{
+					value = 4294506744u;
+				}
+				MyBackColor = value;
+			}
+		}
+
+		public int Width => MyWidth;
+
+		public int Height => MyHeight;
+
+		public Size Size => new Size(MyWidth, MyHeight);
+
+		public event ShowFieldHandle ShowFieldEvent;
+
+		public event LinkHandle LinkEvent;
+
+		public event LanguageHandle LanguageChooseEvent;
+
+		public event LanguageHandle LanguageDisplayEvent;
+
+		public TDHelpReaderPageControl(TDMainScroll Scroll)
+		{
+			MyScroll = Scroll;
+			MyZoomFactor = TDGlobalSetting.ZoomFactor;
+			MyLanguage = TDDrawControlLanguage.HelpReaderPageControlText;
+			InstallMain();
+			InstallLanguage();
+			InstallColor();
+			InstallPlayer(TDGlobalSetting.ZoomFactor);
+			InstallInternet();
+		}
+
+		private void InstallMain()
+		{
+			MyFont = TDDrawFont.MenuFont;
+			MyPage = new TDHelpPage();
+			MyPagePadding = new Padding(40);
+			MyImageStrip = TDGlobalSetting.ZoomImage(Resources.ImageHelpReaderPageControlSmall, Resources.ImageHelpReaderPageControlMiddle, Resources.ImageHelpReaderPageControlLarge, 20, 20);
+			MyImageItemSize = TDGlobalSetting.ZoomSize(20, 20);
+			MyButtonSize = TDGlobalSetting.ZoomSize(31, 30);
+			MyButtonSymbolLocation = TDGlobalSetting.ZoomPoint(5, 5);
+			MyButtonRundLocation = TDGlobalSetting.ZoomPoint(5, 6);
+			MyButtonShadowLocation = TDGlobalSetting.ZoomPoint(5, 5);
+			MyButtonBorderDistance = TDGlobalSetting.ZoomInt32(5);
+			MyButtonBorderSize = TDGlobalSetting.ZoomInt32Min(1);
+			MyFullScreenPadding = new Padding(20);
+			MyActionSymbolLocation = TDGlobalSetting.ZoomPoint(8, 8);
+			StartFieldImageThread();
+			StartPageImageThread();
+			MyTimer = new Timer();
+			MyTimer.Interval = 15;
+			MyTimer.Tick += Timer_Tick;
+			MyTimerList = new List<TDHelpPageItem>();
+		}
+
+		private void InstallLanguage()
+		{
+			MyLanguageList = new List<TDDrawControlLanguageItem>();
+			MyLanguageShadowLocation = new Point(10, 10);
+			MyLanguageTextPadding = new Padding(MyImageItemSize.Width + 10, 5, 20, 5);
+			MyLanguageRowHeight = MyFont.Height + MyLanguageTextPadding.Vertical;
+			MyLanguageDictionary = new Dictionary<string, TDDrawControlLanguageItem>();
+			int num = 0;
+			int num2;
+			foreach (CultureInfo item in CultureInfo.GetCultures(CultureTypes.NeutralCultures))
+			{
+				if (item.IsNeutralCulture && !item.IsReadOnly && item.TwoLetterISOLanguageName.Length == 2 && !MyLanguageDictionary.ContainsKey(item.TwoLetterISOLanguageName))
+				{
+					num2 = GetTextWidth(MyFont, item.DisplayName);
+					if (num2 > num)
+					{
+						num = num2;
+					}
+					MyLanguageDictionary[item.TwoLetterISOLanguageName] = new TDDrawControlLanguageItem(item.TwoLetterISOLanguageName, item.DisplayName, num2 + MyLanguageTextPadding.Horizontal);
+				}
+			}
+			num += MyLanguageTextPadding.Horizontal;
+			MyLanguageColumnPadding = new Padding(20, 10, 20, 10);
+			MyLanguageColumnHeight = MyFont.Height + MyLanguageColumnPadding.Vertical;
+			MyLanguageSymbolLocation = new Point(5, (MyLanguageRowHeight - MyImageItemSize.Height) / 2);
+			MyLanguageListPadding = new Padding(35, MyLanguageColumnHeight + 20, 40, 60);
+			MyLanguageColumnText = MyLanguage[0];
+			num2 = GetTextWidth(MyFont, MyLanguageColumnText) + MyLanguageTextPadding.Horizontal;
+			if (num > num2)
+			{
+				MyLanguageListWidth = num;
+			}
+			else
+			{
+				MyLanguageListWidth = num2;
+			}
+			MyLanguageListWidth += MyImageItemSize.Width + MyLanguageTextPadding.Right;
+		}
+
+		private void InstallColor()
+		{
+			MyBackColor = 4294506744u;
+			MyButtonDrawColor = new TDDrawColor(TDDrawColorStyle.BottomLinear, MyButtonSize.Height, TDDrawColor.GreenLight);
+			MyButtonDrawColorHover = new TDDrawColor(TDDrawColorStyle.LeftTopLinear, MyButtonSize.Height, TDDrawColor.GreenLight);
+			MyButtonDrawColorPress = new TDDrawColor(TDDrawColorStyle.TopLinear, MyButtonSize.Height, TDDrawColor.GreenLight);
+			MyLanguageDrawColor = new TDDrawColor(TDDrawColorStyle.BottomLinear, MyLanguageColumnHeight - 2, TDDrawColor.GreenLight);
+			MyLanguageTextColor = 4278190080u;
+			MyLanguageBackColor = uint.MaxValue;
+			MyLanguageBorderColor = 4293980400u;
+			MyLanguageShadowColor = 4293585642u;
+			MyLanguageDisableTextColor = GetColorU(MyLanguageDrawColor.End, -50);
+			MyLanguageSelectBorderColor = GetColorU(MyLanguageDrawColor.End, -20);
+			MyLanguageHoverBorderColor = 4294878049u;
+		}
+
+		private void InstallPlayer(double DisplayFactor)
+		{
+			MyPlayerFieldArray = new TDField[11];
+			MyPlayerVolume = 1.0;
+			MyPlayerState = TDPlayerState.Close;
+			MyPlayerErrorImage = TDSymbolImages.StopLarge;
+			MyPlayerErrorImageShadow = TDGlobalSetting.ZoomPoint(5, 5);
+			MyPlayerButtonShadow = TDGlobalSetting.ZoomPoint(DisplayFactor, 5, 5);
+			MyPlayerButtonHover = TDGlobalSetting.ZoomInt32Min(DisplayFactor, 1);
+			MyPlayerButtonDistanceX = TDGlobalSetting.ZoomInt32(DisplayFactor, 5);
+			MyPlayerButtonLocation = TDGlobalSetting.ZoomPoint(DisplayFactor, 5, 5);
+			MyPlayerMinSize = TDGlobalSetting.ZoomSize(DisplayFactor, 50, 50);
+			MyPlayerVolumeItemWidth = TDGlobalSetting.ZoomInt32(DisplayFactor, 10);
+			MyPlayerVolumePadding = TDGlobalSetting.ZoomPadding(DisplayFactor, 2);
+			MyPlayerPositionMin = TDGlobalSetting.ZoomInt32(DisplayFactor, 25);
+			MyPlayerPositionY = TDGlobalSetting.ZoomInt32(DisplayFactor, 30);
+			MyPlayerPositionHeight = TDGlobalSetting.ZoomInt32(DisplayFactor, 20);
+			MyPlayerPositionDistance = TDGlobalSetting.ZoomInt32(DisplayFactor, 5);
+			MyPlayerPositionPadding = TDGlobalSetting.ZoomPadding(DisplayFactor, 2);
+			PlayerMakeFieldButton(4, 0);
+			PlayerMakeFieldButton(5, 8);
+			PlayerMakeFieldButton(6, 10);
+			PlayerMakeFieldButton(7, 6);
+			PlayerMakeFieldButton(8, 11);
+		}
+
+		private void InstallInternet()
+		{
+			MyDownloadImageList = new List<TDHelpDownloadImage>();
+			MyWaitImage = TDGlobalSetting.ZoomImage(Resources.ImageHelpReaderDownloadSmall, Resources.ImageHelpReaderDownloadMiddle, Resources.ImageHelpReaderDownloadLarge, 30, 30);
+			MyWaitImageSize = TDGlobalSetting.ZoomSize(30, 30);
+			MyWaitImageShadow = TDGlobalSetting.ZoomPoint(5, 5);
+			MyPlayerInternetDictionary = new Dictionary<string, string>();
+			MyPlayerInternetRandom = new Random((int)IOTime.NanoTicks);
+			MyPlayerInternetLetter = "0123456789ABCDEFGHIJKLMNOPQRSUVWXYZabcdefghijklmnopqrstuvwxyz";
+			MyPlayerInternetMainFolder = Environment.GetFolderPath(Environment.SpecialFolder.InternetCache) + "\\TDHelpReader";
+			MyPlayerInternetFolder = MyPlayerInternetMainFolder + "\\" + GetPlayerFolder();
+		}
+
+		private Size GetImageSize(int Width, int Height, int NewWidth, int NewHeight)
+		{
+			if (Width < Height)
+			{
+				long num = (long)Width * (long)NewHeight / Height;
+				if (num == 0L)
+				{
+					num = 1L;
+				}
+				if (num <= NewWidth)
+				{
+					return new Size((int)num, NewHeight);
+				}
+			}
+			long num2 = (long)Height * (long)NewWidth / Width;
+			if (num2 == 0L)
+			{
+				num2 = 1L;
+			}
+			if (num2 <= NewHeight)
+			{
+				return new Size(NewWidth, (int)num2);
+			}
+			long num3 = (long)Width * (long)NewHeight / Height;
+			if (num3 == 0L)
+			{
+				num3 = 1L;
+			}
+			return new Size((int)num3, NewHeight);
+		}
+
+		private void ShowTip(string Text, int Time)
+		{
+			if (MyTipItem == null)
+			{
+				MyTipItem = new TDTipItem();
+			}
+			MyTipItem.ScreenPoint = MyDevice.PointToScreen(MyDisplayRect.X + MyHoverRect.X, MyDisplayRect.Y + MyHoverRect.Y);
+			MyTipItem.ScreenSize = MyHoverRect.Size;
+			MyTipItem.Text = Text;
+			TDTipWindow.ShowTip(MyTipItem, Time);
+		}
+
+		private void ShowCursor(Cursor Cursor)
+		{
+			TDTipWindow.HideTip();
+			MyDevice.Cursor = Cursor;
+		}
+
+		private void ShowCursorTipPlayerField(Cursor Cursor, int Index, string Text)
+		{
+			if (MyTipItem == null)
+			{
+				MyTipItem = new TDTipItem();
+			}
+			TDField tDField = MyPlayerFieldArray[Index];
+			MyTipItem.ScreenPoint = MyDevice.PointToScreen(MyDisplayRect.X + tDField.PosX, MyDisplayRect.Y + tDField.PosY);
+			MyTipItem.ScreenSize = tDField.Size;
+			MyTipItem.Text = Text;
+			TDTipWindow.ShowTip(MyTipItem, 1000);
+			MyDevice.Cursor = Cursor;
+		}
+
+		private void StartFieldImageThread()
+		{
+			if (MyFieldImageThread == null)
+			{
+				MyFieldImageThread = new TDHelpFieldImageThread();
+				MyFieldImageThread.ResultEvent += FieldImageThread_ResultEvent;
+			}
+		}
+
+		private void CloseFieldImageThread()
+		{
+			if (MyFieldImageThread != null)
+			{
+				MyFieldImageThread.Clear();
+				MyFieldImageThread.Close();
+				MyFieldImageThread.ResultEvent -= FieldImageThread_ResultEvent;
+				MyFieldImageThread = null;
+			}
+		}
+
+		private void RunFieldImageThread(bool UseUpdate, TDHelpImage ImageItem)
+		{
+			if (ImageItem != null)
+			{
+				MyFieldImageThread.AddItem(UseUpdate, MyZoomFactor, ImageItem);
+				MyFieldImageThread.RunNext();
+				MyTimer.Enabled = true;
+			}
+		}
+
+		private void RunFieldImageThread(bool UseUpdate, TDHelpPageItem Item)
+		{
+			TDHelpImage tDHelpImage = Item.GetImageItem();
+			if (tDHelpImage != null)
+			{
+				MyFieldImageThread.AddItem(UseUpdate, MyZoomFactor, tDHelpImage);
+				MyFieldImageThread.RunNext();
+				MyTimer.Enabled = true;
+			}
+		}
+
+		private void RunFieldImageThread(bool UseUpdate, List<TDHelpImage> ImageList)
+		{
+			MyFieldImageThread.AddItemList(UseUpdate, MyZoomFactor, ImageList);
+			MyFieldImageThread.RunNext();
+			MyTimer.Enabled = true;
+		}
+
+		private void RunFieldImageThread(bool UseUpdate, TDHelpPageLine LineItem)
+		{
+			List<TDHelpImage> list = new List<TDHelpImage>();
+			LineItem.AddImageItem(list);
+			MyFieldImageThread.AddItemList(UseUpdate, MyZoomFactor, list);
+			MyFieldImageThread.RunNext();
+			MyTimer.Enabled = true;
+		}
+
+		private void StartPageImageThread()
+		{
+			if (MyPageImageThread == null)
+			{
+				MyPageImageThread = new TDHelpPageImageThread();
+				MyPageImageThread.ResultEvent += PageImageThread_ResultEvent;
+			}
+		}
+
+		private void ClosePageImageThread()
+		{
+			if (MyPageImageThread != null)
+			{
+				MyPageImageThread.Clear();
+				MyPageImageThread.Close();
+				MyPageImageThread.ResultEvent -= PageImageThread_ResultEvent;
+				MyPageImageThread = null;
+			}
+		}
+
+		private void RunPageImageThread(bool UseUpdate, List<TDHelpPageItem> PageList)
+		{
+			MyPageImageThread.AddItemList(UseUpdate, MyZoomFactor, PageList);
+			MyPageImageThread.RunNext();
+		}
+
+		private void InstallLanguageList()
+		{
+			MyLanguageList.Clear();
+			MyLanguageSelectItem = null;
+			MyLanguageDefaultItem = null;
+			if (MyMainItem.LanguageDictionary.Count == 0)
+			{
+				MyLanguageSize = new Size(MyLanguageListPadding.Horizontal + MyLanguageListWidth, MyLanguageListPadding.Vertical + MyLanguageList.Count * MyLanguageRowHeight);
+				if (LanguageDisplayEvent != null)
+				{
+					LanguageDisplayEvent(null);
+				}
+			}
+			else
+			{
+				foreach (string key in MyMainItem.LanguageDictionary.Keys)
+				{
+					if (MyLanguageDictionary.TryGetValue(key, out TDDrawControlLanguageItem value))
+					{
+						MyLanguageList.Add(value);
+					}
+				}
+				MyLanguageSize = new Size(MyLanguageListPadding.Horizontal + MyLanguageListWidth, MyLanguageListPadding.Vertical + MyLanguageList.Count * MyLanguageRowHeight);
+				if (MyLanguageDictionary.TryGetValue(MyMainItem.LanguageLetter, out TDDrawControlLanguageItem value2))
+				{
+					MyLanguageSelectItem = value2;
+					if (LanguageDisplayEvent != null)
+					{
+						LanguageDisplayEvent(value2);
+					}
+				}
+				if (MyLanguageDictionary.TryGetValue(MyMainItem.LanguageDefaultLetter, out TDDrawControlLanguageItem value3))
+				{
+					MyLanguageDefaultItem = value3;
+				}
+			}
+		}
+
+		private void FullScreenBegin(TDHelpPageItem Item)
+		{
+			switch (Item.Item.Type)
+			{
+			case TDHelpPageType.Image:
+			{
+				TDHelpImage tDHelpImage = (TDHelpImage)Item.Item;
+				if (tDHelpImage.UseDownload && tDHelpImage.Image == null)
+				{
+					return;
+				}
+				MyDevice.Cursor = Cursors.WaitCursor;
+				MyFullScreenImage = null;
+				if (tDHelpImage.UseDownload && tDHelpImage.ImageMemory.ImageByteArray == null)
+				{
+					if (MyPlayerInternetDictionary.ContainsKey(tDHelpImage.ImageMemory.Url))
+					{
+						MyFullScreenImage = TDDrawImage.FromFile(MyPlayerInternetDictionary[tDHelpImage.ImageMemory.Url]);
+					}
+				}
+				else
+				{
+					MyFullScreenImage = TDDrawImage.FromStream(new MemoryStream(tDHelpImage.ImageMemory.ImageByteArray, writable: false));
+				}
+				if (MyFullScreenImage == null)
+				{
+					MyDevice.Cursor = Cursors.Hand;
+					return;
+				}
+				MyFullScreenMode = tDHelpImage.ImageMemory.ImageMode;
+				break;
+			}
+			case TDHelpPageType.Player:
+				MyPlayerRectBackup = MyPlayerRect;
+				MyPlayerFieldRectBackup = MyPlayerFieldRect;
+				PlayerChangedSymbol(7, 13);
+				break;
+			}
+			MyFullScreenItem = Item;
+			MyFullScreenPageItem = Item.Item;
+			MyFullScreenScroll = new Point(MyScroll.PosX, MyScroll.PosY);
+			TDTipWindow.HideTip();
+			MyDevice.Cursor = Cursors.Default;
+			MyHoverPageItem = null;
+			MyHoverVarious = null;
+			MyHoverPageIndex = 0;
+			MyScroll.MaxX = 0;
+			MyScroll.MaxY = 0;
+			OnResize();
+			UpdatePaint();
+		}
+
+		private void FullScreenEnd()
+		{
+			if (MyFullScreenItem != null)
+			{
+				MyFullScreenZoom = false;
+				switch (MyFullScreenPageItem.Type)
+				{
+				case TDHelpPageType.Image:
+					PlayerVisibleField(4, Visible: false);
+					break;
+				case TDHelpPageType.Player:
+					MyPlayerRect = MyPlayerRectBackup;
+					MyPlayerFieldRect = MyPlayerFieldRectBackup;
+					PlayerChangedSymbol(7, 6);
+					PlayerMakeStrip();
+					PlayerResize();
+					break;
+				}
+				TDTipWindow.HideTip();
+				MyDevice.Cursor = Cursors.Default;
+				MyFullScreenImage = null;
+				MyFullScreenPageItem = null;
+				MyFullScreenItem = null;
+				MyFullScreenIndex = 0;
+				UpdateList();
+				MyScroll.PosX = MyFullScreenScroll.X;
+				MyScroll.PosY = MyFullScreenScroll.Y;
+			}
+		}
+
+		private void FullScreenResizeImage()
+		{
+			int num = MyWidth - MyButtonSize.Width - MyPlayerButtonDistanceX;
+			if (num < MyPlayerButtonDistanceX)
+			{
+				num = MyPlayerButtonDistanceX;
+			}
+			PlayerVisibleField(4, Visible: true, num, MyPlayerButtonLocation.Y);
+			int num2 = MyWidth - MyFullScreenPadding.Horizontal;
+			int num3 = MyHeight - MyFullScreenPadding.Vertical;
+			int width = MyFullScreenImage.Width;
+			int height = MyFullScreenImage.Height;
+			if (MyFullScreenZoom)
+			{
+				if (width >= num2)
+				{
+					MyFullScreenRect.X = MyFullScreenPadding.Left;
+				}
+				else
+				{
+					MyFullScreenRect.X = (MyWidth - width) / 2;
+				}
+				if (height >= num3)
+				{
+					MyFullScreenRect.Y = MyFullScreenPadding.Top;
+				}
+				else
+				{
+					MyFullScreenRect.Y = (MyHeight - height) / 2;
+				}
+			}
+			else
+			{
+				if (num2 < MyPlayerMinSize.Width)
+				{
+					num2 = MyPlayerMinSize.Width;
+				}
+				if (num3 < MyPlayerMinSize.Height)
+				{
+					num3 = MyPlayerMinSize.Height;
+				}
+				Size imageSize = GetImageSize(width, height, num2, num3);
+				if (!((TDHelpImage)MyFullScreenPageItem).UseExpanded && (imageSize.Width > width || imageSize.Height > height))
+				{
+					imageSize.Width = width;
+					imageSize.Height = height;
+				}
+				if (imageSize.Width >= num2)
+				{
+					MyFullScreenRect.X = MyFullScreenPadding.Left;
+				}
+				else
+				{
+					MyFullScreenRect.X = (MyWidth - imageSize.Width) / 2;
+				}
+				if (imageSize.Height >= num3)
+				{
+					MyFullScreenRect.Y = MyFullScreenPadding.Top;
+				}
+				else
+				{
+					MyFullScreenRect.Y = (MyHeight - imageSize.Height) / 2;
+				}
+				MyFullScreenRect.Size = imageSize;
+			}
+		}
+
+		private void FullScreenResizePlayer()
+		{
+			int val = MyWidth - MyFullScreenPadding.Horizontal;
+			int val2 = MyHeight - MyFullScreenPadding.Vertical;
+			int width = MyPlayerItem.PlayerMemory.Size.Width;
+			int height = MyPlayerItem.PlayerMemory.Size.Height;
+			int num = (MyButtonSize.Width + MyPlayerButtonDistanceX) * 3 + MyPlayerButtonDistanceX;
+			int num2 = (MyButtonSize.Height + MyPlayerButtonDistanceX) * 3 + MyPlayerButtonDistanceX;
+			if (val < num)
+			{
+				val = num;
+			}
+			if (val2 < num2)
+			{
+				val2 = num2;
+			}
+			if (width == 0 || height == 0)
+			{
+				width = val;
+				height = val2;
+				TDHelpImage image = ((TDHelpPlayer)MyPlayerPageItem.Item).Image;
+				if (image != null)
+				{
+					width = image.ImageMemory.ImageSize.Width;
+					height = image.ImageMemory.ImageSize.Height;
+				}
+			}
+			MyPlayerFieldRect = new Rectangle(MyFullScreenPadding.Left, MyFullScreenPadding.Top, val, val2);
+			PlayerMakeStrip();
+			Size imageSize = GetImageSize(width, height, val, val2);
+			if (!((TDHelpPlayer)MyFullScreenPageItem).Item.UseExpanded && (imageSize.Width > width || imageSize.Height > height))
+			{
+				imageSize.Width = width;
+				imageSize.Height = height;
+			}
+			if (imageSize.Width >= val)
+			{
+				MyPlayerRect.X = MyFullScreenPadding.Left;
+			}
+			else
+			{
+				MyPlayerRect.X = (MyWidth - imageSize.Width) / 2;
+			}
+			if (imageSize.Height >= val2)
+			{
+				MyPlayerRect.Y = MyFullScreenPadding.Top;
+			}
+			else
+			{
+				MyPlayerRect.Y = (MyHeight - imageSize.Height) / 2;
+			}
+			MyPlayerRect.Size = imageSize;
+			PlayerResize();
+		}
+
+		private void FullScreenResize()
+		{
+			switch (MyFullScreenPageItem.Type)
+			{
+			case TDHelpPageType.Image:
+				FullScreenResizeImage();
+				break;
+			case TDHelpPageType.Player:
+				FullScreenResizePlayer();
+				break;
+			}
+		}
+
+		private int GetPlayerSymbol(int Index)
+		{
+			return MyPlayerFieldArray[Index].Symbol;
+		}
+
+		private long GetPlayerPosition()
+		{
+			TDField tDField = MyPlayerFieldArray[9];
+			int num = tDField.PosX + 2;
+			int num2 = tDField.Width - 4;
+			long num3 = MyMouseLocation.X - num;
+			if (num3 < 0)
+			{
+				num3 = 0L;
+			}
+			if (num3 >= num2)
+			{
+				num3 = num2 - 1;
+			}
+			long num4 = num3 * MyPlayerDuration / num2;
+			if (MyPlayerInternet != null && num4 + 50000000 > MyPlayerDownloadPosition)
+			{
+				num4 = MyPlayerDownloadPosition - 50000000;
+			}
+			if (num4 + 320000 > MyPlayerDuration)
+			{
+				num4 = MyPlayerDuration - 320000;
+			}
+			if (num4 < 0)
+			{
+				num4 = 0L;
+			}
+			return num4;
+		}
+
+		private string GetPlayerFileName()
+		{
+			string text = string.Empty;
+			for (int i = 0; i < 10; i++)
+			{
+				text = text + MyPlayerInternetLetter[MyPlayerInternetRandom.Next(0, MyPlayerInternetLetter.Length)];
+			}
+			return text + ".dat";
+		}
+
+		private string GetPlayerFolder()
+		{
+			string text = string.Empty;
+			for (int i = 0; i < 10; i++)
+			{
+				text += MyPlayerInternetLetter[MyPlayerInternetRandom.Next(0, MyPlayerInternetLetter.Length)];
+			}
+			return text;
+		}
+
+		private void PlayerChangedSymbol(int Index, int Symbol)
+		{
+			MyPlayerFieldArray[Index].Symbol = Symbol;
+		}
+
+		private void PlayerVisibleField(int Index, bool Visible)
+		{
+			MyPlayerFieldArray[Index].Visible = Visible;
+		}
+
+		private void PlayerVisibleField(int Index, bool Visible, int PosX, int PosY)
+		{
+			MyPlayerFieldArray[Index].Visible = Visible;
+			MyPlayerFieldArray[Index].PosX = PosX;
+			MyPlayerFieldArray[Index].PosY = PosY;
+		}
+
+		private void PlayerVisibleField(int Index, bool Visible, int PosX, int PosY, int Width, int Height)
+		{
+			MyPlayerFieldArray[Index].Visible = Visible;
+			MyPlayerFieldArray[Index].ID = Index;
+			MyPlayerFieldArray[Index].PosX = PosX;
+			MyPlayerFieldArray[Index].PosY = PosY;
+			MyPlayerFieldArray[Index].Width = Width;
+			MyPlayerFieldArray[Index].Height = Height;
+		}
+
+		private void PlayerMakeFieldButton(int Index, int Symbol)
+		{
+			MyPlayerFieldArray[Index] = new TDField(UseDraw: false, Use3D: false, Use3DInvert: false, Index, 0, 0, MyButtonSize.Width, MyButtonSize.Height, Symbol);
+		}
+
+		private void PlayerMakeStrip()
+		{
+			int num = MyPlayerButtonLocation.X;
+			int num2 = MyPlayerButtonLocation.Y;
+			int val = MyWidth;
+			int num3 = MyButtonSize.Width + MyPlayerButtonDistanceX;
+			PlayerVisibleField(5, Visible: true, num, num2);
+			num += num3;
+			PlayerVisibleField(6, Visible: true, num, num2);
+			num += num3;
+			if (MyPlayerItem.UseFullscreen)
+			{
+				PlayerVisibleField(7, Visible: true, num, num2);
+				num += num3;
+			}
+			else
+			{
+				PlayerVisibleField(7, Visible: false);
+			}
+			if (MyPlayerItem.UseVolume)
+			{
+				num += MyPlayerButtonDistanceX * 2;
+				PlayerVisibleField(8, Visible: true, num, num2);
+				num += num3;
+				int num4 = MyPlayerVolumeItemWidth * 5 + MyPlayerVolumePadding.Horizontal - MyBorderSize;
+				PlayerVisibleField(10, Visible: true, num, num2, num4, MyButtonSize.Height);
+				num += num4;
+			}
+			else
+			{
+				PlayerVisibleField(8, Visible: false);
+				PlayerVisibleField(10, Visible: false);
+			}
+			num += MyPlayerButtonDistanceX * 2;
+			MyPlayerStripEndX = num;
+			if (val < MyPlayerPositionMin)
+			{
+				val = MyPlayerPositionMin;
+			}
+			if (MyPlayerItem.UsePosition)
+			{
+				PlayerVisibleField(9, Visible: true, 0, MyHeight - MyPlayerPositionY, val, MyPlayerPositionHeight);
+			}
+			else
+			{
+				PlayerVisibleField(9, Visible: false);
+			}
+		}
+
+		private void PlayerBegin()
+		{
+			PlayerEnd();
+			MyPlayerPageItem = MyHoverPageItem;
+			MyPlayerItem = ((TDHelpPlayer)MyHoverPageItem.Item).Item;
+			MyPlayerItem.Error = false;
+			PlayerChangedSymbol(8, 12);
+			PlayerChangedSymbol(5, 9);
+			if (MyPlayerItem.UseDownload && MyPlayerItem.FilePath == null)
+			{
+				if (MyPlayerInternetDictionary.ContainsKey(MyPlayerItem.Url))
+				{
+					MyPlayerItem.FilePath = MyPlayerInternetDictionary[MyPlayerItem.Url];
+				}
+				else
+				{
+					StartPlayerInternet();
+					PlayerCreateFolder();
+					PlayerStart();
+					return;
+				}
+			}
+			switch (MyPlayerItem.PlayerMemory.Type)
+			{
+			case TDHelpPlayerType.Sound:
+				StartSoundThread();
+				PlayerStart();
+				break;
+			case TDHelpPlayerType.SoundImage:
+				StartSoundThread();
+				PlayerStart();
+				break;
+			case TDHelpPlayerType.Video:
+				StartVideoThread();
+				PlayerStart();
+				break;
+			case TDHelpPlayerType.VideoAudio:
+				StartVideoThread();
+				PlayerStart();
+				break;
+			case TDHelpPlayerType.Gif:
+				StartGifThread();
+				PlayerStart();
+				break;
+			case TDHelpPlayerType.PictureAnimation:
+				StartPictureAnimationThread();
+				PlayerStart();
+				break;
+			}
+		}
+
+		private void PlayerEnd()
+		{
+			if (MyPlayerItem != null)
+			{
+				CloseWaitPlayerInternet();
+				switch (MyPlayerItem.PlayerMemory.Type)
+				{
+				case TDHelpPlayerType.Sound:
+					CloseWaitSoundThread();
+					break;
+				case TDHelpPlayerType.SoundImage:
+					CloseWaitSoundThread();
+					break;
+				case TDHelpPlayerType.Video:
+					CloseWaitVideoThread();
+					break;
+				case TDHelpPlayerType.VideoAudio:
+					CloseWaitVideoThread();
+					break;
+				case TDHelpPlayerType.Gif:
+					CloseWaitGifThread();
+					break;
+				case TDHelpPlayerType.PictureAnimation:
+					CloseWaitPictureAnimationThread();
+					break;
+				}
+				PlayerSaveDownload();
+				MyPlayerPageItem = null;
+				MyPlayerItem = null;
+				MyPlayerMemory = null;
+				MyPlayerImage = null;
+				MyPlayerDownload = null;
+				MyPlayerFilePath = null;
+				MyPlayerStripEndX = 5;
+				MyPlayerInternetWait = false;
+				MyPlayerThreadRun = false;
+				for (int i = 4; i < MyPlayerFieldArray.Length; i++)
+				{
+					MyPlayerFieldArray[i].Visible = false;
+				}
+			}
+		}
+
+		private void PlayerStart()
+		{
+			int num = MyHoverRect.X + MyScroll.PosX + (int)(MyPlayerPageItem.ItemLeft * MyZoomFactor);
+			int num2 = MyHoverRect.Y + MyScroll.PosY + (int)(MyPlayerPageItem.ItemTop * MyZoomFactor);
+			int num3 = (int)(MyPlayerPageItem.Item.ItemWidth * MyZoomFactor);
+			int num4 = (int)(MyPlayerPageItem.Item.ItemHeight * MyZoomFactor);
+			MyPlayerMode = TDDrawMode.Speed;
+			MyPlayerFieldRect = new Rectangle(num, num2, num3, num4);
+			int num5 = MyPlayerItem.PlayerMemory.Size.Width;
+			int num6 = MyPlayerItem.PlayerMemory.Size.Height;
+			if (num5 == 0 || num6 == 0)
+			{
+				num5 = num3;
+				num6 = num4;
+				TDHelpImage image = ((TDHelpPlayer)MyPlayerPageItem.Item).Image;
+				if (image != null)
+				{
+					num5 = image.ImageMemory.ImageSize.Width;
+					num6 = image.ImageMemory.ImageSize.Height;
+					MyPlayerMode = image.ImageMode;
+					MyPlayerImage = image.Image;
+				}
+			}
+			Size imageSize = GetImageSize(num5, num6, num3, num4);
+			if (num3 > imageSize.Width)
+			{
+				num += (num3 - imageSize.Width) / 2;
+			}
+			if (num4 > imageSize.Height)
+			{
+				num2 += (num4 - imageSize.Height) / 2;
+			}
+			MyPlayerThreadRun = false;
+			MyPlayerInternetWait = false;
+			MyPlayerError = false;
+			MyPlayerRect = new Rectangle(num, num2, imageSize.Width, imageSize.Height);
+			MyPlayerSourceRect = new RectangleF(0f, 0f, num5, num6);
+			MyPlayerBackColor = MyPlayerItem.Color;
+			MyPlayerRepeat = MyPlayerItem.UseRepeat;
+			MyPlayerPosition = 0L;
+			MyPlayerDuration = MyPlayerItem.PlayerMemory.Duration;
+			MyPlayerDownloadPosition = 0L;
+			if (MyPlayerItem.UseStreaming)
+			{
+				MyPlayerFilePath = MyPlayerItem.Url;
+				return;
+			}
+			if (MyPlayerItem.UseDownload)
+			{
+				if (MyPlayerItem.FilePath != null)
+				{
+					MyPlayerFilePath = MyPlayerItem.FilePath;
+					return;
+				}
+				MyPlayerInternetUrl = MyPlayerItem.Url;
+				MyPlayerInternetWait = true;
+				MyPlayerInternetWaitIndex = 0;
+				MyTimer.Enabled = true;
+				return;
+			}
+			if (MyPlayerItem.PlayerMemory.Memory == null)
+			{
+				MyPlayerMemory = TDFileMemory.FromByteArray(MyPlayerItem.PlayerMemory.ByteArray);
+			}
+			else
+			{
+				MyPlayerMemory = MyPlayerItem.PlayerMemory.Memory;
+			}
+		}
+
+		private void PlayerPlay()
+		{
+			MyPlayerState = TDPlayerState.Play;
+			PlayerChangedSymbol(5, 9);
+			switch (MyPlayerItem.PlayerMemory.Type)
+			{
+			case TDHelpPlayerType.Sound:
+				MySoundThread.SendPlay();
+				break;
+			case TDHelpPlayerType.SoundImage:
+				MySoundThread.SendPlay();
+				break;
+			case TDHelpPlayerType.Video:
+				MyVideoThread.SendPlay();
+				break;
+			case TDHelpPlayerType.VideoAudio:
+				MyVideoThread.SendPlay();
+				break;
+			case TDHelpPlayerType.Gif:
+				MyGifThread.SendPlay();
+				break;
+			case TDHelpPlayerType.PictureAnimation:
+				MyPictureAnimationThread.SendPlay();
+				break;
+			}
+		}
+
+		private void PlayerPause()
+		{
+			MyPlayerState = TDPlayerState.Pause;
+			PlayerChangedSymbol(5, 8);
+			switch (MyPlayerItem.PlayerMemory.Type)
+			{
+			case TDHelpPlayerType.Sound:
+				MySoundThread.SendPause();
+				break;
+			case TDHelpPlayerType.SoundImage:
+				MySoundThread.SendPause();
+				break;
+			case TDHelpPlayerType.Video:
+				MyVideoThread.SendPause();
+				break;
+			case TDHelpPlayerType.VideoAudio:
+				MyVideoThread.SendPause();
+				break;
+			case TDHelpPlayerType.Gif:
+				MyGifThread.SendPause();
+				break;
+			case TDHelpPlayerType.PictureAnimation:
+				MyPictureAnimationThread.SendPause();
+				break;
+			}
+		}
+
+		private void PlayerStop()
+		{
+			MyPlayerState = TDPlayerState.Close;
+			switch (MyPlayerItem.PlayerMemory.Type)
+			{
+			case TDHelpPlayerType.Sound:
+				PlayerEnd();
+				break;
+			case TDHelpPlayerType.SoundImage:
+				PlayerEnd();
+				break;
+			case TDHelpPlayerType.Video:
+				PlayerEnd();
+				break;
+			case TDHelpPlayerType.VideoAudio:
+				PlayerEnd();
+				break;
+			case TDHelpPlayerType.Gif:
+				PlayerEnd();
+				break;
+			case TDHelpPlayerType.PictureAnimation:
+				PlayerEnd();
+				break;
+			}
+		}
+
+		private void PlayerEnded()
+		{
+			MyPlayerState = TDPlayerState.Close;
+			MyPlayerPosition = 0L;
+			PlayerChangedSymbol(5, 8);
+			DrawControl();
+		}
+
+		private void PlayerError()
+		{
+			MyPlayerItem.Error = true;
+			FullScreenEnd();
+			PlayerEnd();
+			MyDevice.UpdateMouseMove();
+			DrawControl();
+		}
+
+		private void PlayerResize()
+		{
+			switch (MyPlayerItem.PlayerMemory.Type)
+			{
+			case TDHelpPlayerType.Sound:
+			{
+				TDHelpImage image = ((TDHelpPlayer)MyPlayerPageItem.Item).Image;
+				if (image == null || (image.Image == null && image.ImageMemory.ImageByteArray == null))
+				{
+					break;
+				}
+				MyPlayerImage = PlayerCreateImage();
+				TDDrawSurface tDDrawSurface = new TDDrawSurface(MyPlayerImage);
+				if (image.Image != null)
+				{
+					tDDrawSurface.DrawImageQuality(TDDrawMode.QualityAlpha, image.Image);
+				}
+				else if (image.ImageMemory.ImageByteArray != null)
+				{
+					tDDrawSurface.DrawImageQuality(TDDrawMode.QualityAlpha, TDDrawImage.FromStream(new MemoryStream(image.ImageMemory.ImageByteArray, writable: false)));
+				}
+				break;
+			}
+			case TDHelpPlayerType.SoundImage:
+				if (!MySoundThread.HasSend(15))
+				{
+					MySoundThread.SendPaint(PlayerCreateImage(), MyPlayerSourceRect);
+				}
+				break;
+			case TDHelpPlayerType.Video:
+				if (MyPlayerState != TDPlayerState.Play && !MyVideoThread.HasSend(15))
+				{
+					MyVideoThread.SendPaint(PlayerCreateImage(), MyPlayerSourceRect);
+				}
+				break;
+			case TDHelpPlayerType.VideoAudio:
+				if (MyPlayerState != TDPlayerState.Play && !MyVideoThread.HasSend(15))
+				{
+					MyVideoThread.SendPaint(PlayerCreateImage(), MyPlayerSourceRect);
+				}
+				break;
+			case TDHelpPlayerType.Gif:
+				if (!MyGifThread.HasSend(15))
+				{
+					MyGifThread.SendImage(PlayerCreateImage(), MyPlayerSourceRect);
+					MyGifThread.SendPaint();
+				}
+				break;
+			case TDHelpPlayerType.PictureAnimation:
+				if (!MyPictureAnimationThread.HasSend(16))
+				{
+					MyPictureAnimationThread.SendImage(PlayerCreateImage(), MyPlayerSourceRect);
+					MyPictureAnimationThread.SendPaint();
+				}
+				break;
+			}
+		}
+
+		private void PlayerSaveDownload()
+		{
+			if (MyPlayerDownload != null && MyPlayerDownload.Complete)
+			{
+				string text = MyPlayerInternetFolder + "\\" + GetPlayerFileName();
+				if (MyPlayerDownload.SaveToFile(text))
+				{
+					MyPlayerItem.FilePath = text;
+					MyPlayerInternetDictionary[MyPlayerItem.Url] = text;
+				}
+			}
+		}
+
+		private void PlayerCreateFolder()
+		{
+			if (IODirectory.Exists(MyPlayerInternetMainFolder) || IODirectory.Create(MyPlayerInternetMainFolder))
+			{
+				if (!IODirectory.Exists(MyPlayerInternetFolder))
+				{
+					IODirectory.Create(MyPlayerInternetFolder);
+				}
+			}
+		}
+
+		private void PlayerRemoveFolder()
+		{
+			MyPlayerInternetDictionary.Clear();
+			if (IODirectory.Exists(MyPlayerInternetFolder) && IODirectory.Remove(MyPlayerInternetFolder, Write: false))
+			{
+				IODirectory.Remove(MyPlayerInternetMainFolder, Write: true);
+			}
+		}
+
+		private void PlayerVolume()
+		{
+			TDField tDField = MyPlayerFieldArray[10];
+			int num = tDField.PosX + MyPlayerVolumePadding.Left;
+			int num2 = (MyMouseLocation.X - num) / MyPlayerVolumeItemWidth + 1;
+			if (num2 < 1)
+			{
+				num2 = 1;
+			}
+			else if (num2 > 5)
+			{
+				num2 = 5;
+			}
+			MyPlayerVolume = num2 / 5.0;
+			PlayerChangedSymbol(8, 12);
+			switch (MyPlayerItem.PlayerMemory.Type)
+			{
+			case TDHelpPlayerType.Sound:
+				MySoundThread.SendVolume(MyPlayerVolume);
+				break;
+			case TDHelpPlayerType.SoundImage:
+				MySoundThread.SendVolume(MyPlayerVolume);
+				break;
+			case TDHelpPlayerType.Video:
+				MyVideoThread.SendVolume(MyPlayerVolume);
+				break;
+			case TDHelpPlayerType.VideoAudio:
+				MyVideoThread.SendVolume(MyPlayerVolume);
+				break;
+			case TDHelpPlayerType.Gif:
+				break;
+			case TDHelpPlayerType.PictureAnimation:
+				MyPictureAnimationThread.SendVolume(MyPlayerVolume);
+				break;
+			}
+		}
+
+		private void PlayerSound()
+		{
+			PlayerChangedSymbol(8, 12);
+			switch (MyPlayerItem.PlayerMemory.Type)
+			{
+			case TDHelpPlayerType.Sound:
+				MySoundThread.SendVolume(MyPlayerVolume);
+				break;
+			case TDHelpPlayerType.SoundImage:
+				MySoundThread.SendVolume(MyPlayerVolume);
+				break;
+			case TDHelpPlayerType.Video:
+				MyVideoThread.SendVolume(MyPlayerVolume);
+				break;
+			case TDHelpPlayerType.VideoAudio:
+				MyVideoThread.SendVolume(MyPlayerVolume);
+				break;
+			case TDHelpPlayerType.Gif:
+				break;
+			case TDHelpPlayerType.PictureAnimation:
+				MyPictureAnimationThread.SendVolume(MyPlayerVolume);
+				break;
+			}
+		}
+
+		private void PlayerSoundless()
+		{
+			PlayerChangedSymbol(8, 11);
+			switch (MyPlayerItem.PlayerMemory.Type)
+			{
+			case TDHelpPlayerType.Sound:
+				MySoundThread.SendVolume(0.0);
+				break;
+			case TDHelpPlayerType.SoundImage:
+				MySoundThread.SendVolume(0.0);
+				break;
+			case TDHelpPlayerType.Video:
+				MyVideoThread.SendVolume(0.0);
+				break;
+			case TDHelpPlayerType.VideoAudio:
+				MyVideoThread.SendVolume(0.0);
+				break;
+			case TDHelpPlayerType.Gif:
+				break;
+			case TDHelpPlayerType.PictureAnimation:
+				MyPictureAnimationThread.SendVolume(0.0);
+				break;
+			}
+		}
+
+		private void PlayerPosition()
+		{
+			long playerPosition = GetPlayerPosition();
+			switch (MyPlayerItem.PlayerMemory.Type)
+			{
+			case TDHelpPlayerType.Sound:
+				MySoundThread.SendPosition(playerPosition);
+				break;
+			case TDHelpPlayerType.SoundImage:
+				MySoundThread.SendPosition(playerPosition);
+				break;
+			case TDHelpPlayerType.Video:
+				MyVideoThread.SendPosition(playerPosition);
+				break;
+			case TDHelpPlayerType.VideoAudio:
+				MyVideoThread.SendPosition(playerPosition);
+				break;
+			case TDHelpPlayerType.Gif:
+				MyGifThread.SendPosition(playerPosition);
+				break;
+			case TDHelpPlayerType.PictureAnimation:
+				MyPictureAnimationThread.SendPosition(playerPosition);
+				break;
+			}
+		}
+
+		private void PlayerPositionPause()
+		{
+			long playerPosition = GetPlayerPosition();
+			switch (MyPlayerItem.PlayerMemory.Type)
+			{
+			case TDHelpPlayerType.Sound:
+				MySoundThread.SendPause();
+				MySoundThread.SendPosition(playerPosition);
+				break;
+			case TDHelpPlayerType.SoundImage:
+				MySoundThread.SendPause();
+				MySoundThread.SendPosition(playerPosition);
+				break;
+			case TDHelpPlayerType.Video:
+				MyVideoThread.SendPause();
+				MyVideoThread.SendPosition(playerPosition);
+				break;
+			case TDHelpPlayerType.VideoAudio:
+				MyVideoThread.SendPause();
+				MyVideoThread.SendPosition(playerPosition);
+				break;
+			case TDHelpPlayerType.Gif:
+				MyGifThread.SendPause();
+				MyGifThread.SendPosition(playerPosition);
+				break;
+			case TDHelpPlayerType.PictureAnimation:
+				MyPictureAnimationThread.SendPause();
+				MyPictureAnimationThread.SendPosition(playerPosition);
+				break;
+			}
+		}
+
+		private void PlayerPositionPlay()
+		{
+			long playerPosition = GetPlayerPosition();
+			switch (MyPlayerItem.PlayerMemory.Type)
+			{
+			case TDHelpPlayerType.Sound:
+				MySoundThread.SendPosition(playerPosition);
+				MySoundThread.SendPlay();
+				break;
+			case TDHelpPlayerType.SoundImage:
+				MySoundThread.SendPosition(playerPosition);
+				MySoundThread.SendPlay();
+				break;
+			case TDHelpPlayerType.Video:
+				MyVideoThread.SendPosition(playerPosition);
+				MyVideoThread.SendPlay();
+				break;
+			case TDHelpPlayerType.VideoAudio:
+				MyVideoThread.SendPosition(playerPosition);
+				MyVideoThread.SendPlay();
+				break;
+			case TDHelpPlayerType.Gif:
+				MyGifThread.SendPosition(playerPosition);
+				MyGifThread.SendPlay();
+				break;
+			case TDHelpPlayerType.PictureAnimation:
+				MyPictureAnimationThread.SendPosition(playerPosition);
+				MyPictureAnimationThread.SendPlay();
+				break;
+			}
+		}
+
+		private TDDrawImage PlayerCreateImage()
+		{
+			return new TDDrawImage(MyPlayerRect.Width, MyPlayerRect.Height, MyPlayerBackColor);
+		}
+
+		private TDDrawImage PlayerUpdateImage(TDDrawImage Image)
+		{
+			TDDrawImage result = MyPlayerImage;
+			MyPlayerImage = Image;
+			MyPlayerError = false;
+			if (result == null || result.Size != MyPlayerRect.Size)
+			{
+				return new TDDrawImage(MyPlayerRect.Width, MyPlayerRect.Height, MyPlayerBackColor);
+			}
+			return result;
+		}
+
+		private void StartVideoThread()
+		{
+			MyVideoThread = new TDVideoThread();
+			MyVideoThread.ResultEvent += VideoThread_ResultEvent;
+			MyVideoThread.MessageEvent += VideoThread_MessageEvent;
+			MyVideoThread.Run();
+		}
+
+		private void CloseWaitVideoThread()
+		{
+			if (MyVideoThread != null)
+			{
+				MyVideoThread.SendCloseWait(MyDevice);
+			}
+		}
+
+		private void VideoMessageRun()
+		{
+			MyVideoThread.SendRepeat(MyPlayerRepeat);
+			if (MyPlayerDownload == null)
+			{
+				if (MyPlayerFilePath == null)
+				{
+					MyVideoThread.SendOpenPointer(MyPlayerMemory.Memory);
+				}
+				else
+				{
+					MyVideoThread.SendOpenFile(MyPlayerFilePath);
+				}
+			}
+			else
+			{
+				MyVideoThread.SendOpenMemory(MyPlayerDownload);
+			}
+		}
+
+		private void VideoMessageImage(TDPlayerThreadMessage Message)
+		{
+			long num = (long)Message.Extra;
+			Message.Value = PlayerUpdateImage((TDDrawImage)Message.Value);
+			Message.Extra = MyPlayerSourceRect;
+			Message.Send = false;
+			MyPlayerPosition = num;
+			DrawControl();
+		}
+
+		private void VideoMessageEnded()
+		{
+			PlayerEnded();
+		}
+
+		private void VideoMessageError(int Error)
+		{
+			if (Error == 5)
+			{
+				MyPlayerError = true;
+				DrawControl();
+			}
+			else
+			{
+				PlayerError();
+			}
+		}
+
+		private void VideoResultClose()
+		{
+			MyVideoThread.ResultEvent -= VideoThread_ResultEvent;
+			MyVideoThread.MessageEvent -= VideoThread_MessageEvent;
+			MyVideoThread = null;
+		}
+
+		private void VideoResultOpen(int State)
+		{
+			MyPlayerInternetWait = false;
+			switch (State)
+			{
+			default:
+				PlayerError();
+				break;
+			case 2:
+			case 4:
+				MyVideoThread.SendImage(PlayerCreateImage(), MyPlayerSourceRect);
+				MyVideoThread.SendVolume(MyPlayerVolume);
+				MyVideoThread.SendPlay();
+				MyPlayerState = TDPlayerState.Play;
+				PlayerMakeStrip();
+				DrawControl();
+				break;
+			}
+		}
+
+		private void VideoResultPosition(TDPlayerThreadMessage Message)
+		{
+			long num = (long)Message.Value;
+			if (Message.Repeat && MyVideoThread.Position != num)
+			{
+				Message.Send = true;
+				Message.Value = MyVideoThread.Position;
+			}
+			Message.Repeat = false;
+			MyPlayerPosition = num;
+			DrawControl();
+		}
+
+		private void VideoResultPaint(TDPlayerThreadMessage Message)
+		{
+			if (Message.Repeat)
+			{
+				Message.Send = true;
+				Message.Value = PlayerUpdateImage((TDDrawImage)Message.Value);
+				Message.Extra = MyPlayerSourceRect;
+			}
+			else
+			{
+				MyVideoThread.SendImage(PlayerUpdateImage((TDDrawImage)Message.Value), MyPlayerSourceRect);
+			}
+			DrawControl();
+		}
+
+		private void StartSoundThread()
+		{
+			MySoundThread = new TDSoundThread();
+			MySoundThread.ResultEvent += SoundThread_ResultEvent;
+			MySoundThread.MessageEvent += SoundThread_MessageEvent;
+			MySoundThread.Run();
+		}
+
+		private void CloseWaitSoundThread()
+		{
+			if (MySoundThread != null)
+			{
+				MySoundThread.SendCloseWait(MyDevice);
+			}
+		}
+
+		private void SoundMessageRun()
+		{
+			MySoundThread.SendRepeat(MyPlayerRepeat);
+			if (MyPlayerItem.PlayerMemory.Type == TDHelpPlayerType.SoundImage)
+			{
+				MySoundThread.SendInfo(Info: true);
+			}
+			if (MyPlayerDownload == null)
+			{
+				if (MyPlayerFilePath == null)
+				{
+					MySoundThread.SendOpenPointer(MyPlayerMemory.Memory);
+				}
+				else
+				{
+					MySoundThread.SendOpenFile(MyPlayerFilePath);
+				}
+			}
+			else
+			{
+				MySoundThread.SendOpenMemory(MyPlayerDownload);
+			}
+		}
+
+		private void SoundMessageEnded()
+		{
+			PlayerEnded();
+		}
+
+		private void SoundMessageTrigger(long Position)
+		{
+			MyPlayerPosition = Position;
+			DrawControl();
+		}
+
+		private void SoundMessageErrorAudio()
+		{
+			PlayerError();
+		}
+
+		private void SoundResultClose()
+		{
+			MySoundThread.ResultEvent -= SoundThread_ResultEvent;
+			MySoundThread.MessageEvent -= SoundThread_MessageEvent;
+			MySoundThread = null;
+		}
+
+		private void SoundResultOpen(int State)
+		{
+			MyPlayerInternetWait = false;
+			switch (State)
+			{
+			case 1:
+				PlayerError();
+				return;
+			case 2:
+			case 4:
+				MySoundThread.SendPaint(PlayerCreateImage(), MyPlayerSourceRect);
+				break;
+			}
+			MySoundThread.SendVolume(MyPlayerVolume);
+			MySoundThread.SendTriggerRun(90L);
+			MySoundThread.SendPlay();
+			MyPlayerState = TDPlayerState.Play;
+			PlayerMakeStrip();
+			DrawControl();
+		}
+
+		private void SoundResultPosition(TDPlayerThreadMessage Message)
+		{
+			long num = (long)Message.Value;
+			if (Message.Repeat && MySoundThread.Position != num)
+			{
+				Message.Send = true;
+				Message.Value = MySoundThread.Position;
+			}
+			Message.Repeat = false;
+			MyPlayerPosition = num;
+			DrawControl();
+		}
+
+		private void SoundResultPaint(TDPlayerThreadMessage Message)
+		{
+			if (Message.Repeat)
+			{
+				Message.Send = true;
+				Message.Value = PlayerUpdateImage((TDDrawImage)Message.Value);
+				Message.Extra = MyPlayerSourceRect;
+			}
+			else
+			{
+				MySoundThread.SendImage(PlayerUpdateImage((TDDrawImage)Message.Value), MyPlayerSourceRect);
+			}
+			DrawControl();
+		}
+
+		private void StartGifThread()
+		{
+			MyGifThread = new TDGifThread();
+			MyGifThread.ResultEvent += GifThread_ResultEvent;
+			MyGifThread.MessageEvent += GifThread_MessageEvent;
+			MyGifThread.Run();
+		}
+
+		private void CloseWaitGifThread()
+		{
+			if (MyGifThread != null)
+			{
+				MyGifThread.SendCloseWait(MyDevice);
+			}
+		}
+
+		private void GifMessageRun()
+		{
+			MyGifThread.SendRepeat(MyPlayerRepeat);
+			if (MyPlayerDownload == null)
+			{
+				if (MyPlayerFilePath == null)
+				{
+					MyGifThread.SendOpenPointer(MyPlayerMemory.Memory);
+				}
+				else
+				{
+					MyGifThread.SendOpenFile(MyPlayerFilePath);
+				}
+			}
+			else
+			{
+				MyGifThread.SendOpenMemory(MyPlayerDownload);
+			}
+		}
+
+		private void GifMessageImage(TDPlayerThreadMessage Message)
+		{
+			long num = (long)Message.Extra;
+			Message.Value = PlayerUpdateImage((TDDrawImage)Message.Value);
+			Message.Extra = MyPlayerSourceRect;
+			MyPlayerPosition = num;
+			DrawControl();
+		}
+
+		private void GifMessageEnded()
+		{
+			PlayerEnded();
+		}
+
+		private void GifMessageTrigger(long Position)
+		{
+			MyPlayerPosition = Position;
+			DrawControl();
+		}
+
+		private void GifMessageErrorRelease()
+		{
+			PlayerError();
+		}
+
+		private void GifResultClose()
+		{
+			MyGifThread.ResultEvent -= GifThread_ResultEvent;
+			MyGifThread.MessageEvent -= GifThread_MessageEvent;
+			MyGifThread = null;
+		}
+
+		private void GifResultOpen(int State)
+		{
+			switch (State)
+			{
+			default:
+				MyGifThread.SendImage(PlayerCreateImage(), MyPlayerSourceRect);
+				MyGifThread.SendTriggerRun(90L);
+				MyGifThread.SendPlay();
+				MyPlayerState = TDPlayerState.Play;
+				PlayerMakeStrip();
+				DrawControl();
+				break;
+			case 0:
+			case 1:
+				PlayerError();
+				break;
+			}
+		}
+
+		private void GifResultPosition(TDPlayerThreadMessage Message)
+		{
+			long num = (long)Message.Value;
+			if (Message.Repeat && MyGifThread.Position != num)
+			{
+				Message.Send = true;
+				Message.Value = MyGifThread.Position;
+			}
+			Message.Repeat = false;
+			MyPlayerPosition = num;
+			DrawControl();
+		}
+
+		private void GifResultPaint(TDPlayerThreadMessage Message)
+		{
+			Message.Send = Message.Repeat;
+		}
+
+		private void StartPictureAnimationThread()
+		{
+			MyPictureAnimationThread = new TDPictureAnimationThread();
+			MyPictureAnimationThread.ResultEvent += PictureAnimationThread_ResultEvent;
+			MyPictureAnimationThread.MessageEvent += PictureAnimationThread_MessageEvent;
+			MyPictureAnimationThread.Run();
+		}
+
+		private void CloseWaitPictureAnimationThread()
+		{
+			if (MyPictureAnimationThread != null)
+			{
+				MyPictureAnimationThread.SendCloseWait(MyDevice);
+			}
+		}
+
+		private void PictureAnimationMessageRun()
+		{
+			if (MyPlayerDownload == null)
+			{
+				if (MyPlayerFilePath == null)
+				{
+					MyPictureAnimationThread.SendOpenPointer(MyPlayerMemory.Memory);
+				}
+				else
+				{
+					MyPictureAnimationThread.SendOpenFile(MyPlayerFilePath);
+				}
+			}
+			else
+			{
+				MyPictureAnimationThread.SendOpenMemory(MyPlayerDownload);
+			}
+		}
+
+		private void PictureAnimationMessageImage(TDPlayerThreadMessage Message)
+		{
+			long num = (long)Message.Extra;
+			Message.Value = PlayerUpdateImage((TDDrawImage)Message.Value);
+			Message.Extra = MyPlayerSourceRect;
+			Message.Send = false;
+			MyPlayerPosition = num;
+			DrawControl();
+		}
+
+		private void PictureAnimationMessageEnded()
+		{
+			PlayerEnded();
+		}
+
+		private void PictureAnimationMessageTrigger(long Position)
+		{
+			MyPlayerPosition = Position;
+			DrawControl();
+		}
+
+		private void PictureAnimationMessageErrorRelease(int Error)
+		{
+			PlayerError();
+		}
+
+		private void PictureAnimationResultClose()
+		{
+			MyPictureAnimationThread.ResultEvent -= PictureAnimationThread_ResultEvent;
+			MyPictureAnimationThread.MessageEvent -= PictureAnimationThread_MessageEvent;
+			MyPictureAnimationThread = null;
+		}
+
+		private void PictureAnimationResultOpen(int State)
+		{
+			if (State == 0)
+			{
+				PlayerError();
+				return;
+			}
+			MyPictureAnimationThread.SendRepeat(MyPlayerRepeat);
+			MyPictureAnimationThread.SendPosition(0L);
+			MyPictureAnimationThread.SendBackColor(MyPlayerBackColor);
+			MyPictureAnimationThread.SendImage(PlayerCreateImage(), MyPlayerSourceRect);
+			MyPictureAnimationThread.SendTriggerRun(90L);
+			MyPictureAnimationThread.SendPlay();
+			MyPlayerState = TDPlayerState.Play;
+			PlayerMakeStrip();
+			DrawControl();
+		}
+
+		private void PictureAnimationResultPosition(TDPlayerThreadMessage Message)
+		{
+			long num = (long)Message.Value;
+			if (Message.Repeat && MyPictureAnimationThread.Position != num)
+			{
+				Message.Send = true;
+				Message.Value = MyPictureAnimationThread.Position;
+			}
+			Message.Repeat = false;
+			MyPlayerPosition = num;
+			DrawControl();
+		}
+
+		private void PictureAnimationResultPaint(TDPlayerThreadMessage Message)
+		{
+			Message.Send = Message.Repeat;
+		}
+
+		private void MakeImageDownload(TDHelpImage ImageItem)
+		{
+			if (ImageItem != null)
+			{
+				if (!ImageItem.UseDownload)
+				{
+					MyFieldImageThread.AddItem(UseUpdate: false, MyZoomFactor, ImageItem);
+					return;
+				}
+				ImageItem.WaitIndex = 0;
+				ImageItem.Image = null;
+				if (ImageItem.ImageMemory.FilePath == null)
+				{
+					if (MyPlayerInternetDictionary.ContainsKey(ImageItem.ImageMemory.Url))
+					{
+						ImageItem.ImageMemory.FilePath = MyPlayerInternetDictionary[ImageItem.ImageMemory.Url];
+					}
+					else
+					{
+						MyDownloadImageList.Add(new TDHelpDownloadImage(ImageItem));
+						return;
+					}
+				}
+				if (MyDownloadImageThread == null)
+				{
+					StartDownloadImageThread();
+				}
+				MyDownloadImageThread.AddItem(new TDHelpDownloadImage(ImageItem));
+				MyDownloadImageThread.RunNext();
+			}
+		}
+
+		private void StartImageDownload()
+		{
+			if (MyPage != null)
+			{
+				MyDownloadImageList.Clear();
+				CloseImageInternet();
+				CloseDownloadImageThread();
+				long milliTicks = IOTime.MilliTicks;
+				foreach (TDHelpPageLine item in MyPage.ItemList)
+				{
+					foreach (TDHelpPageItem item2 in item.ItemList)
+					{
+						if (item2.UseImageAnimate)
+						{
+							item2.ImageIndex = 0;
+							item2.ImageTime = milliTicks + item2.ImageStartTime;
+							MyTimerList.Add(item2);
+						}
+						if (item2.ImageMemory != null)
+						{
+							MyPageImageThread.AddItem(UseUpdate: true, MyZoomFactor, item2.ImageMemory);
+						}
+						switch (item2.Item.Type)
+						{
+						case TDHelpPageType.Image:
+							MakeImageDownload((TDHelpImage)item2.Item);
+							break;
+						case TDHelpPageType.Player:
+							MakeImageDownload(((TDHelpPlayer)item2.Item).Image);
+							break;
+						}
+					}
+				}
+				MyFieldImageThread.RunNext();
+				MyPageImageThread.RunNext();
+				if (MyFieldImageThread.RunItem != null || MyTimerList.Count > 0 || MyDownloadImageList.Count > 0)
+				{
+					MyTimer.Enabled = true;
+				}
+				if (MyDownloadImageList.Count > 0)
+				{
+					StartDownloadImageThread();
+					NextImageDownload(null);
+				}
+			}
+		}
+
+		private void CloseImageDownload()
+		{
+			if (MyPage != null)
+			{
+				MyDownloadImageList.Clear();
+				CloseImageInternet();
+				CloseDownloadImageThread();
+				if (MyTimerList.Count > 0)
+				{
+					MyTimerList.Clear();
+				}
+				foreach (TDHelpPageLine item in MyPage.ItemList)
+				{
+					foreach (TDHelpPageItem item2 in item.ItemList)
+					{
+						if (item2.UseImageAnimate)
+						{
+							item2.ImageIndex = 0;
+						}
+						switch (item2.Item.Type)
+						{
+						case TDHelpPageType.Image:
+						{
+							TDHelpImage tDHelpImage = (TDHelpImage)item2.Item;
+							tDHelpImage.ImageMemory.Error = false;
+							tDHelpImage.ImageMemory.FilePath = null;
+							break;
+						}
+						case TDHelpPageType.Player:
+						{
+							TDHelpPlayer tDHelpPlayer = (TDHelpPlayer)item2.Item;
+							TDHelpImage image = tDHelpPlayer.Image;
+							if (image != null)
+							{
+								image.ImageMemory.Error = false;
+								image.ImageMemory.FilePath = null;
+							}
+							tDHelpPlayer.Item.Error = false;
+							tDHelpPlayer.Item.FilePath = null;
+							break;
+						}
+						}
+					}
+				}
+			}
+		}
+
+		private void NextImageDownload(TDPlayerThreadMessage Message)
+		{
+			if (MyDownloadImageList.Count == 0)
+			{
+				CloseImageInternet();
+				return;
+			}
+			while (MyDownloadImageList.Count > 0)
+			{
+				MyDownloadImage = MyDownloadImageList[0];
+				MyDownloadImageList.RemoveAt(0);
+				if (!MyPlayerInternetDictionary.ContainsKey(MyDownloadImage.Url))
+				{
+					break;
+				}
+				MyDownloadImage.FilePath = MyPlayerInternetDictionary[MyDownloadImage.Url];
+				MyDownloadImage.Item.ImageMemory.FilePath = MyDownloadImage.FilePath;
+				if (MyDownloadImageThread == null)
+				{
+					StartDownloadImageThread();
+				}
+				MyDownloadImageThread.AddItem(MyDownloadImage);
+				MyDownloadImageThread.RunNext();
+				MyDownloadImage = null;
+			}
+			if (MyDownloadImage == null)
+			{
+				CloseImageInternet();
+			}
+			else if (MyImageInternet == null)
+			{
+				PlayerCreateFolder();
+				StartImageInternet();
+			}
+			else if (Message == null)
+			{
+				MyImageInternet.SendOpenHttp(MyDownloadImage.Url);
+			}
+			else
+			{
+				Message.Value = MyDownloadImage.Url;
+				Message.Extra = null;
+				Message.Send = true;
+			}
+		}
+
+		private void EndedImageDownload(bool Error, TDPlayerThreadMessage Message)
+		{
+			if (Error)
+			{
+				MyDownloadImage.Item.ImageMemory.Error = true;
+			}
+			else
+			{
+				MyDownloadImage.SavePath = MyPlayerInternetFolder + "\\" + GetPlayerFileName();
+				MyPlayerInternetDictionary[MyDownloadImage.Url] = MyDownloadImage.SavePath;
+				if (MyDownloadImageThread == null)
+				{
+					StartDownloadImageThread();
+				}
+				MyDownloadImageThread.AddItem(MyDownloadImage);
+				MyDownloadImageThread.RunNext();
+			}
+			MyDownloadImage = null;
+			NextImageDownload(Message);
+			DrawControl();
+		}
+
+		private void StartDownloadImageThread()
+		{
+			MyDownloadImageThread = new TDHelpDownloadImageThread();
+			MyDownloadImageThread.ResultEvent += DownloadImageThread_ResultEvent;
+		}
+
+		private void CloseDownloadImageThread()
+		{
+			if (MyDownloadImageThread != null)
+			{
+				MyDownloadImageThread.Clear();
+				MyDownloadImageThread.Close();
+				MyDownloadImageThread.ResultEvent -= DownloadImageThread_ResultEvent;
+				MyDownloadImageThread = null;
+			}
+		}
+
+		private void StartImageInternet()
+		{
+			MyImageInternet = new TDInternetThread();
+			MyImageInternet.ResultEvent += ImageInternet_ResultEvent;
+			MyImageInternet.MessageEvent += ImageInternet_MessageEvent;
+			MyImageInternet.Run();
+		}
+
+		private void CloseImageInternet()
+		{
+			if (MyImageInternet != null)
+			{
+				MyImageInternet.SendClose();
+				MyImageInternet.ResultEvent -= ImageInternet_ResultEvent;
+				MyImageInternet.MessageEvent -= ImageInternet_MessageEvent;
+				MyImageInternet = null;
+			}
+		}
+
+		private void ImageInternetResultClose()
+		{
+			MyImageInternet.ResultEvent -= ImageInternet_ResultEvent;
+			MyImageInternet.MessageEvent -= ImageInternet_MessageEvent;
+			MyImageInternet = null;
+			MyDownloadImage = null;
+		}
+
+		private void ImageInternetResultOpenHttp(int State, TDPlayerThreadMessage Message)
+		{
+			switch (State)
+			{
+			default:
+				EndedImageDownload(Error: true, Message);
+				break;
+			case 1:
+				MyDownloadImage.Memory = (TDDownloadMemory)Message.Extra;
+				break;
+			}
+		}
+
+		private void ImageInternetMessageRun()
+		{
+			MyImageInternet.SendAgent("TDHelpReader");
+			MyImageInternet.SendReadSize(65535);
+			MyImageInternet.SendOpenHttp(MyDownloadImage.Url);
+		}
+
+		private void ImageInternetMessageEnded()
+		{
+			EndedImageDownload(Error: false, null);
+		}
+
+		private void ImageInternetMessageErrorRelease()
+		{
+			EndedImageDownload(Error: true, null);
+		}
+
+		private void StartPlayerInternet()
+		{
+			MyPlayerInternet = new TDInternetThread();
+			MyPlayerInternet.ResultEvent += PlayerInternet_ResultEvent;
+			MyPlayerInternet.MessageEvent += PlayerInternet_MessageEvent;
+			MyPlayerInternet.Run();
+		}
+
+		private void CloseWaitPlayerInternet()
+		{
+			if (MyPlayerInternet != null)
+			{
+				MyPlayerInternet.SendCloseWait(MyDevice);
+			}
+		}
+
+		private void ErrorPlayerInternet()
+		{
+			if (MyPlayerInternetWait)
+			{
+				MyPlayerItem.Error = true;
+			}
+		}
+
+		private void PlayerInternetResultClose()
+		{
+			MyPlayerInternet.ResultEvent -= PlayerInternet_ResultEvent;
+			MyPlayerInternet.MessageEvent -= PlayerInternet_MessageEvent;
+			MyPlayerInternet = null;
+		}
+
+		private void PlayerInternetResultOpenHttp(int State, TDPlayerThreadMessage Message)
+		{
+			switch (State)
+			{
+			default:
+				PlayerError();
+				break;
+			case 1:
+				MyPlayerDownload = (TDDownloadMemory)Message.Extra;
+				MyPlayerInternetTime = IOTime.MilliTicks;
+				switch (MyPlayerItem.PlayerMemory.Type)
+				{
+				case TDHelpPlayerType.Sound:
+					MyPlayerInternet.SendTriggerRun(500L);
+					break;
+				case TDHelpPlayerType.SoundImage:
+					MyPlayerInternet.SendTriggerRun(500L);
+					break;
+				case TDHelpPlayerType.Video:
+					MyPlayerInternet.SendTriggerRun(500L);
+					break;
+				case TDHelpPlayerType.VideoAudio:
+					MyPlayerInternet.SendTriggerRun(500L);
+					break;
+				}
+				break;
+			}
+		}
+
+		private void PlayerInternetMessageRun()
+		{
+			MyPlayerInternet.SendAgent("TDHelpReader");
+			MyPlayerInternet.SendReadSize(65535);
+			MyPlayerInternet.SendOpenHttp(MyPlayerInternetUrl);
+		}
+
+		private void PlayerInternetMessageEnded()
+		{
+			CloseWaitPlayerInternet();
+			switch (MyPlayerItem.PlayerMemory.Type)
+			{
+			case TDHelpPlayerType.Sound:
+				MyPlayerDownloadPosition = MyPlayerDuration;
+				if (!MyPlayerThreadRun)
+				{
+					MyPlayerThreadRun = true;
+					StartSoundThread();
+				}
+				else
+				{
+					DrawControl();
+				}
+				break;
+			case TDHelpPlayerType.SoundImage:
+				MyPlayerDownloadPosition = MyPlayerDuration;
+				if (!MyPlayerThreadRun)
+				{
+					MyPlayerThreadRun = true;
+					StartSoundThread();
+				}
+				else
+				{
+					DrawControl();
+				}
+				break;
+			case TDHelpPlayerType.Video:
+				MyPlayerDownloadPosition = MyPlayerDuration;
+				if (!MyPlayerThreadRun)
+				{
+					MyPlayerThreadRun = true;
+					StartVideoThread();
+				}
+				else
+				{
+					DrawControl();
+				}
+				break;
+			case TDHelpPlayerType.VideoAudio:
+				MyPlayerDownloadPosition = MyPlayerDuration;
+				if (!MyPlayerThreadRun)
+				{
+					MyPlayerThreadRun = true;
+					StartVideoThread();
+				}
+				else
+				{
+					DrawControl();
+				}
+				break;
+			case TDHelpPlayerType.Gif:
+				MyPlayerDownloadPosition = MyPlayerDuration;
+				MyPlayerInternetWait = false;
+				StartGifThread();
+				break;
+			case TDHelpPlayerType.PictureAnimation:
+				MyPlayerDownloadPosition = MyPlayerDuration;
+				MyPlayerInternetWait = false;
+				StartPictureAnimationThread();
+				break;
+			}
+		}
+
+		private void PlayerInternetMessageTrigger(long Position)
+		{
+			switch (MyPlayerItem.PlayerMemory.Type)
+			{
+			case TDHelpPlayerType.Sound:
+				if (Position >= 500000)
+				{
+					if (!MyPlayerThreadRun)
+					{
+						long num7 = MyPlayerDownload.Size - Position;
+						num7 = (num7 + 500000) * (IOTime.MilliTicks - MyPlayerInternetTime) / Position;
+						if (MyPlayerDuration / 10000 > num7)
+						{
+							MyPlayerThreadRun = true;
+							StartSoundThread();
+						}
+					}
+					else
+					{
+						MyPlayerDownloadPosition = MyPlayerDuration * Position / MyPlayerDownload.Size;
+						DrawControl();
+					}
+				}
+				break;
+			case TDHelpPlayerType.SoundImage:
+				if (Position >= 1000000)
+				{
+					if (!MyPlayerThreadRun)
+					{
+						long num4 = MyPlayerDownload.Size - Position;
+						num4 = (num4 + 1000000) * (IOTime.MilliTicks - MyPlayerInternetTime) / Position;
+						if (MyPlayerDuration / 10000 > num4)
+						{
+							MyPlayerThreadRun = true;
+							StartSoundThread();
+						}
+					}
+					else
+					{
+						MyPlayerDownloadPosition = MyPlayerDuration * Position / MyPlayerDownload.Size;
+						DrawControl();
+					}
+				}
+				break;
+			case TDHelpPlayerType.Video:
+				if (Position >= 2000000)
+				{
+					if (!MyPlayerThreadRun)
+					{
+						long num = MyPlayerDownload.Size - Position;
+						num = (num + 2000000) * (IOTime.MilliTicks - MyPlayerInternetTime) / Position;
+						if (MyPlayerDuration / 10000 > num)
+						{
+							MyPlayerThreadRun = true;
+							StartVideoThread();
+						}
+					}
+					else
+					{
+						MyPlayerDownloadPosition = MyPlayerDuration * Position / MyPlayerDownload.Size;
+						DrawControl();
+					}
+				}
+				break;
+			case TDHelpPlayerType.VideoAudio:
+				if (Position >= 2000000)
+				{
+					if (!MyPlayerThreadRun)
+					{
+						long num2 = MyPlayerDownload.Size - Position;
+						num2 = (num2 + 2000000) * (IOTime.MilliTicks - MyPlayerInternetTime) / Position;
+						if (MyPlayerDuration / 10000 > num2)
+						{
+							MyPlayerThreadRun = true;
+							StartVideoThread();
+						}
+					}
+					else
+					{
+						MyPlayerDownloadPosition = MyPlayerDuration * Position / MyPlayerDownload.Size;
+						DrawControl();
+					}
+				}
+				break;
+			}
+		}
+
+		private void PlayerInternetMessageErrorRelease()
+		{
+			PlayerError();
+		}
+
+		private TDHelpPageItem GetHoverItem()
+		{
+			if (MyPage == null)
+			{
+				return null;
+			}
+			int num = MyMouseLocation.Y;
+			int num2 = MyPagePadding.Top - MyScroll.PosY;
+			int num3 = MyHeight;
+			List<TDHelpPageLine> itemList = MyPage.ItemList;
+			TDHelpPageLine tDHelpPageLine = null;
+			for (int i = 0; i < itemList.Count; i++)
+			{
+				TDHelpPageLine tDHelpPageLine2 = itemList[i];
+				int num4 = (int)(tDHelpPageLine2.Height * MyZoomFactor);
+				if (num >= num2 && num < num2 + num4)
+				{
+					tDHelpPageLine = tDHelpPageLine2;
+					break;
+				}
+				num2 += num4;
+				if (num2 >= num3)
+				{
+					return null;
+				}
+			}
+			if (tDHelpPageLine == null)
+			{
+				return null;
+			}
+			int num5 = MyMouseLocation.X;
+			int num6 = MyPagePadding.Left - MyScroll.PosX;
+			int num7 = MyWidth;
+			List<TDHelpPageItem> itemList2 = tDHelpPageLine.ItemList;
+			for (int j = 0; j < itemList2.Count; j++)
+			{
+				TDHelpPageItem item = itemList2[j];
+				int num8 = (int)(item.Width * MyZoomFactor);
+				if (num5 >= num6 && num5 < num6 + num8)
+				{
+					Rectangle itemRectangle = item.GetItemRectangle(MyZoomFactor, num6, num2, tDHelpPageLine.Height);
+					if (num5 >= itemRectangle.X && num5 < itemRectangle.Right && num >= itemRectangle.Y && num < itemRectangle.Bottom)
+					{
+						MyHoverRect = itemRectangle;
+						return item;
+					}
+					return null;
+				}
+				num6 += num8;
+				if (num6 >= num7)
+				{
+					return null;
+				}
+			}
+			return null;
+		}
+
+		private int GetHoverIndex(TDHelpPageItem Item)
+		{
+			if (MyPlayerItem != null)
+			{
+				int hoverPlayerField = GetHoverPlayerField();
+				if (hoverPlayerField != 2)
+				{
+					return hoverPlayerField;
+				}
+			}
+			if (Item == null)
+			{
+				return 0;
+			}
+			TDHelpPageType type = Item.Item.Type;
+			switch (type)
+			{
+			case TDHelpPageType.Empty:
+				if (Item.UseAction)
+				{
+					return 1;
+				}
+				break;
+			case TDHelpPageType.Image:
+				if (Item.UseAction)
+				{
+					return 1;
+				}
+				break;
+			case TDHelpPageType.Player:
+				if (MyPlayerPageItem == Item)
+				{
+					return 2;
+				}
+				return 1;
+			case TDHelpPageType.Text:
+				if (Item.UseAction)
+				{
+					return 1;
+				}
+				break;
+			}
+			return 0;
+		}
+
+		private int GetHoverPlayerField()
+		{
+			int num = MyMouseLocation.X;
+			int num2 = MyMouseLocation.Y;
+			for (int i = 5; i < MyPlayerFieldArray.Length; i++)
+			{
+				TDField tDField = MyPlayerFieldArray[i];
+				if (tDField.Visible && num >= tDField.PosX && num < tDField.Right && num2 >= tDField.PosY && num2 < tDField.Bottom)
+				{
+					return tDField.ID;
+				}
+			}
+			return 2;
+		}
+
+		private void MouseMove(bool Activated)
+		{
+			TDHelpPageItem hoverItem = GetHoverItem();
+			int hoverIndex = GetHoverIndex(hoverItem);
+			if (MyHoverPageItem == hoverItem && MyHoverPageIndex == hoverIndex)
+			{
+				if (Activated)
+				{
+					TDTipWindow.HideTip();
+					MyDevice.Cursor = Cursors.Default;
+				}
+				return;
+			}
+			MyHoverPageItem = hoverItem;
+			MyHoverPageIndex = hoverIndex;
+			if (hoverItem != null)
+			{
+				MyHoverVarious = hoverItem.Various;
+			}
+			int num = hoverIndex;
+			int num2 = num;
+			switch (num2)
+			{
+			case 0:
+				ShowCursor(Cursors.Default);
+				break;
+			case 1:
+				ShowCursor(Cursors.Hand);
+				if (MyHoverVarious != null && MyHoverVarious.UseTipText)
+				{
+					ShowTip(MyHoverVarious.TipText, 1000);
+				}
+				break;
+			case 2:
+				ShowCursor(Cursors.Default);
+				break;
+			case 5:
+				ShowCursorTipPlayerField(Cursors.Hand, 5, MyLanguage[1]);
+				break;
+			case 6:
+				ShowCursorTipPlayerField(Cursors.Hand, 6, MyLanguage[2]);
+				break;
+			case 7:
+				ShowCursorTipPlayerField(Cursors.Hand, 7, MyLanguage[3]);
+				break;
+			case 8:
+				ShowCursorTipPlayerField(Cursors.Hand, 8, MyLanguage[4]);
+				break;
+			case 9:
+				ShowCursor(Cursors.VSplit);
+				break;
+			case 10:
+				ShowCursorTipPlayerField(Cursors.Hand, 10, MyLanguage[5]);
+				break;
+			}
+			UpdatePaint();
+		}
+
+		private void MouseLeave()
+		{
+			if (MyHoverPageItem != null || MyPlayerItem != null)
+			{
+				TDTipWindow.HideTip();
+				MyHoverPageItem = null;
+				MyHoverVarious = null;
+				MyHoverPageIndex = 0;
+				UpdatePaint();
+			}
+		}
+
+		private void MouseMoveDown()
+		{
+			if (MyHoverPageIndex == 9)
+			{
+				PlayerPosition();
+				UpdatePaint();
+			}
+		}
+
+		private void MouseDown()
+		{
+			TDTipWindow.HideTip();
+			switch (MyHoverPageIndex)
+			{
+			case 0:
+				return;
+			case 9:
+				if (MyPlayerState == TDPlayerState.Pause)
+				{
+					PlayerPosition();
+				}
+				else
+				{
+					PlayerPositionPause();
+				}
+				break;
+			case 10:
+				return;
+			}
+			UpdatePaint();
+		}
+
+		private void MouseUpVarious()
+		{
+			if (MyHoverVarious != null)
+			{
+				TDHelpPageItem tDHelpPageItem = MyHoverPageItem;
+				TDHelpPageVarious tDHelpPageVarious = MyHoverVarious;
+				if (MyHoverVarious.UseLinkPath)
+				{
+					string text = MyHoverVarious.LinkPath;
+					string directoryName = IOFile.GetDirectoryName(MyFilePath);
+					text = text.Replace("...", directoryName);
+					if (LinkEvent != null && !LinkEvent(text))
+					{
+						return;
+					}
+					try
+					{
+						System.Diagnostics.Process.Start(text);
+					}
+					catch (Exception)
+					{
+					}
+					MyHoverPageItem = tDHelpPageItem;
+					MyHoverVarious = tDHelpPageVarious;
+				}
+				if (MyHoverPageItem.Item.Type == TDHelpPageType.Player)
+				{
+					PlayerBegin();
+					return;
+				}
+				if (MyHoverPageItem.Item.UseFullscreen)
+				{
+					FullScreenBegin(MyHoverPageItem);
+					return;
+				}
+				if (MyHoverVarious.ShowField && ShowFieldEvent != null)
+				{
+					ShowFieldEvent(MyHoverVarious.ShowFieldHorizontal, MyHoverVarious.ShowFieldVertical, MyHoverVarious.FieldID);
+				}
+				else if (MyHoverVarious.UseTipText)
+				{
+					ShowTip(MyHoverVarious.TipText, 0);
+				}
+			}
+			else
+			{
+				if (MyHoverPageItem.Item.Type == TDHelpPageType.Player)
+				{
+					PlayerBegin();
+					return;
+				}
+				if (MyHoverPageItem.Item.UseFullscreen)
+				{
+					FullScreenBegin(MyHoverPageItem);
+				}
+			}
+		}
+
+		private void MouseUp()
+		{
+			switch (MyHoverPageIndex)
+			{
+			case 0:
+				return;
+			case 1:
+				MouseUpVarious();
+				break;
+			case 2:
+				return;
+			case 5:
+				if (GetPlayerSymbol(5) == 8)
+				{
+					PlayerPlay();
+				}
+				else
+				{
+					PlayerPause();
+				}
+				break;
+			case 6:
+				PlayerStop();
+				break;
+			case 7:
+				MyPlayerFieldArray[7].Symbol = 13;
+				FullScreenBegin(MyPlayerPageItem);
+				break;
+			case 9:
+				if (MyPlayerState == TDPlayerState.Play)
+				{
+					PlayerPositionPlay();
+				}
+				break;
+			case 8:
+				if (GetPlayerSymbol(8) == 11)
+				{
+					PlayerSound();
+				}
+				else
+				{
+					PlayerSoundless();
+				}
+				break;
+			case 10:
+				PlayerVolume();
+				break;
+			}
+			UpdatePaint();
+		}
+
+		private TDDrawControlLanguageItem GetHoverLanguage()
+		{
+			if (MyLanguageList.Count == 0)
+			{
+				return null;
+			}
+			int num = MyMouseLocation.Y;
+			if (num < MyLanguageListPadding.Top)
+			{
+				return null;
+			}
+			int num2 = MyMouseLocation.X;
+			int posX = MyScroll.PosX;
+			if (num2 < MyLanguageListPadding.Left - posX)
+			{
+				return null;
+			}
+			int num3 = MyWidth - MyLanguageListPadding.Horizontal;
+			if (num3 < MyLanguageListWidth)
+			{
+				num3 = MyLanguageListWidth;
+			}
+			if (num2 > num3 - posX)
+			{
+				return null;
+			}
+			int posY = MyScroll.PosY;
+			int num4 = (num - MyLanguageListPadding.Top + posY) / MyLanguageRowHeight;
+			if (num4 >= MyLanguageList.Count)
+			{
+				return null;
+			}
+			return MyLanguageList[num4];
+		}
+
+		private void MouseMoveLanguage(bool Activated)
+		{
+			TDDrawControlLanguageItem hoverLanguage = GetHoverLanguage();
+			if (MyLanguageHoverItem == hoverLanguage)
+			{
+				if (Activated)
+				{
+					TDTipWindow.HideTip();
+					MyDevice.Cursor = Cursors.Default;
+				}
+			}
+			else
+			{
+				MyLanguageHoverItem = hoverLanguage;
+				if (hoverLanguage == null)
+				{
+					ShowCursor(Cursors.Default);
+				}
+				else
+				{
+					ShowCursor(Cursors.Hand);
+				}
+				UpdatePaint();
+			}
+		}
+
+		private void MouseLeaveLanguage()
+		{
+			if (MyLanguageHoverItem != null)
+			{
+				TDTipWindow.HideTip();
+				MyLanguageHoverItem = null;
+				UpdatePaint();
+			}
+		}
+
+		private void MouseDownLanguage()
+		{
+			TDTipWindow.HideTip();
+			if (MyLanguageHoverItem != null && MyLanguageSelectItem != MyLanguageHoverItem)
+			{
+				MyLanguageSelectItem = MyLanguageHoverItem;
+				UpdatePaint();
+			}
+		}
+
+		private void MouseUpLanguage()
+		{
+			if (MyLanguageHoverItem != null && !(MyMainItem.LanguageLetter == MyLanguageHoverItem.Letter))
+			{
+				if (MyMainItem.LanguageLetter != null)
+				{
+					MyMainItem.MakeLanguage(MyMainItem.LanguageLetter);
+				}
+				MyMainItem.UpdateLanguage(MyLanguageSelectItem.Letter);
+				if (LanguageChooseEvent != null)
+				{
+					LanguageChooseEvent(MyLanguageSelectItem);
+				}
+				MyLanguageHoverItem = null;
+				MyUseLanguage = false;
+				if (MyPage == null)
+				{
+					UpdateList();
+				}
+				else
+				{
+					OpenPage(MyPage);
+					UpdatePaint();
+				}
+			}
+		}
+
+		private int GetHoverFullScreenIndex()
+		{
+			switch (MyFullScreenPageItem.Type)
+			{
+			case TDHelpPageType.Image:
+			{
+				int num = MyMouseLocation.X;
+				int num2 = MyMouseLocation.Y;
+				TDField tDField = MyPlayerFieldArray[4];
+				if (tDField.Visible && num >= tDField.PosX && num < tDField.Right && num2 >= tDField.PosY && num2 < tDField.Bottom)
+				{
+					return tDField.ID;
+				}
+				return 3;
+			}
+			case TDHelpPageType.Player:
+				return GetHoverPlayerField();
+			default:
+				return 0;
+			}
+		}
+
+		private void MouseMoveFullScreen(bool Activated)
+		{
+			int hoverFullScreenIndex = GetHoverFullScreenIndex();
+			if (MyFullScreenIndex == hoverFullScreenIndex)
+			{
+				if (Activated)
+				{
+					TDTipWindow.HideTip();
+					MyDevice.Cursor = Cursors.Default;
+				}
+				return;
+			}
+			MyFullScreenIndex = hoverFullScreenIndex;
+			int num = hoverFullScreenIndex;
+			switch (num)
+			{
+			case 0:
+				ShowCursor(Cursors.Default);
+				break;
+			case 4:
+				ShowCursorTipPlayerField(Cursors.Hand, 4, MyLanguage[6]);
+				break;
+			case 2:
+				ShowCursor(Cursors.Default);
+				break;
+			case 5:
+				ShowCursorTipPlayerField(Cursors.Hand, 5, MyLanguage[7]);
+				break;
+			case 6:
+				ShowCursorTipPlayerField(Cursors.Hand, 6, MyLanguage[8]);
+				break;
+			case 7:
+				ShowCursorTipPlayerField(Cursors.Hand, 7, MyLanguage[9]);
+				break;
+			case 8:
+				ShowCursorTipPlayerField(Cursors.Hand, 8, MyLanguage[10]);
+				break;
+			case 9:
+				ShowCursor(Cursors.VSplit);
+				break;
+			case 10:
+				ShowCursorTipPlayerField(Cursors.Hand, 10, MyLanguage[11]);
+				break;
+			case 3:
+				ShowCursor(TDSymbolCursors.Zoom);
+				break;
+			}
+			UpdatePaint();
+		}
+
+		private void MouseLeaveFullScreen()
+		{
+			MyFullScreenIndex = 0;
+			TDTipWindow.HideTip();
+			UpdatePaint();
+		}
+
+		private void MouseMoveDownFullScreen()
+		{
+			if (MyFullScreenIndex == 9)
+			{
+				PlayerPosition();
+				UpdatePaint();
+			}
+		}
+
+		private void MouseDownFullScreen()
+		{
+			TDTipWindow.HideTip();
+			switch (MyFullScreenIndex)
+			{
+			case 0:
+			case 2:
+			case 3:
+			case 10:
+				return;
+			case 9:
+				if (MyPlayerState == TDPlayerState.Pause)
+				{
+					PlayerPosition();
+				}
+				else
+				{
+					PlayerPositionPause();
+				}
+				break;
+			}
+			UpdatePaint();
+		}
+
+		private void MouseUpFullScreenZoom()
+		{
+			MyFullScreenZoom = !MyFullScreenZoom;
+			if (MyFullScreenZoom)
+			{
+				MyScroll.MaxX = MyFullScreenImage.Width + MyFullScreenPadding.Horizontal;
+				MyScroll.MaxY = MyFullScreenImage.Height + MyFullScreenPadding.Vertical;
+			}
+			else
+			{
+				MyScroll.MaxX = 0;
+				MyScroll.MaxY = 0;
+			}
+			OnResize();
+		}
+
+		private void MouseUpFullScreen()
+		{
+			switch (MyFullScreenIndex)
+			{
+			case 0:
+				return;
+			case 4:
+				FullScreenEnd();
+				break;
+			case 2:
+				return;
+			case 5:
+				if (GetPlayerSymbol(5) == 8)
+				{
+					PlayerPlay();
+				}
+				else
+				{
+					PlayerPause();
+				}
+				break;
+			case 6:
+				FullScreenEnd();
+				PlayerStop();
+				break;
+			case 7:
+				FullScreenEnd();
+				break;
+			case 9:
+				if (MyPlayerState == TDPlayerState.Play)
+				{
+					PlayerPositionPlay();
+				}
+				break;
+			case 8:
+				if (GetPlayerSymbol(8) == 11)
+				{
+					PlayerSound();
+				}
+				else
+				{
+					PlayerSoundless();
+				}
+				break;
+			case 10:
+				PlayerVolume();
+				break;
+			case 3:
+				MouseUpFullScreenZoom();
+				break;
+			}
+			UpdatePaint();
+		}
+
+		private void DrawPageItemImage(TDHelpPageItem PageItem, TDHelpImage Item, int PosX, int PosY, int Width, int Height)
+		{
+			TDDrawImage image = Item.Image;
+			if (image == null)
+			{
+				if (Item.ImageMemory.Error)
+				{
+					PosX += (Width - MyPlayerErrorImage.Width) / 2;
+					PosY += (Height - MyPlayerErrorImage.Height) / 2;
+					DrawImageShadowAlphaColorAlpha(MyPlayerErrorImage, PosX + MyPlayerErrorImageShadow.X, PosY + MyPlayerErrorImageShadow.Y, 1082163328u);
+					DrawImageAlpha(MyPlayerErrorImage, PosX, PosY);
+				}
+				else
+				{
+					PosX += (Width - MyWaitImageSize.Width) / 2;
+					PosY += (Height - MyWaitImageSize.Height) / 2;
+					DrawImageShadowAlphaColorAlpha(PosX + MyWaitImageShadow.X, PosY + MyWaitImageShadow.Y, MyWaitImageSize.Width, MyWaitImageSize.Height, MyWaitImage, Item.WaitIndex * MyWaitImageSize.Width, 0, 1082163328u);
+					DrawImageAlpha(PosX, PosY, MyWaitImageSize.Width, MyWaitImageSize.Height, MyWaitImage, Item.WaitIndex * MyWaitImageSize.Width, 0);
+				}
+				return;
+			}
+			int num = (int)(PageItem.ShadowLocation.X * MyZoomFactor);
+			int num2 = (int)(PageItem.ShadowLocation.Y * MyZoomFactor);
+			bool flag = PageItem.UseShadow && !PageItem.UseBackground;
+			if (flag && MyHoverPageItem == PageItem && MyPlayerPageItem != PageItem && !MyMouseDown && PageItem.Various != null && PageItem.Various.UseHover)
+			{
+				int num3 = (int)(PageItem.Various.HoverX * MyZoomFactor);
+				int num4 = (int)(PageItem.Various.HoverY * MyZoomFactor);
+				num += num3 * 2;
+				num2 += num4 * 2;
+			}
+			if (image.Width != Width || image.Height != Height)
+			{
+				switch (Item.ImageMode)
+				{
+				case TDDrawMode.Speed:
+					if (flag)
+					{
+						FillRectangle(PosX + num, PosY + num2, Width, Height, PageItem.ShadowColor);
+					}
+					DrawImageFast(image, PosX, PosY, Width, Height);
+					break;
+				case TDDrawMode.Quality:
+					if (flag)
+					{
+						DrawImageFastShadowTransparent(image, PosX + num, PosY + num2, Width, Height, PageItem.ShadowColor);
+					}
+					DrawImageFastTransparent(image, PosX, PosY, Width, Height);
+					break;
+				case TDDrawMode.QualityAlpha:
+					if (flag)
+					{
+						DrawImageFastShadowAlpha(image, PosX + num, PosY + num2, Width, Height, PageItem.ShadowColor);
+					}
+					DrawImageFastAlpha(image, PosX, PosY, Width, Height);
+					break;
+				}
+				PosX += (Width - MyWaitImageSize.Width) / 2;
+				PosY += (Height - MyWaitImageSize.Height) / 2;
+				DrawImageShadowAlphaColorAlpha(PosX + MyWaitImageShadow.X, PosY + MyWaitImageShadow.Y, MyWaitImageSize.Width, MyWaitImageSize.Height, MyWaitImage, Item.WaitIndex * MyWaitImageSize.Width, 0, 1082163328u);
+				DrawImageAlpha(PosX, PosY, MyWaitImageSize.Width, MyWaitImageSize.Height, MyWaitImage, Item.WaitIndex * MyWaitImageSize.Width, 0);
+				return;
+			}
+			switch (Item.ImageMode)
+			{
+			case TDDrawMode.Speed:
+				if (flag)
+				{
+					FillRectangle(PosX + num, PosY + num2, image.Width, image.Height, PageItem.ShadowColor);
+				}
+				DrawImage(image, PosX, PosY);
+				break;
+			case TDDrawMode.Quality:
+				if (flag)
+				{
+					DrawImageShadowTransparent(image, PosX + num, PosY + num2, PageItem.ShadowColor);
+				}
+				DrawImageTransparent(image, PosX, PosY);
+				break;
+			case TDDrawMode.QualityAlpha:
+				if (flag)
+				{
+					DrawImageShadowAlpha(image, PosX + num, PosY + num2, PageItem.ShadowColor);
+				}
+				DrawImageAlpha(image, PosX, PosY);
+				break;
+			}
+		}
+
+		private void DrawPageItemPlayer(TDHelpPageItem PageItem, TDHelpPlayer Item, int PosX, int PosY, int Width, int Height)
+		{
+			TDHelpPlayerItem item = Item.Item;
+			if (MyPlayerItem == item)
+			{
+				DrawPlayerImage(PageItem.UseShadow && !PageItem.UseBackground, (int)(PageItem.ShadowLocation.X * MyZoomFactor), (int)(PageItem.ShadowLocation.Y * MyZoomFactor));
+			}
+			else
+			{
+				if (Item.Image != null)
+				{
+					DrawPageItemImage(PageItem, Item.Image, PosX, PosY, Width, Height);
+				}
+				else
+				{
+					if (PageItem.UseShadow && !PageItem.UseBackground)
+					{
+						int num = (int)(PageItem.ShadowLocation.X * MyZoomFactor);
+						int num2 = (int)(PageItem.ShadowLocation.Y * MyZoomFactor);
+						if (MyHoverPageItem == PageItem && MyPlayerPageItem != PageItem && !MyMouseDown && PageItem.Various != null && PageItem.Various.UseHover)
+						{
+							int num3 = (int)(PageItem.Various.HoverX * MyZoomFactor);
+							int num4 = (int)(PageItem.Various.HoverY * MyZoomFactor);
+							num += num3 * 2;
+							num2 += num4 * 2;
+						}
+						FillRectangle(PosX + num, PosY + num2, Width, Height, PageItem.ShadowColor);
+					}
+					FillRectangle(PosX, PosY, Width, Height, item.Color);
+				}
+				if (item.Error)
+				{
+					PosX += (Width - MyPlayerErrorImage.Width) / 2;
+					PosY += (Height - MyPlayerErrorImage.Height) / 2;
+					DrawImageShadowAlphaColorAlpha(MyPlayerErrorImage, PosX + MyPlayerErrorImageShadow.X, PosY + MyPlayerErrorImageShadow.Y, 1082163328u);
+					DrawImageAlpha(MyPlayerErrorImage, PosX, PosY);
+				}
+			}
+		}
+
+		private void DrawPageItemText(TDHelpPageItem PageItem, int Left, int Top, int PosX, int PosY, int Width, int Height)
+		{
+			TDHelpText tDHelpText = (TDHelpText)PageItem.Item;
+			if (PageItem.UseShadow && !PageItem.UseBackground)
+			{
+				int num = (int)(PageItem.ShadowLocation.X * MyZoomFactor);
+				int num2 = (int)(PageItem.ShadowLocation.Y * MyZoomFactor);
+				if (MyHoverPageItem == PageItem && MyPlayerPageItem != PageItem && !MyMouseDown && PageItem.Various != null && PageItem.Various.UseHover)
+				{
+					int num3 = (int)(PageItem.Various.HoverX * MyZoomFactor);
+					int num4 = (int)(PageItem.Various.HoverY * MyZoomFactor);
+					num += num3 * 2;
+					num2 += num4 * 2;
+				}
+				DrawImageLetterShadow(tDHelpText.DrawImageLetter, PosX + Left + num, PosY + Top + num2, PosX, PosY, Width, Height, PageItem.ShadowColor);
+			}
+			DrawImageLetter(tDHelpText.DrawImageLetter, PosX + Left, PosY + Top, PosX, PosY, Width, Height);
+		}
+
+		private void DrawPageImage(TDHelpPageItem Item, int PosX, int PosY, int Width, int Height)
+		{
+			TDDrawImage displayImage = Item.ImageMemory.DisplayImage;
+			if (displayImage != null)
+			{
+				int num = (int)(Item.ImageShadowLocation.X * MyZoomFactor);
+				int num2 = (int)(Item.ImageShadowLocation.Y * MyZoomFactor);
+				int num3 = (int)(Item.ImagePosX * MyZoomFactor);
+				int num4 = (int)(Item.ImagePosY * MyZoomFactor);
+				int displayItemWidth = Item.ImageMemory.DisplayItemWidth;
+				PosX += num3;
+				PosY += num4;
+				if (Width > num3 + displayItemWidth)
+				{
+					Width = displayItemWidth;
+				}
+				else
+				{
+					Width -= num3;
+				}
+				if (Height > num4 + displayImage.Height)
+				{
+					Height = displayImage.Height;
+				}
+				else
+				{
+					Height -= num4;
+				}
+				switch (Item.ImageMemory.DisplayImageMode)
+				{
+				case TDDrawMode.Speed:
+					if (Item.UseImageShadow)
+					{
+						if (Item.ImageShadowColor >= 4278190080u)
+						{
+							FillRectangle(PosX + num, PosY + num2, Width, Height, Item.ImageShadowColor);
+						}
+						else
+						{
+							FillRectangleAlpha(PosX + num, PosY + num2, Width, Height, Item.ImageShadowColor);
+						}
+					}
+					DrawImage(PosX, PosY, Width, Height, displayImage, Item.ImageIndex * displayItemWidth, 0);
+					break;
+				case TDDrawMode.Quality:
+					if (Item.UseImageShadow)
+					{
+						if (Item.ImageShadowColor >= 4278190080u)
+						{
+							DrawImageShadowTransparent(PosX + num, PosY + num2, Width, Height, displayImage, Item.ImageIndex * displayItemWidth, 0, Item.ImageShadowColor);
+						}
+						else
+						{
+							DrawImageShadowTransparentColorAlpha(PosX + num, PosY + num2, Width, Height, displayImage, Item.ImageIndex * displayItemWidth, 0, Item.ImageShadowColor);
+						}
+					}
+					DrawImageTransparent(PosX, PosY, Width, Height, displayImage, Item.ImageIndex * displayItemWidth, 0);
+					break;
+				case TDDrawMode.QualityAlpha:
+					if (Item.UseImageShadow)
+					{
+						if (Item.ImageShadowColor >= 4278190080u)
+						{
+							DrawImageShadowAlpha(PosX + num, PosY + num2, Width, Height, displayImage, Item.ImageIndex * displayItemWidth, 0, Item.ImageShadowColor);
+						}
+						else
+						{
+							DrawImageShadowAlphaColorAlpha(PosX + num, PosY + num2, Width, Height, displayImage, Item.ImageIndex * displayItemWidth, 0, Item.ImageShadowColor);
+						}
+					}
+					DrawImageAlpha(PosX, PosY, Width, Height, displayImage, Item.ImageIndex * displayItemWidth, 0);
+					break;
+				}
+			}
+		}
+
+		private void DrawPageItem(TDHelpPageItem Item, int PosX, int PosY, int Width, int Height)
+		{
+			int num = (int)(Item.BorderPadding.Left * MyZoomFactor);
+			int num2 = (int)(Item.BorderPadding.Right * MyZoomFactor);
+			int num3 = (int)(Item.BorderPadding.Top * MyZoomFactor);
+			int num4 = (int)(Item.BorderPadding.Bottom * MyZoomFactor);
+			int num5 = (int)(Item.ItemLeft * MyZoomFactor);
+			int num6 = (int)(Item.ItemRight * MyZoomFactor);
+			int num7 = (int)(Item.ItemTop * MyZoomFactor);
+			int num8 = (int)(Item.ItemBottom * MyZoomFactor);
+			int num9 = PosX + num;
+			int num10 = PosY + num3;
+			int width = (int)(Item.Item.ItemWidth * MyZoomFactor);
+			int height = (int)(Item.Item.ItemHeight * MyZoomFactor);
+			if (width < 1)
+			{
+				width = 1;
+			}
+			if (height < 1)
+			{
+				height = 1;
+			}
+			int num11 = width + num5 + num6;
+			int num12 = height + num7 + num8;
+			switch (Item.AlignmentHorizontal)
+			{
+			case 1:
+				num9 = PosX + num + (Width - num - num2 - num11) / 2;
+				break;
+			case 2:
+				num9 = PosX + Width - num2 - num11;
+				break;
+			}
+			switch (Item.AlignmentVertical)
+			{
+			case 16:
+				num10 = PosY + num3 + (Height - num3 - num4 - num12) / 2;
+				break;
+			case 32:
+				num10 = PosY + Height - num4 - num12;
+				break;
+			}
+			int num13 = (int)(Item.ShadowLocation.X * MyZoomFactor);
+			int num14 = (int)(Item.ShadowLocation.Y * MyZoomFactor);
+			int num15 = (int)(Item.RoundSize.Width * MyZoomFactor);
+			int num16 = (int)(Item.RoundSize.Height * MyZoomFactor);
+			if (num15 < 1)
+			{
+				num15 = 1;
+			}
+			if (num16 < 1)
+			{
+				num16 = 1;
+			}
+			if (MyHoverPageItem == Item && MyPlayerPageItem != Item && !MyMouseDown && Item.Various != null && Item.Various.UseHover)
+			{
+				int hoverX = (int)(Item.Various.HoverX * MyZoomFactor);
+				int hoverY = (int)(Item.Various.HoverY * MyZoomFactor);
+				num13 += hoverX * 2;
+				num14 += hoverY * 2;
+				num9 -= hoverX;
+				num10 -= hoverY;
+			}
+			if (Item.UseShadow)
+			{
+				if (Item.UseBackground)
+				{
+					if (Item.UseRound)
+					{
+						FillRectangleRound(num9 + num13, num10 + num14, num11, num12, num15, num16, Item.ShadowColor);
+					}
+					else
+					{
+						FillRectangle(num9 + num13, num10 + num14, num11, num12, Item.ShadowColor);
+					}
+				}
+				else if (Item.UseBorder)
+				{
+					if (Item.UseRound)
+					{
+						if (MyBorderSize == 1)
+						{
+							DrawRectangleRound(num9 + num13, num10 + num14, num11, num12, num15, num16, Item.ShadowColor);
+						}
+						else
+						{
+							DrawRectangleRoundSize(num9 + num13, num10 + num14, num11, num12, num15, num16, MyBorderSize, Item.ShadowColor);
+						}
+					}
+					else if (MyBorderSize == 1)
+					{
+						DrawRectangle(num9 + num13, num10 + num14, num11, num12, Item.ShadowColor);
+					}
+					else
+					{
+						DrawBorderLine(num9 + num13, num10 + num14, num11, num12, MyBorderSize, MyBorderSize, MyBorderSize, MyBorderSize, Item.ShadowColor);
+					}
+				}
+			}
+			if (Item.UseRound)
+			{
+				if (Item.UseBackground)
+				{
+					FillRectangleRound(num9, num10, num11, num12, num15, num16, Item.BackColor);
+				}
+				if (Item.UseBorder)
+				{
+					if (MyBorderSize == 1)
+					{
+						DrawRectangleRound(num9, num10, num11, num12, num15, num16, Item.BorderColor);
+					}
+					else
+					{
+						DrawRectangleRoundSize(num9, num10, num11, num12, num15, num16, MyBorderSize, Item.BorderColor);
+					}
+				}
+			}
+			else
+			{
+				if (Item.UseBackground)
+				{
+					FillRectangle(num9, num10, num11, num12, Item.BackColor);
+				}
+				if (Item.UseBorder)
+				{
+					if (MyBorderSize == 1)
+					{
+						DrawRectangle(num9, num10, num11, num12, Item.BorderColor);
+					}
+					else
+					{
+						DrawBorderLine(num9, num10, num11, num12, MyBorderSize, MyBorderSize, MyBorderSize, MyBorderSize, Item.BorderColor);
+					}
+				}
+			}
+			if (Item.UseImage && !Item.UseImageForeground)
+			{
+				DrawPageImage(Item, num9, num10, num11, num12);
+			}
+			switch (Item.Item.Type)
+			{
+			case TDHelpPageType.Image:
+				DrawPageItemImage(Item, (TDHelpImage)Item.Item, num9 + num5, num10 + num7, width, height);
+				break;
+			case TDHelpPageType.Player:
+				DrawPageItemPlayer(Item, (TDHelpPlayer)Item.Item, num9 + num5, num10 + num7, width, height);
+				break;
+			case TDHelpPageType.Text:
+				DrawPageItemText(Item, num5, num7, num9, num10, num11, num12);
+				break;
+			}
+			if (Item.UseImage && Item.UseImageForeground)
+			{
+				DrawPageImage(Item, num9, num10, num11, num12);
+			}
+			if (Item.UseAction)
+			{
+				DrawImageAlpha(num9 - MyActionSymbolLocation.X, num10 - MyActionSymbolLocation.Y, MyImageItemSize.Width, MyImageItemSize.Height, MyImageStrip, MyImageItemSize.Width * 2, 0);
+			}
+		}
+
+		private void DrawPageLine(TDHelpPageLine Item, int PosX, int PosY, int Width, int Height)
+		{
+			List<TDHelpPageItem> itemList = Item.ItemList;
+			for (int i = 0; i < itemList.Count; i++)
+			{
+				TDHelpPageItem tDHelpPageItem = itemList[i];
+				int num = (int)(tDHelpPageItem.Width * MyZoomFactor);
+				if (PosX + num > 0)
+				{
+					DrawPageItem(tDHelpPageItem, PosX, PosY, num, Height);
+				}
+				PosX += num;
+				if (PosX >= Width)
+				{
+					break;
+				}
+			}
+		}
+
+		private void DrawVariousSymbol(int PosX, int PosY, int Symbol)
+		{
+			DrawImageAlpha(PosX, PosY, MyImageItemSize.Width, MyImageItemSize.Height, MyImageStrip, MyImageItemSize.Width * Symbol, 0);
+		}
+
+		private void DrawVariousStrip()
+		{
+			int num = 0;
+			if (MyHoverVarious != null)
+			{
+				if (MyHoverVarious.UseTipText)
+				{
+					num++;
+				}
+				if (MyHoverVarious.UseLinkPath)
+				{
+					num++;
+				}
+				if (MyHoverVarious.ShowField)
+				{
+					num++;
+				}
+			}
+			if (MyHoverPageItem.UseFullscreen)
+			{
+				num++;
+			}
+			if (MyHoverPageItem.Item.Type == TDHelpPageType.Player)
+			{
+				num++;
+			}
+			if (num != 0)
+			{
+				int num2 = MyImageItemSize.Width;
+				int num3 = num * num2 + MyButtonBorderDistance * 2;
+				int num4 = MyButtonSize.Height;
+				int num5 = MyWidth - MyButtonBorderDistance - num3;
+				int num6 = MyButtonBorderDistance;
+				if (num5 < MyPlayerStripEndX)
+				{
+					num5 = MyPlayerStripEndX;
+				}
+				FillRectangleRoundAlpha(num5 + MyButtonShadowLocation.X, num6 + MyButtonShadowLocation.Y, num3, num4, MyButtonRundLocation.X, MyButtonRundLocation.Y, 545292416u);
+				FillRectangleRoundXColorArray(num5, num6, num3, num4, MyButtonRundLocation.X, MyButtonRundLocation.Y, MyButtonDrawColor.ColorArray);
+				DrawRectangleRoundSize(num5, num6, num3, num4, MyButtonRundLocation.X, MyButtonRundLocation.Y, MyBorderSize, MyButtonDrawColor.End);
+				num5 += MyButtonBorderDistance;
+				num6 += (num4 - MyImageItemSize.Height) / 2;
+				if (MyHoverVarious != null)
+				{
+					if (MyHoverVarious.UseTipText)
+					{
+						DrawVariousSymbol(num5, num6, 3);
+						num5 += num2;
+					}
+					if (MyHoverVarious.UseLinkPath)
+					{
+						DrawVariousSymbol(num5, num6, 4);
+						num5 += num2;
+					}
+					if (MyHoverVarious.ShowField)
+					{
+						DrawVariousSymbol(num5, num6, 7);
+						num5 += num2;
+					}
+				}
+				if (MyHoverPageItem.UseFullscreen)
+				{
+					DrawVariousSymbol(num5, num6, 6);
+					num5 += num2;
+				}
+				if (MyHoverPageItem.Item.Type == TDHelpPageType.Player)
+				{
+					DrawVariousSymbol(num5, num6, 5);
+					num5 += num2;
+				}
+			}
+		}
+
+		private void DrawPage()
+		{
+			if (MyPage != null)
+			{
+				int width = MyWidth;
+				int height = MyHeight;
+				int num = MyPagePadding.Left - MyScroll.PosX;
+				int num2 = MyPagePadding.Top - MyScroll.PosY;
+				List<TDHelpPageLine> itemList = MyPage.ItemList;
+				for (int i = 0; i < itemList.Count; i++)
+				{
+					TDHelpPageLine tDHelpPageLine = itemList[i];
+					int num3 = (int)(tDHelpPageLine.Height * MyZoomFactor);
+					if (num2 + num3 > 0)
+					{
+						DrawPageLine(tDHelpPageLine, num, num2, width, num3);
+					}
+					num2 += num3;
+					if (num2 >= height)
+					{
+						break;
+					}
+				}
+				if (MyHoverPageItem != null)
+				{
+					DrawVariousStrip();
+				}
+				if (MyPlayerItem != null)
+				{
+					DrawPlayerStrip();
+				}
+			}
+		}
+
+		private void DrawLanguageRow(TDDrawControlLanguageItem Item, int PosX, int PosY, int Width)
+		{
+			DrawTextLine(MyFont, Item.Name, PosX + MyLanguageTextPadding.Left, PosY + MyLanguageTextPadding.Top, MyLanguageTextColor);
+			if (MyLanguageDefaultItem == Item)
+			{
+				DrawImageAlpha(PosX + Item.NameWidth, PosY + MyLanguageSymbolLocation.Y, MyImageItemSize.Width, MyImageItemSize.Height, MyImageStrip, MyImageItemSize.Width * 15, 0);
+			}
+			if (MyLanguageHoverItem == Item)
+			{
+				DrawImageAlpha(PosX + MyLanguageSymbolLocation.X, PosY + MyLanguageSymbolLocation.Y, MyImageItemSize.Width, MyImageItemSize.Height, MyImageStrip, MyImageItemSize.Width, 0);
+				DrawRectangle(PosX, PosY, Width, MyLanguageRowHeight + 1, MyLanguageHoverBorderColor);
+				return;
+			}
+			if (MyLanguageSelectItem == Item)
+			{
+				DrawImageAlpha(PosX + MyLanguageSymbolLocation.X, PosY + MyLanguageSymbolLocation.Y, MyImageItemSize.Width, MyImageItemSize.Height, MyImageStrip, MyImageItemSize.Width, 0);
+			}
+			DrawLineX(PosX, PosY + MyLanguageRowHeight, Width, MyLanguageBorderColor);
+		}
+
+		private void DrawLanguageColumn(int PosX, int PosY, int Width)
+		{
+			DrawLineXColorArray(PosX, PosY + 1, Width, MyLanguageDrawColor.ColorArray);
+			DrawTextLine(MyFont, MyLanguageColumnText, PosX + MyLanguageColumnPadding.Left, PosY + MyLanguageColumnPadding.Top, MyLanguageTextColor);
+			DrawRectangle(PosX, PosY, Width, MyLanguageColumnHeight, MyLanguageDrawColor.End);
+		}
+
+		private void DrawLanguage()
+		{
+			int posX = MyScroll.PosX;
+			int posY = MyScroll.PosY;
+			int width = MyWidth;
+			int height = MyHeight;
+			int num = MyLanguageListPadding.Left - posX;
+			int num2 = MyLanguageListPadding.Top - posY;
+			int num3 = MyLanguageList.Count * MyLanguageRowHeight;
+			int num4 = width - MyLanguageListPadding.Horizontal;
+			if (num4 < MyLanguageListWidth)
+			{
+				num4 = MyLanguageListWidth;
+			}
+			FillRectangle(num, num2, num4, num3, MyLanguageBackColor);
+			int num5 = num2;
+			if (num5 < MyLanguageListPadding.Top - num3)
+			{
+				num5 = MyLanguageListPadding.Top - num3;
+			}
+			FillRectangle(num + num4, num5 + MyLanguageShadowLocation.Y - MyLanguageColumnHeight, MyLanguageShadowLocation.X, num3 + MyLanguageColumnHeight, MyLanguageShadowColor);
+			FillRectangle(num + MyLanguageShadowLocation.X, num5 + num3, num4, MyLanguageShadowLocation.Y, MyLanguageShadowColor);
+			DrawLineY(num, num2, num3, MyLanguageBorderColor);
+			DrawLineY(num + num4 - 1, num2, num3, MyLanguageBorderColor);
+			int num6 = posY / MyLanguageRowHeight;
+			if (num6 < 0)
+			{
+				num6 = 0;
+			}
+			num2 += num6 * MyLanguageRowHeight;
+			int num7 = num6 + (height - MyLanguageListPadding.Top) / MyLanguageRowHeight + 1;
+			if (num7 > MyLanguageList.Count)
+			{
+				num7 = MyLanguageList.Count;
+			}
+			for (int i = num6; i < num7; i++)
+			{
+				TDDrawControlLanguageItem item = MyLanguageList[i];
+				DrawLanguageRow(item, num, num2, num4);
+				num2 += MyLanguageRowHeight;
+			}
+			FillRectangle(num, 0, num4 + MyLanguageShadowLocation.X, MyLanguageListPadding.Top - MyLanguageColumnHeight + MyLanguageShadowLocation.Y, MyBackColor);
+			int posY2 = MyLanguageListPadding.Top - MyLanguageColumnHeight;
+			DrawLanguageColumn(num, posY2, num4);
+		}
+
+		private void DrawFullScreenClose()
+		{
+			TDField tDField = MyPlayerFieldArray[4];
+			if (tDField.Visible)
+			{
+				DrawPlayerButton(4, tDField.PosX, tDField.PosY, tDField.Symbol);
+			}
+		}
+
+		private void DrawFullScreenImage()
+		{
+			if (MyFullScreenZoom)
+			{
+				int num = MyFullScreenRect.X - MyScroll.PosX;
+				int num2 = MyFullScreenRect.Y - MyScroll.PosY;
+				switch (MyFullScreenMode)
+				{
+				case TDDrawMode.Speed:
+					DrawImage(MyFullScreenImage, num, num2);
+					break;
+				case TDDrawMode.Quality:
+					DrawImageTransparent(MyFullScreenImage, num, num2);
+					break;
+				case TDDrawMode.QualityAlpha:
+					DrawImageAlpha(MyFullScreenImage, num, num2);
+					break;
+				}
+			}
+			else
+			{
+				switch (MyFullScreenMode)
+				{
+				case TDDrawMode.Speed:
+					DrawImageQuality(TDDrawMode.Speed, MyFullScreenRect.X, MyFullScreenRect.Y, MyFullScreenRect.Width, MyFullScreenRect.Height, MyFullScreenImage);
+					break;
+				case TDDrawMode.Quality:
+					DrawImageQualityAlpha(MyFullScreenRect.X, MyFullScreenRect.Y, MyFullScreenRect.Width, MyFullScreenRect.Height, MyFullScreenImage);
+					break;
+				case TDDrawMode.QualityAlpha:
+					DrawImageQualityAlpha(MyFullScreenRect.X, MyFullScreenRect.Y, MyFullScreenRect.Width, MyFullScreenRect.Height, MyFullScreenImage);
+					break;
+				}
+			}
+		}
+
+		private void DrawFullScreen()
+		{
+			switch (MyFullScreenPageItem.Type)
+			{
+			case TDHelpPageType.Image:
+				if (MyFullScreenItem.UseBackground)
+				{
+					FillBackground(MyFullScreenItem.BackColor);
+				}
+				else
+				{
+					FillBackground(MyBackColor);
+				}
+				DrawFullScreenImage();
+				DrawFullScreenClose();
+				break;
+			case TDHelpPageType.Player:
+				if (MyFullScreenItem.UseBackground)
+				{
+					FillBackground(MyFullScreenItem.BackColor);
+				}
+				else
+				{
+					FillBackground(MyBackColor);
+				}
+				DrawPlayerImage(UseShadow: false, 0, 0);
+				DrawPlayerStrip();
+				break;
+			}
+		}
+
+		private void DrawPlayerButton(int ID, int PosX, int PosY, int Symbol)
+		{
+			int width = MyButtonSize.Width;
+			int height = MyButtonSize.Height;
+			int x = MyPlayerButtonShadow.X;
+			int y = MyPlayerButtonShadow.Y;
+			if (MyHoverPageIndex == ID || MyFullScreenIndex == ID)
+			{
+				if (MyMouseDown)
+				{
+					PosX += MyPlayerButtonHover;
+					PosY += MyPlayerButtonHover;
+					x -= MyPlayerButtonHover;
+					y -= MyPlayerButtonHover;
+					FillRectangleRoundAlpha(PosX + x, PosY + y, width, height, MyButtonRundLocation.X, MyButtonRundLocation.Y, 545292416u);
+					FillRectangleRoundXColorArray(PosX, PosY, width, MyButtonRundLocation.X, MyButtonRundLocation.Y, MyButtonDrawColorPress.ColorArray);
+					DrawRectangleRoundSize(PosX, PosY, width, height, MyButtonRundLocation.X, MyButtonRundLocation.Y, MyBorderSize, MyButtonDrawColorPress.End);
+				}
+				else
+				{
+					PosX -= MyPlayerButtonHover;
+					PosY -= MyPlayerButtonHover;
+					x += MyPlayerButtonHover;
+					y += MyPlayerButtonHover;
+					FillRectangleRoundAlpha(PosX + x, PosY + y, width, height, MyButtonRundLocation.X, MyButtonRundLocation.Y, 545292416u);
+					FillRectangleRoundXColorArray(PosX, PosY, width, MyButtonRundLocation.X, MyButtonRundLocation.Y, MyButtonDrawColorHover.ColorArray);
+					DrawRectangleRoundSize(PosX, PosY, width, height, MyButtonRundLocation.X, MyButtonRundLocation.Y, MyBorderSize, MyButtonDrawColorHover.End);
+				}
+			}
+			else
+			{
+				FillRectangleRoundAlpha(PosX + x, PosY + y, width, height, MyButtonRundLocation.X, MyButtonRundLocation.Y, 545292416u);
+				FillRectangleRoundXColorArray(PosX, PosY, width, MyButtonRundLocation.X, MyButtonRundLocation.Y, MyButtonDrawColor.ColorArray);
+				DrawRectangleRoundSize(PosX, PosY, width, height, MyButtonRundLocation.X, MyButtonRundLocation.Y, MyBorderSize, MyButtonDrawColor.End);
+			}
+			int width2 = MyImageItemSize.Width;
+			int height2 = MyImageItemSize.Height;
+			PosX += (width - width2) / 2;
+			PosY += (height - height2) / 2;
+			DrawImageAlpha(PosX, PosY, width2, height2, MyImageStrip, width2 * Symbol, 0);
+		}
+
+		private void DrawPlayerButtonStrip()
+		{
+			for (int num = 8; num >= 5; num--)
+			{
+				TDField tDField = MyPlayerFieldArray[num];
+				if (tDField.Visible)
+				{
+					DrawPlayerButton(tDField.ID, tDField.PosX, tDField.PosY, tDField.Symbol);
+				}
+			}
+		}
+
+		private void DrawPlayerPosition()
+		{
+			TDField tDField = MyPlayerFieldArray[9];
+			if (tDField.Visible)
+			{
+				int num = tDField.PosX + MyPlayerPositionDistance;
+				int num2 = tDField.PosY;
+				int num3 = tDField.Width - MyPlayerPositionDistance * 2;
+				int num4 = tDField.Height;
+				int num5 = num + MyPlayerPositionPadding.Left;
+				int num6 = num2 + MyPlayerPositionPadding.Top;
+				int num7 = num3 - MyPlayerPositionPadding.Horizontal;
+				int num8 = num4 - MyPlayerPositionPadding.Vertical;
+				int num9 = 0;
+				int num10 = 0;
+				int num11 = 0;
+				if (MyPlayerDuration > 0)
+				{
+					num9 = (int)(MyPlayerPosition * num7 / MyPlayerDuration);
+					num10 = (int)(MyPlayerDownloadPosition * num7 / MyPlayerDuration);
+					if (MyHoverPageIndex == 9 || MyFullScreenIndex == 9)
+					{
+						num11 = MyMouseLocation.X - num5;
+						if (num11 < 0)
+						{
+							num11 = 0;
+						}
+						if (num11 >= num7)
+						{
+							num11 = num7 - MyBorderSize;
+						}
+					}
+					else
+					{
+						num11 = num9;
+					}
+				}
+				FillRectangleAlpha(num + MyPlayerButtonShadow.X, num2 + MyPlayerButtonShadow.Y, num3, num4, 545292416u);
+				DrawBorderLine(num, num2, num3, num4, MyBorderSize, MyBorderSize, MyBorderSize, MyBorderSize, 4288737448u);
+				if (num9 > 0)
+				{
+					FillRectangle(num5, num6, num9, num8, 4290838472u);
+				}
+				if (num10 > num9)
+				{
+					FillRectangle(num5 + num9, num6, num10 - num9, num8, 4289788088u);
+				}
+				else
+				{
+					num10 = num9;
+				}
+				FillRectangle(num5 + num10, num6, num7 - num10, num8, 4288737448u);
+				if (MyBorderSize == 1)
+				{
+					DrawLineY(num5 + num11, num6, num8, 4291877119u);
+				}
+				else
+				{
+					FillRectangle(num5 + num11, num6, MyBorderSize, num8, 4291877119u);
+				}
+			}
+		}
+
+		private void DrawPlayerVolume()
+		{
+			TDField tDField = MyPlayerFieldArray[10];
+			if (tDField.Visible)
+			{
+				int num = tDField.PosX;
+				int num2 = tDField.PosY;
+				int width = tDField.Width;
+				int height = tDField.Height;
+				int num3 = num + MyPlayerVolumePadding.Left;
+				int num4 = num2 + MyPlayerVolumePadding.Top;
+				int num5 = height - MyPlayerVolumePadding.Vertical;
+				int num6 = Convert.ToInt32(MyPlayerVolume * 5.0);
+				int num7 = 0;
+				if (MyPlayerFieldArray[8].Symbol == 11)
+				{
+					num6 = 0;
+				}
+				if (MyHoverPageIndex == 10 || MyFullScreenIndex == 10)
+				{
+					num7 = (MyMouseLocation.X - num3) / MyPlayerVolumeItemWidth + 1;
+					if (num7 < 1)
+					{
+						num7 = 1;
+					}
+					if (num7 > 5)
+					{
+						num7 = 5;
+					}
+				}
+				else
+				{
+					num7 = num6;
+				}
+				FillRectangleAlpha(num + MyPlayerButtonShadow.X, num2 + MyPlayerButtonShadow.Y, width, height, 545292416u);
+				DrawBorderLine(num, num2, width, height, MyBorderSize, MyBorderSize, MyBorderSize, MyBorderSize, 4288737448u);
+				int val = MyPlayerVolumeItemWidth - MyBorderSize;
+				for (int i = 0; i < 5; i++)
+				{
+					if (num7 > i)
+					{
+						FillRectangle(num3, num4, val, num5, 4289788088u);
+					}
+					else
+					{
+						FillRectangle(num3, num4, val, num5, 4288737448u);
+					}
+					num3 += val + MyBorderSize;
+				}
+			}
+		}
+
+		private void DrawPlayerStrip()
+		{
+			if (MyActivated)
+			{
+				DrawPlayerButtonStrip();
+				DrawPlayerPosition();
+				DrawPlayerVolume();
+			}
+		}
+
+		private void DrawPlayerImage(bool UseShadow, int ShadowX, int ShadowY)
+		{
+			int x = MyPlayerRect.X - MyScroll.PosX;
+			int y = MyPlayerRect.Y - MyScroll.PosY;
+			if (MyPlayerError)
+			{
+				if (UseShadow)
+				{
+					FillRectangle(x + ShadowX, y + ShadowY, MyPlayerRect.Width, MyPlayerRect.Height, MyPlayerPageItem.ShadowColor);
+				}
+				FillRectangle(x, y, MyPlayerRect.Width, MyPlayerRect.Height, MyPlayerBackColor);
+				x += (MyPlayerRect.Width - MyPlayerErrorImage.Width) / 2;
+				y += (MyPlayerRect.Height - MyPlayerErrorImage.Height) / 2;
+				DrawImageShadowAlphaColorAlpha(MyPlayerErrorImage, x + MyPlayerErrorImageShadow.X, y + MyPlayerErrorImageShadow.Y, 1082163328u);
+				DrawImageAlpha(MyPlayerErrorImage, x, y);
+			}
+			else
+			{
+				if (MyPlayerImage == null)
+				{
+					TDHelpImage image = ((TDHelpPlayer)MyPlayerPageItem.Item).Image;
+					if (image != null && image.Image != null)
+					{
+						TDDrawImage image2 = image.Image;
+						int num = MyPlayerRect.Width;
+						int num2 = MyPlayerRect.Height;
+						Size imageSize = GetImageSize(image2.Width, image2.Height, num, num2);
+						if (num > imageSize.Width)
+						{
+							x += (num - imageSize.Width) / 2;
+							num = imageSize.Width;
+						}
+						if (num2 > imageSize.Height)
+						{
+							y += (num2 - imageSize.Height) / 2;
+							num2 = imageSize.Height;
+						}
+						if (image2.Size == imageSize)
+						{
+							switch (image.ImageMode)
+							{
+							case TDDrawMode.Speed:
+								if (UseShadow)
+								{
+									FillRectangle(x + num, y + ShadowY, ShadowX, num2, MyPlayerPageItem.ShadowColor);
+									FillRectangle(x + ShadowX, y + num2, num, ShadowY, MyPlayerPageItem.ShadowColor);
+								}
+								DrawImage(image2, x, y);
+								break;
+							case TDDrawMode.Quality:
+								if (UseShadow)
+								{
+									DrawImageShadowTransparent(image2, x + ShadowX, y + ShadowY, MyPlayerPageItem.ShadowColor);
+								}
+								DrawImageTransparent(image2, x, y);
+								break;
+							case TDDrawMode.QualityAlpha:
+								if (UseShadow)
+								{
+									DrawImageShadowAlpha(image2, x + ShadowX, y + ShadowY, MyPlayerPageItem.ShadowColor);
+								}
+								DrawImageAlpha(image2, x, y);
+								break;
+							}
+						}
+						else
+						{
+							switch (image.ImageMode)
+							{
+							case TDDrawMode.Speed:
+								if (UseShadow)
+								{
+									FillRectangle(x + num, y + ShadowY, ShadowX, num2, MyPlayerPageItem.ShadowColor);
+									FillRectangle(x + ShadowX, y + num2, num, ShadowY, MyPlayerPageItem.ShadowColor);
+								}
+								DrawImageFast(image2, x, y, num, num2);
+								break;
+							case TDDrawMode.Quality:
+								if (UseShadow)
+								{
+									DrawImageFastShadowTransparent(image2, x + ShadowX, y + ShadowY, num, num2, MyPlayerPageItem.ShadowColor);
+								}
+								DrawImageFastTransparent(image2, x, y, num, num2);
+								break;
+							case TDDrawMode.QualityAlpha:
+								if (UseShadow)
+								{
+									DrawImageFastShadowAlpha(image2, x + ShadowX, y + ShadowY, num, num2, MyPlayerPageItem.ShadowColor);
+								}
+								DrawImageFastAlpha(image2, x, y, num, num2);
+								break;
+							}
+						}
+					}
+					else
+					{
+						if (UseShadow)
+						{
+							FillRectangle(x + ShadowX, y + ShadowY, MyPlayerRect.Width, MyPlayerRect.Height, MyPlayerPageItem.ShadowColor);
+						}
+						FillRectangle(x, y, MyPlayerRect.Width, MyPlayerRect.Height, MyPlayerBackColor);
+					}
+				}
+				else if (MyPlayerImage.Size == MyPlayerRect.Size)
+				{
+					switch (MyPlayerMode)
+					{
+					case TDDrawMode.Speed:
+						if (UseShadow)
+						{
+							FillRectangle(x + MyPlayerRect.Width, y + ShadowY, ShadowX, MyPlayerRect.Height, MyPlayerPageItem.ShadowColor);
+							FillRectangle(x + ShadowX, y + MyPlayerRect.Height, MyPlayerRect.Width, ShadowY, MyPlayerPageItem.ShadowColor);
+						}
+						DrawImage(MyPlayerImage, x, y);
+						break;
+					case TDDrawMode.Quality:
+						if (UseShadow)
+						{
+							DrawImageShadowTransparent(MyPlayerImage, x + ShadowX, y + ShadowY, MyPlayerPageItem.ShadowColor);
+						}
+						DrawImageTransparent(MyPlayerImage, x, y);
+						break;
+					case TDDrawMode.QualityAlpha:
+						if (UseShadow)
+						{
+							DrawImageShadowAlpha(MyPlayerImage, x + ShadowX, y + ShadowY, MyPlayerPageItem.ShadowColor);
+						}
+						DrawImageAlpha(MyPlayerImage, x, y);
+						break;
+					}
+				}
+				else
+				{
+					switch (MyPlayerMode)
+					{
+					case TDDrawMode.Speed:
+						if (UseShadow)
+						{
+							FillRectangle(x + MyPlayerRect.Width, y + ShadowY, ShadowX, MyPlayerRect.Height, MyPlayerPageItem.ShadowColor);
+							FillRectangle(x + ShadowX, y + MyPlayerRect.Height, MyPlayerRect.Width, ShadowY, MyPlayerPageItem.ShadowColor);
+						}
+						DrawImageFast(MyPlayerImage, x, y, MyPlayerRect.Width, MyPlayerRect.Height);
+						break;
+					case TDDrawMode.Quality:
+						if (UseShadow)
+						{
+							DrawImageFastShadowTransparent(MyPlayerImage, x + ShadowX, y + ShadowY, MyPlayerRect.Width, MyPlayerRect.Height, MyPlayerPageItem.ShadowColor);
+						}
+						DrawImageFastTransparent(MyPlayerImage, x, y, MyPlayerRect.Width, MyPlayerRect.Height);
+						break;
+					case TDDrawMode.QualityAlpha:
+						if (UseShadow)
+						{
+							DrawImageFastShadowAlpha(MyPlayerImage, x + ShadowX, y + ShadowY, MyPlayerRect.Width, MyPlayerRect.Height, MyPlayerPageItem.ShadowColor);
+						}
+						DrawImageFastAlpha(MyPlayerImage, x, y, MyPlayerRect.Width, MyPlayerRect.Height);
+						break;
+					}
+				}
+				if (MyPlayerInternetWait)
+				{
+					if (MyPlayerDownload != null)
+					{
+						int width = MyPlayerRect.Width;
+						int num3 = MyPlayerRect.Height;
+						if (width >= 10 && num3 >= MyPlayerPositionHeight)
+						{
+							num3 = MyPlayerPositionHeight;
+							DrawBorderLine(x, y + MyPlayerRect.Height - num3, width, num3, MyBorderSize, MyBorderSize, MyBorderSize, MyBorderSize, 4288737448u);
+							width -= MyPlayerPositionPadding.Horizontal;
+							num3 -= MyPlayerPositionPadding.Vertical;
+							int num4 = (int)(MyPlayerDownload.Position * width / MyPlayerDownload.Size);
+							FillRectangle(x + MyPlayerPositionPadding.Left, y + MyPlayerRect.Height - num3 - MyPlayerPositionPadding.Top, num4, num3, 4288737448u);
+						}
+					}
+					x += (MyPlayerRect.Width - MyWaitImageSize.Width) / 2;
+					y += (MyPlayerRect.Height - MyWaitImageSize.Height) / 2;
+					DrawImageShadowAlphaColorAlpha(x + MyWaitImageShadow.X, y + MyWaitImageShadow.Y, MyWaitImageSize.Width, MyWaitImageSize.Height, MyWaitImage, MyPlayerInternetWaitIndex * MyWaitImageSize.Width, 0, 1082163328u);
+					DrawImageAlpha(x, y, MyWaitImageSize.Width, MyWaitImageSize.Height, MyWaitImage, MyPlayerInternetWaitIndex * MyWaitImageSize.Width, 0);
+				}
+			}
+		}
+
+		private void Timer_Tick(object Sender, EventArgs e)
+		{
+			if (MyTimerList.Count == 0 && MyDownloadImage == null && !MyPlayerInternetWait && (MyFieldImageThread == null || MyFieldImageThread.RunItem == null))
+			{
+				MyTimer.Enabled = false;
+				return;
+			}
+			bool flag = false;
+			long milliTicks = IOTime.MilliTicks;
+			if (MyTimerList.Count > 0)
+			{
+				foreach (TDHelpPageItem myTimer in MyTimerList)
+				{
+					if (myTimer.ImageTime >= milliTicks)
+					{
+						continue;
+					}
+					myTimer.ImageIndex++;
+					if (myTimer.ImageIndex == myTimer.ImageMemory.ItemCount)
+					{
+						myTimer.ImageIndex = 0;
+						myTimer.ImageTime = milliTicks + myTimer.ImageStartTime;
+					}
+					else
+					{
+						myTimer.ImageTime = milliTicks + myTimer.ImageDisplayTime;
+					}
+					flag = true;
+				}
+			}
+			if (MyFieldImageThread != null && MyFieldImageThread.RunItem != null && MyFieldImageThread.WaitTime < milliTicks)
+			{
+				MyFieldImageThread.WaitTime = milliTicks + 120;
+				TDHelpImage item = MyFieldImageThread.RunItem.Item;
+				item.WaitIndex++;
+				if (item.WaitIndex == 10)
+				{
+					item.WaitIndex = 0;
+				}
+				flag = true;
+			}
+			if (MyDownloadImage != null && MyDownloadImage.WaitTime < milliTicks)
+			{
+				MyDownloadImage.WaitTime = milliTicks + 120;
+				TDHelpImage item2 = MyDownloadImage.Item;
+				item2.WaitIndex++;
+				if (item2.WaitIndex == 10)
+				{
+					item2.WaitIndex = 0;
+				}
+				flag = true;
+			}
+			if (MyPlayerInternetWait && MyPlayerInternetWaitTime < milliTicks)
+			{
+				MyPlayerInternetWaitTime = milliTicks + 120;
+				MyPlayerInternetWaitIndex++;
+				if (MyPlayerInternetWaitIndex == 10)
+				{
+					MyPlayerInternetWaitIndex = 0;
+				}
+				flag = true;
+			}
+			if (MyFullScreenItem == null && flag)
+			{
+				DrawControl();
+			}
+		}
+
+		private void VideoThread_ResultEvent(int Index, TDPlayerThread Sender, TDPlayerThreadMessage Message)
+		{
+			if (MyVideoThread == null)
+			{
+				return;
+			}
+			switch (Index)
+			{
+			case 0:
+				VideoResultClose();
+				break;
+			case 1:
+				VideoResultOpen((int)Message.Value);
+				break;
+			case 2:
+				VideoResultOpen((int)Message.Value);
+				break;
+			case 3:
+				VideoResultOpen((int)Message.Value);
+				break;
+			case 10:
+				VideoResultPosition(Message);
+				break;
+			case 15:
+				VideoResultPaint(Message);
+				break;
+			}
+		}
+
+		private bool VideoThread_MessageEvent(int Index, TDPlayerThread Sender, TDPlayerThreadMessage Message)
+		{
+			if (MyVideoThread == null)
+			{
+				return false;
+			}
+			switch (Index)
+			{
+			case 0:
+				VideoMessageRun();
+				return true;
+			case 1:
+				VideoMessageImage(Message);
+				return false;
+			case 2:
+				VideoMessageEnded();
+				return true;
+			case 5:
+				VideoMessageError(Index);
+				return true;
+			case 4:
+				VideoMessageError(Index);
+				return true;
+			default:
+				return false;
+			}
+		}
+
+		private void SoundThread_ResultEvent(int Index, TDPlayerThread Thread, TDPlayerThreadMessage Message)
+		{
+			if (MySoundThread != null)
+			{
+				switch (Index)
+				{
+				case 0:
+					SoundResultClose();
+					break;
+				case 1:
+					SoundResultOpen((int)Message.Value);
+					break;
+				case 2:
+					SoundResultOpen((int)Message.Value);
+					break;
+				case 3:
+					SoundResultOpen((int)Message.Value);
+					break;
+				case 10:
+					SoundResultPosition(Message);
+					break;
+				case 15:
+					SoundResultPaint(Message);
+					break;
+				}
+			}
+		}
+
+		private bool SoundThread_MessageEvent(int Index, TDPlayerThread Thread, TDPlayerThreadMessage Message)
+		{
+			if (MySoundThread == null)
+			{
+				return false;
+			}
+			switch (Index)
+			{
+			case 0:
+				SoundMessageRun();
+				return true;
+			case 2:
+				SoundMessageTrigger((long)Message.Value);
+				return true;
+			case 1:
+				SoundMessageEnded();
+				return true;
+			case 3:
+				SoundMessageErrorAudio();
+				return true;
+			default:
+				return false;
+			}
+		}
+
+		private void GifThread_ResultEvent(int Index, TDPlayerThread Thread, TDPlayerThreadMessage Message)
+		{
+			if (MyGifThread != null)
+			{
+				switch (Index)
+				{
+				case 0:
+					GifResultClose();
+					break;
+				case 1:
+					GifResultOpen((int)Message.Value);
+					break;
+				case 2:
+					GifResultOpen((int)Message.Value);
+					break;
+				case 3:
+					GifResultOpen((int)Message.Value);
+					break;
+				case 10:
+					GifResultPosition(Message);
+					break;
+				case 15:
+					GifResultPaint(Message);
+					break;
+				}
+			}
+		}
+
+		private bool GifThread_MessageEvent(int Index, TDPlayerThread Thread, TDPlayerThreadMessage Message)
+		{
+			if (MyGifThread == null)
+			{
+				return false;
+			}
+			switch (Index)
+			{
+			case 0:
+				GifMessageRun();
+				return true;
+			case 1:
+				GifMessageImage(Message);
+				return true;
+			case 2:
+				GifMessageEnded();
+				return true;
+			case 3:
+				GifMessageTrigger((long)Message.Value);
+				return true;
+			case 4:
+				GifMessageErrorRelease();
+				return true;
+			default:
+				return false;
+			}
+		}
+
+		private void PictureAnimationThread_ResultEvent(int Index, TDPlayerThread Thread, TDPlayerThreadMessage Message)
+		{
+			if (MyPictureAnimationThread != null)
+			{
+				switch (Index)
+				{
+				case 0:
+					PictureAnimationResultClose();
+					break;
+				case 1:
+					PictureAnimationResultOpen((int)Message.Value);
+					break;
+				case 2:
+					PictureAnimationResultOpen((int)Message.Value);
+					break;
+				case 3:
+					PictureAnimationResultOpen((int)Message.Value);
+					break;
+				case 10:
+					PictureAnimationResultPosition(Message);
+					break;
+				case 16:
+					PictureAnimationResultPaint(Message);
+					break;
+				}
+			}
+		}
+
+		private bool PictureAnimationThread_MessageEvent(int Index, TDPlayerThread Thread, TDPlayerThreadMessage Message)
+		{
+			if (MyPictureAnimationThread == null)
+			{
+				return false;
+			}
+			switch (Index)
+			{
+			case 0:
+				PictureAnimationMessageRun();
+				return true;
+			case 1:
+				PictureAnimationMessageImage(Message);
+				return false;
+			case 2:
+				PictureAnimationMessageEnded();
+				return true;
+			case 3:
+				PictureAnimationMessageTrigger((long)Message.Value);
+				return true;
+			case 4:
+				PictureAnimationMessageErrorRelease((int)Message.Value);
+				return true;
+			default:
+				return false;
+			}
+		}
+
+		private void DownloadImageThread_ResultEvent(TDThread Thread, object Object)
+		{
+			MyDownloadImageThread.RunNext();
+			TDHelpDownloadImage tDHelpDownloadImage = (TDHelpDownloadImage)Object;
+			if (tDHelpDownloadImage.Image != null)
+			{
+				tDHelpDownloadImage.Item.ImageMemory.Error = tDHelpDownloadImage.Error;
+				if (tDHelpDownloadImage.Error)
+				{
+					tDHelpDownloadImage.Item.ImageMemory.FilePath = null;
+					tDHelpDownloadImage.Item.ImageMode = TDDrawMode.Speed;
+					tDHelpDownloadImage.Item.Image = null;
+				}
+				else
+				{
+					if (tDHelpDownloadImage.SavePath != null)
+					{
+						tDHelpDownloadImage.Item.ImageMemory.FilePath = tDHelpDownloadImage.SavePath;
+					}
+					tDHelpDownloadImage.Item.ImageMode = tDHelpDownloadImage.Mode;
+					tDHelpDownloadImage.Item.Image = tDHelpDownloadImage.Image;
+				}
+				DrawControl();
+			}
+		}
+
+		private void FieldImageThread_ResultEvent(TDThread Thread, object Object)
+		{
+			MyFieldImageThread.RunNext();
+			TDHelpFieldImage tDHelpFieldImage = (TDHelpFieldImage)Object;
+			if (!tDHelpFieldImage.Remove && tDHelpFieldImage.Item.ImageMemory.ImageByteArray == tDHelpFieldImage.ByteArray)
+			{
+				tDHelpFieldImage.Item.ImageMode = tDHelpFieldImage.Mode;
+				tDHelpFieldImage.Item.Image = tDHelpFieldImage.Image;
+				DrawControl();
+			}
+		}
+
+		private void PageImageThread_ResultEvent(TDThread Thread, object Object)
+		{
+			MyPageImageThread.RunNext();
+			TDHelpPageImage tDHelpPageImage = (TDHelpPageImage)Object;
+			if (!tDHelpPageImage.Remove && tDHelpPageImage.Item.ImageByteArray == tDHelpPageImage.ByteArray)
+			{
+				tDHelpPageImage.Item.DisplayImage = tDHelpPageImage.Image;
+				tDHelpPageImage.Item.DisplayImageMode = tDHelpPageImage.Mode;
+				tDHelpPageImage.Item.DisplayItemWidth = tDHelpPageImage.ItemWidth;
+				DrawControl();
+			}
+		}
+
+		private void ImageInternet_ResultEvent(int Index, TDPlayerThread Thread, TDPlayerThreadMessage Message)
+		{
+			if (MyImageInternet != null)
+			{
+				switch (Index)
+				{
+				case 0:
+					ImageInternetResultClose();
+					break;
+				case 2:
+					ImageInternetResultOpenHttp((int)Message.Value, Message);
+					break;
+				case 1:
+					break;
+				}
+			}
+		}
+
+		private bool ImageInternet_MessageEvent(int Index, TDPlayerThread Thread, TDPlayerThreadMessage Message)
+		{
+			if (MyImageInternet == null)
+			{
+				return false;
+			}
+			switch (Index)
+			{
+			case 0:
+				ImageInternetMessageRun();
+				return true;
+			case 1:
+				Message.Send = false;
+				ImageInternetMessageEnded();
+				return false;
+			case 3:
+				Message.Send = false;
+				ImageInternetMessageErrorRelease();
+				return false;
+			default:
+				return false;
+			}
+		}
+
+		private void PlayerInternet_ResultEvent(int Index, TDPlayerThread Thread, TDPlayerThreadMessage Message)
+		{
+			if (MyPlayerInternet != null)
+			{
+				switch (Index)
+				{
+				case 0:
+					PlayerInternetResultClose();
+					break;
+				case 2:
+					PlayerInternetResultOpenHttp((int)Message.Value, Message);
+					break;
+				case 1:
+					break;
+				}
+			}
+		}
+
+		private bool PlayerInternet_MessageEvent(int Index, TDPlayerThread Thread, TDPlayerThreadMessage Message)
+		{
+			if (MyPlayerInternet == null)
+			{
+				return false;
+			}
+			switch (Index)
+			{
+			case 0:
+				PlayerInternetMessageRun();
+				return true;
+			case 1:
+				Message.Send = false;
+				PlayerInternetMessageEnded();
+				return false;
+			case 2:
+				PlayerInternetMessageTrigger((long)Message.Value);
+				return true;
+			case 3:
+				Message.Send = false;
+				PlayerInternetMessageErrorRelease();
+				return false;
+			default:
+				return false;
+			}
+		}
+
+		protected override void OnResize()
+		{
+			MyWidth = MyDisplayRect.Width;
+			MyHeight = MyDisplayRect.Height;
+			if (MyFullScreenItem != null)
+			{
+				FullScreenResize();
+			}
+			else if (MyPlayerItem != null)
+			{
+				PlayerMakeStrip();
+			}
+		}
+
+		protected override void OnPaint()
+		{
+			if (UseLanguage)
+			{
+				FillBackground(MyBackColor);
+				DrawLanguage();
+			}
+			else if (MyFullScreenItem == null)
+			{
+				FillBackground(MyBackColor);
+				DrawPage();
+			}
+			else
+			{
+				DrawFullScreen();
+			}
+		}
+
+		protected override void OnMouseMove(bool Activated)
+		{
+			if (MyUseLanguage)
+			{
+				MouseMoveLanguage(Activated);
+			}
+			else if (MyFullScreenItem == null)
+			{
+				MouseMove(Activated);
+			}
+			else
+			{
+				MouseMoveFullScreen(Activated);
+			}
+		}
+
+		protected override void OnMouseLeave()
+		{
+			if (MyUseLanguage)
+			{
+				MouseLeaveLanguage();
+			}
+			else if (MyFullScreenItem == null)
+			{
+				MouseLeave();
+			}
+			else
+			{
+				MouseLeaveFullScreen();
+			}
+		}
+
+		protected override void OnMouseMoveDown()
+		{
+			if (MyMouseDown && !MyUseLanguage)
+			{
+				if (MyFullScreenItem == null)
+				{
+					MouseMoveDown();
+				}
+				else
+				{
+					MouseMoveDownFullScreen();
+				}
+			}
+		}
+
+		protected override void OnMouseDown(MouseButtons Button)
+		{
+			if (Button == MouseButtons.Left)
+			{
+				MyMouseDown = true;
+				if (MyUseLanguage)
+				{
+					MouseDownLanguage();
+				}
+				else if (MyFullScreenItem == null)
+				{
+					MouseDown();
+				}
+				else
+				{
+					MouseDownFullScreen();
+				}
+			}
+		}
+
+		protected override void OnMouseUp(MouseButtons Button)
+		{
+			if (Button == MouseButtons.Left)
+			{
+				MyMouseDown = false;
+				if (MyUseLanguage)
+				{
+					MouseUpLanguage();
+				}
+				else if (MyFullScreenItem == null)
+				{
+					MouseUp();
+				}
+				else
+				{
+					MouseUpFullScreen();
+				}
+			}
+		}
+
+		protected override void OnMouseWheelX()
+		{
+			MyScroll.PosX += MyMouseWheelXDelta * 10;
+			UpdatePaint(false);
+		}
+
+		protected override void OnMouseWheelY()
+		{
+			MyScroll.PosY += MyMouseWheelYDelta * 20;
+			UpdatePaint(false);
+		}
+
+		public void InstallThreads()
+		{
+			StartFieldImageThread();
+			StartPageImageThread();
+		}
+
+		public void InstallMain(TDHelpMain MainItem, string FilePath)
+		{
+			MyMainItem = MainItem;
+			MyFilePath = FilePath;
+			InstallLanguageList();
+			MyZoomFactor = MyMainItem.ZoomFactor;
+			MyBorderSize = TDGlobalSetting.ZoomInt32Min(MyMainItem.DisplayFactor, 1);
+			MyPagePadding = TDGlobalSetting.ZoomPadding(MyMainItem.ZoomFactor, MyMainItem.PagePadding);
+			if (MainItem.Directory == null)
+			{
+				OpenPage(null);
+			}
+			else
+			{
+				OpenPage(MainItem.Directory.Page);
+			}
+		}
+
+		public void OpenPage(TDHelpPage PageItem)
+		{
+			CloseImageDownload();
+			FullScreenEnd();
+			PlayerEnd();
+			if (MyPage != null)
+			{
+				MyFieldImageThread.Clear();
+				MyPageImageThread.Clear();
+			}
+			MyPage = PageItem;
+			UpdateList();
+			MyScroll.PosX = 0;
+			MyScroll.PosY = 0;
+			StartImageDownload();
+		}
+
+		public void UpdateList()
+		{
+			if (MyUseLanguage)
+			{
+				MyScroll.MaxX = MyLanguageSize.Width;
+				MyScroll.MaxY = MyLanguageSize.Height;
+				OnResize();
+			}
+			else if (MyPage == null)
+			{
+				MyScroll.MaxX = 0;
+				MyScroll.MaxY = 0;
+				OnResize();
+			}
+			else
+			{
+				Size size = MyPage.UpdateSize(MyZoomFactor);
+				MyScroll.MaxX = size.Width + MyPagePadding.Horizontal;
+				MyScroll.MaxY = size.Height + MyPagePadding.Vertical;
+				OnResize();
+			}
+		}
+
+		public void ShowItem(bool UseHorizontal, bool UseVertical, TDHelpPageItem Item)
+		{
+			if (Item != null)
+			{
+				TDHelpPageLine tDHelpPageLine = null;
+				int num = 0;
+				int num2 = 0;
+				foreach (TDHelpPageLine item in MyPage.ItemList)
+				{
+					num = 0;
+					foreach (TDHelpPageItem item2 in item.ItemList)
+					{
+						if (item2 == Item)
+						{
+							tDHelpPageLine = item;
+							break;
+						}
+						num += (int)(item2.Width * MyZoomFactor);
+					}
+					if (tDHelpPageLine != null)
+					{
+						break;
+					}
+					num2 += (int)(item.Height * MyZoomFactor);
+				}
+				if (tDHelpPageLine != null)
+				{
+					num += MyPagePadding.Left;
+					num2 += MyPagePadding.Top;
+					if (!MyUseLanguage)
+					{
+						if (UseHorizontal)
+						{
+							num -= (MyWidth - (int)(Item.Width * MyZoomFactor)) / 2;
+						}
+						if (UseVertical)
+						{
+							num2 -= (MyHeight - (int)(tDHelpPageLine.Height * MyZoomFactor)) / 2;
+						}
+						MyScroll.PosX = num;
+						MyScroll.PosY = num2;
+					}
+				}
+			}
+		}
+
+		public void Clear()
+		{
+			MyTimer.Enabled = false;
+			MyTimerList.Clear();
+			MyDownloadImageList.Clear();
+			MyLanguageList.Clear();
+			MyPage = null;
+			MyMainItem = null;
+		}
+
+		public void Close()
+		{
+			MyTimer.Enabled = false;
+			CloseImageInternet();
+			CloseDownloadImageThread();
+			CloseFieldImageThread();
+			ClosePageImageThread();
+			PlayerEnd();
+			PlayerRemoveFolder();
+		}
+	}
+}
