@@ -6,17 +6,6 @@ using TDDraw;
 using TDMedia;
 
 namespace TDDrawUser {
-  // 컬럼의 속성
-  public enum TDColumnStyleFlags : byte {
-    Clickable = 1,     // 1 = 클릭 가능
-    Sizeable = 2,      // 2 = 사이즈 변경 가능
-    Sortable = 4,      // 4 = 정렬 가능
-    Selectable = 8,    // 8 = 선택 가능
-    /// <summary>
-    /// 16 is cleared: right alignment, otherwise left.
-    /// </summary>
-    RightAlignment = 16
-  }
   /// <summary>
   /// Column header or sub-item data; X is written by the owning control during layout, not by
   /// callers.

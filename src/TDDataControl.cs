@@ -1356,7 +1356,7 @@ namespace TDDrawUser
                         EditBeginEvent(Args, this.MyRowIndex, this.MyRowItem, this.MyItemIndex, this.MyItem);
                         // The editor opens only when the handler sets a non-None code. Otherwise
                         // the click does nothing.
-                        if (Args.Code != TDValueCode.None)
+                        if (Args.Code != TypeCode.Empty)
                         {
                             OpenItemEdit(this.MyRowItem, this.MyItemIndex, Args);
                             return;
@@ -2193,7 +2193,7 @@ namespace TDDrawUser
         public void VisibleRow(TDDataRowItem Item, TDVerticalAlignment Alignment)
         {
             if (Item == null) return;
-            if (Alignment == TDVerticalAlignment.None) return;
+            if (Alignment == TDVerticalAlignment.Nothing) return;
             int Index = this.MyRowList.IndexOf(Item);
             if (Index == -1) return;
             switch (Alignment)

@@ -652,7 +652,7 @@ namespace TDDrawUser
       }
       Item.TextArray[TDFileGroupRow.TextIndexName] = new TDImageGroupTextItem(UseChangedName, IOFile.GetNameWithoutExtension(Item.Name), TextColor);
       Item.TextArray[TDFileGroupRow.TextIndexExtension] = new TDImageGroupTextItem(UseChangedName, TempExtension);
-      Item.TextArray[TDFileGroupRow.TextIndexSize] = new TDImageGroupTextItem(UseChangedSize, GetFileSize(Entry.Size), TDTextAlignment.Middle);
+      Item.TextArray[TDFileGroupRow.TextIndexSize] = new TDImageGroupTextItem(UseChangedSize, GetFileSize(Entry.Size), TDTextAlignment.Center);
       Item.TextArray[TDFileGroupRow.TextIndexDate] = new TDImageGroupTextItem(UseChangedTime, Entry.CreationTime.ToShortDateString());
       Item.TextArray[TDFileGroupRow.TextIndexTime] = new TDImageGroupTextItem(false, Entry.CreationTime.ToLongTimeString());
       Item.TextArray[TDFileGroupRow.TextIndexFullName] = new TDImageGroupTextItem(UseChangedName, Item.Name, TextColor);
@@ -694,7 +694,7 @@ namespace TDDrawUser
       }
       Item.TextArray[TDFileGroupRow.TextIndexName] = new TDImageGroupTextItem(false, IOFile.GetNameWithoutExtension(Item.Name), TextColor);
       Item.TextArray[TDFileGroupRow.TextIndexExtension] = new TDImageGroupTextItem(false, TempExtension);
-      Item.TextArray[TDFileGroupRow.TextIndexSize] = new TDImageGroupTextItem(false, GetFileSize(Entry.Size), TDTextAlignment.Middle);
+      Item.TextArray[TDFileGroupRow.TextIndexSize] = new TDImageGroupTextItem(false, GetFileSize(Entry.Size), TDTextAlignment.Center);
       Item.TextArray[TDFileGroupRow.TextIndexDate] = new TDImageGroupTextItem(false, Entry.CreationTime.ToShortDateString());
       Item.TextArray[TDFileGroupRow.TextIndexTime] = new TDImageGroupTextItem(false, Entry.CreationTime.ToLongTimeString());
       Item.TextArray[TDFileGroupRow.TextIndexFullName] = new TDImageGroupTextItem(false, Item.Name, TextColor);

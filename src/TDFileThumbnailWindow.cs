@@ -758,9 +758,9 @@ namespace TDDrawUser
         //見つからない場合
         {
           //見つからなかったパス一覧と、Paths の行を削除する か 中止 の確認
-          if (TDMessageLineWindow.ShowMessage(TDMessageLineStyleColor.Warning,
+          if (TDMessageLineWindow.ShowMessage(TDMessageLineStyleColor.Yellow,
               MyLanguage[22],
-              Path.TrimEnd('\\'), TDMessageButtons.OKCancel, TDMessageIcon.Empty) == DialogResult.Cancel)
+              Path.TrimEnd('\\'), TDMessageButtons.OKCancel, TDMessageIcon.Nothing) == DialogResult.Cancel)
           {
             // Cancel stops the scan, but paths already collected are still returned below and the
             // dialog still closes with OK.

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Text;
 using TDDraw;
 using TDMedia;
-using TDIO;
 using TDDrawUser.Properties;
 
 namespace TDDrawUser

@@ -133,7 +133,7 @@ namespace TDDrawUser
         public void Show()
         {
             // Show the message window.
-            TDMessageLineWindow.ShowArguments(MyArgs, TDMessageButtons.Ok, TDMessageIcon.Default);
+            TDMessageLineWindow.ShowArguments(MyArgs, TDMessageButtons.OK, TDMessageIcon.Information);
         }
         #endregion
     }

@@ -1033,7 +1033,7 @@ namespace TDDrawUser
 
 		private void PlayerMakeFieldButton(int Index, int Symbol)
 		{
-			MyPlayerFieldArray[Index] = new TDField(UseDraw: false, Use3D: false, Use3DInvert: false, Index, 0, 0, MyButtonSize.Width, MyButtonSize.Height, Symbol);
+			MyPlayerFieldArray[Index] = new TDField(false, false, false, Index, 0, 0, MyButtonSize.Width, MyButtonSize.Height, Symbol);
 		}
 
 		private void PlayerMakeStrip()
@@ -1771,7 +1771,7 @@ namespace TDDrawUser
 			MySoundThread.SendRepeat(MyPlayerRepeat);
 			if (MyPlayerItem.PlayerMemory.Type == TDHelpPlayerType.SoundImage)
 			{
-				MySoundThread.SendInfo(Info: true);
+				MySoundThread.SendInfo(true);
 			}
 			if (MyPlayerDownload == null)
 			{

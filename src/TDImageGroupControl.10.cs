@@ -7,7 +7,6 @@ using System.Drawing.Text;
 using System.Drawing.Imaging;
 using System.Drawing.Design;
 using System.Text.RegularExpressions;
-using TDStruct;
 using TDDraw;
 
 namespace TDDrawUser {
@@ -298,8 +297,8 @@ namespace TDDrawUser {
       if (this.MyHoverType != TDImageGroupHoverType.PlayerImage) {
         return;
       }
-      if (this.UserScrollChangedEvent != null) {
-        this.UserScrollChangedEvent(this.MyMouseWheelYDelta > 0 ? true : false, this.MyMouseLocation);
+      if (this.PlayerZoomEvent != null) {
+        this.PlayerZoomEvent(this.MyMouseWheelYDelta > 0 ? true : false, this.MyMouseLocation);
       }
     }
     #endregion
@@ -446,8 +445,8 @@ namespace TDDrawUser {
       if (!this.MyPlayerEnable) {
         return;
       }
-      if (this.ResizePlayerPaintEvent != null) {
-        this.ResizePlayerPaintEvent(this.MyPlayerGroupIndex, this.MyPlayerGroupItem, this.MyPlayerRowIndex, this.MyPlayerRowItem, new Size(ClientWidth, ClientHeight));
+      if (this.PlayerResizeEvent != null) {
+        this.PlayerResizeEvent(this.MyPlayerGroupIndex, this.MyPlayerGroupItem, this.MyPlayerRowIndex, this.MyPlayerRowItem, new Size(ClientWidth, ClientHeight));
       }
     }
     #endregion
@@ -557,36 +556,36 @@ namespace TDDrawUser {
       // The enter event fires whether or not the hover target changed, but the control redraws
       // only when it did.
       if (MouseHoverGroup()) {
-        if (this.UserDragEnterEvent != null) {
-          this.UserDragEnterEvent(this.MyGroupIndex, this.MyGroupItem, this.MyItemIndex, this.MyRowItem, Args);
+        if (this.DragEnterEvent != null) {
+          this.DragEnterEvent(this.MyGroupIndex, this.MyGroupItem, this.MyItemIndex, this.MyRowItem, Args);
         }
         DrawControl();
         return;
       }
-      if (this.UserDragEnterEvent != null) {
-        this.UserDragEnterEvent(this.MyGroupIndex, this.MyGroupItem, this.MyItemIndex, this.MyRowItem, Args);
+      if (this.DragEnterEvent != null) {
+        this.DragEnterEvent(this.MyGroupIndex, this.MyGroupItem, this.MyItemIndex, this.MyRowItem, Args);
       }
     }
     protected override void OnClientDragOver(DragEventArgs Args) {
       // Drag-over listeners are told only when the target changed. Between changes, Args.Effect
       // keeps whatever was set last.
       if (MouseHoverGroup()) {
-        if (this.UserDragOverEvent != null) {
-          this.UserDragOverEvent(this.MyGroupIndex, this.MyGroupItem, this.MyItemIndex, this.MyRowItem, Args);
+        if (this.DragOverEvent != null) {
+          this.DragOverEvent(this.MyGroupIndex, this.MyGroupItem, this.MyItemIndex, this.MyRowItem, Args);
         }  
         DrawControl();
       }
     }
     protected override void OnClientDragDrop(DragEventArgs Args) {
       // Drop uses the target cached by the last drag-over, not a fresh hit test.
-      if (this.UserDragDropEvent != null) {
-        this.UserDragDropEvent(this.MyGroupIndex, this.MyGroupItem, this.MyItemIndex, this.MyRowItem, Args);
+      if (this.DragDropEvent != null) {
+        this.DragDropEvent(this.MyGroupIndex, this.MyGroupItem, this.MyItemIndex, this.MyRowItem, Args);
       }        
       DrawControl();
     }
     protected override void OnClientDragLeave() {
-      if (this.UserDragLeaveEvent != null) {
-        this.UserDragLeaveEvent();
+      if (this.DragLeaveEvent != null) {
+        this.DragLeaveEvent();
       }       
       DrawControl();
     }
@@ -885,7 +884,7 @@ namespace TDDrawUser {
       }
     }
     public void VisibleRowItem(TDImageGroupItem Item, TDImageGroupRowItem RowItem, TDVerticalAlignment Alignment) {
-      if (Item == null || RowItem == null || Alignment == TDVerticalAlignment.NONE) {
+      if (Item == null || RowItem == null || Alignment == TDVerticalAlignment.Nothing) {
         return;
       }
       int tmpY = 0;
@@ -903,7 +902,7 @@ namespace TDDrawUser {
       this.ScrollLocation = new Point(0, tmpY);
     }
     public void VisibleRowItem(bool UseGroupBiggerClient, TDImageGroupItem Item, TDImageGroupRowItem RowItem, TDVerticalAlignment Alignment) {
-      if (Item == null || RowItem == null || Alignment == TDVerticalAlignment.NONE) {
+      if (Item == null || RowItem == null || Alignment == TDVerticalAlignment.Nothing) {
         return;
       }
       // With UseGroupBiggerClient set, scrolling happens only when the group is at least as tall

@@ -84,7 +84,7 @@ namespace TDDrawUser
                 // ColumnToolWidth loses 50.
                 Item.ColumnToolWidth -= ColumnTool.Width - TempValue;
 
-                if (Item.Type == TDImageGroupType.Picture)                                  // 在图片模式下 需要减少宽度
+                if (Item.Type == TDImageGroupType.Thumbnail)                                  // 在图片模式下 需要减少宽度
                 {
                     // In picture mode the item width shrinks by the same amount but never below
                     // the group width.

@@ -1,6 +1,3 @@
-using TDImageGroupType = TDDraw.TDImageGroup.TDGroupType;
-using TDImageGroupPlayerState = TDMedia.TDMediaPlayer.TDPlayerState;
-using TDMediaPlayerType = TDMedia.TDMediaPlayer.TDDrawType;
 
 namespace TDDrawUser
 {

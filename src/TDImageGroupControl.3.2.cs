@@ -1,16 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using IOToolUser;
-using TDApiUser;
-using TDApiUser.Direct2DUser;
-using D2D = TDApiUser.Direct2DUser.DirectXInterface;
 using TDDraw;
 using TDDrawUser;
-using TDImageGroupType = TDDraw.TDImageGroup.TDGroupType;
-using TDImageGroupItem = TDMedia.TDMediaList.TDImageItem;
-using TDImageGroupPlayerState = TDMedia.TDMediaPlayer.TDPlayerState;
-using TDMediaPlayerType = TDMedia.TDMediaPlayer.TDDrawType;
 
 namespace TDDrawUser
 {

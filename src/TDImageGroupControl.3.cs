@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using TDMedia;
 using TDDraw;
-using TDDrawUtils;
 
 namespace TDDrawUser
 {
@@ -45,7 +44,7 @@ namespace TDDrawUser
 
                         if (MyPlayerEnable)
                         {
-                            if (ChangeVolume != null) ChangeVolume.Invoke(TDImageGroupAction.Begin, NewValue / 5.0);
+                            if (PlayerVolumeEvent != null) PlayerVolumeEvent.Invoke(TDImageGroupAction.Begin, NewValue / 5.0);
                         }
                     }
                     break;
@@ -64,7 +63,7 @@ namespace TDDrawUser
 
                         if (MyPlayerEnable)
                         {
-                            if (ChangeVolume != null) ChangeVolume.Invoke(TDImageGroupAction.Move, NewValue / 5.0);
+                            if (PlayerVolumeEvent != null) PlayerVolumeEvent.Invoke(TDImageGroupAction.Move, NewValue / 5.0);
                         }
                     }
                     break;
@@ -85,12 +84,12 @@ namespace TDDrawUser
                         MyPlayerSliderPosition = NewValue;
                         ClientUpdatePaint();
 
-                        if (PlayerVolumeChanged != null)
+                        if (PlayerButtonEvent != null)
                         {
                             // Listeners get a begin call and then an end call for each step, so a
                             // single step looks like a completed drag.
-                            PlayerVolumeChanged.Invoke(true, MyHoverType, NewValue);
-                            PlayerVolumeChanged.Invoke(false, MyHoverType, NewValue);
+                            PlayerButtonEvent.Invoke(true, MyHoverType, NewValue);
+                            PlayerButtonEvent.Invoke(false, MyHoverType, NewValue);
                         }
                     }
                     break;
@@ -107,10 +106,10 @@ namespace TDDrawUser
                         MyPlayerSliderPosition = NewValue;
                         ClientUpdatePaint();
 
-                        if (PlayerVolumeChanged != null)
+                        if (PlayerButtonEvent != null)
                         {
-                            PlayerVolumeChanged.Invoke(true, MyHoverType, NewValue);
-                            PlayerVolumeChanged.Invoke(false, MyHoverType, NewValue);
+                            PlayerButtonEvent.Invoke(true, MyHoverType, NewValue);
+                            PlayerButtonEvent.Invoke(false, MyHoverType, NewValue);
                         }
                     }
                     break;
@@ -125,7 +124,7 @@ namespace TDDrawUser
         /// </summary>
         private void ValueControl_Changed(object Value, ref bool Error)
         {
-            if (ChangeValue != null) ChangeValue.Invoke(TDImageGroupAction.Move, Value, ref Error, MyEditGroupIndex, MyEditGroupItem, MyEditRowIndex, MyEditRowItem, MyEditTextIndex, MyEditTextItem);
+            if (EditItemEvent != null) EditItemEvent.Invoke(TDImageGroupAction.Move, Value, ref Error, MyEditGroupIndex, MyEditGroupItem, MyEditRowIndex, MyEditRowItem, MyEditTextIndex, MyEditTextItem);
         }
         /// <summary>
         /// NewValue true means the edit is to be committed. The edit targets are copied before
@@ -141,11 +140,11 @@ namespace TDDrawUser
 
                 CloseValueControl();
 
-                if (ChangeValue != null)
+                if (EditItemEvent != null)
                 {
                     bool Error = false;
 
-                    ChangeValue.Invoke(TDImageGroupAction.End, Value, ref Error, MyEditGroupIndex, GroupItem, MyEditRowIndex, RowItem, MyEditTextIndex, TextItem);
+                    EditItemEvent.Invoke(TDImageGroupAction.End, Value, ref Error, MyEditGroupIndex, GroupItem, MyEditRowIndex, RowItem, MyEditTextIndex, TextItem);
                 }
                 else
                 {

@@ -89,11 +89,11 @@ namespace TDDrawUser
         {
             // The player needs the callback and a hovered group and row; without them the player
             // state is left untouched and false is returned.
-            if ( dc == null || MyGroupItem == null || MyRowItem == null ) { return false; }
+            if ( PlayerEvent == null || MyGroupItem == null || MyRowItem == null ) { return false; }
 
             // The callback may set MyPlayerShow and MyPreviewShow; they are read right after it
             // returns, so the call must come first.
-            dc.Invoke( MyPreviewShow, false, MyGroupIndex, MyGroupItem, MyItemIndex, MyRowItem );
+            PlayerEvent.Invoke( MyPreviewShow, false, MyGroupIndex, MyGroupItem, MyItemIndex, MyRowItem );
             // A callback that declines to show the player leaves the player in the Close state.
             if ( !MyPlayerShow )
             {
@@ -128,7 +128,7 @@ namespace TDDrawUser
             MyPlayerShow = false;
             // The callback receives true as the closing flag and the indexes of the item that was
             // playing, before they are reset.
-            if ( dc != null ) { dc.Invoke( MyPreviewShow, true, MyPlayerGroupIndex, MyPlayerGroupItem, MyPlayerRowIndex, MyPlayerRowItem ); }
+            if ( PlayerEvent != null ) { PlayerEvent.Invoke( MyPreviewShow, true, MyPlayerGroupIndex, MyPlayerGroupItem, MyPlayerRowIndex, MyPlayerRowItem ); }
             MyPlayerError = false;
             MyPlayerEnable = false;
 
@@ -155,7 +155,7 @@ namespace TDDrawUser
         {
             // Without the callback or a hovered group and row, the preview is not opened and
             // nothing changes.
-            if ( db == null || MyGroupItem == null || MyRowItem == null ) { return false; }
+            if ( PreviewEvent == null || MyGroupItem == null || MyRowItem == null ) { return false; }
 
             MyPreviewRect.X = MyPreviewPadding.Left;
             MyPreviewRect.Y = MyPreviewPadding.Top;
@@ -179,7 +179,7 @@ namespace TDDrawUser
 
             // The callback gets false as the closing flag and the final preview size, so the size
             // must be worked out before the call.
-            db.Invoke( false, MyGroupIndex, MyGroupItem, MyItemIndex, MyRowItem, MyPreviewRect.Size );
+            PreviewEvent.Invoke( false, MyGroupIndex, MyGroupItem, MyItemIndex, MyRowItem, MyPreviewRect.Size );
 
             // The previewed item is stored in the player fields so that PreviewClose can report
             // the same item even if the hover has moved in the meantime.
@@ -199,7 +199,7 @@ namespace TDDrawUser
         /// </summary>
         protected void PreviewClose()
         {
-            if ( db != null ) { db.Invoke( true, MyPlayerGroupIndex, MyPlayerGroupItem, MyPlayerRowIndex, MyPlayerRowItem, MyPreviewRect.Size ); }
+            if ( PreviewEvent != null ) { PreviewEvent.Invoke( true, MyPlayerGroupIndex, MyPlayerGroupItem, MyPlayerRowIndex, MyPlayerRowItem, MyPreviewRect.Size ); }
             MyPreviewShow = false;
             MyPlayerError = false;
             MyPlayerEnable = false;

@@ -1,7 +1,4 @@
 using System;
-using TDImageGroupType = TDDraw.TDImageGroup.TDGroupType;
-using TDImageGroupPlayerState = TDMedia.TDMediaPlayer.TDPlayerState;
-using TDMediaPlayerType = TDMedia.TDMediaPlayer.TDDrawType;
 
 namespace TDDrawUser
 {

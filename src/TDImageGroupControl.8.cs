@@ -4,12 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.IO.Compression;
-using TDReflectionDictionary;
-using TDCata;
-using TDEvent;
-using TDSocket;
 using TDDraw;
-using TDConvert;
 using TDMedia;
 
 namespace TDDrawUser
@@ -204,8 +199,8 @@ namespace TDDrawUser
 					MyRowItem = null;
 					break;
 			}
-			if (cr != null)
-				cr(TDImageGroupAction.Begin, 0, MyRowSelectList);
+			if (MoveEvent != null)
+				MoveEvent(TDImageGroupAction.Begin, 0, MyRowSelectList);
 		}
 
 		protected void MouseDownMultiSelect()
@@ -257,8 +252,8 @@ namespace TDDrawUser
 			{
 				MyRowItem.Selected = MyRowItem.Selected ? false : true;
 			}
-			if (cy != null)
-				cy(TDImageGroupAction.Begin, MyRowSelectList.Count);
+			if (MultiSelectEvent != null)
+				MultiSelectEvent(TDImageGroupAction.Begin, MyRowSelectList.Count);
 		}
 
 		protected void MouseDownButtonExpanded()
@@ -323,8 +318,8 @@ namespace TDDrawUser
 				case TDImageGroupToolAction.User:
 					break;
 			}
-			if (da != null)
-				da(true, MyGroupIndex, MyGroupItem, MySubIndex, MyToolItem);
+			if (ToolButtonEvent != null)
+				ToolButtonEvent(true, MyGroupIndex, MyGroupItem, MySubIndex, MyToolItem);
 		}
 
 		protected void MouseDownToolSlider()
@@ -411,8 +406,8 @@ namespace TDDrawUser
 				case TDImageGroupToolAction.User:
 					break;
 			}
-			if (cz != null)
-				cz(TDImageGroupAction.Begin, MyGroupIndex, MyGroupItem, MySubIndex, MyToolItem);
+			if (ToolSliderEvent != null)
+				ToolSliderEvent(TDImageGroupAction.Begin, MyGroupIndex, MyGroupItem, MySubIndex, MyToolItem);
 		}
 
 		protected void MouseDownToolSliderBar()
@@ -493,23 +488,23 @@ namespace TDDrawUser
 			// A click on the bar turns into a knob drag, and the move handler is called at once so
 			// the value jumps to the clicked spot.
 			MyHoverType = TDImageGroupHoverType.ToolSlider;
-			if (cz != null)
-				cz(TDImageGroupAction.Begin, MyGroupIndex, MyGroupItem, MySubIndex, MyToolItem);
+			if (ToolSliderEvent != null)
+				ToolSliderEvent(TDImageGroupAction.Begin, MyGroupIndex, MyGroupItem, MySubIndex, MyToolItem);
 
 			MouseMoveDownToolSlider();
 		}
 
 		protected void MouseDownToolColumnSort()
 		{
-			// A second click on the sorted column reverses the order. The ct handler can take over
+			// A second click on the sorted column reverses the order. The ReverseEvent handler can take over
 			// by setting Value, in which case only the Unsort flag flips and the list is left
 			// alone.
 			if (MyGroupItem.ColumnToolSortIndex == MySubIndex)
 			{
-				if (ct != null)
+				if (ReverseEvent != null)
 				{
 					Boolean Value = false;
-					ct(ref Value, MySubIndex, MyGroupItem.ItemList);
+					ReverseEvent(ref Value, MySubIndex, MyGroupItem.ItemList);
 					if (Value)
 					{
 						MyColumnItem.Unsort = MyColumnItem.Unsort ? false : true;
@@ -521,12 +516,12 @@ namespace TDDrawUser
 			}
 			else
 			{
-				// A click on a new column sorts only through the cs handler; without one, just the
+				// A click on a new column sorts only through the SortEvent handler; without one, just the
 				// sort index and flag change and the item order stays as it was.
-				if (cs != null)
+				if (SortEvent != null)
 				{
 					Boolean Value = false;
-					cs(ref Value, MySubIndex, MyGroupItem.ItemList);
+					SortEvent(ref Value, MySubIndex, MyGroupItem.ItemList);
 					if (Value)
 					{
 						MyColumnItem.Unsort = false;
@@ -541,13 +536,13 @@ namespace TDDrawUser
 
 		protected void MouseDownItemTextEdit()
 		{
-			if (cu == null)
+			if (EditItemEvent == null)
 				return;
 
 			TDValueArgs value = new TDValueArgs();
 			Boolean valueuse = false;
-			if (cu != null)
-				cu(TDImageGroupAction.Begin, value, ref valueuse, MyGroupIndex, MyGroupItem, MyItemIndex, MyRowItem, MyTextIndex, MyTextItem);
+			if (EditItemEvent != null)
+				EditItemEvent(TDImageGroupAction.Begin, value, ref valueuse, MyGroupIndex, MyGroupItem, MyItemIndex, MyRowItem, MyTextIndex, MyTextItem);
 			// The editor opens only when a handler supplied a value and did not claim the edit
 			// itself.
 			if (valueuse || value.Value == null)
@@ -583,8 +578,8 @@ namespace TDDrawUser
 
 		protected void MouseDownItem()
 		{
-			if (cx != null)
-				cx(true, MyGroupIndex, MyGroupItem, MySubIndex, MyRowItem, MyRowSelectList.Count);
+			if (SingleSelectEvent != null)
+				SingleSelectEvent(true, MyGroupIndex, MyGroupItem, MySubIndex, MyRowItem, MyRowSelectList.Count);
 
 			// In single-select mode the earlier selection is always dropped. A row that was
 			// already selected is put back into the list, while a row that was not selected is
@@ -611,16 +606,16 @@ namespace TDDrawUser
 		{
 			switch (MyHoverType)
 			{
-				// A click on empty space deselects everything, but only when a cy handler is
+				// A click on empty space deselects everything, but only when a MultiSelectEvent handler is
 				// attached. The handler is told how many items were selected before they are
 				// cleared.
 				case TDImageGroupHoverType.Nothing:
-					if (cy == null)
+					if (MultiSelectEvent == null)
 						return;
 
 					if (MyRowSelectList.Count > 0)
 					{
-						cy(TDImageGroupAction.Begin, MyRowSelectList.Count);
+						MultiSelectEvent(TDImageGroupAction.Begin, MyRowSelectList.Count);
 						foreach (TDImageGroupRowItem item in MyRowSelectList) { item.Selected = false; }
 					}
 					break;
@@ -672,16 +667,16 @@ namespace TDDrawUser
 					MyTimer.Enabled = false;
 					break;
 				case TDImageGroupHoverType.ItemButtonOpen:
-					if (cv != null)
-						cv(true, MyGroupIndex, MyGroupItem, MySubIndex, MyRowItem);
+					if (OpenItemEvent != null)
+						OpenItemEvent(true, MyGroupIndex, MyGroupItem, MySubIndex, MyRowItem);
 					break;
 				case TDImageGroupHoverType.Item:
 					if (MySelectable)
 						MouseDownItem();
 					break;
 				case TDImageGroupHoverType.ItemClick:
-					if (cw != null)
-						cw(true, MyGroupIndex, MyGroupItem, MySubIndex, MyRowItem);
+					if (ClickItemEvent != null)
+						ClickItemEvent(true, MyGroupIndex, MyGroupItem, MySubIndex, MyRowItem);
 					break;
 				case TDImageGroupHoverType.ItemTextEdit:
 					MouseDownItemTextEdit();

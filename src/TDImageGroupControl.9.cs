@@ -40,7 +40,7 @@ namespace TDDrawUser
                         // Arms a 500 ms timer so that holding the button keeps stepping;
                         // MouseUpPlayer switches the timer off on release.
                         SetTimerAction(TDImageGroupTimerAction.PreviewStep, 500);
-                        if (dd != null) dd(true, MyHoverType, k);
+                        if (PlayerButtonEvent != null) PlayerButtonEvent(true, MyHoverType, k);
                     }
                     break;
                 case TDImageGroupHoverType.PreviewButton:	//倒序
@@ -59,20 +59,20 @@ namespace TDDrawUser
                     // When the new row has a player item, its thumbnail is shown until playback
                     // starts.
                     MyPlayerUseThumbnail = MyPlayerItem != null;
-                    if (dd != null) dd(true, MyHoverType, MyPlayerRowItem);
+                    if (PlayerButtonEvent != null) PlayerButtonEvent(true, MyHoverType, MyPlayerRowItem);
                     break;
                 case TDImageGroupHoverType.StopButton:
                     // A second stop while already stopped, or any stop while the player is
                     // disabled, asks for Close instead of Stop.
                     bool stop = !MyPlayerEnable || MyPlayerState == TDImageGroupPlayerState.Stop;
-                    if (dd != null) dd(true, MyHoverType, stop ? TDImageGroupPlayerState.Close : TDImageGroupPlayerState.Stop);
+                    if (PlayerButtonEvent != null) PlayerButtonEvent(true, MyHoverType, stop ? TDImageGroupPlayerState.Close : TDImageGroupPlayerState.Stop);
                     break;
                 case TDImageGroupHoverType.PlayButton:
                     MyPlayerUseThumbnail = false;
-                    if (dd != null) dd(true, MyHoverType, MyPlayerState == TDImageGroupPlayerState.Play ? TDImageGroupPlayerState.Pause : TDImageGroupPlayerState.Play);
+                    if (PlayerButtonEvent != null) PlayerButtonEvent(true, MyHoverType, MyPlayerState == TDImageGroupPlayerState.Play ? TDImageGroupPlayerState.Pause : TDImageGroupPlayerState.Play);
                     break;
                 case TDImageGroupHoverType.ZoomButton:
-                    if (dd != null) dd(true, MyHoverType, MyPlayerOrginalSize ? false : true);
+                    if (PlayerButtonEvent != null) PlayerButtonEvent(true, MyHoverType, MyPlayerOrginalSize ? false : true);
                     break;
                 case TDImageGroupHoverType.NextButton:	//递增
                     MyPlayerRowIndex++;
@@ -85,7 +85,7 @@ namespace TDDrawUser
                     MyPlayerOrginalSize = false;
                     MyPlayerItem = MyPlayerRowItem.PlayerItem;
                     MyPlayerUseThumbnail = MyPlayerItem != null;
-                    if (dd != null) dd(true, MyHoverType, MyPlayerRowItem);
+                    if (PlayerButtonEvent != null) PlayerButtonEvent(true, MyHoverType, MyPlayerRowItem);
                     break;
                 case TDImageGroupHoverType.NextStepButton: //预览递增
                     // Mirrors the backward step, but clamps at MyPlayerDuration instead of 0.
@@ -95,21 +95,21 @@ namespace TDDrawUser
                     {
                         MyPlayerSliderPosition = j;
                         SetTimerAction(TDImageGroupTimerAction.NextStep, 500);
-                        if (dd != null) dd(true, MyHoverType, j);
+                        if (PlayerButtonEvent != null) PlayerButtonEvent(true, MyHoverType, j);
                     }
                     break;
                 case TDImageGroupHoverType.RepeatButton:	//重复
-                    if (MyPlayerEnable && dd != null) dd(true, MyHoverType, MyPlayerRepeat ? false : true);
+                    if (MyPlayerEnable && PlayerButtonEvent != null) PlayerButtonEvent(true, MyHoverType, MyPlayerRepeat ? false : true);
                     break;
                 case TDImageGroupHoverType.BackColorButton://设置颜色
                     // Reports the next colour in the cycle, wrapping to index 0; the index itself
                     // only advances on mouse up.
-                    if (MyPlayerEnable && dd != null) dd(true, MyHoverType, MyPlayerColorIndex + 1 >= MyPlayerBackColorArray.Length ? MyPlayerBackColorArray[0] : MyPlayerBackColorArray[MyPlayerColorIndex + 1]);
+                    if (MyPlayerEnable && PlayerButtonEvent != null) PlayerButtonEvent(true, MyHoverType, MyPlayerColorIndex + 1 >= MyPlayerBackColorArray.Length ? MyPlayerBackColorArray[0] : MyPlayerBackColorArray[MyPlayerColorIndex + 1]);
                     break;
                 case TDImageGroupHoverType.VolumeMuteButton:	//静音
                     // Unmuting reports the stored volume index as a fraction; muting reports 0.
                     // MyPlayerMute itself only flips on mouse up.
-                    if (MyPlayerEnable && dd != null) dd(true, MyHoverType, MyPlayerMute ? MyPlayerVolumeIndex / 5.0D : 0.0D);
+                    if (MyPlayerEnable && PlayerButtonEvent != null) PlayerButtonEvent(true, MyHoverType, MyPlayerMute ? MyPlayerVolumeIndex / 5.0D : 0.0D);
                     break;
                 case TDImageGroupHoverType.VolumeNegButton:	//降低音量
                     // Volume is an index from 0 to 5; each step is a fifth of full volume, so
@@ -120,7 +120,7 @@ namespace TDDrawUser
                     {
                         MyPlayerVolumeIndex = o;
                         SetTimerAction(TDImageGroupTimerAction.VolumeNeg, 500);
-                        if (MyPlayerEnable && df != null) df(TDImageGroupAction.Begin, o / 5.0D);
+                        if (MyPlayerEnable && PlayerVolumeEvent != null) PlayerVolumeEvent(TDImageGroupAction.Begin, o / 5.0D);
                     }
                     break;
                 case TDImageGroupHoverType.VolumePosButton:	//增加音量提升音量
@@ -132,7 +132,7 @@ namespace TDDrawUser
                     {
                         MyPlayerVolumeIndex = l;
                         SetTimerAction(TDImageGroupTimerAction.VolumePos, 500);
-                        if (MyPlayerEnable && df != null) df(TDImageGroupAction.Begin, l / 5.0D);
+                        if (MyPlayerEnable && PlayerVolumeEvent != null) PlayerVolumeEvent(TDImageGroupAction.Begin, l / 5.0D);
                     }
                     break;
                 case TDImageGroupHoverType.PlayerSlider://移动滑块
@@ -140,11 +140,11 @@ namespace TDDrawUser
                     // bar follows the press.
                     long l2 = GetPlayerSliderPosition(MyMouseLocation.X);
                     MyPlayerSliderPosition = l2;
-                    if (dg != null) dg(TDImageGroupAction.Begin, l2);
+                    if (PlayerPositionEvent != null) PlayerPositionEvent(TDImageGroupAction.Begin, l2);
                     break;
                 case TDImageGroupHoverType.PlayerImage://播放过程中的操控
                     // Returns without repainting, so redrawing is left to the handler.
-                    if (di != null) di(TDImageGroupAction.Begin, MyMouseLocation);
+                    if (PlayerLocationEvent != null) PlayerLocationEvent(TDImageGroupAction.Begin, MyMouseLocation);
                     return;
                 case TDImageGroupHoverType.PlayerImageIndex://转到当前图像
                     // Moves the slider to the stored position of the image shown under the
@@ -164,7 +164,7 @@ namespace TDDrawUser
             // diagonal distance.
             int w1 = Math.Abs(MyMouseRefPosX - MyMouseLocation.X);
             int w2 = Math.Abs(MyMouseRefPosY - MyMouseLocation.Y);
-            if (cr != null) cr(TDImageGroupAction.End, w1 > w2 ? w1 : w2, MyRowSelectList);
+            if (MoveEvent != null) MoveEvent(TDImageGroupAction.End, w1 > w2 ? w1 : w2, MyRowSelectList);
         }
         /// <summary>
         /// 执行鼠标向上的多种行图像选择操作。
@@ -175,7 +175,7 @@ namespace TDDrawUser
             AutoScrollTimer(false);
             MySelectRun = false;
             UpdateSelectList();
-            if (cy != null) cy(TDImageGroupAction.End, MyRowSelectList.Count);
+            if (MultiSelectEvent != null) MultiSelectEvent(TDImageGroupAction.End, MyRowSelectList.Count);
         }
         /// <summary>
         /// 执行鼠标向上的释放工具条滑块的操作。
@@ -184,7 +184,7 @@ namespace TDDrawUser
         {
             // Clearing the anchor row ends the scroll pinning used while the slider moved.
             MySliderRowItem = null;
-            if (cz != null) cz(TDImageGroupAction.End, MyGroupIndex, MyGroupItem, MySubIndex, MyToolItem);
+            if (ToolSliderEvent != null) ToolSliderEvent(TDImageGroupAction.End, MyGroupIndex, MyGroupItem, MySubIndex, MyToolItem);
         }
         /// <summary>
         /// 执行鼠标向上的调整前端的图像组的显示焦点。
@@ -238,7 +238,7 @@ namespace TDDrawUser
             {
                 int w1 = Math.Abs(MyMouseRefPosX - MyMouseLocation.X);
                 int w2 = Math.Abs(MyMouseRefPosY - MyMouseLocation.Y);
-                if (cr != null) cr(TDImageGroupAction.End, w1 > w2 ? w1 : w2, MyRowSelectList);
+                if (MoveEvent != null) MoveEvent(TDImageGroupAction.End, w1 > w2 ? w1 : w2, MyRowSelectList);
                 if (MyHoverType == TDImageGroupHoverType.Item)
                 {
                     // Resets hover state and re-runs hover detection so the item under the pointer
@@ -259,7 +259,7 @@ namespace TDDrawUser
             {
                 MyRowSelectList.Add(MyRowItem);
             }
-            if (cx != null) cx(false, MyGroupIndex, MyGroupItem, MyItemIndex, MyRowItem, MyRowSelectList.Count);
+            if (SingleSelectEvent != null) SingleSelectEvent(false, MyGroupIndex, MyGroupItem, MyItemIndex, MyRowItem, MyRowSelectList.Count);
             // Clearing the item index stops the next multi-select move from treating this row as
             // the current end.
             MyItemIndex = -1;
@@ -275,13 +275,13 @@ namespace TDDrawUser
             switch (MyHoverType)
             {
                 case TDImageGroupHoverType.Nothing:
-                    if (cy == null) return;
+                    if (MultiSelectEvent == null) return;
                     // A click on empty space clears the selection and reports a count of 0, only
                     // when there was a selection and a handler is set.
                     if (MyRowSelectList.Count > 0)
                     {
                         MyRowSelectList.Clear();
-                        cy(TDImageGroupAction.End, 0);
+                        MultiSelectEvent(TDImageGroupAction.End, 0);
                     }
                     break;
                 case TDImageGroupHoverType.Move:
@@ -297,7 +297,7 @@ namespace TDDrawUser
                     MouseUpToolSlider();
                     break;
                 case TDImageGroupHoverType.ToolButton:
-                    if (da != null) da(false, MyGroupIndex, MyGroupItem, MySubIndex, MyToolItem);
+                    if (ToolButtonEvent != null) ToolButtonEvent(false, MyGroupIndex, MyGroupItem, MySubIndex, MyToolItem);
                     break;
                 case TDImageGroupHoverType.ButtonPageUp:
                     MouseUpPageUp();
@@ -311,13 +311,13 @@ namespace TDDrawUser
                     PlayerStart();
                     break;
                 case TDImageGroupHoverType.ItemButtonOpen:
-                    if (cv != null) cv(false, MyGroupIndex, MyGroupItem, MySubIndex, MyRowItem);
+                    if (OpenItemEvent != null) OpenItemEvent(false, MyGroupIndex, MyGroupItem, MySubIndex, MyRowItem);
                     break;
                 case TDImageGroupHoverType.Item:
                     if (MySelectable) MouseUpItem();
                     break;
                 case TDImageGroupHoverType.ItemClick:
-                    if (cw != null) cw(false, MyGroupIndex, MyGroupItem, MySubIndex, MyRowItem);
+                    if (ClickItemEvent != null) ClickItemEvent(false, MyGroupIndex, MyGroupItem, MySubIndex, MyRowItem);
                     break;
                 case TDImageGroupHoverType.ItemText: break;
                 case TDImageGroupHoverType.ItemTextEdit: break;
@@ -340,10 +340,10 @@ namespace TDDrawUser
                 case TDImageGroupHoverType.PlayerSliderBar:
                     return;
                 case TDImageGroupHoverType.PreviewStepButton://预览倒序
-                    if (dd != null) dd(false, MyHoverType, MyPlayerSliderPosition);
+                    if (PlayerButtonEvent != null) PlayerButtonEvent(false, MyHoverType, MyPlayerSliderPosition);
                     break;
                 case TDImageGroupHoverType.PreviewButton://倒序
-                    if (dd != null) dd(false, MyHoverType, MyPlayerRowItem);
+                    if (PlayerButtonEvent != null) PlayerButtonEvent(false, MyHoverType, MyPlayerRowItem);
                     break;
                 case TDImageGroupHoverType.StopButton:
                     // Applies the same stop-or-close rule as the press, this time to the stored
@@ -357,24 +357,24 @@ namespace TDDrawUser
                     }
                     // After a stop, the thumbnail is shown again in place of the last frame.
                     if (MyPlayerItem != null) MyPlayerUseThumbnail = true;
-                    if (dd != null) dd(false, MyHoverType, MyPlayerState);
+                    if (PlayerButtonEvent != null) PlayerButtonEvent(false, MyHoverType, MyPlayerState);
                     break;
                 case TDImageGroupHoverType.PlayButton:
                     MyPlayerState = MyPlayerState == TDImageGroupPlayerState.Play ? TDImageGroupPlayerState.Pause : TDImageGroupPlayerState.Play;
-                    if (dd != null) dd(false, MyHoverType, MyPlayerState);
+                    if (PlayerButtonEvent != null) PlayerButtonEvent(false, MyHoverType, MyPlayerState);
                     break;
                 case TDImageGroupHoverType.ZoomButton:
-                    if (dd != null) dd(false, MyHoverType, MyPlayerOrginalSize);
+                    if (PlayerButtonEvent != null) PlayerButtonEvent(false, MyHoverType, MyPlayerOrginalSize);
                     break;
                 case TDImageGroupHoverType.NextButton://递增
-                    if (dd != null) dd(false, MyHoverType, MyPlayerRowItem);
+                    if (PlayerButtonEvent != null) PlayerButtonEvent(false, MyHoverType, MyPlayerRowItem);
                     break;
                 case TDImageGroupHoverType.NextStepButton://预览递增
-                    if (dd != null) dd(false, MyHoverType, MyPlayerSliderPosition);
+                    if (PlayerButtonEvent != null) PlayerButtonEvent(false, MyHoverType, MyPlayerSliderPosition);
                     break;
                 case TDImageGroupHoverType.RepeatButton:	//重复
                     MyPlayerRepeat = MyPlayerRepeat ? false : true;
-                    if (MyPlayerEnable && dd != null) dd(false, MyHoverType, MyPlayerRepeat);
+                    if (MyPlayerEnable && PlayerButtonEvent != null) PlayerButtonEvent(false, MyHoverType, MyPlayerRepeat);
                     break;
                 case TDImageGroupHoverType.BackColorButton://设置颜色
                     // Advances the colour cycle, wrapping at the array end, and keeps a separate
@@ -397,39 +397,39 @@ namespace TDDrawUser
                             break;
                         default: break;
                     }
-                    if (MyPlayerEnable && dd != null) dd(false, MyHoverType, MyPlayerBackColorArray[MyPlayerColorIndex]);
+                    if (MyPlayerEnable && PlayerButtonEvent != null) PlayerButtonEvent(false, MyHoverType, MyPlayerBackColorArray[MyPlayerColorIndex]);
                     break;
                 case TDImageGroupHoverType.VolumeMuteButton:	//静音
                     MyPlayerMute = MyPlayerMute ? false : true;
-                    if (MyPlayerEnable && dd != null) dd(false, MyHoverType, MyPlayerMute ? 0 : MyPlayerVolumeIndex / 5.0D);
+                    if (MyPlayerEnable && PlayerButtonEvent != null) PlayerButtonEvent(false, MyHoverType, MyPlayerMute ? 0 : MyPlayerVolumeIndex / 5.0D);
                     break;
                 case TDImageGroupHoverType.VolumeNegButton:	//降低音量
-                    if (MyPlayerEnable && df != null) df(TDImageGroupAction.End, (double)MyPlayerVolumeIndex / 5.0D);
+                    if (MyPlayerEnable && PlayerVolumeEvent != null) PlayerVolumeEvent(TDImageGroupAction.End, (double)MyPlayerVolumeIndex / 5.0D);
                     break;
                 case TDImageGroupHoverType.VolumePosButton:	//增加音量提升音量
-                    if (MyPlayerEnable && df != null) df(TDImageGroupAction.End, (double)MyPlayerVolumeIndex / 5.0D);
+                    if (MyPlayerEnable && PlayerVolumeEvent != null) PlayerVolumeEvent(TDImageGroupAction.End, (double)MyPlayerVolumeIndex / 5.0D);
                     break;
                 case TDImageGroupHoverType.PlayerSlider://移动滑块
                     // With no slider handler, the position is applied straight to the player.
-                    if (dg != null) { dg(TDImageGroupAction.End, MyPlayerSliderPosition); }
+                    if (PlayerPositionEvent != null) { PlayerPositionEvent(TDImageGroupAction.End, MyPlayerSliderPosition); }
                     else { MyPlayerPosition = MyPlayerSliderPosition; }
                     break;
                 case TDImageGroupHoverType.PlayerImage://播放过程中的操控
-                    if (di != null) di(TDImageGroupAction.End, MyMouseLocation);
+                    if (PlayerLocationEvent != null) PlayerLocationEvent(TDImageGroupAction.End, MyMouseLocation);
                     return;
                 case TDImageGroupHoverType.PlayerImageIndex://转到当前图像
                     // Jumping to an image forces Play and raises a full Begin/End seek pair and a
                     // Play press/release pair, just as a user sequence would.
                     MyPlayerState = TDImageGroupPlayerState.Play;
-                    if (dg != null)
+                    if (PlayerPositionEvent != null)
                     {
-                        dg(TDImageGroupAction.Begin, MyPlayerSliderPosition);
-                        dg(TDImageGroupAction.End, MyPlayerSliderPosition);
+                        PlayerPositionEvent(TDImageGroupAction.Begin, MyPlayerSliderPosition);
+                        PlayerPositionEvent(TDImageGroupAction.End, MyPlayerSliderPosition);
                     }
-                    if (dd != null)
+                    if (PlayerButtonEvent != null)
                     {
-                        dd(true, TDImageGroupHoverType.PlayButton, TDImageGroupPlayerState.Play);
-                        dd(false, TDImageGroupHoverType.PlayButton, TDImageGroupPlayerState.Play);
+                        PlayerButtonEvent(true, TDImageGroupHoverType.PlayButton, TDImageGroupPlayerState.Play);
+                        PlayerButtonEvent(false, TDImageGroupHoverType.PlayButton, TDImageGroupPlayerState.Play);
                     }
                     return;
                 default: break;
@@ -443,7 +443,7 @@ namespace TDDrawUser
         {
             int w1 = Math.Abs(MyMouseRefPosX - MyMouseLocation.X);
             int w2 = Math.Abs(MyMouseRefPosY - MyMouseLocation.Y);
-            if (cr != null) cr(TDImageGroupAction.Move, w1 > w2 ? w1 : w2, MyRowSelectList);
+            if (MoveEvent != null) MoveEvent(TDImageGroupAction.Move, w1 > w2 ? w1 : w2, MyRowSelectList);
         }
         /// <summary>
         /// 执行鼠标移动操作中按下类型的多种图像选择操作。
@@ -608,7 +608,7 @@ namespace TDDrawUser
             MyItemEndIndex = w3;
             MySubIndex = -1;
             MyThumbnailHoverIndexY = w4;
-            if (cy != null) cy(TDImageGroupAction.Move, -1);
+            if (MultiSelectEvent != null) MultiSelectEvent(TDImageGroupAction.Move, -1);
         }
         /// <summary>
         /// 执行鼠标移动操作中按下类型的工具滑块操作。
@@ -626,7 +626,7 @@ namespace TDDrawUser
             MyToolItem.Value = value;
             switch (MyToolItem.Action)
             {
-                case TDImageGroupToolAction.User: if (cz != null) cz(TDImageGroupAction.Move, MyGroupIndex, MyGroupItem, MySubIndex, MyToolItem); break;
+                case TDImageGroupToolAction.User: if (ToolSliderEvent != null) ToolSliderEvent(TDImageGroupAction.Move, MyGroupIndex, MyGroupItem, MySubIndex, MyToolItem); break;
                 case TDImageGroupToolAction.SliderImageSize:
                     MyGroupItem.ImageWidth = value;
                     MyGroupItem.ImageHeight = value;
@@ -788,10 +788,10 @@ namespace TDDrawUser
                 // Clearing MyRowItem makes Begin fire only once for each drag; later moves send
                 // Move only.
                 MyRowItem = null;
-                if (cr != null) cr(TDImageGroupAction.Begin, w3, MyRowSelectList);
+                if (MoveEvent != null) MoveEvent(TDImageGroupAction.Begin, w3, MyRowSelectList);
                 base.DrawControl();
             }
-            if (cr != null) cr(TDImageGroupAction.Move, w3, MyRowSelectList);
+            if (MoveEvent != null) MoveEvent(TDImageGroupAction.Move, w3, MyRowSelectList);
         }
         /// <summary>
         /// 执行鼠标移动操作中按下类型的操作。
@@ -834,10 +834,10 @@ namespace TDDrawUser
                     // Repeated moves onto the same position raise no event and do not repaint.
                     if (MyPlayerSliderPosition == pos) return;
                     MyPlayerSliderPosition = pos;
-                    if (dg != null) { dg(TDImageGroupAction.Move, pos); }
+                    if (PlayerPositionEvent != null) { PlayerPositionEvent(TDImageGroupAction.Move, pos); }
                     break;
                 case TDImageGroupHoverType.PlayerImage://播放过程中的操控
-                    if (di != null) di(TDImageGroupAction.Move, MyMouseLocation);
+                    if (PlayerLocationEvent != null) PlayerLocationEvent(TDImageGroupAction.Move, MyMouseLocation);
                     return;
                 default: return;
             }

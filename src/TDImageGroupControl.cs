@@ -118,7 +118,7 @@ namespace TDDrawUser
         /// The hover fields below describe the element currently under the mouse. An index of -1
         /// and a null item mean that nothing is hovered, so check for both before use.
         /// </summary>
-        protected TDImageGroupHoverType MyHoverType = TDImageGroupHoverType.None;
+        protected TDImageGroupHoverType MyHoverType = TDImageGroupHoverType.Nothing;
         protected Int32 MyGroupIndex = -1;
         protected Int32 MyItemIndex = -1;
         protected Int32 MyItemEndIndex = -1;
@@ -369,7 +369,7 @@ namespace TDDrawUser
         protected Int64 MyPlayerDuration = 0;
         protected Int64 MyPlayerPosition = 0;
         protected Int64 MyPlayerSliderPosition = 0;
-        protected TDImageGroupPlayerState MyPlayerState = TDImageGroupPlayerState.None;
+        protected TDImageGroupPlayerState MyPlayerState = TDImageGroupPlayerState.Close;
         protected TDImageGroupPlayerMode MyPlayerMode = TDImageGroupPlayerMode.None;
         protected TDImageGroupItem MyPlayerGroupItem = null;
         protected TDImageGroupRowItem MyPlayerRowItem = null;

@@ -7,6 +7,6 @@ namespace TDDrawUser
     /// </summary>
     public enum TDImageGroupPlayerMode : byte
     {
-        Image, Frames, Audio, AudioImage, Video
+        Image, Frames, Audio, AudioImage, Video, None
     }
 }

@@ -5,6 +5,6 @@ namespace TDDrawUser
     /// </summary>
     public enum TDImageGroupTimerAction : byte
     {
-        Preview, VolumePos, VolumeNeg, PreviewStep, NextStep
+        Preview, VolumePos, VolumeNeg, PreviewStep, NextStep, None
     }
 }

@@ -4,7 +4,7 @@ using CultureInfo = System.Globalization.CultureInfo;
 using CultureTypes = System.Globalization.CultureTypes;
 using System.Drawing;
 using TDDraw;
-using static TDDraw.TDGlobalSetting;
+using static TDDrawUser.TDGlobalSetting;
 
 namespace TDDrawUser
 {

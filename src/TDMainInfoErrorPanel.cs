@@ -235,19 +235,19 @@ namespace TDDrawUser
 
             this.CreateGroup(Group_Place, null, null, 0, Group_Count);
 
-            this.CreateLabel(Label_PlaceHelp, null, null, 5);
+            this.CreateLabel(Label_PlaceHelp, null, null, 5, -1);
             // Place fields allow 150 characters each; program name allows 50 and version 14.
-            this.CreateLabel(Label_PlaceWindow, null, null, 6); this.CreateValueText(true, Value_PlaceWindow, "1234567890123456789012345678901234567890123456789", 150);
-            this.CreateLabel(Label_PlaceGroup, null, null, 7); this.CreateValueText(true, Value_PlaceGroup, "1234567890123456789012345678901234567890123456789", 150);
-            this.CreateLabel(Label_PlaceButton, null, null, 8); this.CreateValueText(true, Value_PlaceButton, "1234567890123456789012345678901234567890123456789", 150);
-            this.CreateLabel(Label_PlaceValue, null, null, 9); this.CreateValueText(true, Value_PlaceValue, "1234567890123456789012345678901234567890123456789", 150);
-            this.CreateLabel(Label_PlaceList, null, null, 10); this.CreateValueText(true, Value_PlaceList, "1234567890123456789012345678901234567890123456789", 150);
-            this.CreateLabel(Label_PlaceFunction, null, null, 11); this.CreateValueText(true, Value_PlaceFunction, "1234567890123456789012345678901234567890123456789", 150);
+            this.CreateLabel(Label_PlaceWindow, null, null, 6, -1); this.CreateValueText(true, Value_PlaceWindow, "1234567890123456789012345678901234567890123456789", 150);
+            this.CreateLabel(Label_PlaceGroup, null, null, 7, -1); this.CreateValueText(true, Value_PlaceGroup, "1234567890123456789012345678901234567890123456789", 150);
+            this.CreateLabel(Label_PlaceButton, null, null, 8, -1); this.CreateValueText(true, Value_PlaceButton, "1234567890123456789012345678901234567890123456789", 150);
+            this.CreateLabel(Label_PlaceValue, null, null, 9, -1); this.CreateValueText(true, Value_PlaceValue, "1234567890123456789012345678901234567890123456789", 150);
+            this.CreateLabel(Label_PlaceList, null, null, 10, -1); this.CreateValueText(true, Value_PlaceList, "1234567890123456789012345678901234567890123456789", 150);
+            this.CreateLabel(Label_PlaceFunction, null, null, 11, -1); this.CreateValueText(true, Value_PlaceFunction, "1234567890123456789012345678901234567890123456789", 150);
 
             this.CreateGroup(Group_Program, null, null, 1, Group_Count);
 
-            this.CreateLabel(Label_ProgramName, null, null, 12); this.CreateValueText(true, Value_ProgramName, "12345678901234567890", 50);
-            this.CreateLabel(Label_ProgramVersion, null, null, 13); this.CreateValueText(true, Value_ProgramVersion, "123456789012", 14);
+            this.CreateLabel(Label_ProgramName, null, null, 12, -1); this.CreateValueText(true, Value_ProgramName, "12345678901234567890", 50);
+            this.CreateLabel(Label_ProgramVersion, null, null, 13, -1); this.CreateValueText(true, Value_ProgramVersion, "123456789012", 14);
 
             this.CreateGroup(Group_Reproducible, null, null, 2, Group_Count);
 
@@ -257,8 +257,8 @@ namespace TDDrawUser
             this.CreateGroup(Group_Description, null, null, 3, Group_Count);
 
             // The sample text only sizes the label; the real text is set in UpdateEmpty.
-            this.CreateLabel(Label_DescriptionSystem, "12345678901234567890");
-            this.CreateLabel(Label_DescriptionMemory, "12345678901234567890");
+            this.CreateLabel(Label_DescriptionSystem, "12345678901234567890", null, -1, -1);
+            this.CreateLabel(Label_DescriptionMemory, "12345678901234567890", null, -1, -1);
 
             // Value
 

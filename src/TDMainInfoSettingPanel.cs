@@ -1114,9 +1114,9 @@ namespace TDDrawUser
 
             // Group - Information
 
-            CreateLabel(Label_InfoName, null, null, 5);
+            CreateLabel(Label_InfoName, null, null, 5, -1);
             CreateValueTextReadOnly(Value_InfoName, MyFileName, ForeColor);
-            CreateLabel(Label_InfoVersion, null, null, 6);
+            CreateLabel(Label_InfoVersion, null, null, 6, -1);
             CreateValueTextReadOnly(Value_InfoVersion, MyFileVersion, ForeColor);
             CreateValueTextReadOnly(Value_InfoInternet, MyInternetPage, ForeColor);
 
@@ -1126,7 +1126,7 @@ namespace TDDrawUser
 
             CreateGroup(Group_DisplayFactor, null, null, 1, 49);
 
-            CreateButtonText(Button_DisplayFactorApply, null, null, 19);
+            CreateButtonText(Button_DisplayFactorApply, null, null, 19, -1);
             CreateButtonImage(Button_DisplayFactorOne, 7, null, 14);
             CreateButtonImage(Button_DisplayFactorTwo, 8, null, 15);
             CreateButtonImage(Button_DisplayFactorThree, 9, null, 16);
@@ -1135,21 +1135,21 @@ namespace TDDrawUser
             CreateValueDecimal(Value_DisplayFactor, 123.45M, 100M, 400M, 1M);
             CreateLabel(true, Label_DisplayFactorPercent, "%", null, -1, -1);
 
-            CreateChecked(Checked_DisplayFactorCalculate, null, null, 11);
-            CreateImage(true, false, false, false, Image_DisplayFactor, 100, 100);
+            CreateChecked(Checked_DisplayFactorCalculate, null, null, 11, -1);
+            CreateImage(true, false, false, false, Image_DisplayFactor, 100, 100, null, -1);
 
             CreateButtonImage(Button_DisplayFactorReset, 10, null, 17);
-            CreateSlider(Slider_DisplayFactor, 100, 100, 400, 100, null, "%");
+            CreateSlider(Slider_DisplayFactor, 100, 100, 400, 100, null, "%", null, -1);
 
-            CreateLabel(Label_DisplayFactorMonitor, null, null, 7);
-            CreateValueDouble(Value_DisplayFactorZoll, 24.9, 10D, 100D);
+            CreateLabel(Label_DisplayFactorMonitor, null, null, 7, -1);
+            CreateValueDouble(Value_DisplayFactorZoll, 24.9, 10D, 100D, null);
             CreateLabel(true, Label_DisplayFactorZoll, null, null, 8, -1);
-            CreateLabel(Label_DisplayFactorAspectRatio, null, null, 9);
+            CreateLabel(Label_DisplayFactorAspectRatio, null, null, 9, -1);
             // The lower bound of 1 keeps the aspect ratio division in the calculation defined.
             CreateValueInt32(Value_DisplayFactorAspectRatioA, 99, 1, 99, 1);
             CreateLabel(true, Label_DisplayFactorAspectRatioSeparator, ":", null, -1, -1);
             CreateValueInt32(Value_DisplayFactorAspectRatioB, 99, 1, 99, 1);
-            CreateLabel(Label_DisplayFactorScreen, null, null, 10);
+            CreateLabel(Label_DisplayFactorScreen, null, null, 10, -1);
             CreateValueInt32(Value_DisplayFactorScreenWidth, 9000, 640, 9000, 1);
             CreateLabel(true, Label_DisplayFactorScreenSeparator, "x", null, -1, -1);
             CreateValueInt32(Value_DisplayFactorScreenHeight, 9000, 480, 9000, 1);
@@ -1160,7 +1160,7 @@ namespace TDDrawUser
 
             CreateGroup(Group_Language, null, null, 2, 49);
 
-            CreateButtonText(Button_LanguageApply, null, null, 20);
+            CreateButtonText(Button_LanguageApply, null, null, 20, -1);
             CreateButtonImage(Button_LanguageSave, 13, null, 21);
             CreateButtonImage(Button_LanguageEdit, 12, null, 22);
             CreateButtonImage(Button_LanguageRemove, 14, null, 23);
@@ -1168,9 +1168,9 @@ namespace TDDrawUser
             CreateButtonImage(Button_LanguageInternet, 5, null, 24);
 
             CreateColumn(true, true, true, 0, false, 0);
-            CreateColumnImage(true, 0, 10); // Flag
-            CreateColumnSortable(true, 0, null, null, 26); // Name
-            CreateColumnText(TDColumnStyleFlags.Nothing, 0, "    "); // Letter
+            CreateColumnImage(true, 0, 10, null, -1); // Flag
+            CreateColumnSortable(true, 0, null, null, 26, -1); // Name
+            CreateColumnText(TDColumnStyleFlags.Nothing, 0, "    ", null, -1, -1); // Letter
             CreateColumnImage(default(TDColumnStyleFlags), 0, null, null, 27); // Default
             CreateColumnImage(default(TDColumnStyleFlags), 0, null, null, 28); // System
             CreateColumnImage(default(TDColumnStyleFlags), 0, null, null, 29); // User
@@ -1181,29 +1181,29 @@ namespace TDDrawUser
 
             CreateGroup(Group_Setting, null, null, 3, 49);
 
-            CreateButtonText(Button_SettingRemove, null, null, 25);
+            CreateButtonText(Button_SettingRemove, null, null, 25, -1);
             CreateValueTextReadOnly(Value_SettingFile, " ", ForeColor);
 
             // Group - FileExtension
 
             CreateGroup(Group_FileExtension, null, null, 4, 49);
 
-            CreateChecked(Checked_FileExtensionRegister, null, null, 12);
-            CreateButtonText(Button_FileExtensionInstall, null, null, 50); // Add
-            CreateButtonText(Button_FileExtensionRemove, null, null, 51); // Remove
+            CreateChecked(Checked_FileExtensionRegister, null, null, 12, -1);
+            CreateButtonText(Button_FileExtensionInstall, null, null, 50, -1); // Add
+            CreateButtonText(Button_FileExtensionRemove, null, null, 51, -1); // Remove
 
             CreateColumn(true, true, true, 1, false, 0);
-            CreateColumnImage(true, 1, 10); // Value
-            CreateColumnText(TDColumnStyleFlags.Nothing, 1, null, null, 31); // Name
-            CreateColumnText(TDColumnStyleFlags.Nothing, 1, "       "); // Extension
-            CreateColumnText(TDColumnStyleFlags.Nothing, 1, null, null, 32); // Description
+            CreateColumnImage(true, 1, 10, null, -1); // Value
+            CreateColumnText(TDColumnStyleFlags.Nothing, 1, null, null, 31, -1); // Name
+            CreateColumnText(TDColumnStyleFlags.Nothing, 1, "       ", null, -1, -1); // Extension
+            CreateColumnText(TDColumnStyleFlags.Nothing, 1, null, null, 32, -1); // Description
 
-            CreateImage(Image_FileExtensionEmpty, 17);
-            CreateLabel(Label_FileExtensionEmpty, null, null, 52);
-            CreateImage(Image_FileExtensionOK, 18);
-            CreateLabel(Label_FileExtensionOK, null, null, 53);
-            CreateImage(Image_FileExtensionFull, 19);
-            CreateLabel(Label_FileExtensionFull, null, null, 54);
+            CreateImage(Image_FileExtensionEmpty, 17, null, -1);
+            CreateLabel(Label_FileExtensionEmpty, null, null, 52, -1);
+            CreateImage(Image_FileExtensionOK, 18, null, -1);
+            CreateLabel(Label_FileExtensionOK, null, null, 53, -1);
+            CreateImage(Image_FileExtensionFull, 19, null, -1);
+            CreateLabel(Label_FileExtensionFull, null, null, 54, -1);
         }
 
         /// <summary>OnInstallTable</summary>

@@ -80,7 +80,7 @@ namespace TDDrawUser
 		{
 			ItemList.Add(
 				new TDRowSubItem(
-					TDColumnActionType.TextClickable,
+					TDColumnActionType.Clickable,
 					Text ));
 		}
 		/// 일반 텍스트, Color 가능
@@ -96,7 +96,7 @@ namespace TDDrawUser
 		{
 			ItemList.Add(
 				new TDRowSubItem(
-					TDColumnActionType.TextEditable,
+					TDColumnActionType.Editable,
 					Text ));
 		}
 		/// 포커스를 잡으면 TDColumnActionType::TextChanged 이벤트 발생
@@ -104,7 +104,7 @@ namespace TDDrawUser
 		{
 			ItemList.Add(
 				new TDRowSubItem(
-					TDColumnActionType.TextEditable,
+					TDColumnActionType.Editable,
 					Text, TextColor ));
 		}
 		/// 포커스를 잡으면 TDColumnActionType::TextChanged 이벤트 발생
@@ -113,7 +113,7 @@ namespace TDDrawUser
 		{
 			ItemList.Add(
 				new TDRowSubItem(
-					TDColumnActionType.TextEditable,
+					TDColumnActionType.Editable,
 					Text, TextColor, BackColor ));
 		}
 		/// 포커스를 잡으면 TDColumnActionType::TextChanged 이벤트 발생
@@ -121,7 +121,7 @@ namespace TDDrawUser
 		{
 			ItemList.Add(
 				new TDRowSubItem(
-					TDColumnActionType.TextEditable,
+					TDColumnActionType.Editable,
 					Font, Text ));
 		}
 
@@ -192,7 +192,7 @@ namespace TDDrawUser
 		{
 			ItemList.Add(
 				new TDRowSubItem(
-					TDColumnActionType.ImageClickable,
+					TDColumnActionType.Clickable,
 					Image, ImageIndex ));
 		}
 		/// 이미지 클릭, 이미지가 이동됨. 명심할 것
@@ -200,7 +200,7 @@ namespace TDDrawUser
 		{
 			ItemList.Add(
 				new TDRowSubItem(
-					TDColumnActionType.ImageClickable,
+					TDColumnActionType.Clickable,
 					Image, ImageIndex, BackColor ));
 		}
 		/// 이미지 클릭, 이미지가 이동되지 않음
@@ -208,7 +208,7 @@ namespace TDDrawUser
 		{
 			ItemList.Add(
 				new TDRowSubItem(
-					TDColumnActionType.ImageClickableButton,
+					TDColumnActionType.ClickableButton,
 					Image, ImageIndex ));
 		}
 		/// 이미지 클릭, 이미지가 이동되지 않음
@@ -216,7 +216,7 @@ namespace TDDrawUser
 		{
 			ItemList.Add(
 				new TDRowSubItem(
-					TDColumnActionType.ImageClickableButton,
+					TDColumnActionType.ClickableButton,
 					Image, ImageIndex, BackColor ));
 		}
 

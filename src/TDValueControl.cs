@@ -3005,6 +3005,24 @@ namespace TDDrawUser
         }
 
         /// <summary>
+        /// 문자열을 형식의 값으로 변환
+        /// </summary>
+        /// <param name="Text">변환할 문자열</param>
+        /// <param name="Code">값의 형식</param>
+        /// <param name="Value">변환된 값, 실패하면 그대로</param>
+        /// <returns>변환되면 참</returns>
+        protected bool TryParseValue( string Text, TypeCode Code, ref object Value )
+        {
+            // Read in the current culture, the way SetValueText writes the value with ToString.
+            try {
+                Value = Convert.ChangeType( Text, Code, CultureInfo.CurrentCulture );
+                return true;
+            } catch( Exception ) {
+                return false;
+            }
+        }
+
+        /// <summary>
         /// Hex값이면 원하는 값을 리턴
         /// </summary>
         /// <param name="Text">확인할 문자열</param>

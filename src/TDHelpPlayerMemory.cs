@@ -1,0 +1,6 @@
+namespace TDDrawUser
+{
+    public class TDHelpPlayerMemory
+    {
+    }
+}
