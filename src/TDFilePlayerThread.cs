@@ -2820,7 +2820,7 @@ namespace TDDrawUser
             // or pan asked for it, every 15 ms.
             while (true)
             {
-                System.Windows.Forms.Application.DoEvents();
+                TDThread.DoEvents();
                 Thread.Sleep(15);
 
                 if (!StateRun)
@@ -2981,7 +2981,7 @@ namespace TDDrawUser
 
                     while (true)
                     {
-                        System.Windows.Forms.Application.DoEvents();
+                        TDThread.DoEvents();
                         Thread.Sleep(15);
 
                         if (!StateRun)
@@ -3057,7 +3057,7 @@ namespace TDDrawUser
                             MakeIconBegin(Start);
                             while (true)
                             {
-                                System.Windows.Forms.Application.DoEvents();
+                                TDThread.DoEvents();
                                 // WaitForFrame blocks up to 15 ms and reports whether a frame is
                                 // due. Frames are made only then, while redraws for zoom or pan
                                 // happen every pass.
@@ -3127,7 +3127,7 @@ namespace TDDrawUser
                         }
                         while (true)
                         {
-                            System.Windows.Forms.Application.DoEvents();
+                            TDThread.DoEvents();
                             bool LPerform = MyAnimatePlayer.WaitForFrame(15);
 
                             if (!StateRun)
@@ -3195,7 +3195,7 @@ namespace TDDrawUser
                         {
                             bool LPerform = MySymbolPlayer.WaitForFrame(15);
 
-                            System.Windows.Forms.Application.DoEvents();
+                            TDThread.DoEvents();
                             if (!StateRun)
                             {
                                 MySymbolPlayer.Release();
@@ -3281,7 +3281,7 @@ namespace TDDrawUser
                     Thread.Sleep(15);
 
                 long LStartTicks = IOSystem.IOTime.MilliTicks;
-                System.Windows.Forms.Application.DoEvents();
+                TDThread.DoEvents();
 
                 if (!StateRun)
                 {
@@ -3336,7 +3336,7 @@ namespace TDDrawUser
 
                     while (true)
                     {
-                        System.Windows.Forms.Application.DoEvents();
+                        TDThread.DoEvents();
                         Thread.Sleep(15);
 
                         if (!StateRun)

@@ -115,7 +115,7 @@ namespace TDDrawUser
                 Time = TDMediaTime.MilliTicks;
                 // DoEvents pumps the Windows message queue, so queued BeginInvoke work on this
                 // thread's dispatcher runs here, between calls to OnThreadWork.
-                System.Windows.Forms.Application.DoEvents();
+                TDThread.DoEvents();
                 if (! OnThreadWork(Time))
                     return;
                 // If the millisecond clock did not move during the work, the loop sleeps longer to
@@ -282,7 +282,7 @@ namespace TDDrawUser
             while (MyMessage.Send)
             {
                 Thread.Sleep(15);
-                System.Windows.Forms.Application.DoEvents();
+                TDThread.DoEvents();
             }
             Device.UseModal = false;
             return true;

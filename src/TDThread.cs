@@ -366,9 +366,28 @@ namespace TDDrawUser
             do
             {
                 Thread.Sleep(15);
-                Application.DoEvents();
+                DoEvents();
             } while (MyThreadState == TDThreadState.Break);
             return true;
+        }
+        /// <summary>
+        /// Verarbeitet die Fensternachrichten und die Aufrufe im Dispatcher des aktuellen Threads
+        /// </summary>
+        public static void DoEvents()
+        {
+            Application.DoEvents();
+            DoDispatcherEvents();
+        }
+        /// <summary>
+        /// Verarbeitet die Aufrufe im Dispatcher des aktuellen Threads, was Application.DoEvents unter Mono nicht tut
+        /// </summary>
+        public static void DoDispatcherEvents()
+        {
+            // The frame ends with a Background call, which runs after every call of higher
+            // priority that is already queued.
+            DispatcherFrame Frame = new DispatcherFrame();
+            Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.Background, new DispatcherOperationCallback(delegate (object Object) { Frame.Continue = false; return null; }), null);
+            Dispatcher.PushFrame(Frame);
         }
     }
 }

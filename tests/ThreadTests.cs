@@ -12,6 +12,7 @@ namespace TDDrawUser.Tests
         {
             protected override void OnThreadWork()
             {
+                System.Threading.Thread.Sleep(100);
                 int Value = (int)ThreadObject;
                 ThreadObject = Value * Value;
             }
@@ -33,6 +34,25 @@ namespace TDDrawUser.Tests
             Thread.CloseWait();
             Assert.Equal(49, Result);
             Assert.Equal(Environment.CurrentManagedThreadId, ResultThreadId);
+        }
+    
+        // StopWait pumps the dispatcher until the worker's result ends the Break state; under Mono
+        // Application.DoEvents alone never runs it, so the call would not return.
+        [Fact]
+        public void StopWaitReturnsWhileWorkerRuns()
+        {
+            bool Stopped = false;
+            Thread Caller = new Thread(() =>
+            {
+                SquareThread Worker = new SquareThread();
+                Worker.Run(3);
+                Stopped = Worker.StopWait();
+                Worker.CloseWait();
+            });
+            Caller.SetApartmentState(ApartmentState.STA);
+            Caller.Start();
+            Assert.True(Caller.Join(TimeSpan.FromSeconds(10)));
+            Assert.True(Stopped);
         }
     }
 }
