@@ -1140,6 +1140,16 @@ namespace TDDrawUser.Properties {
         /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
+        internal static System.Drawing.Bitmap ImageStop {
+            get {
+                object obj = ResourceManager.GetObject("ImageStop", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
         internal static System.Drawing.Bitmap ImageSymbolLargeLarge {
             get {
                 object obj = ResourceManager.GetObject("ImageSymbolLargeLarge", resourceCulture);
@@ -1283,6 +1293,16 @@ namespace TDDrawUser.Properties {
         internal static System.Drawing.Bitmap ImageThumbnailSaveWindowSmall {
             get {
                 object obj = ResourceManager.GetObject("ImageThumbnailSaveWindowSmall", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap ImageTransparentCursor {
+            get {
+                object obj = ResourceManager.GetObject("ImageTransparentCursor", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
