@@ -72,6 +72,10 @@ namespace TDDrawUser
           MyGraphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.Bicubic;
           MyGraphics.PixelOffsetMode = System.Drawing.Drawing2D.PixelOffsetMode.HighQuality;
           MyGraphics.DrawImage(SrcImage, new Rectangle(0, 0, Width, Height));
+          // libgdiplus writes the pixels back into the wrapped memory only when the bitmap is
+          // disposed.
+          MyGraphics.Dispose();
+          DstImage.Dispose();
         }
         catch (Exception) { return null; }
         return DrawImage;

@@ -966,6 +966,9 @@ namespace TDDrawUser
             //拉伸贴入
             MyGraphics.DrawImage(MiddleLastImage, new Rectangle(0, 0, NewDisplaySize.Width, NewDisplaySize.Height));
             MyGraphics.Dispose();
+            // libgdiplus writes the pixels back into the wrapped memory only when the bitmap is
+            // disposed.
+            NewImage.Dispose();
             return true;
         }
     }

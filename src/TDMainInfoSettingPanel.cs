@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using IOSystem;
+using TDSystem;
 
 using Microsoft.Win32;
 
@@ -1171,10 +1172,10 @@ namespace TDDrawUser
             CreateColumnImage(true, 0, 10, null, -1); // Flag
             CreateColumnSortable(true, 0, null, null, 26, -1); // Name
             CreateColumnText(TDColumnStyleFlags.Nothing, 0, "    ", null, -1, -1); // Letter
-            CreateColumnImage(default(TDColumnStyleFlags), 0, null, null, 27); // Default
-            CreateColumnImage(default(TDColumnStyleFlags), 0, null, null, 28); // System
-            CreateColumnImage(default(TDColumnStyleFlags), 0, null, null, 29); // User
-            CreateColumnImage(default(TDColumnStyleFlags), 0, null, null, 30); // Automatic
+            CreateColumnImage(default(TDColumnStyleFlags), 0, null, null, 27, -1); // Default
+            CreateColumnImage(default(TDColumnStyleFlags), 0, null, null, 28, -1); // System
+            CreateColumnImage(default(TDColumnStyleFlags), 0, null, null, 29, -1); // User
+            CreateColumnImage(default(TDColumnStyleFlags), 0, null, null, 30, -1); // Automatic
             CreateColumnEmpty(Column_Language);
 
             // Group - Setting

@@ -1,0 +1,13 @@
+using System;
+
+namespace FileThumbnail
+{
+    static class Program
+    {
+        [STAThread]
+        static void Main()
+        {
+            TDDrawUser.TDFileThumbnailWindow.Run();
+        }
+    }
+}

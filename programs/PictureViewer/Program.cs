@@ -1,0 +1,13 @@
+using System;
+
+namespace PictureViewer
+{
+    static class Program
+    {
+        [STAThread]
+        static void Main()
+        {
+            TDDrawUser.TDPictureViewerWindow.Run();
+        }
+    }
+}
