@@ -540,7 +540,13 @@ namespace TDDrawUser
 		/// </summary>
 		public void UpdateSize()
 		{
-			MyTextWidth = MyFont.GetTextWidth("0xFFFFFFFF");
+			// Room for "0x" and eight of the widest hex digit, so any value fits.
+			int DigitWidth = 0;
+			foreach (char Digit in "0123456789ABCDEF")
+			{
+				DigitWidth = Math.Max(DigitWidth, MyFont.GetTextWidth(Digit.ToString()));
+			}
+			MyTextWidth = MyFont.GetTextWidth("0x") + DigitWidth * 8;
 			int Top = MySwatchSize * 3 / 2 + MyDistance + MyTextWidth + MyTextPadding.Horizontal;
 			MyWidth = MyBorderPadding.Horizontal + Math.Max(MyMinFieldWidth, Top);
 			SetLayout();

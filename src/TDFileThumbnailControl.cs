@@ -126,6 +126,10 @@ namespace TDDrawUser
                                                  Properties.Resources.ImageFileThumbnailControlToolLarge, 20, 20);
       ToolImageStripRect = TDGlobalSetting.ZoomRectangle(5, 0, 20, 20);
       MoveSelectable = false;
+      // Only the video colour has a default; the player paints with the colour of its mode.
+      PlayerImageColorIndex = 0;
+      PlayerFramesColorIndex = 0;
+      PlayerAudioColorIndex = 0;
       SortEvent += Group_SortEvent;
       EditItemEvent += Group_EditItemEvent;
       OpenItemEvent += Group_OpenItemEvent;
@@ -906,6 +910,8 @@ namespace TDDrawUser
     {
       MyPlayerThread.StopWait();
       MyPlayerRow = Row;
+      // The mode of the file is known from the first update; until then it shows as a picture.
+      PlayerMode = TDImageGroupPlayerMode.Image;
       PlayerEnable = false;
       PlayerError = false;
       PlayerImage = null;

@@ -333,8 +333,8 @@ namespace TDDrawUser
                 case 0: MessageClose(); break;
             }
 
-            MyThreadDispatcher.BeginInvoke(MyResultHandle,
-                System.Windows.Threading.DispatcherPriority.Normal, Index);
+            MyThreadDispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal,
+                MyResultHandle, Index);
 
         }
 

@@ -154,8 +154,8 @@ namespace TDDrawUser
             }
             // The result is posted back to the dispatcher thread with the message index, so the
             // caller reads Value and Extra as filled in by the handler.
-            MyThreadDispatcher.BeginInvoke(MyResultHandle,
-                System.Windows.Threading.DispatcherPriority.Normal, Index);
+            MyThreadDispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal,
+                MyResultHandle, Index);
         }
         protected override void OnThreadResult(int Index)
         {

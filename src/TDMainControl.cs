@@ -587,7 +587,7 @@ namespace TDDrawUser
             }
             if (Paint)
             {
-                UpdatePaint(false);
+                PaintFrame();
             }
         }
 
@@ -602,7 +602,7 @@ namespace TDDrawUser
             MyHoverField = TDWindowFieldType.Nothing;
             if (Paint)
             {
-                UpdatePaint(false);
+                PaintFrame();
             }
         }
 
@@ -625,7 +625,7 @@ namespace TDDrawUser
                     return;
                 }
                 MyPressField = Field;
-                UpdatePaint(false);
+                PaintFrame();
                 RaiseClickEvent(true, Field);
                 return;
             }
@@ -661,7 +661,7 @@ namespace TDDrawUser
                 if ((Field == MyPressField) != (MyHoverField == MyPressField))
                 {
                     MyHoverField = Field;
-                    UpdatePaint(false);
+                    PaintFrame();
                 }
                 return;
             }
@@ -730,7 +730,7 @@ namespace TDDrawUser
                 return;
             }
             MyHoverField = GetField();
-            UpdatePaint(false);
+            PaintFrame();
             if (MyHoverField == Field)
             {
                 OnButtonClick(Field);
@@ -801,6 +801,20 @@ namespace TDDrawUser
         protected virtual int GetTitleLeft()
         {
             return MyBorderWidth + TDGlobalSetting.ZoomInt32(8);
+        }
+
+        /// <summary>
+        /// Paints the frame alone, without the controls inside, and marks it for the screen; for
+        /// hover and press changes of the frame's own parts.
+        /// </summary>
+        protected void PaintFrame()
+        {
+            if (MyDevice == null || MyWidth <= 0 || MyHeight <= 0)
+            {
+                return;
+            }
+            OnPaint();
+            SetDeviceClip();
         }
 
         protected void PaintButtons()

@@ -126,7 +126,7 @@ namespace TDDrawUser
                     break;
                 case TDWindowFieldType.ButtonRun:
                     MyRun = !MyRun;
-                    UpdatePaint(false);
+                    PaintFrame();
                     RaiseClickEvent(false, Field);
                     break;
                 case TDWindowFieldType.ButtonExpand:

@@ -653,11 +653,11 @@ namespace TDDrawUser
         /// </summary>
         protected void PaintScrollBar()
         {
-            if (MyDevice == null || MyWidth <= 0 || (!MyUseScrollX && !MyUseScrollY))
+            if (!MyUseScrollX && !MyUseScrollY)
             {
                 return;
             }
-            UpdatePaint(false);
+            PaintFrame();
         }
 
         /// <summary>
@@ -902,10 +902,7 @@ namespace TDDrawUser
         public void UpdateToolClip()
         {
             UpdateToolWidth();
-            if (MyDevice != null && MyWidth > 0)
-            {
-                UpdatePaint(false);
-            }
+            PaintFrame();
         }
 
         /// <summary>
@@ -980,7 +977,7 @@ namespace TDDrawUser
                     Item.Select = !Item.Select;
                 }
             }
-            UpdatePaint(false);
+            PaintFrame();
             RaiseToolClickEvent(false, Item);
         }
 
@@ -1097,7 +1094,7 @@ namespace TDDrawUser
             }
             if (!MyLayoutBusy)
             {
-                UpdatePaint(false);
+                PaintFrame();
             }
         }
 
@@ -1138,7 +1135,7 @@ namespace TDDrawUser
             {
                 if (Paint)
                 {
-                    UpdatePaint(false);
+                    PaintFrame();
                 }
                 base.OnMouseMove(Activated || Paint);
                 return;
@@ -1166,24 +1163,30 @@ namespace TDDrawUser
             }
             if (Paint)
             {
-                UpdatePaint(false);
+                PaintFrame();
             }
         }
 
         protected override void OnMouseLeave()
         {
-            MyScrollMain.MouseLeave();
-            MyScrollSpliter.MouseLeave();
+            // The bars keep no surface of their own (the frame draws them), so their hover is
+            // cleared here instead of through TDScrollBar.MouseLeave, which draws.
+            bool Paint = IsScrollField(MyScrollMain.MouseField) || IsScrollField(MyScrollSpliter.MouseField);
+            if (MyScrollPress == null)
+            {
+                MyScrollMain.MouseField = TDScrollField.Nothing;
+                MyScrollSpliter.MouseField = TDScrollField.Nothing;
+            }
             if (MyToolPress == null && !MySpliterPress && !MyMainButtonPress)
             {
-                bool Paint = MyToolHover != null || MySpliterHover || MyMainButtonHover;
+                Paint |= MyToolHover != null || MySpliterHover || MyMainButtonHover;
                 MyToolHover = null;
                 MySpliterHover = false;
                 MyMainButtonHover = false;
-                if (Paint)
-                {
-                    UpdatePaint(false);
-                }
+            }
+            if (Paint)
+            {
+                PaintFrame();
             }
             base.OnMouseLeave();
         }
@@ -1214,7 +1217,7 @@ namespace TDDrawUser
                 if (IsToolClickable(MyToolHover))
                 {
                     MyToolPress = MyToolHover;
-                    UpdatePaint(false);
+                    PaintFrame();
                     RaiseToolClickEvent(true, MyToolPress);
                 }
                 return;
@@ -1249,7 +1252,7 @@ namespace TDDrawUser
                 if ((Tool == MyToolPress) != (MyToolHover == MyToolPress))
                 {
                     MyToolHover = Tool;
-                    UpdatePaint(false);
+                    PaintFrame();
                 }
                 return;
             }
@@ -1281,7 +1284,7 @@ namespace TDDrawUser
                 {
                     ScrollMainEvent(false, MyScrollPressX, MyScrollPressX ? MyScrollMainPosX : MyScrollMainPosY);
                 }
-                UpdatePaint(false);
+                PaintFrame();
                 return;
             }
             if (MyToolPress != null)
@@ -1295,7 +1298,7 @@ namespace TDDrawUser
                 }
                 else
                 {
-                    UpdatePaint(false);
+                    PaintFrame();
                 }
                 return;
             }
@@ -1314,7 +1317,7 @@ namespace TDDrawUser
                 if (IsMainButton(Location))
                 {
                     MyMainButtonHover = false;
-                    UpdatePaint(false);
+                    PaintFrame();
                     ClickMainButton();
                 }
                 return;

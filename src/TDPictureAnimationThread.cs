@@ -459,7 +459,7 @@ namespace TDDrawUser{
    break;
   }
 //★ Send_ThreadMessage
-  MyThreadDispatcher.BeginInvoke(MyResultHandle,DispatcherPriority.Normal,Index);
+  MyThreadDispatcher.BeginInvoke(DispatcherPriority.Normal, MyResultHandle, Index);
  }
 
 //========================================

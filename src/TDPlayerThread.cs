@@ -140,7 +140,7 @@ namespace TDDrawUser
                 return;
             TDPlayerThreadMessage MyMessage = MyThreadMessageArray[Index];
             if (OnMessage(Index, this, MyMessage))
-                MyMessageDispatcher.BeginInvoke(MyThreadResultHandle, DispatcherPriority.Normal, Index);
+                MyMessageDispatcher.BeginInvoke(DispatcherPriority.Normal, MyThreadResultHandle, Index);
         }
 
         protected virtual void OnThreadMessage(int Index)
@@ -165,7 +165,7 @@ namespace TDDrawUser
             if (! MyMessage.Send)
                 return;
             MyMessage.Repeat = false;
-            MyMessageDispatcher.BeginInvoke(MyThreadMessageHandle, DispatcherPriority.Normal, Index);
+            MyMessageDispatcher.BeginInvoke(DispatcherPriority.Normal, MyThreadMessageHandle, Index);
         }
 
         protected virtual void OnThreadResult(int Index)
@@ -207,7 +207,7 @@ namespace TDDrawUser
                 return false;
             }
             MyMessage.Send = true;
-            MyThreadDispatcher.BeginInvoke(MyMessageHandle, DispatcherPriority.Normal, Index);
+            MyThreadDispatcher.BeginInvoke(DispatcherPriority.Normal, MyMessageHandle, Index);
             return true;
         }
 
@@ -221,7 +221,7 @@ namespace TDDrawUser
             }
             MyMessage.Send = true;
             MyMessage.Value = Value;
-            MyThreadDispatcher.BeginInvoke(MyMessageHandle, DispatcherPriority.Normal, Index);
+            MyThreadDispatcher.BeginInvoke(DispatcherPriority.Normal, MyMessageHandle, Index);
             return true;
         }
 
@@ -236,7 +236,7 @@ namespace TDDrawUser
             MyMessage.Send = true;
             MyMessage.Value = Value;
             MyMessage.Extra = Extra;
-            MyThreadDispatcher.BeginInvoke(MyMessageHandle, DispatcherPriority.Normal, Index);
+            MyThreadDispatcher.BeginInvoke(DispatcherPriority.Normal, MyMessageHandle, Index);
             return true;
         }
 
@@ -262,7 +262,7 @@ namespace TDDrawUser
             if (MyMessage.Send)
                 return false;
             MyMessage.Send = true;
-            MyMessageDispatcher.BeginInvoke(MyThreadMessageHandle, DispatcherPriority.Normal, Message_Close);
+            MyMessageDispatcher.BeginInvoke(DispatcherPriority.Normal, MyThreadMessageHandle, Message_Close);
             return true;
         }
 
@@ -277,7 +277,7 @@ namespace TDDrawUser
             if (MyMessage.Send)
                 return false;
             MyMessage.Send = true;
-            MyMessageDispatcher.BeginInvoke(MyThreadMessageHandle, DispatcherPriority.Normal, Message_Close);
+            MyMessageDispatcher.BeginInvoke(DispatcherPriority.Normal, MyThreadMessageHandle, Message_Close);
             Device.UseModal = true;
             while (MyMessage.Send)
             {
@@ -297,7 +297,7 @@ namespace TDDrawUser
                 return false;
             }
             MyMessage.Send = true;
-            MyMessageDispatcher.BeginInvoke(MyThreadMessageHandle, DispatcherPriority.Normal, Index);
+            MyMessageDispatcher.BeginInvoke(DispatcherPriority.Normal, MyThreadMessageHandle, Index);
             return true;
         }
 
@@ -311,7 +311,7 @@ namespace TDDrawUser
             }
             MyMessage.Send = true;
             MyMessage.Value = Value;
-            MyMessageDispatcher.BeginInvoke(MyThreadMessageHandle, DispatcherPriority.Normal, Index);
+            MyMessageDispatcher.BeginInvoke(DispatcherPriority.Normal, MyThreadMessageHandle, Index);
             return true;
         }
 
@@ -326,7 +326,7 @@ namespace TDDrawUser
             MyMessage.Send = true;
             MyMessage.Value = Value;
             MyMessage.Extra = Extra;
-            MyMessageDispatcher.BeginInvoke(MyThreadMessageHandle, DispatcherPriority.Normal, Index);
+            MyMessageDispatcher.BeginInvoke(DispatcherPriority.Normal, MyThreadMessageHandle, Index);
             return true;
         }
 

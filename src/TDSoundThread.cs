@@ -533,7 +533,7 @@ namespace TDDrawUser
                     MessageSnapShot(MyMessage);
                     break;
             }
-            MyThreadDispatcher.BeginInvoke(MyResultHandle, DispatcherPriority.Normal, Index);
+            MyThreadDispatcher.BeginInvoke(DispatcherPriority.Normal, MyResultHandle, Index);
         }
 
         /// <summary>

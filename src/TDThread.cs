@@ -247,7 +247,7 @@ namespace TDDrawUser
             // ignored.
             if (MyThreadState != TDThreadState.Run)
                 return;
-            MyThreadDispatcher.BeginInvoke(MyThreadUpdateHandle, DispatcherPriority.Normal, Object);
+            MyThreadDispatcher.BeginInvoke(DispatcherPriority.Normal, MyThreadUpdateHandle, Object);
         }
         /// <summary>
         /// Bricht die Arbeit im Hintergrundthread ab
@@ -272,7 +272,7 @@ namespace TDDrawUser
             // Send returns false until the worker has started and captured its dispatcher.
             if (MyMessageHandle == null || MyMessageDispatcher == null)
                 return false;
-            MyMessageDispatcher.BeginInvoke(MyMessageHandle, DispatcherPriority.Normal, Object);
+            MyMessageDispatcher.BeginInvoke(DispatcherPriority.Normal, MyMessageHandle, Object);
             return true;
         }
 

@@ -130,8 +130,14 @@ namespace TDDrawUser
         /// </summary>
         private static void DispatcherTimer_Tick(object sender, EventArgs e)
         {
+            Dispatcher Current = Dispatcher.CurrentDispatcher;
+            // A dispatcher that was shut down (TDPanelTableThread.Close does this) takes no frames.
+            if (Current.HasShutdownStarted)
+            {
+                return;
+            }
             DispatcherFrame Frame = new DispatcherFrame();
-            Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.Background,
+            Current.BeginInvoke(DispatcherPriority.Background,
                 new DispatcherOperationCallback(ExitFrame), Frame);
             Dispatcher.PushFrame(Frame);
         }

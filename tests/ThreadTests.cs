@@ -14,24 +14,29 @@ namespace TDDrawUser.Tests
             {
                 System.Threading.Thread.Sleep(100);
                 int Value = (int)ThreadObject;
+                Update(Value + 1);
                 ThreadObject = Value * Value;
             }
         }
 
-        // The worker's result comes back on the creating thread's dispatcher, through ResultEvent.
+        // The worker's update and result come back on the creating thread's dispatcher, through
+        // UpdateEvent and ResultEvent.
         [Fact]
         public void RunRaisesResultOnCreatingThread()
         {
             SquareThread Thread = new SquareThread();
             object Result = null;
+            object Progress = null;
             int ResultThreadId = 0;
             DispatcherFrame Frame = new DispatcherFrame();
             Thread.ResultEvent += (Sender, Object) => { Result = Object; ResultThreadId = Environment.CurrentManagedThreadId; Frame.Continue = false; };
+            Thread.UpdateEvent += (Sender, Object) => Progress = Object;
             Thread.Run(7);
             DispatcherTimer Timeout = new DispatcherTimer(TimeSpan.FromSeconds(10), DispatcherPriority.Normal, (S, E) => Frame.Continue = false, Dispatcher.CurrentDispatcher);
             Dispatcher.PushFrame(Frame);
             Timeout.Stop();
-            Thread.CloseWait();
+            Thread.Close();
+            Assert.Equal(8, Progress);
             Assert.Equal(49, Result);
             Assert.Equal(Environment.CurrentManagedThreadId, ResultThreadId);
         }
