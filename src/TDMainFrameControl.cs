@@ -987,6 +987,12 @@ namespace TDDrawUser
 
         internal override void WindowOpen()
         {
+            // The windows set UseModal to keep input out until they are open; a handler that
+            // needs it longer (TDFontWindow) sets it again.
+            if (MyDevice != null)
+            {
+                MyDevice.UseModal = false;
+            }
             if (OpenEvent != null)
             {
                 OpenEvent();

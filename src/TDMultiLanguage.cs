@@ -116,9 +116,10 @@ namespace TDDrawUser
               for (int Index = 0; Index < ModuleFields.Length; Index++)
               {
                 FieldInfo ModuleField = ModuleFields[Index];
-                // A field belongs to this array when its name contains the field text; the rest of
+                // A field belongs to this array when its name starts with the field text; the rest of
                 // the name becomes the element name and its integer value the array index.
-                if (ModuleField != null && ModuleField.Name.Contains(FieldText))
+                // (StartsWith, not Contains: MessageWindow took the HelpMessageWindow fields.)
+                if (ModuleField != null && ModuleField.Name.StartsWith(FieldText))
                 {
                   int ArrayIndex = (int)ModuleField.GetValue(null);
 
@@ -263,7 +264,7 @@ namespace TDDrawUser
             for (int Index = 0; Index < ModuleFields.Length; Index++)
             {
               FieldInfo ModuleField = ModuleFields[Index];
-              if (ModuleField != null && ModuleField.Name.Contains(FieldText))
+              if (ModuleField != null && ModuleField.Name.StartsWith(FieldText))
               {
                 ModuleNodeList = Field.GetElementsByTagName(ModuleField.Name.Remove(0, FieldText.Length));
                 // A missing or doubled entry keeps the built-in text, and an index beyond the

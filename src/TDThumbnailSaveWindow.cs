@@ -931,19 +931,20 @@ namespace TDDrawUser
 
         // A drive entered as "C" or "C:" is completed to "C:\", so that appending the file name
         // gives a valid path.
+        // The system separator instead of "\\", so the path also holds on Mono under Linux.
         case IOSystemType.Device:
-          if (FullName.EndsWith("\\") == false)
+          if (FullName.EndsWith(IODirectory.DirectorySeparator) == false)
           {
             if (FullName.EndsWith(":") == true)
-              FullName += "\\";
+              FullName += IODirectory.DirectorySeparator;
             else
-              FullName += ":\\";
+              FullName += ":" + IODirectory.DirectorySeparator;
           }
           break;
 
         case IOSystemType.Directory:
-          if (FullName.EndsWith("\\") == false)
-            FullName += "\\";
+          if (FullName.EndsWith(IODirectory.DirectorySeparator) == false)
+            FullName += IODirectory.DirectorySeparator;
           break;
 
         // If an existing file is entered, it is split into its folder and name, and the name field

@@ -155,7 +155,22 @@ namespace TDDrawUser
         public new DialogResult ShowDialog()
         {
             DialogResult = DialogResult.None;
-            return base.ShowDialog();
+            Form Previous = null;
+            foreach (Form Form in Application.OpenForms)
+            {
+                if (Form.ContainsFocus)
+                {
+                    Previous = Form;
+                }
+            }
+            DialogResult Result = base.ShowDialog();
+            // Mono without a window manager gives the focus back to no window after a modal one,
+            // so the wheel (sent to the focus window) would reach nothing.
+            if (Previous != null && Previous != this && Previous.Visible)
+            {
+                Previous.Focus();
+            }
+            return Result;
         }
 
         #endregion
@@ -213,6 +228,21 @@ namespace TDDrawUser
         #endregion
 
         #region 重写
+
+        /// <summary>
+        /// Mono gives a window without icon (ShowIcon false) the dialog frame style
+        /// WS_EX_DLGMODALFRAME even without a border style, which takes 3 pixels a side from the
+        /// client area; the main control draws the frame, so that style is dropped.
+        /// </summary>
+        protected override CreateParams CreateParams
+        {
+            get
+            {
+                CreateParams Params = base.CreateParams;
+                Params.ExStyle &= ~0x1;
+                return Params;
+            }
+        }
 
         /// <summary>
         /// 绘制窗口

@@ -235,6 +235,8 @@ namespace TDDraw
         // A press; the second press of a double click goes to OnMouseDoubleClick when MyUseDoubleClick is set
         internal void DeviceMouseDown(MouseEventArgs Args)
         {
+            // A disabled control takes no clicks (TDButtonControl raises its click without a check)
+            if (!MyEnabled) return;
             SetMouseEvent(Args);
             MyMouseButton |= Args.Button;
             if (Args.Clicks == 2 && MyUseDoubleClick)
@@ -251,7 +253,7 @@ namespace TDDraw
         internal void DeviceMouseUp(MouseEventArgs Args, bool Silent)
         {
             MyMouseButton &= ~Args.Button;
-            if (Silent) return;
+            if (Silent || !MyEnabled) return;
             SetMouseEvent(Args);
             OnMouseUp(Args.Button);
         }
