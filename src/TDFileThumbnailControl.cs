@@ -351,7 +351,8 @@ namespace TDDrawUser
       List<TDExchangeItem> ItemList = new List<TDExchangeItem>();
       foreach (String Path in PathList)
       {
-        Boolean IsFile = IOFile.Exists(Path);
+        // IOFile.Exists is true for folders too.
+        Boolean IsFile = !IODirectory.Exists(Path);
         String Source = IsFile ? Path : Path.TrimEnd(IODirectory.DirectorySeparatorChar);
         String Name = System.IO.Path.GetFileName(Source);
         String Destination = IsFile ? GetFreePath(MyDirectoryPath, IOFile.GetNameWithoutExtension(Name), IOFile.GetExtension(Name))
@@ -538,10 +539,10 @@ namespace TDDrawUser
       MySelectPath = null;
       foreach (TDFileGroup Group in MyGroupArray)
       {
-        // Without multi selection the given file is the only marked one.
+        // The given file (new file, file of the command line) is the only marked one.
         if (SelectRow != null)
         {
-          foreach (TDFileGroupRow Row in Group.ItemList) Row.Selected = Row == SelectRow || (MultiSelectable && Row.Selected);
+          foreach (TDFileGroupRow Row in Group.ItemList) Row.Selected = Row == SelectRow;
         }//if
         Group.ItemList.Sort((A, B) => String.Compare(((TDFileGroupRow)A).Name, ((TDFileGroupRow)B).Name, StringComparison.CurrentCultureIgnoreCase));
         if (Group.HasItem) AddGroupItem(Group);
@@ -566,6 +567,12 @@ namespace TDDrawUser
       //---監視終了---
       if (MyWatcherThread.UseWatcher)
       {
+        // The folder is gone (deleted or moved): the pane is emptied.
+        if (Result.Error == IOWatcherError.PathNotFound)
+        {
+          Open(null);
+          return;
+        }//if
         // A watch that ended without error (time out) is started again.
         if (Result.Error == IOWatcherError.None && MyDirectoryPath != null)
         {

@@ -58,6 +58,9 @@ namespace TDDrawUser
     private TDLabelControl MyLabelVolume;
     private Boolean MyUseMenuPanelActive;
     private List<TDFolderRow> MyExchangeList;
+    // Open folders watched one by one when the whole volume cannot be watched (Mono: "/").
+    private Dictionary<String, TDWatcherThread> MyFolderWatcherDictionary;
+    private List<TDVolumeItem> MyUnwatchedVolumeList;
 
     //===============================================================
     // Property
@@ -85,6 +88,8 @@ namespace TDDrawUser
       MySetting = TDSetting.GetModuleAlways(UseDialog ? "TDFolderThumbnailDialog" : "TDFolderThumbnailWindow");
       MyVolumeList = new List<TDVolumeItem>();
       MyExchangeList = new List<TDFolderRow>();
+      MyFolderWatcherDictionary = new Dictionary<String, TDWatcherThread>();
+      MyUnwatchedVolumeList = new List<TDVolumeItem>();
       // Strip: volume rows use (int)IOSystemVolumeType, folder rows 7..10, rename 11.
       ImageStrip = TDGlobalSetting.ZoomImage(Properties.Resources.ImageFolderThumbnailControlSmall,
                                              Properties.Resources.ImageFolderThumbnailControlMiddle,
@@ -96,6 +101,7 @@ namespace TDDrawUser
       base.SelectEvent += Data_SelectEvent;
       MultiSelectEvent += Data_MultiSelectEvent;
       ExpandedEvent += Data_ExpandedEvent;
+      ReducedEvent += Data_ReducedEvent;
       ClickEvent += Data_ClickEvent;
       EditEvent += Data_EditEvent;
       EditEndEvent += Data_EditEndEvent;
@@ -207,6 +213,10 @@ namespace TDDrawUser
         // The queue was kept by StopWaitThreads, so the stopped head row is read again.
         VolumeItem.RunFolderThread();
       }//foreach
+      foreach (KeyValuePair<String, TDWatcherThread> Item in MyFolderWatcherDictionary)
+      {
+        if (!Item.Value.StateRun) Item.Value.Run(Item.Key);
+      }//foreach
     }//RunThreads()
     //---
     public void StopWaitThreads()
@@ -216,6 +226,7 @@ namespace TDDrawUser
         VolumeItem.WatcherThread.ExitStop();
         VolumeItem.FolderThread.StopWait();
       }//foreach
+      foreach (TDWatcherThread Watcher in MyFolderWatcherDictionary.Values) Watcher.ExitStopWait();
       MyCountThread.StopWait();
     }//StopWaitThreads()
     //---
@@ -229,6 +240,9 @@ namespace TDDrawUser
         VolumeItem.FolderThread.ExitClose();
       }//foreach
       MyVolumeList.Clear();
+      foreach (TDWatcherThread Watcher in MyFolderWatcherDictionary.Values) Watcher.ExitClose();
+      MyFolderWatcherDictionary.Clear();
+      MyUnwatchedVolumeList.Clear();
       MyCountThread.Close();
     }//CloseThreads()
 
@@ -260,7 +274,8 @@ namespace TDDrawUser
       List<TDExchangeItem> ItemList = new List<TDExchangeItem>();
       foreach (String Source in PathList)
       {
-        Boolean IsFile = IOFile.Exists(Source);
+        // IOFile.Exists is true for folders too.
+        Boolean IsFile = !IODirectory.Exists(Source);
         String Name = System.IO.Path.GetFileName(TrimPath(Source));
         String Destination = IsFile ? GetFreePath(Folder.Path, IOFile.GetNameWithoutExtension(Name), IOFile.GetExtension(Name))
                                     : GetFreePath(Folder.Path, Name, "");
@@ -363,6 +378,9 @@ namespace TDDrawUser
       {
         // A watch that ended without error (time out) is started again.
         if (Result.Error == IOWatcherError.None) WatcherThread.Run(TDWatcherVolumeStart.Watcher);
+        // The volume cannot be watched: the open folders are watched instead.
+        else if (Result.Error != IOWatcherError.Exit && !MyUnwatchedVolumeList.Contains(VolumeItem)) MyUnwatchedVolumeList.Add(VolumeItem);
+        UpdateFolderWatchers();
         return;
       }//if
       //---ボリューム行---
@@ -465,6 +483,7 @@ namespace TDDrawUser
       UpdateSelectList();
       UpdateList();
       DrawControl();
+      UpdateFolderWatchers();
       if (Selected || SelectCount != MyRowSelectList.Count) ChangedSelectList();
     }//FolderThread_ResultEvent()
     //---
@@ -496,7 +515,11 @@ namespace TDDrawUser
     //---
     private void Data_ExpandedEvent(Boolean Down, MouseButtons Button, Int32 RowIndex, TDDataRowItem RowItem, Int32 ItemIndex, TDDataItem Item)
     {
-      if (!Down) return;
+      if (!Down)
+      {
+        UpdateFolderWatchers();
+        return;
+      }//if
       TDFolderRow Row = (TDFolderRow)RowItem;
       TDVolumeItem VolumeItem = GetVolumeItem(Row.Path);
       if (VolumeItem == null) return;
@@ -511,6 +534,11 @@ namespace TDDrawUser
         if (Child.RowList == null) ReadFolder(VolumeItem, Child, false);
       }//foreach
     }//Data_ExpandedEvent()
+    //---
+    private void Data_ReducedEvent(Boolean Down, MouseButtons Button, Int32 RowIndex, TDDataRowItem RowItem, Int32 ItemIndex, TDDataItem Item)
+    {
+      if (!Down) UpdateFolderWatchers();
+    }//Data_ReducedEvent()
     //---
     private void Data_ClickEvent(Boolean Down, MouseButtons Button, Int32 RowIndex, TDDataRowItem RowItem, Int32 ItemIndex, TDDataItem Item)
     {
@@ -592,6 +620,34 @@ namespace TDDrawUser
       }//foreach
       return Result;
     }//GetVolumeItem()
+    //---
+    private void UpdateFolderWatchers()
+    {
+      // The open rows of an unwatched volume are watched; a change reads the folders again.
+      Dictionary<String, TDFolderRow> OpenDictionary = new Dictionary<String, TDFolderRow>();
+      foreach (TDVolumeItem VolumeItem in MyUnwatchedVolumeList)
+      {
+        foreach (TDFolderRow Row in VolumeItem.FolderDictionary.Values)
+        {
+          if (Row.Expanded) OpenDictionary[Row.Path] = Row;
+        }//foreach
+      }//foreach
+      foreach (String Path in new List<String>(MyFolderWatcherDictionary.Keys))
+      {
+        if (OpenDictionary.ContainsKey(Path)) continue;
+        MyFolderWatcherDictionary[Path].ExitClose();
+        MyFolderWatcherDictionary.Remove(Path);
+      }//foreach
+      foreach (String Path in OpenDictionary.Keys)
+      {
+        if (MyFolderWatcherDictionary.ContainsKey(Path)) continue;
+        // Notify: the count of changes once it has been quiet for 200 ms.
+        TDWatcherThread Watcher = new TDWatcherThread(false, false, TDWatcherType.Notify, IOSystemChangeFlags.DirectoryName, 200);
+        Watcher.UpdateEvent += WatcherThread_UpdateEvent;
+        MyFolderWatcherDictionary[Path] = Watcher;
+        Watcher.Run(Path);
+      }//foreach
+    }//UpdateFolderWatchers()
     //---
     private void ReadFolder(TDVolumeItem VolumeItem, TDFolderRow Row, Boolean Expand)
     {

@@ -544,7 +544,9 @@ namespace TDDrawUser
 			MyPlayerInternetDictionary = new Dictionary<string, string>();
 			MyPlayerInternetRandom = new Random((int)IOTime.NanoTicks);
 			MyPlayerInternetLetter = "0123456789ABCDEFGHIJKLMNOPQRSUVWXYZabcdefghijklmnopqrstuvwxyz";
-			MyPlayerInternetMainFolder = Environment.GetFolderPath(Environment.SpecialFolder.InternetCache) + "\\TDHelpReader";
+			// Mono has no InternetCache folder (an empty path, which would put the cache at the root); the temporary folder stands in.
+			string CacheFolder = Environment.GetFolderPath(Environment.SpecialFolder.InternetCache);
+			MyPlayerInternetMainFolder = (CacheFolder == string.Empty ? Path.GetTempPath().TrimEnd('/') : CacheFolder) + "\\TDHelpReader";
 			MyPlayerInternetFolder = MyPlayerInternetMainFolder + "\\" + GetPlayerFolder();
 		}
 

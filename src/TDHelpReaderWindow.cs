@@ -658,7 +658,7 @@ namespace TDDrawUser
             if (CommandText == "Save")
             {
                 TDMultiLanguage.SaveBeginXml("de,en", "en");
-                TDMultiLanguage.SaveModule(typeof(TDDrawControlLanguage));
+                // Saved once: LoadModule takes a module only when the file holds exactly one element of it.
                 TDMultiLanguage.SaveModule(typeof(TDDrawControlLanguage));
                 TDMultiLanguage.SaveModule(typeof(TDFileThumbnailLanguage));
                 TDMultiLanguage.SaveEndXml();

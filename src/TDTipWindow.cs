@@ -117,6 +117,9 @@ namespace TDDrawUser
             // 设置提示框的样式
             this.ShowInTaskbar = false;
             this.ShowIcon = false;
+            // Mono keeps a window with a border style at least 110 pixels wide, whatever its
+            // CreateParams say, so a short tip would get an empty strip beside it.
+            this.FormBorderStyle = FormBorderStyle.None;
             this.TopLevel = true;
             this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             // 提示窗口为活动的窗口所属的控件

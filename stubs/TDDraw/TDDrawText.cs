@@ -15,7 +15,16 @@ namespace TDDraw
         {
             int Advance = Font.GetCharWidth(Letter);
             int Left, Right;
-            if (!Font.InkBounds(Letter, out Left, out Right)) return new short[] { 0, 0, (short)Advance };
+            // Drawing a letter as large as an em font (2048 pixels) takes a quarter second: its ink
+            // is found at 256 pixels and scaled up.
+            if (Font.Size > 256)
+            {
+                double Scale = Font.Size / 256;
+                if (!new TDDrawFont(Font.Name, 256, Font.Style, GraphicsUnit.Pixel).InkBounds(Letter, out Left, out Right)) return new short[] { 0, 0, (short)Advance };
+                Left = (int)Math.Floor(Left * Scale);
+                Right = (int)Math.Ceiling((Right + 1) * Scale) - 1;
+            }
+            else if (!Font.InkBounds(Letter, out Left, out Right)) return new short[] { 0, 0, (short)Advance };
             int A = Left, B = Right - Left + 1;
             return new short[] { (short)A, (short)B, (short)(Advance - A - B) };
         }

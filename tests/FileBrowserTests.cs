@@ -1,0 +1,512 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+using IOSystem;
+using TDDraw;
+using TDDrawUser;
+using Xunit;
+
+namespace TDDrawUser.Tests
+{
+    public class FileBrowserTests : IDisposable
+    {
+        private readonly string MyRoot;
+
+        public FileBrowserTests()
+        {
+            MyRoot = Path.Combine(Path.GetTempPath(), "FileBrowserTests-" + Guid.NewGuid().ToString("N")) + "/";
+            Directory.CreateDirectory(MyRoot);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(MyRoot, true);
+        }
+
+        // 200 x 100 red picture
+        private void MakePicture(string Name)
+        {
+            using (Bitmap Bitmap = new Bitmap(200, 100))
+            {
+                using (Graphics Graphics = Graphics.FromImage(Bitmap)) Graphics.Clear(Color.Red);
+                Bitmap.Save(MyRoot + Name, System.Drawing.Imaging.ImageFormat.Png);
+            }
+        }
+
+        private static TDFileThumbnailWindow Browser(Form Window)
+        {
+            foreach (string Name in new[] { "MyExplorerWindow", "MyChooseSingleWindow", "MyChooseMultiWindow" })
+            {
+                TDFileThumbnailWindow Item = UiDriver.Get<TDFileThumbnailWindow>(typeof(TDFileThumbnailWindow), Name);
+                if (Item != null && Item.WindowUser == Window) return Item;
+            }
+            throw new InvalidOperationException("not a file browser window");
+        }
+
+        private static TDFolderThumbnailControl Folders(Form Window)
+        {
+            return UiDriver.Get<TDFolderThumbnailControl>(Browser(Window), "MyFolder");
+        }
+
+        private static TDFileThumbnailControl Files(Form Window)
+        {
+            return UiDriver.Get<TDFileThumbnailControl>(Browser(Window), "MyFileThumbnail");
+        }
+
+        private static TDMainToolItem Tool(Form Window, string Name)
+        {
+            return UiDriver.Get<TDMainToolItem>(Browser(Window), Name);
+        }
+
+        // Clicks a tool of the frame of Window (Owner holds the TDMainToolItem field Name)
+        private static void ClickTool(Form Window, object Owner, string Name)
+        {
+            TDMainFrameControl Frame = (TDMainFrameControl)((TDWindowUser)Window).Device.MainControl;
+            List<TDMainToolItem> Items = UiDriver.Get<List<TDMainToolItem>>(Frame, "MyToolList");
+            Rectangle Rect = UiDriver.Get<List<Rectangle>>(Frame, "MyToolRectList")[Items.IndexOf(UiDriver.Get<TDMainToolItem>(Owner, Name))];
+            UiDriver.Click(Window, Rect.X + Rect.Width / 2, Rect.Y + Rect.Height / 2);
+        }
+
+        private static void ClickTool(Form Window, string Name)
+        {
+            ClickTool(Window, Browser(Window), Name);
+        }
+
+        private static void ClickControl(Form Window, object Control, int Left = -1)
+        {
+            Rectangle Rect = UiDriver.Get<Rectangle>(Control, "MyDisplayRect");
+            UiDriver.Click(Window, Left < 0 ? Rect.X + Rect.Width / 2 : Rect.X + Left, Rect.Y + Rect.Height / 2);
+        }
+
+        private static List<TDFolderRow> FolderRows(Form Window)
+        {
+            List<TDFolderRow> Rows = new List<TDFolderRow>();
+            foreach (TDFolderRow Row in UiDriver.Get<IList>(Folders(Window), "MyRowList")) Rows.Add(Row);
+            return Rows;
+        }
+
+        private static bool Lists(Form Window, string FolderPath)
+        {
+            return FolderRows(Window).Exists(Row => Row.Path == FolderPath);
+        }
+
+        // Window point over cell Cell of the listed folder row (0 drag, 2 expand, 4 name)
+        private static Point FolderCell(Form Window, string FolderPath, int Cell)
+        {
+            TDFolderThumbnailControl Control = Folders(Window);
+            List<TDFolderRow> Rows = FolderRows(Window);
+            int Index = Rows.FindIndex(Row => Row.Path == FolderPath);
+            Assert.True(Index >= 0, FolderPath + " is not listed");
+            int Height = UiDriver.Get<int>(Control, "MyRowHeight");
+            if (Index * Height < Control.ScrollPosY || (Index + 1) * Height > Control.ScrollPosY + Control.ClientHeight) Control.VisibleRow(Index);
+            Rectangle Display = UiDriver.Get<Rectangle>(Control, "MyDisplayRect");
+            int X = Display.X - Control.ScrollPosX + Rows[Index].DataList[Cell].Width / 2;
+            for (int i = 0; i < Cell; i++) X += Rows[Index].DataList[i].Width;
+            return new Point(X, Display.Y + Index * Height - Control.ScrollPosY + Height / 2);
+        }
+
+        private static void ClickFolder(Form Window, string FolderPath)
+        {
+            Point Point = FolderCell(Window, FolderPath, 4);
+            UiDriver.Click(Window, Point.X, Point.Y);
+        }
+
+        private static void ExpandFolder(Form Window, string FolderPath)
+        {
+            if (FolderRows(Window).Find(Row => Row.Path == FolderPath).Expanded) return;
+            Point Point = FolderCell(Window, FolderPath, 2);
+            UiDriver.Click(Window, Point.X, Point.Y);
+            Assert.True(UiDriver.WaitFor(() => FolderRows(Window).Find(Row => Row.Path == FolderPath).Expanded, 5));
+        }
+
+        private static List<TDFileGroupRow> FileRows(Form Window)
+        {
+            List<TDFileGroupRow> Rows = new List<TDFileGroupRow>();
+            foreach (TDImageGroupItem Group in UiDriver.Get<IList>(Files(Window), "MyItemList"))
+            {
+                foreach (TDFileGroupRow Row in Group.ItemList) Rows.Add(Row);
+            }
+            return Rows;
+        }
+
+        private static bool Shows(Form Window, string Name)
+        {
+            return FileRows(Window).Exists(Row => Row.Name == Name);
+        }
+
+        // Moves the mouse over the file pane until it is over the item Name (of hover type Type)
+        private static Point FilePoint(Form Window, string Name, TDImageGroupHoverType Type = TDImageGroupHoverType.Nothing)
+        {
+            TDFileThumbnailControl Control = Files(Window);
+            Rectangle Display = UiDriver.Get<Rectangle>(Control, "MyDisplayRect");
+            for (int Y = Display.Y + 2; Y < Display.Bottom - 2; Y += 4)
+            {
+                for (int X = Display.X + 2; X < Display.Right - 20; X += 6)
+                {
+                    UiDriver.MouseMove(Window, X, Y);
+                    TDFileGroupRow Row = UiDriver.Get<TDImageGroupRowItem>(Control, "MyRowItem") as TDFileGroupRow;
+                    TDImageGroupHoverType Hover = UiDriver.Get<TDImageGroupHoverType>(Control, "MyHoverType");
+                    if (Row != null && Row.Name == Name && (Type == TDImageGroupHoverType.Nothing || Hover == Type)) return new Point(X, Y);
+                }
+            }
+            throw new InvalidOperationException(Name + " is not shown");
+        }
+
+        private static void ClickFile(Form Window, string Name)
+        {
+            Point Point = FilePoint(Window, Name);
+            UiDriver.Click(Window, Point.X, Point.Y);
+        }
+
+        private static Form Exchange()
+        {
+            return UiDriver.Get<Form>(UiDriver.Get<object>(typeof(TDExchangeWindow), "MyExchangeWindow"), "MyWindow");
+        }
+
+        private static object ExchangePart(string Name)
+        {
+            return UiDriver.Get<object>(UiDriver.Get<object>(typeof(TDExchangeWindow), "MyExchangeWindow"), Name);
+        }
+
+        private static List<TDExchangeItem> ExchangeErrors()
+        {
+            List<TDExchangeItem> Items = new List<TDExchangeItem>();
+            foreach (TDExchangeItem Item in UiDriver.Get<IList>(UiDriver.Get<object>(typeof(TDExchangeWindow), "MyExchangeWindow"), "MyErrorList")) Items.Add(Item);
+            return Items;
+        }
+
+        // The header's select cell marks all failed rows (a second click unmarks them)
+        private static void SelectAllErrors()
+        {
+            Rectangle Rect = UiDriver.Get<Rectangle>(ExchangePart("MyColumn"), "MyDisplayRect");
+            UiDriver.Click(Exchange(), Rect.X + 8, Rect.Y + 8);
+        }
+
+        // Drags the folder row Source (by its drag cell) onto the folder row Target
+        private static void DragFolder(Form Window, string Source, string Target)
+        {
+            Point To = FolderCell(Window, Target, 4);
+            Point From = FolderCell(Window, Source, 0);
+            UiDriver.Drag(Window, From.X, From.Y, To.X, To.Y);
+        }
+
+        // The browser opens the folder: the folder pane selects it, the file pane shows its files
+        // in groups with thumbnails made from the pictures and counts them; files and subfolders
+        // made or removed on disk show up in the panes.
+        [Fact]
+        public void PanesShowTheFolderAndFollowTheDisk()
+        {
+            Directory.CreateDirectory(MyRoot + "Docs");
+            MakePicture("wide.png");
+            File.WriteAllText(MyRoot + "notes.txt", "notes");
+            UiDriver.RunSta(() => UiDriver.RunModal(() => TDFileThumbnailWindow.ShowDialog(TDFileThumbnailAction.Nothing, MyRoot), Window =>
+            {
+                Assert.True(UiDriver.WaitFor(() => Files(Window).RowCount == 2));
+                Assert.Equal(new[] { MyRoot }, Folders(Window).SelectList.ConvertAll(Row => ((TDFolderRow)Row).Path).ToArray());
+                Assert.Equal("2" + " " + TDFileThumbnailLanguage.ThumbnailWindowText[30], Tool(Window, "MyToolFileTitle").Text);
+                TDFileGroupRow Picture = FileRows(Window).Find(Row => Row.Name == "wide.png");
+                Assert.Equal(TDFileGroup.IDImage, Picture.GroupID);
+                Assert.True(UiDriver.WaitFor(() => Picture.UpdateID == 1));
+                TDDrawImage Thumbnail = Picture.ImageArray[TDFileGroupRow.ImageIndexThumbnail].Image;
+                Assert.Equal(2 * Thumbnail.Height, Thumbnail.Width);
+                Assert.True(Thumbnail.Width < 200);
+                Assert.Equal(Color.Red.ToArgb(), UiDriver.Get<Bitmap>(Thumbnail, "Bitmap").GetPixel(Thumbnail.Width / 2, Thumbnail.Height / 2).ToArgb());
+
+                File.WriteAllText(MyRoot + "new.txt", "new");
+                File.Delete(MyRoot + "notes.txt");
+                Assert.True(UiDriver.WaitFor(() => Shows(Window, "new.txt") && !Shows(Window, "notes.txt")));
+                Assert.Equal(2, Files(Window).RowCount);
+
+                ExpandFolder(Window, MyRoot);
+                Directory.CreateDirectory(MyRoot + "Zeta");
+                Assert.True(UiDriver.WaitFor(() => Lists(Window, MyRoot + "Zeta/")));
+                Directory.Delete(MyRoot + "Docs");
+                Assert.True(UiDriver.WaitFor(() => !Lists(Window, MyRoot + "Docs/")));
+            }));
+        }
+
+        // Tool buttons: a folder copied to the clipboard is inserted into another folder, a new
+        // folder is made in it, and a selected file is deleted; disk and panes change.
+        [Fact]
+        public void ToolButtonsCopyMakeAndDelete()
+        {
+            Directory.CreateDirectory(MyRoot + "Src/Inner");
+            File.WriteAllText(MyRoot + "Src/inner.txt", "inner");
+            Directory.CreateDirectory(MyRoot + "Dst");
+            File.WriteAllText(MyRoot + "gone.txt", "gone");
+            UiDriver.RunSta(() => UiDriver.RunModal(() => TDFileThumbnailWindow.ShowDialog(TDFileThumbnailAction.Nothing, MyRoot), Window =>
+            {
+                Assert.True(UiDriver.WaitFor(() => Shows(Window, "gone.txt")));
+                ExpandFolder(Window, MyRoot);
+                ClickFolder(Window, MyRoot + "Src/");
+                ClickTool(Window, "MyToolFolderCopy");
+                ClickFolder(Window, MyRoot + "Dst/");
+                Assert.True(UiDriver.WaitFor(() => Tool(Window, "MyToolFolderInsert").Enabled));
+                ClickTool(Window, "MyToolFolderInsert");
+                Assert.True(UiDriver.WaitFor(() => File.Exists(MyRoot + "Dst/Src/inner.txt") && Directory.Exists(MyRoot + "Dst/Src/Inner")));
+                ExpandFolder(Window, MyRoot + "Dst/");
+                Assert.True(UiDriver.WaitFor(() => Lists(Window, MyRoot + "Dst/Src/")));
+
+                ClickFolder(Window, MyRoot + "Dst/");
+                ClickTool(Window, "MyToolFolderNew");
+                string NewFolder = MyRoot + "Dst/" + TDFileThumbnailLanguage.FolderControlText[TDFileThumbnailLanguage.FolderControlNewFolderName];
+                Assert.True(Directory.Exists(NewFolder));
+                Assert.True(UiDriver.WaitFor(() => Lists(Window, NewFolder + "/")));
+
+                ClickFolder(Window, MyRoot);
+                Assert.True(UiDriver.WaitFor(() => Shows(Window, "gone.txt")));
+                ClickFile(Window, "gone.txt");
+                ClickTool(Window, "MyToolFileDelete");
+                Assert.True(UiDriver.WaitFor(() => !File.Exists(MyRoot + "gone.txt") && !Shows(Window, "gone.txt")));
+            }));
+        }
+
+        // A folder dragged onto a folder that holds one of the same name: the exchange window lists
+        // the failure; Repeat with nothing marked does nothing; marked and repeated with "combine",
+        // then with "overwrite", it merges the folders; a name suffix moves the next one beside it.
+        [Fact]
+        public void ExchangeWindowMergesOverwritesAndAddsSuffix()
+        {
+            Directory.CreateDirectory(MyRoot + "A/Docs");
+            Directory.CreateDirectory(MyRoot + "A/Pics");
+            Directory.CreateDirectory(MyRoot + "B/Docs");
+            Directory.CreateDirectory(MyRoot + "B/Pics");
+            File.WriteAllText(MyRoot + "A/Docs/notes.txt", "from A");
+            File.WriteAllText(MyRoot + "A/Docs/a.txt", "a");
+            File.WriteAllText(MyRoot + "A/Pics/p.txt", "p");
+            File.WriteAllText(MyRoot + "B/Docs/notes.txt", "from B");
+            UiDriver.RunSta(() => UiDriver.RunModal(() => TDFileThumbnailWindow.ShowDialog(TDFileThumbnailAction.Nothing, MyRoot + "A"), Window =>
+            {
+                Assert.True(UiDriver.WaitFor(() => Folders(Window).SelectCount == 1));
+                ExpandFolder(Window, MyRoot + "A/");
+                DragFolder(Window, MyRoot + "A/Docs/", MyRoot + "B/");
+                Assert.True(UiDriver.WaitFor(() => Exchange().Visible && ExchangeErrors().Count == 1));
+                Assert.Equal(IOSystemErrorType.DestinationExits, ExchangeErrors()[0].Error);
+                // The expand button shows the list of failed items
+                TDMainExpandedControl Frame = (TDMainExpandedControl)((TDWindowUser)Exchange()).Device.MainControl;
+                List<TDWindowFieldType> Buttons = UiDriver.Get<List<TDWindowFieldType>>(Frame, "MyButtonList");
+                Rectangle Expand = UiDriver.Get<List<Rectangle>>(Frame, "MyButtonRectList")[Buttons.IndexOf(TDWindowFieldType.ButtonExpand)];
+                if (!Frame.Expanded) UiDriver.Click(Exchange(), Expand.X + Expand.Width / 2, Expand.Y + Expand.Height / 2);
+
+                ClickControl(Exchange(), ExchangePart("MyButtonRepeat"));
+                Assert.Single(ExchangeErrors());
+
+                SelectAllErrors();
+                ClickControl(Exchange(), ExchangePart("MyCheckedDirectoryOverride"), 8);
+                ClickControl(Exchange(), ExchangePart("MyButtonRepeat"));
+                Assert.True(UiDriver.WaitFor(() => ExchangeErrors().Count == 1 && ExchangeErrors()[0].Error == IOSystemErrorType.Exits));
+                Assert.Equal("from B", File.ReadAllText(MyRoot + "B/Docs/notes.txt"));
+
+                SelectAllErrors();
+                ClickControl(Exchange(), ExchangePart("MyCheckedFileOverride"), 8);
+                ClickControl(Exchange(), ExchangePart("MyButtonRepeat"));
+                Assert.True(UiDriver.WaitFor(() => !Directory.Exists(MyRoot + "A/Docs")));
+                Assert.Empty(ExchangeErrors());
+                Assert.Equal("from A", File.ReadAllText(MyRoot + "B/Docs/notes.txt"));
+                Assert.True(File.Exists(MyRoot + "B/Docs/a.txt"));
+                ClickControl(Exchange(), ExchangePart("MyButtonOK"));
+                Assert.False(Exchange().Visible);
+
+                DragFolder(Window, MyRoot + "A/Pics/", MyRoot + "B/");
+                Assert.True(UiDriver.WaitFor(() => Exchange().Visible && ExchangeErrors().Count == 1));
+                SelectAllErrors();
+                ClickControl(Exchange(), ExchangePart("MyValueExtend"), 10);
+                UiDriver.Type(Exchange(), "_b\r");
+                ClickControl(Exchange(), ExchangePart("MyButtonExtend"));
+                Assert.Equal(MyRoot + "B/Pics_b", ExchangeErrors()[0].Destination);
+                ClickControl(Exchange(), ExchangePart("MyButtonRepeat"));
+                Assert.True(UiDriver.WaitFor(() => File.Exists(MyRoot + "B/Pics_b/p.txt")));
+                ClickControl(Exchange(), ExchangePart("MyButtonOK"));
+            }));
+        }
+
+        // Open: the open window of a file without entries opens in edit mode; a new entry made in
+        // the setting window, applied and picked runs its program with the file's command line.
+        [Fact]
+        public void OpenWithRunsTheProgramOfTheEntry()
+        {
+            // An extension of its own, so no entry is kept from an earlier run
+            string Name = "a.t" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            File.WriteAllText(MyRoot + Name, "aaaa");
+            UiDriver.RunSta(() => UiDriver.RunModal(() => TDFileThumbnailWindow.ShowDialog(TDFileThumbnailAction.Nothing, MyRoot), Window =>
+            {
+                Assert.True(UiDriver.WaitFor(() => Shows(Window, Name)));
+                ClickFile(Window, Name);
+                UiDriver.RunModal(() => ClickTool(Window, "MyToolFileOpen"), Open =>
+                {
+                    object OpenWindow = UiDriver.Get<object>(typeof(TDFileThumbnailOpenWindow), "MyOpenWindow");
+                    Assert.True(UiDriver.Get<TDMainToolItem>(OpenWindow, "MyToolSetting").Select);
+                    UiDriver.RunModal(() => ClickTool(Open, OpenWindow, "MyToolNew"), Setting =>
+                    {
+                        object SettingWindow = UiDriver.Get<object>(typeof(TDFileThumbnailOpenSettingWindow), "MySettingWindow");
+                        ClickControl(Setting, UiDriver.Get<object>(SettingWindow, "MyValueDescription"), 10);
+                        UiDriver.Type(Setting, "Copy %n\r");
+                        ClickControl(Setting, UiDriver.Get<object>(SettingWindow, "MyValueExecute"), 10);
+                        UiDriver.Type(Setting, "/bin/cp\r");
+                        ClickControl(Setting, UiDriver.Get<object>(SettingWindow, "MyValueCommand"), 10);
+                        UiDriver.Key(Setting, Keys.End);
+                        UiDriver.Type(Setting, " %d%n.copy\r");
+                        ClickControl(Setting, UiDriver.Get<object>(SettingWindow, "MyButtonApply"));
+                    });
+                    ClickTool(Open, OpenWindow, "MyToolApply");
+                    ClickTool(Open, OpenWindow, "MyToolSetting");
+                    object List = UiDriver.Get<object>(OpenWindow, "MyListControl");
+                    Rectangle Rect = UiDriver.Get<Rectangle>(List, "MyDisplayRect");
+                    int Height = UiDriver.Get<int>(List, "MyItemHeight");
+                    UiDriver.Click(Open, Rect.X + 20, Rect.Y + Height + Height / 2);
+                });
+                Assert.True(UiDriver.WaitFor(() => File.Exists(MyRoot + "a.copy")));
+                Assert.True(TDFileThumbnailOpenWindow.ContainsItem(MyRoot + Name));
+            }));
+        }
+
+        // The panel tools show the count and size of the marked files and of the marked folder's
+        // content; the preview button shows the picture, a click on it the player.
+        [Fact]
+        public void InfoPanelAndPreviewShowTheSelection()
+        {
+            MakePicture("wide.png");
+            File.WriteAllText(MyRoot + "b.txt", "0123456789");
+            long PictureSize = new FileInfo(MyRoot + "wide.png").Length;
+            UiDriver.RunSta(() => UiDriver.RunModal(() => TDFileThumbnailWindow.ShowDialog(TDFileThumbnailAction.Nothing, MyRoot), Window =>
+            {
+                Assert.True(UiDriver.WaitFor(() => Files(Window).RowCount == 2));
+                ClickTool(Window, "MyToolFilePanel");
+                ClickTool(Window, "MyToolFolderPanel");
+                ClickFile(Window, "b.txt");
+                Assert.StartsWith("1 ", UiDriver.Get<TDLabelControl>(Files(Window), "MyLabelCount").Text);
+                Assert.EndsWith("10 Bytes", UiDriver.Get<TDLabelControl>(Files(Window), "MyLabelCount").Text);
+                string FolderText = "0 " + TDFileThumbnailLanguage.FolderControlText[TDFileThumbnailLanguage.FolderControlPanelLabelDirCount] + ", 2 ";
+                Assert.True(UiDriver.WaitFor(() => UiDriver.Get<TDLabelControl>(Folders(Window), "MyLabelCount").Text.StartsWith(FolderText)));
+                ClickTool(Window, "MyToolFilePanel");
+                ClickTool(Window, "MyToolFolderPanel");
+
+                Point Preview = FilePoint(Window, "wide.png", TDImageGroupHoverType.ItemButtonPreview);
+                Assert.True(UiDriver.WaitFor(() => Files(Window).PreviewShow && UiDriver.Get<TDDrawImage>(Files(Window), "PlayerImage") != null));
+                TDDrawImage Image = UiDriver.Get<TDDrawImage>(Files(Window), "PlayerImage");
+                Assert.Equal(Color.Red.ToArgb(), UiDriver.Get<Bitmap>(Image, "Bitmap").GetPixel(Image.Width / 2, Image.Height / 2).ToArgb());
+                UiDriver.Click(Window, Preview.X, Preview.Y);
+                Assert.True(UiDriver.WaitFor(() => Files(Window).PlayerShow));
+            }));
+        }
+
+        // Closing saves the split and the size; the next browser window opens with them.
+        [Fact]
+        public void CloseSavesLayoutForNextWindow()
+        {
+            UiDriver.RunSta(() =>
+            {
+                double Factor = 0;
+                UiDriver.RunModal(() => TDFileThumbnailWindow.ShowDialog(TDFileThumbnailAction.Nothing, MyRoot), Window =>
+                {
+                    ((TDWindowUser)Window).Device.ResizeWindow(Window.Left, Window.Top, 900, 640);
+                    TDSplitControl Split = UiDriver.Get<TDSplitControl>(Browser(Window), "MySplit");
+                    Rectangle Display = UiDriver.Get<Rectangle>(Split, "MyDisplayRect");
+                    Rectangle Move = UiDriver.Get<Rectangle>(Split, "MySpliterMoveRect");
+                    int X = Display.X + Move.X + Move.Width / 2;
+                    UiDriver.Drag(Window, X, Display.Y + 40, X + 90, Display.Y + 40);
+                    Factor = Split.SpliterFactor;
+                    TDMainFrameControl Frame = (TDMainFrameControl)((TDWindowUser)Window).Device.MainControl;
+                    List<TDWindowFieldType> Buttons = UiDriver.Get<List<TDWindowFieldType>>(Frame, "MyButtonList");
+                    Rectangle Close = UiDriver.Get<List<Rectangle>>(Frame, "MyButtonRectList")[Buttons.IndexOf(TDWindowFieldType.ButtonClose)];
+                    UiDriver.Click(Window, Close.X + Close.Width / 2, Close.Y + Close.Height / 2);
+                    Assert.True(UiDriver.WaitFor(() => !Window.Visible, 5));
+                });
+                Assert.InRange(Factor, 0.35, 0.6);
+                TDFileThumbnailWindow Next = new TDFileThumbnailWindow(true, TDFileThumbnailType.Standard);
+                Assert.Equal(new Size(900, 640), Next.WindowUser.Size);
+                Assert.Equal(Factor, UiDriver.Get<TDSplitControl>(Next, "MySplit").SpliterFactor, 6);
+                Next.WindowUser.Dispose();
+            });
+        }
+
+        // The chooser returns what was picked: a single file through its entry box and OK, folders
+        // gathered into the list with Insert, and a folder made with the new-folder tool.
+        [Fact]
+        public void ChooserReturnsThePickedPaths()
+        {
+            Directory.CreateDirectory(MyRoot + "One");
+            Directory.CreateDirectory(MyRoot + "Two");
+            File.WriteAllText(MyRoot + "a.txt", "a");
+            UiDriver.RunSta(() =>
+            {
+                string[] Result = null;
+                UiDriver.RunModal(() => Result = TDFileThumbnailWindow.ShowDialog(TDFileThumbnailAction.OpenSingleFile, MyRoot), Window =>
+                {
+                    Assert.True(UiDriver.WaitFor(() => Shows(Window, "a.txt")));
+                    ClickFile(Window, "a.txt");
+                    ClickControl(Window, UiDriver.Get<object>(Browser(Window), "MyButtonOK"));
+                });
+                Assert.Equal(new[] { MyRoot + "a.txt" }, Result);
+
+                UiDriver.RunModal(() => Result = TDFileThumbnailWindow.ShowDialog(TDFileThumbnailAction.OpenMultiFolder, MyRoot), Window =>
+                {
+                    Assert.True(UiDriver.WaitFor(() => Folders(Window).SelectCount == 1));
+                    ExpandFolder(Window, MyRoot);
+                    foreach (string Name in new[] { "One/", "Two/" })
+                    {
+                        ClickFolder(Window, MyRoot + Name);
+                        ClickControl(Window, UiDriver.Get<object>(Browser(Window), "MyButtonInsert"));
+                    }
+                    ClickControl(Window, UiDriver.Get<object>(Browser(Window), "MyButtonOK"));
+                });
+                Assert.Equal(new[] { MyRoot + "One/", MyRoot + "Two/" }, Result);
+
+                UiDriver.RunModal(() => Result = TDFileThumbnailWindow.ShowDialog(TDFileThumbnailAction.CreateFolder, MyRoot), Window =>
+                {
+                    Assert.True(UiDriver.WaitFor(() => Folders(Window).SelectCount == 1));
+                    ClickTool(Window, "MyToolFolderNew");
+                    Assert.True(UiDriver.WaitFor(() => UiDriver.Get<TDButtonControl>(Browser(Window), "MyButtonOK").Enabled));
+                    ClickControl(Window, UiDriver.Get<object>(Browser(Window), "MyButtonOK"));
+                });
+                Assert.Equal(new[] { MyRoot + TDFileThumbnailLanguage.FolderControlText[TDFileThumbnailLanguage.FolderControlNewFolderName] }, Result);
+            });
+        }
+
+        private TDExchangeItem RunThread(TDExchangeItem Item, bool Combine, bool Override)
+        {
+            TDExchangeThread Thread = new TDExchangeThread(new IOFile());
+            Thread.CombineDirectory = Combine;
+            Thread.OverrideFile = Override;
+            ManualResetEventSlim Done = new ManualResetEventSlim();
+            Thread.ResultEvent += (Sender, Object) => Done.Set();
+            Thread.Run(Item);
+            Assert.True(UiDriver.WaitFor(() => Done.IsSet));
+            Thread.Close();
+            return Item;
+        }
+
+        // Copying a folder onto an existing one: refused unless combining; combined, an existing
+        // file stays unless overwriting; a folder is never copied into itself.
+        [Fact]
+        public void FolderCopyCombinesAndOverwritesOnlyWhenAllowed()
+        {
+            Directory.CreateDirectory(MyRoot + "Src/Sub");
+            Directory.CreateDirectory(MyRoot + "Dst/Src");
+            File.WriteAllText(MyRoot + "Src/same.txt", "new");
+            File.WriteAllText(MyRoot + "Src/Sub/only.txt", "only");
+            File.WriteAllText(MyRoot + "Dst/Src/same.txt", "old");
+            UiDriver.RunSta(() =>
+            {
+                TDExchangeItem Refused = RunThread(new TDExchangeItem(false, false, true, IOSystemAction.Copy, "Src", MyRoot + "Src", MyRoot + "Dst/Src", null), false, false);
+                Assert.Equal(IOSystemErrorType.DestinationExits, Refused.Error);
+                Assert.False(File.Exists(MyRoot + "Dst/Src/Sub/only.txt"));
+
+                RunThread(new TDExchangeItem(false, false, true, IOSystemAction.Copy, "Src", MyRoot + "Src", MyRoot + "Dst/Src", null), true, false);
+                Assert.True(File.Exists(MyRoot + "Dst/Src/Sub/only.txt"));
+                Assert.Equal("old", File.ReadAllText(MyRoot + "Dst/Src/same.txt"));
+
+                RunThread(new TDExchangeItem(false, false, true, IOSystemAction.Copy, "Src", MyRoot + "Src", MyRoot + "Dst/Src", null), true, true);
+                Assert.Equal("new", File.ReadAllText(MyRoot + "Dst/Src/same.txt"));
+
+                TDExchangeItem Into = RunThread(new TDExchangeItem(false, false, true, IOSystemAction.Copy, "Src", MyRoot + "Src", MyRoot + "Src/Sub/Src", null), true, true);
+                Assert.Equal(IOSystemErrorType.DestinationExits, Into.Error);
+                Assert.False(Directory.Exists(MyRoot + "Src/Sub/Src"));
+            });
+        }
+    }
+}
