@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.Specialized;
 using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
@@ -71,6 +70,7 @@ namespace TDDrawUser
     private Timer MyRefreshTimer;
     private TDPanelControl MyMenuPanel;
     private TDLabelControl MyLabelCount;
+    private TDCheckedControl[] MyAttributeArray;
     private TDFileGroupRow MyPlayerRow;
     private String MyPath;
     private String MyDirectoryPath;
@@ -168,11 +168,8 @@ namespace TDDrawUser
       MyLabelCount = new TDLabelControl(true, TDControlStyle.None, "",
                                         MyFileLanguage[TDFileThumbnailLanguage.ThumbnailControlPanelLabelMultiCountTip] + ", " +
                                         MyFileLanguage[TDFileThumbnailLanguage.ThumbnailControlPanelLabelMultiSizeTip]);
-      Padding Margin = TDGlobalSetting.ZoomPadding(5);
-      MyMenuPanel = new TDPanelControl(true, true, Margin);
-      MyMenuPanel.AddControl(true, TDHorizontalAlignment.Left, TDVerticalAlignment.Top, TDHorizontalAlignment.Right,
-                             TDVerticalAlignment.Nothing, 0, 0, 0, 0, MyLabelCount, MyLabelCount.Size);
-      PanelSize = new Size(TDGlobalSetting.ZoomInt32(220), MyLabelCount.Height + Margin.Vertical);
+      MyAttributeArray = TDThumbnailPane.MakeAttributeArray(MyFileLanguage, Attribute_ChangedEvent);
+      MyMenuPanel = TDThumbnailPane.MakeMenuPanel(this, 220, new TDLabelControl[] { MyLabelCount }, MyAttributeArray);
     }//TDFileThumbnailControl()
 
     //===============================================================
@@ -274,14 +271,15 @@ namespace TDDrawUser
     public void SaveSetting()
     {
       MySetting.SetBoolean("MenuPanelActive", MyUseMenuPanelActive);
-      MySetting.SetBoolean("ShowPlayerTool", MyShowPlayerTool);
+      // A pane without the player or open files (a chooser) keeps the stored choice.
+      if (UsePlayer) MySetting.SetBoolean("ShowPlayerTool", MyShowPlayerTool);
       foreach (TDFileGroup Group in MyGroupArray)
       {
         String Key = "Group" + Group.ID;
         MySetting.SetByte(Key + "Type", (Byte)Group.Type);
         MySetting.SetBoolean(Key + "Expanded", Group.Expanded);
         MySetting.SetBoolean(Key + "ExpandedTool", Group.ExpandedTool);
-        MySetting.SetBoolean(Key + "Open", Group.UseOpen);
+        if (UseOpenFile) MySetting.SetBoolean(Key + "Open", Group.UseOpen);
         MySetting.SetBoolean(Key + "Title", Group.UseTitle);
         MySetting.SetInt32(Key + "Size", Group.ImageWidth);
         MySetting.SetInt32(Key + "Count", Group.ImageCountX);
@@ -329,37 +327,13 @@ namespace TDDrawUser
     //===============================================================
     public void FileCopy()
     {
-      StringCollection PathList = new StringCollection();
-      foreach (TDFileGroupRow Row in MyRowSelectList)
-      {
-        PathList.Add(Row.Path);
-      }//foreach
-      if (PathList.Count == 0) return;
-      Clipboard.SetFileDropList(PathList);
-      UpdateTools(true);
+      if (TDThumbnailPane.CopyPaths(MyRowSelectList.ConvertAll(Row => ((TDFileGroupRow)Row).Path))) UpdateTools(true);
     }//FileCopy()
     //---
     public void FileInsert()
     {
       if (MyDirectoryPath == null) return;
-      StringCollection PathList = Clipboard.ContainsFileDropList() ? Clipboard.GetFileDropList() : null;
-      if (PathList == null || PathList.Count == 0)
-      {
-        TDMessageLineWindow.ShowError(MyFileLanguage[TDFileThumbnailLanguage.ThumbnailControlErrorNoInsertClipboard], null);
-        return;
-      }//if
-      List<TDExchangeItem> ItemList = new List<TDExchangeItem>();
-      foreach (String Path in PathList)
-      {
-        // IOFile.Exists is true for folders too.
-        Boolean IsFile = !IODirectory.Exists(Path);
-        String Source = IsFile ? Path : Path.TrimEnd(IODirectory.DirectorySeparatorChar);
-        String Name = System.IO.Path.GetFileName(Source);
-        String Destination = IsFile ? GetFreePath(MyDirectoryPath, IOFile.GetNameWithoutExtension(Name), IOFile.GetExtension(Name))
-                                    : GetFreePath(MyDirectoryPath, Name, "");
-        ItemList.Add(new TDExchangeItem(IsFile, false, true, IOSystemAction.Copy, Name, Source, Destination, null));
-      }//foreach
-      RunExchange(ItemList);
+      RunExchange(TDThumbnailPane.MakeInsertList(MyDirectoryPath, MyFileLanguage[TDFileThumbnailLanguage.ThumbnailControlErrorNoInsertClipboard]));
     }//FileInsert()
     //---
     public void FilePanel(Boolean Active)
@@ -374,7 +348,7 @@ namespace TDDrawUser
       String Name = NewFileName == null ? MyFileLanguage[TDFileThumbnailLanguage.ThumbnailControlNewFileName] : NewFileName;
       String Extension = NewFileExtension == null || NewFileExtension == String.Empty ? String.Empty
                        : NewFileExtension.StartsWith(".") ? NewFileExtension : "." + NewFileExtension;
-      String Path = GetFreePath(MyDirectoryPath, Name, Extension);
+      String Path = TDThumbnailPane.GetFreePath(MyDirectoryPath, Name, Extension);
       IOFile File = new IOFile();
       if (!File.CreateFileAlways(Path))
       {
@@ -454,7 +428,7 @@ namespace TDDrawUser
     public void FileExchangeResult(Boolean Cancel, List<TDExchangeItem> ItemList)
     {
       LoadFiles();
-      if (ExchangedEvent != null) ExchangedEvent(false);
+      OnExchanged(false);
     }//FileExchangeResult()
 
     //===============================================================
@@ -494,7 +468,7 @@ namespace TDDrawUser
       if (!MyExchanged)
       {
         MyExchanged = true;
-        if (ExchangedEvent != null) ExchangedEvent(true);
+        OnExchanged(true);
       }//if
       MyWatcherThread.Run(new TDWatcherFileStart(false, Path));
     }//OpenPath()
@@ -511,7 +485,7 @@ namespace TDDrawUser
     {
       if (!MyExchanged) return;
       MyExchanged = false;
-      if (ExchangedEvent != null) ExchangedEvent(false);
+      OnExchanged(false);
     }//EndExchanged()
     //---
     private void InstallFileList(List<TDFileGroupRow> FileList)
@@ -596,7 +570,8 @@ namespace TDDrawUser
     //---
     private void WatcherThread_UpdateEvent(TDThread Thread, Object Object)
     {
-      // Changes come in bursts; the folder is read again once it is quiet.
+      // Changes come in bursts; the folder is read again once it is quiet (Refresh).
+      if (!HasFlag(TDFileThumbnailControlFlags.Refresh)) return;
       MyRefreshTimer.Enabled = false;
       MyRefreshTimer.Enabled = true;
     }//WatcherThread_UpdateEvent()
@@ -704,6 +679,21 @@ namespace TDDrawUser
       PlayerState = TDImageGroupPlayerState.Stop;
       if (MyDevice != null) DrawControl();
     }//PlayerThread_ResultEvent()
+
+    //===============================================================
+    // Menu panel events
+    //===============================================================
+    private void Attribute_ChangedEvent(TDCheckedControl Sender, Boolean Checked)
+    {
+      foreach (TDFileGroupRow Row in MyRowSelectList)
+      {
+        Row.Attribute = TDThumbnailPane.SetAttribute(Row.Path, Row.Attribute, Sender.Index, Checked,
+                                                     MyFileLanguage[TDFileThumbnailLanguage.ThumbnailControlErrorAttribute]);
+        Row.UpdateAttribute();
+      }//foreach
+      UpdateMenuPanel();
+      if (MyDevice != null) DrawControl();
+    }//Attribute_ChangedEvent()
 
     //===============================================================
     // Image group events
@@ -823,12 +813,8 @@ namespace TDDrawUser
     //---
     private void Group_PreviewEvent(Boolean Close, Int32 GroupIndex, TDImageGroupItem GroupItem, Int32 RowIndex, TDImageGroupRowItem RowItem, Size Size)
     {
-      if (Close)
-      {
-        ClosePlayer();
-        return;
-      }//if
-      StartPlayer((TDFileGroupRow)RowItem, Size);
+      if (Close) ClosePlayer();
+      else StartPlayer((TDFileGroupRow)RowItem, Size);
     }//Group_PreviewEvent()
     //---
     private void Group_PlayerEvent(Boolean PreviewShow, Boolean Close, Int32 GroupIndex, TDImageGroupItem GroupItem, Int32 RowIndex, TDImageGroupRowItem RowItem)
@@ -1240,8 +1226,15 @@ namespace TDDrawUser
     {
       if (Panel == null || MyDevice == null) return;
       Int64 Size = 0;
-      foreach (TDFileGroupRow Row in MyRowSelectList) Size += Row.Size;
-      MyLabelCount.Text = MyRowSelectList.Count + " " + MyFileLanguage[TDFileThumbnailLanguage.ThumbnailControlPanelLabelMultiCount] + ", " + GetFileSize(Size);
+      List<IOSystemAttribute> AttributeList = new List<IOSystemAttribute>();
+      foreach (TDFileGroupRow Row in MyRowSelectList)
+      {
+        Size += Row.Size;
+        AttributeList.Add(Row.Attribute);
+      }//foreach
+      TDThumbnailPane.UpdateAttributeArray(MyAttributeArray, AttributeList, HasFlag(TDFileThumbnailControlFlags.AttributeHidden),
+                                           HasFlag(TDFileThumbnailControlFlags.AttributeReadOnly), HasFlag(TDFileThumbnailControlFlags.AttributeOther));
+      MyLabelCount.Text = MyRowSelectList.Count + " " + MyFileLanguage[TDFileThumbnailLanguage.ThumbnailControlPanelLabelMultiCount] + ", " + TDThumbnailPane.GetFileSize(Size);
       MyMenuPanel.DrawControl();
     }//UpdateMenuPanel()
     //---
@@ -1257,12 +1250,13 @@ namespace TDDrawUser
     //---
     private void RunExchange(List<TDExchangeItem> ItemList)
     {
-      // The folder pane pauses its threads while the exchange window works.
-      if (ItemList.Count == 0) return;
-      if (ExchangedEvent != null) ExchangedEvent(true);
-      if (TDExchangeWindow.Run(500, Form.ActiveForm, this, ItemList)) return;
-      if (ExchangedEvent != null) ExchangedEvent(false);
+      TDThumbnailPane.RunExchange(this, ItemList, OnExchanged);
     }//RunExchange()
+    //---
+    private void OnExchanged(Boolean Begin)
+    {
+      if (ExchangedEvent != null) ExchangedEvent(Begin);
+    }//OnExchanged()
     //---
     private String GetEditPath(TDFileGroupRow Row, Int32 TextIndex, String Text)
     {
@@ -1300,25 +1294,6 @@ namespace TDDrawUser
         TDMessageLineWindow.ShowError(MyFileLanguage[TDFileThumbnailLanguage.ThumbnailControlErrorNoOpenFile], FilePath);
       }//try
     }//StartProcess()
-    //---
-    private String GetFreePath(String Directory, String Name, String Extension)
-    {
-      // "Name.ext", then "Name (1).ext", "Name (2).ext" ... until the name is free.
-      String Path = Directory + Name + Extension;
-      for (Int32 Index = 1; IOFile.Exists(Path) || IODirectory.Exists(Path); Index++)
-      {
-        Path = Directory + Name + " (" + Index + ")" + Extension;
-      }//for
-      return Path;
-    }//GetFreePath()
-    //---
-    private String GetFileSize(Int64 ByteSize)
-    {
-      if (ByteSize < 1024) return ByteSize + " Bytes";
-      if (ByteSize < 1048576) return ((Double)ByteSize / 1024.0).ToString("#,#.0") + " KB";
-      if (ByteSize < 1073741824) return ((Double)ByteSize / 1048576.0).ToString("#,#.0") + " MB";
-      return ((Double)ByteSize / 1073741824.0).ToString("#,#.0") + " GB";
-    }//GetFileSize()
 
   }//TDFileThumbnailControl
 }//TDDrawUser

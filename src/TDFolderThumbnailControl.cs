@@ -56,6 +56,7 @@ namespace TDDrawUser
     private TDPanelControl MyMenuPanel;
     private TDLabelControl MyLabelCount;
     private TDLabelControl MyLabelVolume;
+    private TDCheckedControl[] MyAttributeArray;
     private Boolean MyUseMenuPanelActive;
     private List<TDFolderRow> MyExchangeList;
     // Open folders watched one by one when the whole volume cannot be watched (Mono: "/").
@@ -124,13 +125,8 @@ namespace TDDrawUser
                                          MyFolderLanguage[TDFileThumbnailLanguage.FolderControlPanelLabelVolumeMaxSizeTip] + ", " +
                                          MyFolderLanguage[TDFileThumbnailLanguage.FolderControlPanelLabelVolumeUseSizeTip] + ", " +
                                          MyFolderLanguage[TDFileThumbnailLanguage.FolderControlPanelLabelVolumeFreeSizeTip]);
-      Padding Margin = TDGlobalSetting.ZoomPadding(5);
-      MyMenuPanel = new TDPanelControl(true, true, Margin);
-      MyMenuPanel.AddControl(true, TDHorizontalAlignment.Left, TDVerticalAlignment.Top, TDHorizontalAlignment.Right,
-                             TDVerticalAlignment.Nothing, 0, 0, 0, 0, MyLabelCount, MyLabelCount.Size);
-      MyMenuPanel.AddControl(true, TDHorizontalAlignment.Left, TDVerticalAlignment.Top, TDHorizontalAlignment.Right,
-                             TDVerticalAlignment.Nothing, 0, MyLabelCount.Height, 0, 0, MyLabelVolume, MyLabelVolume.Size);
-      PanelSize = new Size(TDGlobalSetting.ZoomInt32(280), MyLabelCount.Height + MyLabelVolume.Height + Margin.Vertical);
+      MyAttributeArray = TDThumbnailPane.MakeAttributeArray(MyFolderLanguage, Attribute_ChangedEvent);
+      MyMenuPanel = TDThumbnailPane.MakeMenuPanel(this, 280, new TDLabelControl[] { MyLabelCount, MyLabelVolume }, MyAttributeArray);
     }//TDFolderThumbnailControl()
 
     //===============================================================
@@ -251,37 +247,15 @@ namespace TDDrawUser
     //===============================================================
     public void FolderCopy()
     {
-      StringCollection PathList = new StringCollection();
-      foreach (TDFolderRow Row in MyRowSelectList)
-      {
-        PathList.Add(TrimPath(Row.Path));
-      }//foreach
-      if (PathList.Count == 0) return;
-      Clipboard.SetFileDropList(PathList);
-      UpdateTools(true);
+      if (TDThumbnailPane.CopyPaths(MyRowSelectList.ConvertAll(Row => ((TDFolderRow)Row).Path))) UpdateTools(true);
     }//FolderCopy()
     //---
     public void FolderInsert()
     {
       TDFolderRow Folder = RowSingleSelectItem as TDFolderRow;
       if (Folder == null) return;
-      StringCollection PathList = Clipboard.ContainsFileDropList() ? Clipboard.GetFileDropList() : null;
-      if (PathList == null || PathList.Count == 0)
-      {
-        TDMessageLineWindow.ShowError(MyFolderLanguage[TDFileThumbnailLanguage.FolderControlErrorNoDirFile], null);
-        return;
-      }//if
-      List<TDExchangeItem> ItemList = new List<TDExchangeItem>();
-      foreach (String Source in PathList)
-      {
-        // IOFile.Exists is true for folders too.
-        Boolean IsFile = !IODirectory.Exists(Source);
-        String Name = System.IO.Path.GetFileName(TrimPath(Source));
-        String Destination = IsFile ? GetFreePath(Folder.Path, IOFile.GetNameWithoutExtension(Name), IOFile.GetExtension(Name))
-                                    : GetFreePath(Folder.Path, Name, "");
-        ItemList.Add(new TDExchangeItem(IsFile, false, true, IOSystemAction.Copy, Name, TrimPath(Source), Destination, null));
-      }//foreach
-      RunExchange(ItemList, new List<TDFolderRow>() { Folder });
+      RunExchange(TDThumbnailPane.MakeInsertList(Folder.Path, MyFolderLanguage[TDFileThumbnailLanguage.FolderControlErrorNoDirFile]),
+                  new List<TDFolderRow>() { Folder });
     }//FolderInsert()
     //---
     public void FolderPanel(Boolean Active)
@@ -294,7 +268,7 @@ namespace TDDrawUser
     {
       TDFolderRow Folder = RowSingleSelectItem as TDFolderRow;
       if (Folder == null) return;
-      String Path = GetFreePath(Folder.Path, MyFolderLanguage[TDFileThumbnailLanguage.FolderControlNewFolderName], "");
+      String Path = TDThumbnailPane.GetFreePath(Folder.Path, MyFolderLanguage[TDFileThumbnailLanguage.FolderControlNewFolderName], "");
       if (!IODirectory.Create(Path))
       {
         TDMessageLineWindow.ShowError(MyFolderLanguage[TDFileThumbnailLanguage.FolderControlErrorNewFolder], Path);
@@ -344,7 +318,7 @@ namespace TDDrawUser
         ReadFolder(GetVolumeItem(Row.Path), Row, false);
       }//foreach
       MyExchangeList.Clear();
-      if (ExchangedEvent != null) ExchangedEvent(false);
+      OnExchanged(false);
     }//FileExchangeResult()
 
     //===============================================================
@@ -405,7 +379,8 @@ namespace TDDrawUser
     //---
     private void WatcherThread_UpdateEvent(TDThread Thread, Object Object)
     {
-      // Changes come in bursts; the folders are read again once it is quiet.
+      // Changes come in bursts; the folders are read again once it is quiet (Refresh).
+      if (!HasFlag(TDFolderThumbnailFlags.Refresh)) return;
       MyRefreshTimer.Enabled = false;
       MyRefreshTimer.Enabled = true;
     }//WatcherThread_UpdateEvent()
@@ -493,9 +468,20 @@ namespace TDDrawUser
       if (Count == null) return;
       MyLabelCount.Text = Count.DirectoryCount + " " + MyFolderLanguage[TDFileThumbnailLanguage.FolderControlPanelLabelDirCount] + ", " +
                           Count.FileCount + " " + MyFolderLanguage[TDFileThumbnailLanguage.FolderControlPanelLabelFileCount] + ", " +
-                          GetFileSize(Count.FileSize);
+                          TDThumbnailPane.GetFileSize(Count.FileSize);
       MyMenuPanel.DrawControl();
     }//CountThread_Event()
+    //---
+    private void Attribute_ChangedEvent(TDCheckedControl Sender, Boolean Checked)
+    {
+      foreach (TDFolderRow Row in MyRowSelectList)
+      {
+        if (Row.IsRoot) continue;
+        Row.Attribute = TDThumbnailPane.SetAttribute(TDThumbnailPane.TrimPath(Row.Path), Row.Attribute, Sender.Index, Checked,
+                                                     MyFolderLanguage[TDFileThumbnailLanguage.FolderControlErrorAttribute]);
+      }//foreach
+      UpdateMenuPanel();
+    }//Attribute_ChangedEvent()
 
     //===============================================================
     // Data control events
@@ -572,7 +558,7 @@ namespace TDDrawUser
       if (Name == null || Name == Row.Name) return;
       TDFolderRow Parent = (TDFolderRow)Row.Parent;
       List<TDExchangeItem> ItemList = new List<TDExchangeItem>();
-      ItemList.Add(new TDExchangeItem(false, false, true, IOSystemAction.Name, Row.Name, TrimPath(Row.Path), Parent.Path + Name, null));
+      ItemList.Add(new TDExchangeItem(false, false, true, IOSystemAction.Name, Row.Name, TDThumbnailPane.TrimPath(Row.Path), Parent.Path + Name, null));
       RunExchange(ItemList, new List<TDFolderRow>() { Parent });
     }//Data_EditEndEvent()
     //---
@@ -588,7 +574,7 @@ namespace TDDrawUser
       {
         if (Row.IsRoot || Row.IsReadOnly || Row.Parent == Target) continue;
         if (Target.Path.StartsWith(Row.Path, StringComparison.OrdinalIgnoreCase)) continue;
-        ItemList.Add(new TDExchangeItem(false, false, true, IOSystemAction.Move, Row.Name, TrimPath(Row.Path), Target.Path + Row.Name, null));
+        ItemList.Add(new TDExchangeItem(false, false, true, IOSystemAction.Move, Row.Name, TDThumbnailPane.TrimPath(Row.Path), Target.Path + Row.Name, null));
       }//foreach
       if (ItemList.Count == 0)
       {
@@ -737,15 +723,23 @@ namespace TDDrawUser
       MyLabelCount.Text = String.Empty;
       MyLabelVolume.Text = String.Empty;
       List<String> PathList = new List<String>();
-      foreach (TDFolderRow Row in MyRowSelectList) PathList.Add(Row.Path);
+      List<IOSystemAttribute> AttributeList = new List<IOSystemAttribute>();
+      foreach (TDFolderRow Row in MyRowSelectList)
+      {
+        PathList.Add(Row.Path);
+        // Volume roots keep their attributes.
+        if (!Row.IsRoot) AttributeList.Add(Row.Attribute);
+      }//foreach
+      TDThumbnailPane.UpdateAttributeArray(MyAttributeArray, AttributeList, HasFlag(TDFolderThumbnailFlags.AttributeHidden),
+                                           HasFlag(TDFolderThumbnailFlags.AttributeReadOnly), HasFlag(TDFolderThumbnailFlags.AttributeOther));
       if (PathList.Count > 0)
       {
         MyCountThread.Run(PathList);
         TDVolumeItem VolumeItem = GetVolumeItem(PathList[0]);
         if (VolumeItem != null)
         {
-          MyLabelVolume.Text = VolumeItem.Format + ", " + GetFileSize(VolumeItem.Size) + ", " +
-                               GetFileSize(VolumeItem.Size - VolumeItem.FreeSize) + ", " + GetFileSize(VolumeItem.FreeAvailableSize);
+          MyLabelVolume.Text = VolumeItem.Format + ", " + TDThumbnailPane.GetFileSize(VolumeItem.Size) + ", " +
+                               TDThumbnailPane.GetFileSize(VolumeItem.Size - VolumeItem.FreeSize) + ", " + TDThumbnailPane.GetFileSize(VolumeItem.FreeAvailableSize);
         }//if
       }//if
       MyMenuPanel.DrawControl();
@@ -773,7 +767,7 @@ namespace TDDrawUser
       foreach (TDFolderRow Row in MyRowSelectList)
       {
         if (Row.IsRoot || Row.IsReadOnly) continue;
-        ItemList.Add(new TDExchangeItem(false, false, Action, Row.Name, TrimPath(Row.Path), null));
+        ItemList.Add(new TDExchangeItem(false, false, Action, Row.Name, TDThumbnailPane.TrimPath(Row.Path), null));
       }//foreach
       return ItemList;
     }//MakeSelectItemList()
@@ -790,23 +784,152 @@ namespace TDDrawUser
     //---
     private void RunExchange(List<TDExchangeItem> ItemList, List<TDFolderRow> ParentList)
     {
-      // The other pane pauses its threads while the exchange window works.
-      if (ItemList.Count == 0) return;
+      // The parents are read again once the exchange has ended.
       MyExchangeList.AddRange(ParentList);
-      if (ExchangedEvent != null) ExchangedEvent(true);
-      if (TDExchangeWindow.Run(500, Form.ActiveForm, this, ItemList)) return;
-      MyExchangeList.Clear();
-      if (ExchangedEvent != null) ExchangedEvent(false);
+      if (!TDThumbnailPane.RunExchange(this, ItemList, OnExchanged)) MyExchangeList.Clear();
     }//RunExchange()
     //---
-    private String TrimPath(String Path)
+    private void OnExchanged(Boolean Begin)
+    {
+      if (ExchangedEvent != null) ExchangedEvent(Begin);
+    }//OnExchanged()
+
+  }//TDFolderThumbnailControl
+
+  //=========================================================
+  //◇ TDThumbnailPane ファイルペインとフォルダペインの共通部分
+  //---------------------------------------------------------
+  // Menu panel with the attribute check boxes, exchanges, paths and sizes of both panes.
+  internal static class TDThumbnailPane
+  {
+    // Attributes of the check boxes; their texts stand at 2, 4 ... 14 in both language arrays
+    // (PanelCheckedAchive .. PanelCheckedTemporary), each tip one after its text.
+    private static readonly IOSystemAttribute[] AttributeArray = {
+      IOSystemAttribute.Archive, IOSystemAttribute.Hidden, IOSystemAttribute.NotContentIndexed, IOSystemAttribute.Offline,
+      IOSystemAttribute.ReadOnly, IOSystemAttribute.System, IOSystemAttribute.Temporary };
+    private const Int32 TextIndexAttribute = 2;
+
+    //---
+    public static TDCheckedControl[] MakeAttributeArray(String[] Language, TDCheckedControl.ChangedHandler ChangedEvent)
+    {
+      TDCheckedControl[] CheckedArray = new TDCheckedControl[AttributeArray.Length];
+      for (Int32 Index = 0; Index < CheckedArray.Length; Index++)
+      {
+        CheckedArray[Index] = new TDCheckedControl(false, false, TDControlStyle.None, Language[TextIndexAttribute + Index * 2],
+                                                   Language[TextIndexAttribute + Index * 2 + 1]);
+        CheckedArray[Index].Index = Index;
+        CheckedArray[Index].ChangedEvent += ChangedEvent;
+      }//for
+      return CheckedArray;
+    }//MakeAttributeArray()
+    //---
+    public static TDPanelControl MakeMenuPanel(TDScrollControl Pane, Int32 Width, TDLabelControl[] LabelArray, TDCheckedControl[] CheckedArray)
+    {
+      // The labels one under the other, the check boxes below them in two columns.
+      Padding Margin = TDGlobalSetting.ZoomPadding(5);
+      TDPanelControl Panel = new TDPanelControl(true, true, Margin);
+      Int32 Y = 0;
+      foreach (TDLabelControl Label in LabelArray)
+      {
+        Panel.AddControl(true, TDHorizontalAlignment.Left, TDVerticalAlignment.Top, TDHorizontalAlignment.Right,
+                         TDVerticalAlignment.Nothing, 0, Y, 0, 0, Label, Label.Size);
+        Y += Label.Height;
+      }//foreach
+      Int32 CheckedWidth = 0;
+      foreach (TDCheckedControl Checked in CheckedArray) CheckedWidth = Math.Max(CheckedWidth, Checked.Width + Margin.Left);
+      Size CheckedSize = new Size(CheckedWidth, CheckedArray[0].Height);
+      for (Int32 Index = 0; Index < CheckedArray.Length; Index++)
+      {
+        Panel.AddControl(true, CheckedArray[Index], new Point(Index % 2 * CheckedWidth, Y + Index / 2 * CheckedSize.Height), CheckedSize);
+      }//for
+      Y += (CheckedArray.Length + 1) / 2 * CheckedSize.Height;
+      Pane.PanelSize = new Size(Math.Max(TDGlobalSetting.ZoomInt32(Width), 2 * CheckedWidth + Margin.Horizontal), Y + Margin.Vertical);
+      return Panel;
+    }//MakeMenuPanel()
+    //---
+    public static void UpdateAttributeArray(TDCheckedControl[] CheckedArray, List<IOSystemAttribute> AttributeList,
+                                            Boolean UseHidden, Boolean UseReadOnly, Boolean UseOther)
+    {
+      // Checked when every selected item has the attribute; the flags say which ones may change.
+      foreach (TDCheckedControl Checked in CheckedArray)
+      {
+        IOSystemAttribute Attribute = AttributeArray[Checked.Index];
+        Checked.Checked = AttributeList.Count > 0 && AttributeList.TrueForAll(Item => (Item & Attribute) != 0);
+        Checked.Enabled = AttributeList.Count > 0 && (Attribute == IOSystemAttribute.Hidden ? UseHidden
+                                                    : Attribute == IOSystemAttribute.ReadOnly ? UseReadOnly : UseOther);
+      }//foreach
+    }//UpdateAttributeArray()
+    //---
+    public static IOSystemAttribute SetAttribute(String Path, IOSystemAttribute Attribute, Int32 Index, Boolean Set, String ErrorText)
+    {
+      // Returns the attributes with the one of the check box as the system keeps it
+      // (Mono keeps only read-only, as the owner's write permission).
+      IOSystemAttribute Flag = AttributeArray[Index];
+      try
+      {
+        System.IO.FileAttributes Old = System.IO.File.GetAttributes(Path);
+        System.IO.FileAttributes FileFlag = (System.IO.FileAttributes)Flag;
+        System.IO.File.SetAttributes(Path, Set ? Old | FileFlag : Old & ~FileFlag);
+        return (Attribute & ~Flag) | ((IOSystemAttribute)System.IO.File.GetAttributes(Path) & Flag);
+      }
+      catch (Exception)
+      {
+        TDMessageLineWindow.ShowError(ErrorText, Path);
+        return Attribute;
+      }//try
+    }//SetAttribute()
+    //---
+    public static Boolean RunExchange(ITDExchange Pane, List<TDExchangeItem> ItemList, Action<Boolean> ExchangedEvent)
+    {
+      // The other pane pauses its threads while the exchange window works; true = it works,
+      // and FileExchangeResult comes at its end.
+      if (ItemList.Count == 0) return false;
+      ExchangedEvent(true);
+      if (TDExchangeWindow.Run(500, Form.ActiveForm, Pane, ItemList)) return true;
+      ExchangedEvent(false);
+      return false;
+    }//RunExchange()
+    //---
+    public static Boolean CopyPaths(List<String> PathList)
+    {
+      StringCollection Collection = new StringCollection();
+      foreach (String Path in PathList) Collection.Add(TrimPath(Path));
+      if (Collection.Count == 0) return false;
+      Clipboard.SetFileDropList(Collection);
+      return true;
+    }//CopyPaths()
+    //---
+    public static List<TDExchangeItem> MakeInsertList(String Directory, String ErrorText)
+    {
+      // Copies of the clipboard's files and folders, under free names in Directory.
+      List<TDExchangeItem> ItemList = new List<TDExchangeItem>();
+      StringCollection PathList = Clipboard.ContainsFileDropList() ? Clipboard.GetFileDropList() : null;
+      if (PathList == null || PathList.Count == 0)
+      {
+        TDMessageLineWindow.ShowError(ErrorText, null);
+        return ItemList;
+      }//if
+      foreach (String Path in PathList)
+      {
+        // IOFile.Exists is true for folders too.
+        Boolean IsFile = !IODirectory.Exists(Path);
+        String Source = TrimPath(Path);
+        String Name = System.IO.Path.GetFileName(Source);
+        String Destination = IsFile ? GetFreePath(Directory, IOFile.GetNameWithoutExtension(Name), IOFile.GetExtension(Name))
+                                    : GetFreePath(Directory, Name, "");
+        ItemList.Add(new TDExchangeItem(IsFile, false, true, IOSystemAction.Copy, Name, Source, Destination, null));
+      }//foreach
+      return ItemList;
+    }//MakeInsertList()
+    //---
+    public static String TrimPath(String Path)
     {
       // Folder paths end with a separator; a volume root keeps it.
       String Result = Path.TrimEnd(IODirectory.DirectorySeparatorChar);
       return Result.Length == 0 || Result.EndsWith(":") ? Path : Result;
     }//TrimPath()
     //---
-    private String GetFreePath(String Directory, String Name, String Extension)
+    public static String GetFreePath(String Directory, String Name, String Extension)
     {
       // "Name.ext", then "Name (1).ext", "Name (2).ext" ... until the name is free.
       String Path = Directory + Name + Extension;
@@ -817,7 +940,7 @@ namespace TDDrawUser
       return Path;
     }//GetFreePath()
     //---
-    private String GetFileSize(Int64 ByteSize)
+    public static String GetFileSize(Int64 ByteSize)
     {
       if (ByteSize < 1024) return ByteSize + " Bytes";
       if (ByteSize < 1048576) return ((Double)ByteSize / 1024.0).ToString("#,#.0") + " KB";
@@ -825,5 +948,5 @@ namespace TDDrawUser
       return ((Double)ByteSize / 1073741824.0).ToString("#,#.0") + " GB";
     }//GetFileSize()
 
-  }//TDFolderThumbnailControl
+  }//TDThumbnailPane
 }//TDDrawUser

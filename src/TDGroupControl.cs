@@ -22,7 +22,6 @@ namespace TDDrawUser
 		public event ClickHandler ClickEvent;
 
 		protected TDDrawColorStyle MyStyle;
-		protected uint[] MyColorArray;
 		protected string MyText;
 		protected TDDrawFont MyFont;
 		protected Size MyTextSize;
@@ -90,7 +89,6 @@ namespace TDDrawUser
 			MyEnabled = Enabled;
 			MyTextDistance = TextDistance;
 			MyStyle = Style;
-			MyColorArray = ColorArray;
 			MyFont = TDDrawFont.MenuFont;
 
 			MyTextColor = 0xFF000000;

@@ -21,6 +21,13 @@ namespace TDDrawUser
         public delegate void ClickHandle(bool Down, TDWindowFieldType FieldType);
         public event ClickHandle ClickEvent;
 
+        /// <summary>
+        /// Raised when the window closes, whichever way it was closed, also when a kept window
+        /// only hides.
+        /// </summary>
+        public delegate void CloseHandle();
+        public event CloseHandle CloseEvent;
+
         #region 变量
 
         protected TDDrawControl MyClientControl;
@@ -95,30 +102,7 @@ namespace TDDrawUser
         public TDDrawControl ClientControl
         {
             get { return MyClientControl; }
-            set
-            {
-                if (MyClientControl != null)
-                {
-                    MyChildList.Remove(MyClientControl);
-                    MyClientControl.Message(TDDrawMessage.WM_Create, null);
-                }
-                MyClientControl = value;
-                if (value == null)
-                {
-                    return;
-                }
-                MyChildList.Add(value);
-                if (MyDevice == null)
-                {
-                    return;
-                }
-                value.Message(TDDrawMessage.WM_Create, MyDevice);
-                OnResize();
-                if (MyDevice.UseClipboardViewer)
-                {
-                    value.Message(TDDrawMessage.WM_CBS_Create, null);
-                }
-            }
+            set { SetChildControl(ref MyClientControl, value); }
         }
 
         /// <summary>
@@ -330,6 +314,35 @@ namespace TDDrawUser
             MyClientControl.Message(TDDrawMessage.WM_ReSize, new Rectangle(MyDisplayRect.X + MyClientRect.X, MyDisplayRect.Y + MyClientRect.Y, MyClientRect.Width, MyClientRect.Height));
         }
 
+        /// <summary>
+        /// Puts Control in the place of the child in Field: the old one is taken off the device,
+        /// the new one attached to it and laid out at once when the frame already has a device.
+        /// </summary>
+        protected void SetChildControl(ref TDDrawControl Field, TDDrawControl Control)
+        {
+            if (Field != null)
+            {
+                MyChildList.Remove(Field);
+                Field.Message(TDDrawMessage.WM_Create, null);
+            }
+            Field = Control;
+            if (Control == null)
+            {
+                return;
+            }
+            MyChildList.Add(Control);
+            if (MyDevice == null)
+            {
+                return;
+            }
+            Control.Message(TDDrawMessage.WM_Create, MyDevice);
+            OnResize();
+            if (MyDevice.UseClipboardViewer)
+            {
+                Control.Message(TDDrawMessage.WM_CBS_Create, null);
+            }
+        }
+
         #endregion
 
         #region 窗口
@@ -349,6 +362,10 @@ namespace TDDrawUser
             HideTipText();
             MyHoverField = TDWindowFieldType.Nothing;
             MyPressField = TDWindowFieldType.Nothing;
+            if (CloseEvent != null)
+            {
+                CloseEvent();
+            }
         }
 
         protected bool IsMaximized()
@@ -681,39 +698,39 @@ namespace TDDrawUser
             Size Minimum = GetMinimumSize();
             Minimum.Width = Math.Max(Minimum.Width, Window.MinimumSize.Width);
             Minimum.Height = Math.Max(Minimum.Height, Window.MinimumSize.Height);
-            Rectangle Bounds = MyDragBounds;
-            switch (MyPressField)
-            {
-                case TDWindowFieldType.Left:
-                case TDWindowFieldType.LeftTop:
-                case TDWindowFieldType.LeftBottom:
-                    // The right edge stays where it is; the width stops at the minimum.
-                    Bounds.Width = Math.Max(Minimum.Width, MyDragBounds.Width - DeltaX);
-                    Bounds.X = MyDragBounds.Right - Bounds.Width;
-                    break;
-                case TDWindowFieldType.Right:
-                case TDWindowFieldType.RightTop:
-                case TDWindowFieldType.RightBottom:
-                    Bounds.Width = Math.Max(Minimum.Width, MyDragBounds.Width + DeltaX);
-                    break;
-            }
-            switch (MyPressField)
-            {
-                case TDWindowFieldType.Top:
-                case TDWindowFieldType.LeftTop:
-                case TDWindowFieldType.RightTop:
-                    Bounds.Height = Math.Max(Minimum.Height, MyDragBounds.Height - DeltaY);
-                    Bounds.Y = MyDragBounds.Bottom - Bounds.Height;
-                    break;
-                case TDWindowFieldType.Bottom:
-                case TDWindowFieldType.LeftBottom:
-                case TDWindowFieldType.RightBottom:
-                    Bounds.Height = Math.Max(Minimum.Height, MyDragBounds.Height + DeltaY);
-                    break;
-            }
+            TDWindowFieldType Edge = MyPressField;
+            int PosX = MyDragBounds.X;
+            int PosY = MyDragBounds.Y;
+            int Width = MyDragBounds.Width;
+            int Height = MyDragBounds.Height;
+            SizeAxis(Edge == TDWindowFieldType.Left || Edge == TDWindowFieldType.LeftTop || Edge == TDWindowFieldType.LeftBottom,
+                     Edge == TDWindowFieldType.Right || Edge == TDWindowFieldType.RightTop || Edge == TDWindowFieldType.RightBottom,
+                     DeltaX, Minimum.Width, ref PosX, ref Width);
+            SizeAxis(Edge == TDWindowFieldType.Top || Edge == TDWindowFieldType.LeftTop || Edge == TDWindowFieldType.RightTop,
+                     Edge == TDWindowFieldType.Bottom || Edge == TDWindowFieldType.LeftBottom || Edge == TDWindowFieldType.RightBottom,
+                     DeltaY, Minimum.Height, ref PosY, ref Height);
+            Rectangle Bounds = new Rectangle(PosX, PosY, Width, Height);
             if (Bounds != Window.Bounds)
             {
                 Window.Bounds = Bounds;
+            }
+        }
+
+        /// <summary>
+        /// One axis of a sizing drag by Delta: dragging the near edge (left or top) keeps the far
+        /// edge where it is, dragging the far edge keeps the position. The length stops at Minimum.
+        /// </summary>
+        private static void SizeAxis(bool Near, bool Far, int Delta, int Minimum, ref int Position, ref int Length)
+        {
+            if (Near)
+            {
+                int End = Position + Length;
+                Length = Math.Max(Minimum, Length - Delta);
+                Position = End - Length;
+            }
+            else if (Far)
+            {
+                Length = Math.Max(Minimum, Length + Delta);
             }
         }
 

@@ -21,8 +21,7 @@ namespace TDDrawUser
             MyShowButtonMaximize = UseButtonMaximize;
             MyShowButtonApply = UseButtonApply;
             MyShowButtonHelp = UseButtonHelp;
-            MySizeableX = Sizeable;
-            MySizeableY = Sizeable;
+            this.Sizeable = Sizeable;
         }
     }
 }

@@ -13,12 +13,6 @@ namespace TDDrawUser
     /// </summary>
     public class TDMainExpandedControl : TDMainControl
     {
-        /// <summary>
-        /// Raised when the window closes, whichever way it was closed.
-        /// </summary>
-        public delegate void CloseHandle();
-        public event CloseHandle CloseEvent;
-
         protected bool MyRun;
         protected bool MyRunEnabled;
         protected int MyExpandedHeight;
@@ -85,21 +79,9 @@ namespace TDDrawUser
             MyRunEnabled = true;
         }
 
-        internal override void WindowClose()
-        {
-            base.WindowClose();
-            if (CloseEvent != null)
-            {
-                CloseEvent();
-            }
-        }
-
         protected override void UpdateButtonList()
         {
-            MyButtonList.Clear();
-            if (MyShowButtonClose) MyButtonList.Add(TDWindowFieldType.ButtonClose);
-            if (MyShowButtonMaximize) MyButtonList.Add(TDWindowFieldType.ButtonMaximize);
-            if (MyShowButtonMinimize) MyButtonList.Add(TDWindowFieldType.ButtonMinimize);
+            base.UpdateButtonList();
             MyButtonList.Add(TDWindowFieldType.ButtonExpand);
             MyButtonList.Add(TDWindowFieldType.ButtonRun);
         }

@@ -16,16 +16,10 @@ namespace TDDrawUser
     /// </summary>
     public class TDMainFrameControl : TDMainControl
     {
-        public delegate void CloseHandle();
         public delegate void OpenHandle();
         public delegate void ClipboardHandle();
         public delegate void ToolClickHandle(bool Down, TDMainToolItem Item, int ID);
         public delegate void ScrollMainHandle(bool Down, bool UseScrollX, int Value);
-
-        /// <summary>
-        /// Raised when the window closes, also when a kept window only hides.
-        /// </summary>
-        public event CloseHandle CloseEvent;
 
         /// <summary>
         /// Raised each time the window has appeared on the screen.
@@ -154,30 +148,7 @@ namespace TDDrawUser
         public TDDrawControl SpliterControl
         {
             get { return MySpliterControl; }
-            set
-            {
-                if (MySpliterControl != null)
-                {
-                    MyChildList.Remove(MySpliterControl);
-                    MySpliterControl.Message(TDDrawMessage.WM_Create, null);
-                }
-                MySpliterControl = value;
-                if (value == null)
-                {
-                    return;
-                }
-                MyChildList.Add(value);
-                if (MyDevice == null)
-                {
-                    return;
-                }
-                value.Message(TDDrawMessage.WM_Create, MyDevice);
-                OnResize();
-                if (MyDevice.UseClipboardViewer)
-                {
-                    value.Message(TDDrawMessage.WM_CBS_Create, null);
-                }
-            }
+            set { SetChildControl(ref MySpliterControl, value); }
         }
 
         /// <summary>
@@ -305,14 +276,14 @@ namespace TDDrawUser
 
         public bool UseButtonMinimum
         {
-            get { return MyShowButtonMinimize; }
-            set { MyShowButtonMinimize = value; UpdateButtonRect(); }
+            get { return ShowButtonMinimize; }
+            set { ShowButtonMinimize = value; }
         }
 
         public bool UseButtonMaximum
         {
-            get { return MyShowButtonMaximize; }
-            set { MyShowButtonMaximize = value; UpdateButtonRect(); }
+            get { return ShowButtonMaximize; }
+            set { ShowButtonMaximize = value; }
         }
 
         public bool UseButtonHelp
@@ -504,9 +475,9 @@ namespace TDDrawUser
             {
                 MyCaptionHeight = Math.Max(MyCaptionHeight, MyMainImage.Height + TDGlobalSetting.ZoomInt32(6));
             }
+            base.UpdateBorderPadding();
             MyToolHeight = MyUseTool ? GetToolHeight(MyToolImageSize.Height) : 0;
-            MyBorderPadding = new Padding(MyBorderWidth, MyCaptionHeight + MyToolHeight, MyBorderWidth, MyBorderWidth);
-            MyCaptionColorArray = TDDrawSurface.CreateLiniearColor(MyCaptionHeight, 0xFFFFFFFF, 0xFFE6E6E6);
+            MyBorderPadding.Top += MyToolHeight;
             if (MyToolHeight > 0)
             {
                 MyToolColorArray = TDDrawSurface.CreateLiniearColor(MyToolHeight, 0xFFFAFAFA, 0xFFEEEEEE);
@@ -1001,13 +972,9 @@ namespace TDDrawUser
 
         internal override void WindowClose()
         {
-            base.WindowClose();
             InstallAutoScroll(false, false, 0);
             ResetToolHover();
-            if (CloseEvent != null)
-            {
-                CloseEvent();
-            }
+            base.WindowClose();
         }
 
         protected override void OnClipboardChanged()

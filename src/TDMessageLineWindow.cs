@@ -14,10 +14,7 @@ namespace TDDrawUser
     public class TDMessageLineWindow
     {
         private TDWindowUser MyWindow;
-        private TDMainControl MyMainControl;
         private TDPanelControl MyPanel;
-        private TDMessageLineControl MySymbolLine;
-        private TDMessageLineControl MyTextLine;
         private TDButtonControl[] MyButtonArray;
         private DialogResult[] MyResultArray;
         private string[] MyLanguage;
@@ -30,19 +27,19 @@ namespace TDDrawUser
             MyLanguage = TDDrawControlLanguage.MessageWindowText;
             Size PanelSize = InstallPanel(Args, Buttons, Icon);
 
-            MyMainControl = new TDMainControl();
-            MyMainControl.ShowButtonMinimize = false;
-            MyMainControl.ShowButtonMaximize = false;
-            MyMainControl.Sizeable = false;
-            MyMainControl.ClientControl = MyPanel;
+            TDMainControl MainControl = new TDMainControl();
+            MainControl.ShowButtonMinimize = false;
+            MainControl.ShowButtonMaximize = false;
+            MainControl.Sizeable = false;
+            MainControl.ClientControl = MyPanel;
 
-            Size WindowSize = PanelSize + MyMainControl.BorderSize;
+            Size WindowSize = PanelSize + MainControl.BorderSize;
             MyWindow = new TDWindowUser(GetTitle(Icon));
             MyWindow.Icon = Properties.Resources.IconMessageWindow;
             MyWindow.ShowIcon = false;
             MyWindow.ShowInTaskbar = false;
-            MyWindow.Device.MainControl = MyMainControl;
-            MyWindow.Device.Region = MyMainControl.Region;
+            MyWindow.Device.MainControl = MainControl;
+            MyWindow.Device.Region = MainControl.Region;
             MyWindow.Device.MinimumSize = WindowSize;
             MyWindow.Device.ResizeWindow(0, 0, WindowSize.Width, WindowSize.Height);
         }
@@ -61,20 +58,20 @@ namespace TDDrawUser
             {
                 TDMessageLineArgs SymbolArgs = new TDMessageLineArgs();
                 SymbolArgs.AddImage(TDDrawMode.NoChange, MakeSymbolImage(Icon), GetSymbolTipText(Icon));
-                MySymbolLine = new TDMessageLineControl(true);
-                MySymbolLine.BackColor = MyPanel.BackColor;
-                MySymbolLine.UpdateList(SymbolArgs);
-                MyPanel.AddControl(true, MySymbolLine, new Point(PosX, Margin), MySymbolLine.Size);
-                PosX += MySymbolLine.Width + Margin;
-                Height = MySymbolLine.Height;
+                TDMessageLineControl SymbolLine = new TDMessageLineControl(true);
+                SymbolLine.BackColor = MyPanel.BackColor;
+                SymbolLine.UpdateList(SymbolArgs);
+                MyPanel.AddControl(true, SymbolLine, new Point(PosX, Margin), SymbolLine.Size);
+                PosX += SymbolLine.Width + Margin;
+                Height = SymbolLine.Height;
             }
 
-            MyTextLine = new TDMessageLineControl(true);
-            MyTextLine.BackColor = MyPanel.BackColor;
-            MyTextLine.UpdateList(Args);
-            MyPanel.AddControl(true, MyTextLine, new Point(PosX, Margin), MyTextLine.Size);
-            int Width = PosX + MyTextLine.Width + Margin;
-            Height = Math.Max(Height, MyTextLine.Height) + Margin * 2;
+            TDMessageLineControl TextLine = new TDMessageLineControl(true);
+            TextLine.BackColor = MyPanel.BackColor;
+            TextLine.UpdateList(Args);
+            MyPanel.AddControl(true, TextLine, new Point(PosX, Margin), TextLine.Size);
+            int Width = PosX + TextLine.Width + Margin;
+            Height = Math.Max(Height, TextLine.Height) + Margin * 2;
 
             InstallButtons(Buttons);
             int ButtonWidth = Margin;

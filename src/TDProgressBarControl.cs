@@ -7,12 +7,13 @@ using TDDraw;
 namespace TDDrawUser
 {
 	/// <summary>
-	/// Progress bar with an info text on it. The maximum is either a count (ValueMax) or a time
-	/// in seconds (TimeMaxSec). With time steps a timer adds one to Value every second while the
-	/// bar runs, and the bar stops by itself at the maximum. Run starts and stops it and raises
-	/// RunEvent and StopEvent.
+	/// Progress bar with an info text on it: the bar, border and tip of TDProgressControl, whose
+	/// Position and Count hold Value and the maximum. The maximum is either a count (ValueMax) or
+	/// a time in seconds (TimeMaxSec). With time steps a timer adds one to Value every second
+	/// while the bar runs, and the bar stops by itself at the maximum. Run starts and stops it and
+	/// raises RunEvent and StopEvent.
 	/// </summary>
-	public class TDProgressBarControl : TDDrawControl
+	public class TDProgressBarControl : TDProgressControl
 	{
 		public delegate void ProgressHandler(TDProgressBarControl Control);
 
@@ -30,36 +31,19 @@ namespace TDDrawUser
 		protected bool MyUseTime;
 		protected bool MyRun;
 
-		protected long MyValue;
-		protected long MyValueMax;
-
 		protected string MyInfoText;
 		protected TDDrawFont MyFont;
 		protected uint MyTextColor;
 		protected uint MyTextDisableColor;
 		protected uint MyBorderColor;
 
-		protected Padding MyBorderPadding;
 		protected Padding MyTextPadding;
-		protected int MyWidth;
-		protected int MyHeight;
-
-		protected TDDrawColor MyDrawColorEmpty;
-		protected TDDrawColor MyDrawColorFull;
 		protected TDDrawColor MyDrawColorDisable;
 
 		protected Timer MyTimer;
 
-		protected string MyTipText;
-		protected TDTipItem MyTipItem;
-
 		public int Index { set; get; }
 
-		public bool Enabled
-		{
-			get { return MyEnabled; }
-			set { MyEnabled = value; }
-		}
 		/// <summary>
 		/// Starts or stops the bar. Starting with time steps starts the second timer.
 		/// </summary>
@@ -84,22 +68,22 @@ namespace TDDrawUser
 			}
 		}
 		/// <summary>
-		/// Current step; painted up to the maximum.
+		/// Current step, not clamped like Position; painted up to the maximum.
 		/// </summary>
 		public long Value
 		{
-			get { return MyValue; }
-			set { MyValue = value; }
+			get { return MyPosition; }
+			set { MyPosition = value; }
 		}
 		/// <summary>
 		/// Maximum as a count of steps.
 		/// </summary>
 		public long ValueMax
 		{
-			get { return MyValueMax; }
+			get { return MyCount; }
 			set
 			{
-				MyValueMax = value;
+				MyCount = value;
 				MyUseTime = false;
 			}
 		}
@@ -109,10 +93,10 @@ namespace TDDrawUser
 		/// </summary>
 		public long TimeMaxSec
 		{
-			get { return MyUseTime ? MyValueMax : 0; }
+			get { return MyUseTime ? MyCount : 0; }
 			set
 			{
-				MyValueMax = value;
+				MyCount = value;
 				MyUseTime = true;
 			}
 		}
@@ -121,39 +105,33 @@ namespace TDDrawUser
 			get { return MyInfoText; }
 			set { MyInfoText = value; }
 		}
+		/// <summary>
+		/// The empty part of the bar (BackDrawColor).
+		/// </summary>
 		public TDDrawColor DrawColorEmpty
 		{
-			get { return MyDrawColorEmpty; }
+			get { return MyBackDrawColor; }
 		}
+		/// <summary>
+		/// The filled part of the bar (ProgressDrawColor).
+		/// </summary>
 		public TDDrawColor DrawColorFull
 		{
-			get { return MyDrawColorFull; }
+			get { return MyProgressDrawColor; }
 		}
 		public TDDrawColor DrawColorDisable
 		{
 			get { return MyDrawColorDisable; }
 		}
-		public int Width
-		{
-			get { return MyWidth; }
-		}
-		public int Height
-		{
-			get { return MyHeight; }
-		}
-		public Size Size
-		{
-			get { return new Size(MyWidth, MyHeight); }
-		}
 
 		/// <summary>
 		/// UseInfoCenter centres the info text on the bar (else it starts at the left); UseTimeStep
 		/// lets a timer add one to Value each second while running. The height is one text line
-		/// plus padding.
+		/// with the text padding inside the 1 pixel border of TDProgressControl.
 		/// </summary>
 		public TDProgressBarControl(bool Enabled, bool UseInfoCenter, bool UseTimeStep, int Width, string TipText)
+			: base(Enabled, Width, TDDrawFont.MenuFont.Height + GetTextPadding().Vertical + TDGlobalSetting.ZoomPaddingMin(1).Vertical, TipText)
 		{
-			MyEnabled = Enabled;
 			MyUseInfoCenter = UseInfoCenter;
 			MyUseTimeStep = UseTimeStep;
 
@@ -161,35 +139,31 @@ namespace TDDrawUser
 			MyTextColor = 0xFF000000;
 			MyTextDisableColor = 0xFFA0A0A0;
 			MyBorderColor = 0xFFD8D8D8;
+			MyTextPadding = GetTextPadding();
 
-			MyBorderPadding = TDGlobalSetting.ZoomPaddingMin(1);
-			MyTextPadding = TDGlobalSetting.ZoomPadding(5, 4, 5, 4);
-			MyWidth = Width;
-			MyHeight = MyFont.Height + MyTextPadding.Vertical + MyBorderPadding.Vertical;
-
-			// One colour row per pixel of inner height; OnResize refreshes the counts.
-			int Count = MyHeight - MyBorderPadding.Vertical;
-			MyDrawColorEmpty = new TDDrawColor(TDDrawColorStyle.Horizontal, Count, TDDrawColor.GrayLight);
-			MyDrawColorFull = new TDDrawColor(TDDrawColorStyle.Horizontal2, Count, TDDrawColor.GreenLight);
-			MyDrawColorDisable = new TDDrawColor(Count, 1, 0xFFF2F2F2, 0xFFEBEBEB, 0xFFE0E0E0);
+			// One colour row per pixel of inner height, like the bar colours; OnResize refreshes
+			// the counts.
+			MyDrawColorDisable = new TDDrawColor(MyHeight - MyBorderPadding.Vertical, 1, 0xFFF2F2F2, 0xFFEBEBEB, 0xFFE0E0E0);
 
 			MyTimer = new Timer();
 			MyTimer.Interval = 1000;
 			MyTimer.Tick += Timer_Tick;
+		}
 
-			MyTipText = TipText;
-			if (TipText != null && TipText != string.Empty) MyTipItem = new TDTipItem();
+		protected static Padding GetTextPadding()
+		{
+			return TDGlobalSetting.ZoomPadding(5, 4, 5, 4);
 		}
 
 		protected void Timer_Tick(object Sender, EventArgs Args)
 		{
 			if (MyRun == false) return;
 
-			MyValue++;
+			MyPosition++;
 			// A timed bar stops by itself once the maximum is reached.
-			if (MyValueMax > 0 && MyValue >= MyValueMax)
+			if (MyCount > 0 && MyPosition >= MyCount)
 			{
-				MyValue = MyValueMax;
+				MyPosition = MyCount;
 				Run = false;
 			}
 			DrawControl();
@@ -209,30 +183,21 @@ namespace TDDrawUser
 		{
 			if (MyUseTime == false) return MyInfoText;
 
-			string Time = GetTimeText(MyValue) + " / " + GetTimeText(MyValueMax);
+			string Time = GetTimeText(MyPosition) + " / " + GetTimeText(MyCount);
 			if (MyInfoText == null || MyInfoText == string.Empty) return Time;
 			return MyInfoText + "  " + Time;
 		}
 
-		protected void ShowTipText()
-		{
-			MyTipItem.ScreenPoint = MyDevice.PointToScreen(MyDisplayRect.X, MyDisplayRect.Y);
-			MyTipItem.ScreenSize = MyDisplayRect.Size;
-			MyTipItem.Text = MyTipText;
-			TDTipWindow.ShowTip(MyTipItem, 1000);
-		}
-
 		protected override void OnResize()
 		{
-			MyWidth = MyDisplayRect.Width;
-			MyHeight = MyDisplayRect.Height;
+			base.OnResize();
 
 			int Count = MyHeight - MyBorderPadding.Vertical;
 			if (Count < 1) Count = 1;
-			MyDrawColorEmpty.Count = Count;
-			MyDrawColorEmpty.Update();
-			MyDrawColorFull.Count = Count;
-			MyDrawColorFull.Update();
+			MyBackDrawColor.Count = Count;
+			MyBackDrawColor.Update();
+			MyProgressDrawColor.Count = Count;
+			MyProgressDrawColor.Update();
 			MyDrawColorDisable.Count = Count;
 			MyDrawColorDisable.Update();
 		}
@@ -251,14 +216,14 @@ namespace TDDrawUser
 			{
 				// Filled part in proportion to Value / maximum, e.g. 30 of 120 on 398 pixels is 99.
 				int FullWidth = 0;
-				if (MyValueMax > 0 && MyValue > 0)
+				if (MyCount > 0 && MyPosition > 0)
 				{
-					long Value = MyValue > MyValueMax ? MyValueMax : MyValue;
-					FullWidth = (int)(Value * Width / MyValueMax);
+					long Value = MyPosition > MyCount ? MyCount : MyPosition;
+					FullWidth = (int)(Value * Width / MyCount);
 				}
 
-				if (FullWidth > 0) DrawColorLineX(PosX, PosY, FullWidth, Height, MyDrawColorFull);
-				if (FullWidth < Width) DrawColorLineX(PosX + FullWidth, PosY, Width - FullWidth, Height, MyDrawColorEmpty);
+				if (FullWidth > 0) DrawColorLineX(PosX, PosY, FullWidth, Height, MyProgressDrawColor);
+				if (FullWidth < Width) DrawColorLineX(PosX + FullWidth, PosY, Width - FullWidth, Height, MyBackDrawColor);
 			}
 			DrawBorderLine(0, 0, MyWidth, MyHeight, MyBorderPadding.Left, MyBorderPadding.Right, MyBorderPadding.Top, MyBorderPadding.Bottom, MyBorderColor);
 
@@ -275,23 +240,11 @@ namespace TDDrawUser
 			if (MyUseInfoCenter) TextX = (MyWidth - TextWidth) / 2;
 			DrawTextLine(MyFont, Text, TextX, (MyHeight - MyFont.Height) / 2, TextWidth, MyEnabled ? MyTextColor : MyTextDisableColor);
 		}
-		protected override void OnMouseMove(bool Activated)
+		/// <summary>
+		/// Unlike TDProgressControl, a click does not show the tip at once.
+		/// </summary>
+		protected override void OnMouseUp(MouseButtons Button)
 		{
-			if (Activated == false) return;
-
-			if (MyTipItem == null)
-			{
-				MyDevice.Cursor = Cursors.Default;
-			}
-			else
-			{
-				MyDevice.Cursor = Cursors.Help;
-				ShowTipText();
-			}
-		}
-		protected override void OnMouseLeave()
-		{
-			if (MyTipItem != null) TDTipWindow.HideTip();
 		}
 	}
 }

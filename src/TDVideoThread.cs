@@ -479,7 +479,7 @@ namespace TDDrawUser{
    break;
   }
 //★ Send_ThreadMessage
-  MyThreadDispatcher.BeginInvoke(MyResultHandle,DispatcherPriority.Normal,Index);
+  MyThreadDispatcher.BeginInvoke(DispatcherPriority.Normal,MyResultHandle,Index); // Mono has only the priority-first overload
  }
 
 //========================================

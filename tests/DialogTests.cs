@@ -15,24 +15,6 @@ namespace TDDrawUser.Tests
     /// </summary>
     public class DialogTests
     {
-        private static TDMainFrameControl Frame(Form Window)
-        {
-            return (TDMainFrameControl)((TDWindowUser)Window).Device.MainControl;
-        }
-
-        private static void ClickTool(Form Window, int ID)
-        {
-            List<TDMainToolItem> Items = UiDriver.Get<List<TDMainToolItem>>(Frame(Window), "MyToolList");
-            Rectangle Rect = UiDriver.Get<List<Rectangle>>(Frame(Window), "MyToolRectList")[Items.FindIndex(Item => Item.ID == ID)];
-            UiDriver.Click(Window, Rect.X + Rect.Width / 2, Rect.Y + Rect.Height / 2);
-        }
-
-        private static void ClickControl(Form Window, TDDrawControl Control)
-        {
-            Rectangle Rect = UiDriver.Get<Rectangle>(Control, "MyDisplayRect");
-            UiDriver.Click(Window, Rect.X + Rect.Width / 2, Rect.Y + Rect.Height / 2);
-        }
-
         // Clicks the first shown row that Match accepts, at XPart of the list's width.
         private static TDRowItem ClickRow(Form Window, TDColumnControl Column, Predicate<TDRowItem> Match, double XPart = 0.1)
         {
@@ -58,22 +40,20 @@ namespace TDDrawUser.Tests
         // Clicks in a value field, deletes what it holds and types Text.
         private static void Retype(Form Window, TDValueControl Value, string Text)
         {
-            ClickControl(Window, Value);
+            UiDriver.ClickControl(Window, Value);
             UiDriver.Key(Window, Keys.End);
             for (int i = Convert.ToString(Value.Value).Length; i > 0; i--) UiDriver.Type(Window, "\b");
             UiDriver.Type(Window, Text);
         }
 
-        private static T Field<T>(object Object, string Name)
+        // Clicks the swatch of Color in a colour window's fixed palette
+        private static void ClickSwatch(Form Window, uint Color)
         {
-            return UiDriver.Get<T>(Object, Name);
-        }
-
-        private static string NewFolder()
-        {
-            string Folder = Path.Combine(Path.GetTempPath(), "DialogTests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Folder);
-            return Folder;
+            TDPaletteControl Palette = UiDriver.Get<TDPaletteControl>(UiDriver.Get<TDColorWindow>(typeof(TDColorWindow), "MyColorWindow"), "MyPaletteDefault");
+            int Index = UiDriver.Get<List<uint>>(Palette, "MyColorList").IndexOf(Color);
+            Rectangle Item = (Rectangle)typeof(TDPaletteControl).GetMethod("GetItemRect", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(Palette, new object[] { Index });
+            Rectangle Display = UiDriver.Get<Rectangle>(Palette, "MyDisplayRect");
+            UiDriver.Click(Window, Display.X + Item.X + Item.Width / 2, Display.Y + Item.Y + Item.Height / 2);
         }
 
         // Picks a font family other than the current one, its bold style, a size and underline in
@@ -91,18 +71,18 @@ namespace TDDrawUser.Tests
                 Args.Install(new TDDrawFont("DejaVu Sans", 14, FontStyle.Regular, GraphicsUnit.Pixel));
                 UiDriver.RunModal(() => Result = TDFontWindow.ShowDialog(Args), Window =>
                 {
-                    TDFontWindow Dialog = Field<TDFontWindow>(typeof(TDFontWindow), "MyFontWindow");
-                    Assert.True(UiDriver.WaitFor(() => !Field<bool>(Dialog, "MyStart")), "fonts not loaded");
-                    TDColumnControl Fonts = Field<TDColumnControl>(Dialog, "MyColumnFont");
+                    TDFontWindow Dialog = UiDriver.Get<TDFontWindow>(typeof(TDFontWindow), "MyFontWindow");
+                    Assert.True(UiDriver.WaitFor(() => !UiDriver.Get<bool>(Dialog, "MyStart")), "fonts not loaded");
+                    TDColumnControl Fonts = UiDriver.Get<TDColumnControl>(Dialog, "MyColumnFont");
                     Assert.True(Fonts.RowCount > 1);
                     Family = ((TDDrawFont)ClickRow(Window, Fonts, Row => ((TDDrawFont)Row.Tag).Name != "DejaVu Sans").Tag).Name;
-                    ClickRow(Window, Field<TDColumnControl>(Dialog, "MyColumnStyle"), Row => (FontStyle)Row.Tag == FontStyle.Bold);
-                    ClickRow(Window, Field<TDColumnControl>(Dialog, "MyColumnSize"), Row => (int)Row.Tag == 12);
-                    ClickControl(Window, Field<TDCheckedControl>(Dialog, "MyCheckedUnderline"));
-                    TDDrawFont Preview = Field<TDFontPreviewControl>(Dialog, "MyFontPreview").Font;
+                    ClickRow(Window, UiDriver.Get<TDColumnControl>(Dialog, "MyColumnStyle"), Row => (FontStyle)Row.Tag == FontStyle.Bold);
+                    ClickRow(Window, UiDriver.Get<TDColumnControl>(Dialog, "MyColumnSize"), Row => (int)Row.Tag == 12);
+                    UiDriver.ClickControl(Window, UiDriver.Get<TDCheckedControl>(Dialog, "MyCheckedUnderline"));
+                    TDDrawFont Preview = UiDriver.Get<TDFontPreviewControl>(Dialog, "MyFontPreview").Font;
                     Assert.Equal(Family, Preview.Name);
                     Assert.Equal(FontStyle.Bold | FontStyle.Underline, Preview.Style);
-                    ClickTool(Window, 0);
+                    UiDriver.ClickTool(Window, 0);
                 });
             });
             Assert.True(Result);
@@ -124,19 +104,14 @@ namespace TDDrawUser.Tests
                 Args.Install(true, 0xFF102030);
                 UiDriver.RunModal(() => Result = TDColorWindow.ShowDialog(Args), Window =>
                 {
-                    TDColorWindow Dialog = Field<TDColorWindow>(typeof(TDColorWindow), "MyColorWindow");
-                    TDPaletteControl Palette = Field<TDPaletteControl>(Dialog, "MyPaletteDefault");
-                    int Index = Field<List<uint>>(Palette, "MyColorList").IndexOf(0xFFFF0000);
-                    Rectangle Item = (Rectangle)typeof(TDPaletteControl).GetMethod("GetItemRect", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(Palette, new object[] { Index });
-                    Rectangle Display = Field<Rectangle>(Palette, "MyDisplayRect");
-                    UiDriver.Click(Window, Display.X + Item.X + Item.Width / 2, Display.Y + Item.Y + Item.Height / 2);
-
-                    TDColorChooseControl Chooser = Field<TDColorChooseControl>(Dialog, "MyColor");
+                    ClickSwatch(Window, 0xFFFF0000);
+                    TDColorWindow Dialog = UiDriver.Get<TDColorWindow>(typeof(TDColorWindow), "MyColorWindow");
+                    TDColorChooseControl Chooser = UiDriver.Get<TDColorChooseControl>(Dialog, "MyColor");
                     Assert.Equal(0xFFFF0000u, Chooser.SelectColor);
-                    Rectangle Alpha = Field<Rectangle>(Chooser, "MyAlphaRect");
-                    Display = Field<Rectangle>(Chooser, "MyDisplayRect");
+                    Rectangle Alpha = UiDriver.Get<Rectangle>(Chooser, "MyAlphaRect");
+                    Rectangle Display = UiDriver.Get<Rectangle>(Chooser, "MyDisplayRect");
                     UiDriver.Click(Window, Display.X + Alpha.X + Alpha.Width / 2, Display.Y + Alpha.Y + Alpha.Height / 2);
-                    ClickTool(Window, 5);
+                    UiDriver.ClickTool(Window, 5);
                 });
             });
             Assert.True(Result);
@@ -163,33 +138,29 @@ namespace TDDrawUser.Tests
                 UiDriver.RunModal(() => Result = TDFontTextWindow.ShowDialog(Args), Window =>
                 {
                     // A click past the end of the second row puts the caret there
-                    TDTextControl Text = (TDTextControl)Frame(Window).MainControl;
-                    Rectangle Rect = Field<Rectangle>(Text, "MyDisplayRect");
-                    int RowHeight = Field<int>(Text, "MyRowHeight");
-                    UiDriver.Click(Window, Rect.X + Rect.Width / 2, Rect.Y + Field<Padding>(Text, "MyBorderPadding").Top + RowHeight * 3 / 2);
+                    TDTextControl Text = (TDTextControl)UiDriver.Frame(Window).MainControl;
+                    Rectangle Rect = UiDriver.Get<Rectangle>(Text, "MyDisplayRect");
+                    int RowHeight = UiDriver.Get<int>(Text, "MyRowHeight");
+                    UiDriver.Click(Window, Rect.X + Rect.Width / 2, Rect.Y + UiDriver.Get<Padding>(Text, "MyBorderPadding").Top + RowHeight * 3 / 2);
                     UiDriver.Type(Window, "!");
-                    ClickTool(Window, 6);
+                    UiDriver.ClickTool(Window, 6);
 
-                    UiDriver.RunModal(() => ClickTool(Window, 1), Colors =>
+                    UiDriver.RunModal(() => UiDriver.ClickTool(Window, 1), Colors =>
                     {
-                        TDPaletteControl Palette = Field<TDPaletteControl>(Field<TDColorWindow>(typeof(TDColorWindow), "MyColorWindow"), "MyPaletteDefault");
-                        int Index = Field<List<uint>>(Palette, "MyColorList").IndexOf(0xFFFF0000);
-                        Rectangle Item = (Rectangle)typeof(TDPaletteControl).GetMethod("GetItemRect", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(Palette, new object[] { Index });
-                        Rectangle Display = Field<Rectangle>(Palette, "MyDisplayRect");
-                        UiDriver.Click(Colors, Display.X + Item.X + Item.Width / 2, Display.Y + Item.Y + Item.Height / 2);
-                        ClickTool(Colors, 5);
+                        ClickSwatch(Colors, 0xFFFF0000);
+                        UiDriver.ClickTool(Colors, 5);
                     });
                     Assert.Equal(0xFFFF0000u, Text.TextColor);
 
-                    UiDriver.RunModal(() => ClickTool(Window, 2), Fonts =>
+                    UiDriver.RunModal(() => UiDriver.ClickTool(Window, 2), Fonts =>
                     {
-                        TDFontWindow Dialog = Field<TDFontWindow>(typeof(TDFontWindow), "MyFontWindow");
-                        Assert.True(UiDriver.WaitFor(() => !Field<bool>(Dialog, "MyStart")), "fonts not loaded");
-                        ClickRow(Fonts, Field<TDColumnControl>(Dialog, "MyColumnStyle"), Row => (FontStyle)Row.Tag == FontStyle.Italic);
-                        ClickTool(Fonts, 0);
+                        TDFontWindow Dialog = UiDriver.Get<TDFontWindow>(typeof(TDFontWindow), "MyFontWindow");
+                        Assert.True(UiDriver.WaitFor(() => !UiDriver.Get<bool>(Dialog, "MyStart")), "fonts not loaded");
+                        ClickRow(Fonts, UiDriver.Get<TDColumnControl>(Dialog, "MyColumnStyle"), Row => (FontStyle)Row.Tag == FontStyle.Italic);
+                        UiDriver.ClickTool(Fonts, 0);
                     });
                     Assert.Equal(FontStyle.Italic, Text.Font.Style);
-                    ClickTool(Window, 0);
+                    UiDriver.ClickTool(Window, 0);
                 });
             });
             Assert.True(Result);
@@ -217,14 +188,14 @@ namespace TDDrawUser.Tests
             object Picked = null;
             UiDriver.RunSta(() => UiDriver.RunModal(() => Result = TDLanguageWindow.ShowDialog(Args), Window =>
             {
-                TDColumnControl Column = (TDColumnControl)Frame(Window).MainControl;
+                TDColumnControl Column = (TDColumnControl)UiDriver.Frame(Window).MainControl;
                 Assert.Equal(new object[] { "en", "de" }, RowTags(Column).ToArray());
                 Assert.Equal("en", Column.RowSelectItem.Tag);
-                ClickTool(Window, 2);
+                UiDriver.ClickTool(Window, 2);
                 Assert.Equal("de", Column.RowSelectItem.Tag);
-                ClickTool(Window, 3);
+                UiDriver.ClickTool(Window, 3);
                 Assert.Equal(2, Column.RowCount);
-                ClickTool(Window, 0);
+                UiDriver.ClickTool(Window, 0);
                 List<object> Tags = RowTags(Column);
                 Assert.True(Tags.Count > 10);
                 Assert.DoesNotContain("en", Tags);
@@ -252,33 +223,28 @@ namespace TDDrawUser.Tests
         [Fact]
         public void ThumbnailSaveWindowReturnsFolderAndFormat()
         {
-            string Folder = NewFolder();
-            try
+            using (TempFolder Temp = new TempFolder())
             {
-                string Target = Directory.CreateDirectory(Path.Combine(Folder, "target")).FullName;
-                TDThumbnailSaveArgs Args = SaveArgs(Path.Combine(Folder, "clip.png"));
+                string Target = Directory.CreateDirectory(Path.Combine(Temp.Path, "target")).FullName;
+                TDThumbnailSaveArgs Args = SaveArgs(Path.Combine(Temp.Path, "clip.png"));
                 bool Result = false;
                 UiDriver.RunSta(() => UiDriver.RunModal(() => Result = TDThumbnailSaveWindow.ShowDialog(Args), Window =>
                 {
-                    TDThumbnailSaveWindow Dialog = Field<TDThumbnailSaveWindow>(typeof(TDThumbnailSaveWindow), "MySaveWindow");
+                    TDThumbnailSaveWindow Dialog = UiDriver.Get<TDThumbnailSaveWindow>(typeof(TDThumbnailSaveWindow), "MySaveWindow");
                     // No file there, so nothing to back up
-                    Assert.False(Field<TDCheckedControl>(Dialog, "MyBackupChecked").Enabled);
-                    ClickRow(Window, Field<TDColumnControl>(Dialog, "MyColumn"), Row => (string)Row.Tag == ".jpg");
-                    Assert.Equal("clip.jpg", Field<TDValueControl>(Dialog, "MyNameValue").Value);
-                    Assert.Equal("3 KB", Field<TDLabelControl>(Dialog, "MySizeLabel").Text);
-                    Retype(Window, Field<TDValueControl>(Dialog, "MyPathValue"), Target);
+                    Assert.False(UiDriver.Get<TDCheckedControl>(Dialog, "MyBackupChecked").Enabled);
+                    ClickRow(Window, UiDriver.Get<TDColumnControl>(Dialog, "MyColumn"), Row => (string)Row.Tag == ".jpg");
+                    Assert.Equal("clip.jpg", UiDriver.Get<TDValueControl>(Dialog, "MyNameValue").Value);
+                    Assert.Equal("3 KB", UiDriver.Get<TDLabelControl>(Dialog, "MySizeLabel").Text);
+                    Retype(Window, UiDriver.Get<TDValueControl>(Dialog, "MyPathValue"), Target);
                     // A click elsewhere ends the entry
-                    ClickControl(Window, Field<TDLabelControl>(Dialog, "MySizeLabel"));
-                    Assert.Equal(Path.Combine(Target, "clip.jpg"), Field<TDValueControl>(Dialog, "MyPathValue").Value);
-                    ClickTool(Window, 0);
+                    UiDriver.ClickControl(Window, UiDriver.Get<TDLabelControl>(Dialog, "MySizeLabel"));
+                    Assert.Equal(Path.Combine(Target, "clip.jpg"), UiDriver.Get<TDValueControl>(Dialog, "MyPathValue").Value);
+                    UiDriver.ClickTool(Window, 0);
                 }));
                 Assert.True(Result);
                 Assert.Equal(Path.Combine(Target, "clip.jpg"), Args.FilePath);
                 Assert.Equal(1, Args.FormatIndex);
-            }
-            finally
-            {
-                Directory.Delete(Folder, true);
             }
         }
 
@@ -288,9 +254,9 @@ namespace TDDrawUser.Tests
         [Fact]
         public void ThumbnailSaveWindowRenamesExistingFileToFreeBackupName()
         {
-            string Folder = NewFolder();
-            try
+            using (TempFolder Temp = new TempFolder())
             {
+                string Folder = Temp.Path;
                 string File = Path.Combine(Folder, "clip.png");
                 UiDriver.RunSta(() =>
                 {
@@ -301,10 +267,10 @@ namespace TDDrawUser.Tests
                         bool Result = false;
                         UiDriver.RunModal(() => Result = TDThumbnailSaveWindow.ShowDialog(Args), Window =>
                         {
-                            TDCheckedControl Backup = Field<TDCheckedControl>(Field<TDThumbnailSaveWindow>(typeof(TDThumbnailSaveWindow), "MySaveWindow"), "MyBackupChecked");
+                            TDCheckedControl Backup = UiDriver.Get<TDCheckedControl>(UiDriver.Get<TDThumbnailSaveWindow>(typeof(TDThumbnailSaveWindow), "MySaveWindow"), "MyBackupChecked");
                             Assert.True(Backup.Enabled && Backup.Checked);
-                            if (Content == "third") ClickControl(Window, Backup);
-                            ClickTool(Window, 0);
+                            if (Content == "third") UiDriver.ClickControl(Window, Backup);
+                            UiDriver.ClickTool(Window, 0);
                         });
                         Assert.True(Result);
                     }
@@ -313,10 +279,6 @@ namespace TDDrawUser.Tests
                 Assert.Equal("second", System.IO.File.ReadAllText(Path.Combine(Folder, "clip Backup (1).png")));
                 Assert.Equal("third", System.IO.File.ReadAllText(File));
                 Assert.Equal(3, Directory.GetFiles(Folder).Length);
-            }
-            finally
-            {
-                Directory.Delete(Folder, true);
             }
         }
 
@@ -348,22 +310,22 @@ namespace TDDrawUser.Tests
                     Assert.True(Parent.Device.UseModal);
                     Assert.Equal(4L, TDProgressWindow.ProgressControl.Position);
 
-                    TDProgressWindow Progress = Field<TDProgressWindow>(typeof(TDProgressWindow), "MyProgressWindow");
-                    TDWindowUser Window = Field<TDWindowUser>(Progress, "MyWindow");
-                    TDButtonControl OK = Field<TDButtonControl>(Progress, "MyButtonOK");
-                    TDButtonControl Cancel = Field<TDButtonControl>(Progress, "MyButtonCancel");
+                    TDProgressWindow Progress = UiDriver.Get<TDProgressWindow>(typeof(TDProgressWindow), "MyProgressWindow");
+                    TDWindowUser Window = UiDriver.Get<TDWindowUser>(Progress, "MyWindow");
+                    TDButtonControl OK = UiDriver.Get<TDButtonControl>(Progress, "MyButtonOK");
+                    TDButtonControl Cancel = UiDriver.Get<TDButtonControl>(Progress, "MyButtonCancel");
                     Assert.False(OK.Enabled);
                     TDProgressWindow.Close();
                     Assert.Equal(10L, TDProgressWindow.ProgressControl.Position);
                     Assert.False(Cancel.Enabled);
-                    ClickControl(Window, OK);
+                    UiDriver.ClickControl(Window, OK);
                     Assert.True(UiDriver.WaitFor(() => !TDProgressWindow.Visible, 5));
                     Assert.False(Parent.Device.UseModal);
                     Assert.Equal(0, Work.Cancelled);
 
                     TDProgressWindow.Show(0, Parent, Work, "Working");
                     UiDriver.Pump(100);
-                    ClickControl(Window, Cancel);
+                    UiDriver.ClickControl(Window, Cancel);
                     Assert.True(UiDriver.WaitFor(() => !TDProgressWindow.Visible, 5));
                     Assert.Equal(1, Work.Cancelled);
                 }
@@ -382,10 +344,7 @@ namespace TDDrawUser.Tests
             bool Closed = false;
             UiDriver.RunSta(() => UiDriver.RunModal(() => TDProgramInstall.Run(new[] { ".png" }), Window =>
             {
-                List<TDWindowFieldType> Buttons = Field<List<TDWindowFieldType>>(Frame(Window), "MyButtonList");
-                Rectangle Close = Field<List<Rectangle>>(Frame(Window), "MyButtonRectList")[Buttons.IndexOf(TDWindowFieldType.ButtonClose)];
-                UiDriver.Click(Window, Close.X + Close.Width / 2, Close.Y + Close.Height / 2);
-                Closed = UiDriver.WaitFor(() => !Window.Visible, 5);
+                Closed = UiDriver.ClickClose(Window);
             }));
             Assert.True(Closed);
         }
@@ -403,20 +362,8 @@ namespace TDDrawUser.Tests
                 bool Result = true;
                 UiDriver.RunSta(() =>
                 {
-                    UiDriver.RunModal(() => Result = TDProgramInstall.Start(), Window =>
-                    {
-                        List<TDDrawControl> Stack = new List<TDDrawControl> { ((TDWindowUser)Window).Device.MainControl };
-                        TDButtonControl No = null;
-                        while (Stack.Count > 0 && No == null)
-                        {
-                            TDDrawControl Control = Stack[0];
-                            Stack.RemoveAt(0);
-                            if (Control is TDButtonControl && ((TDButtonControl)Control).Text == "No") No = (TDButtonControl)Control;
-                            List<TDDrawControl> Children = Field<List<TDDrawControl>>(Control, "MyChildList");
-                            if (Children != null) Stack.AddRange(Children);
-                        }
-                        ClickControl(Window, No);
-                    });
+                    UiDriver.RunModal(() => Result = TDProgramInstall.Start(),
+                        Window => UiDriver.ClickMessageButton(Window, TDDrawControlLanguage.MessageWindowButtonNo));
                     Assert.False(Result);
                     Assert.True(File.Exists(Marker));
                     // Asked again, it would open a window and wait

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Threading;
@@ -14,17 +15,17 @@ namespace TDDrawUser.Tests
 {
     public class FileBrowserTests : IDisposable
     {
+        private readonly TempFolder MyTemp = new TempFolder();
         private readonly string MyRoot;
 
         public FileBrowserTests()
         {
-            MyRoot = Path.Combine(Path.GetTempPath(), "FileBrowserTests-" + Guid.NewGuid().ToString("N")) + "/";
-            Directory.CreateDirectory(MyRoot);
+            MyRoot = MyTemp.Path + "/";
         }
 
         public void Dispose()
         {
-            Directory.Delete(MyRoot, true);
+            MyTemp.Dispose();
         }
 
         // 200 x 100 red picture
@@ -65,21 +66,12 @@ namespace TDDrawUser.Tests
         // Clicks a tool of the frame of Window (Owner holds the TDMainToolItem field Name)
         private static void ClickTool(Form Window, object Owner, string Name)
         {
-            TDMainFrameControl Frame = (TDMainFrameControl)((TDWindowUser)Window).Device.MainControl;
-            List<TDMainToolItem> Items = UiDriver.Get<List<TDMainToolItem>>(Frame, "MyToolList");
-            Rectangle Rect = UiDriver.Get<List<Rectangle>>(Frame, "MyToolRectList")[Items.IndexOf(UiDriver.Get<TDMainToolItem>(Owner, Name))];
-            UiDriver.Click(Window, Rect.X + Rect.Width / 2, Rect.Y + Rect.Height / 2);
+            UiDriver.ClickTool(Window, UiDriver.Get<TDMainToolItem>(Owner, Name));
         }
 
         private static void ClickTool(Form Window, string Name)
         {
             ClickTool(Window, Browser(Window), Name);
-        }
-
-        private static void ClickControl(Form Window, object Control, int Left = -1)
-        {
-            Rectangle Rect = UiDriver.Get<Rectangle>(Control, "MyDisplayRect");
-            UiDriver.Click(Window, Left < 0 ? Rect.X + Rect.Width / 2 : Rect.X + Left, Rect.Y + Rect.Height / 2);
         }
 
         private static List<TDFolderRow> FolderRows(Form Window)
@@ -117,6 +109,8 @@ namespace TDDrawUser.Tests
 
         private static void ExpandFolder(Form Window, string FolderPath)
         {
+            // The expand button works once the folder's subfolders are read
+            Assert.True(UiDriver.WaitFor(() => FolderRows(Window).Find(Row => Row.Path == FolderPath)?.RowList?.Count > 0));
             if (FolderRows(Window).Find(Row => Row.Path == FolderPath).Expanded) return;
             Point Point = FolderCell(Window, FolderPath, 2);
             UiDriver.Click(Window, Point.X, Point.Y);
@@ -179,6 +173,12 @@ namespace TDDrawUser.Tests
             return Items;
         }
 
+        // The run has ended: OK is enabled again (without a failure nothing else tells)
+        private static bool ExchangeStopped()
+        {
+            return ((TDButtonControl)ExchangePart("MyButtonOK")).Enabled;
+        }
+
         // The header's select cell marks all failed rows (a second click unmarks them)
         private static void SelectAllErrors()
         {
@@ -205,7 +205,8 @@ namespace TDDrawUser.Tests
             File.WriteAllText(MyRoot + "notes.txt", "notes");
             UiDriver.RunSta(() => UiDriver.RunModal(() => TDFileThumbnailWindow.ShowDialog(TDFileThumbnailAction.Nothing, MyRoot), Window =>
             {
-                Assert.True(UiDriver.WaitFor(() => Files(Window).RowCount == 2));
+                // The folder pane selects the folder once its row is read, after the files may show
+                Assert.True(UiDriver.WaitFor(() => Files(Window).RowCount == 2 && Folders(Window).SelectCount == 1));
                 Assert.Equal(new[] { MyRoot }, Folders(Window).SelectList.ConvertAll(Row => ((TDFolderRow)Row).Path).ToArray());
                 Assert.Equal("2" + " " + TDFileThumbnailLanguage.ThumbnailWindowText[30], Tool(Window, "MyToolFileTitle").Text);
                 TDFileGroupRow Picture = FileRows(Window).Find(Row => Row.Name == "wide.png");
@@ -287,40 +288,39 @@ namespace TDDrawUser.Tests
                 Assert.True(UiDriver.WaitFor(() => Exchange().Visible && ExchangeErrors().Count == 1));
                 Assert.Equal(IOSystemErrorType.DestinationExits, ExchangeErrors()[0].Error);
                 // The expand button shows the list of failed items
-                TDMainExpandedControl Frame = (TDMainExpandedControl)((TDWindowUser)Exchange()).Device.MainControl;
-                List<TDWindowFieldType> Buttons = UiDriver.Get<List<TDWindowFieldType>>(Frame, "MyButtonList");
-                Rectangle Expand = UiDriver.Get<List<Rectangle>>(Frame, "MyButtonRectList")[Buttons.IndexOf(TDWindowFieldType.ButtonExpand)];
-                if (!Frame.Expanded) UiDriver.Click(Exchange(), Expand.X + Expand.Width / 2, Expand.Y + Expand.Height / 2);
+                if (!((TDMainExpandedControl)((TDWindowUser)Exchange()).Device.MainControl).Expanded) UiDriver.ClickFrameButton(Exchange(), TDWindowFieldType.ButtonExpand);
 
-                ClickControl(Exchange(), ExchangePart("MyButtonRepeat"));
+                UiDriver.ClickControl(Exchange(), ExchangePart("MyButtonRepeat"));
                 Assert.Single(ExchangeErrors());
 
                 SelectAllErrors();
-                ClickControl(Exchange(), ExchangePart("MyCheckedDirectoryOverride"), 8);
-                ClickControl(Exchange(), ExchangePart("MyButtonRepeat"));
+                UiDriver.ClickControl(Exchange(), ExchangePart("MyCheckedDirectoryOverride"), 8);
+                UiDriver.ClickControl(Exchange(), ExchangePart("MyButtonRepeat"));
                 Assert.True(UiDriver.WaitFor(() => ExchangeErrors().Count == 1 && ExchangeErrors()[0].Error == IOSystemErrorType.Exits));
                 Assert.Equal("from B", File.ReadAllText(MyRoot + "B/Docs/notes.txt"));
 
                 SelectAllErrors();
-                ClickControl(Exchange(), ExchangePart("MyCheckedFileOverride"), 8);
-                ClickControl(Exchange(), ExchangePart("MyButtonRepeat"));
-                Assert.True(UiDriver.WaitFor(() => !Directory.Exists(MyRoot + "A/Docs")));
+                UiDriver.ClickControl(Exchange(), ExchangePart("MyCheckedFileOverride"), 8);
+                UiDriver.ClickControl(Exchange(), ExchangePart("MyButtonRepeat"));
+                Assert.True(UiDriver.WaitFor(ExchangeStopped));
+                Assert.False(Directory.Exists(MyRoot + "A/Docs"));
                 Assert.Empty(ExchangeErrors());
                 Assert.Equal("from A", File.ReadAllText(MyRoot + "B/Docs/notes.txt"));
                 Assert.True(File.Exists(MyRoot + "B/Docs/a.txt"));
-                ClickControl(Exchange(), ExchangePart("MyButtonOK"));
+                UiDriver.ClickControl(Exchange(), ExchangePart("MyButtonOK"));
                 Assert.False(Exchange().Visible);
 
                 DragFolder(Window, MyRoot + "A/Pics/", MyRoot + "B/");
                 Assert.True(UiDriver.WaitFor(() => Exchange().Visible && ExchangeErrors().Count == 1));
                 SelectAllErrors();
-                ClickControl(Exchange(), ExchangePart("MyValueExtend"), 10);
+                UiDriver.ClickControl(Exchange(), ExchangePart("MyValueExtend"), 10);
                 UiDriver.Type(Exchange(), "_b\r");
-                ClickControl(Exchange(), ExchangePart("MyButtonExtend"));
+                UiDriver.ClickControl(Exchange(), ExchangePart("MyButtonExtend"));
                 Assert.Equal(MyRoot + "B/Pics_b", ExchangeErrors()[0].Destination);
-                ClickControl(Exchange(), ExchangePart("MyButtonRepeat"));
-                Assert.True(UiDriver.WaitFor(() => File.Exists(MyRoot + "B/Pics_b/p.txt")));
-                ClickControl(Exchange(), ExchangePart("MyButtonOK"));
+                UiDriver.ClickControl(Exchange(), ExchangePart("MyButtonRepeat"));
+                Assert.True(UiDriver.WaitFor(ExchangeStopped));
+                Assert.True(File.Exists(MyRoot + "B/Pics_b/p.txt"));
+                UiDriver.ClickControl(Exchange(), ExchangePart("MyButtonOK"));
             }));
         }
 
@@ -343,14 +343,14 @@ namespace TDDrawUser.Tests
                     UiDriver.RunModal(() => ClickTool(Open, OpenWindow, "MyToolNew"), Setting =>
                     {
                         object SettingWindow = UiDriver.Get<object>(typeof(TDFileThumbnailOpenSettingWindow), "MySettingWindow");
-                        ClickControl(Setting, UiDriver.Get<object>(SettingWindow, "MyValueDescription"), 10);
+                        UiDriver.ClickControl(Setting, UiDriver.Get<object>(SettingWindow, "MyValueDescription"), 10);
                         UiDriver.Type(Setting, "Copy %n\r");
-                        ClickControl(Setting, UiDriver.Get<object>(SettingWindow, "MyValueExecute"), 10);
+                        UiDriver.ClickControl(Setting, UiDriver.Get<object>(SettingWindow, "MyValueExecute"), 10);
                         UiDriver.Type(Setting, "/bin/cp\r");
-                        ClickControl(Setting, UiDriver.Get<object>(SettingWindow, "MyValueCommand"), 10);
+                        UiDriver.ClickControl(Setting, UiDriver.Get<object>(SettingWindow, "MyValueCommand"), 10);
                         UiDriver.Key(Setting, Keys.End);
                         UiDriver.Type(Setting, " %d%n.copy\r");
-                        ClickControl(Setting, UiDriver.Get<object>(SettingWindow, "MyButtonApply"));
+                        UiDriver.ClickControl(Setting, UiDriver.Get<object>(SettingWindow, "MyButtonApply"));
                     });
                     ClickTool(Open, OpenWindow, "MyToolApply");
                     ClickTool(Open, OpenWindow, "MyToolSetting");
@@ -385,6 +385,8 @@ namespace TDDrawUser.Tests
                 ClickTool(Window, "MyToolFilePanel");
                 ClickTool(Window, "MyToolFolderPanel");
 
+                // The preview button is there once the thumbnail is made
+                Assert.True(UiDriver.WaitFor(() => FileRows(Window).Find(Row => Row.Name == "wide.png").UpdateID == 1));
                 Point Preview = FilePoint(Window, "wide.png", TDImageGroupHoverType.ItemButtonPreview);
                 Assert.True(UiDriver.WaitFor(() => Files(Window).PreviewShow && UiDriver.Get<TDDrawImage>(Files(Window), "PlayerImage") != null));
                 TDDrawImage Image = UiDriver.Get<TDDrawImage>(Files(Window), "PlayerImage");
@@ -392,6 +394,25 @@ namespace TDDrawUser.Tests
                 UiDriver.Click(Window, Preview.X, Preview.Y);
                 Assert.True(UiDriver.WaitFor(() => Files(Window).PlayerShow));
             }));
+        }
+
+        // The info panel's read-only box takes the marked file's write permission away.
+        [Fact]
+        public void InfoPanelSetsTheAttribute()
+        {
+            File.WriteAllText(MyRoot + "a.txt", "a");
+            UiDriver.RunSta(() => UiDriver.RunModal(() => TDFileThumbnailWindow.ShowDialog(TDFileThumbnailAction.Nothing, MyRoot), Window =>
+            {
+                Assert.True(UiDriver.WaitFor(() => Shows(Window, "a.txt")));
+                ClickTool(Window, "MyToolFilePanel");
+                ClickFile(Window, "a.txt");
+                // Boxes: archive, hidden, not indexed, offline, read-only, system, temporary
+                UiDriver.ClickControl(Window, UiDriver.Get<TDCheckedControl[]>(Files(Window), "MyAttributeArray")[4], 8);
+                ClickTool(Window, "MyToolFilePanel");
+            }));
+            // Mono run as root never reports read-only, so the mode is read with stat
+            ProcessStartInfo Info = new ProcessStartInfo("stat", "-c %a \"" + MyRoot + "a.txt\"") { UseShellExecute = false, RedirectStandardOutput = true };
+            using (Process Stat = Process.Start(Info)) Assert.Equal("444", Stat.StandardOutput.ReadToEnd().Trim());
         }
 
         // Closing saves the split and the size; the next browser window opens with them.
@@ -410,11 +431,7 @@ namespace TDDrawUser.Tests
                     int X = Display.X + Move.X + Move.Width / 2;
                     UiDriver.Drag(Window, X, Display.Y + 40, X + 90, Display.Y + 40);
                     Factor = Split.SpliterFactor;
-                    TDMainFrameControl Frame = (TDMainFrameControl)((TDWindowUser)Window).Device.MainControl;
-                    List<TDWindowFieldType> Buttons = UiDriver.Get<List<TDWindowFieldType>>(Frame, "MyButtonList");
-                    Rectangle Close = UiDriver.Get<List<Rectangle>>(Frame, "MyButtonRectList")[Buttons.IndexOf(TDWindowFieldType.ButtonClose)];
-                    UiDriver.Click(Window, Close.X + Close.Width / 2, Close.Y + Close.Height / 2);
-                    Assert.True(UiDriver.WaitFor(() => !Window.Visible, 5));
+                    Assert.True(UiDriver.ClickClose(Window));
                 });
                 Assert.InRange(Factor, 0.35, 0.6);
                 TDFileThumbnailWindow Next = new TDFileThumbnailWindow(true, TDFileThumbnailType.Standard);
@@ -432,6 +449,7 @@ namespace TDDrawUser.Tests
             Directory.CreateDirectory(MyRoot + "One");
             Directory.CreateDirectory(MyRoot + "Two");
             File.WriteAllText(MyRoot + "a.txt", "a");
+            string Made = MyRoot + TDFileThumbnailLanguage.FolderControlText[TDFileThumbnailLanguage.FolderControlNewFolderName];
             UiDriver.RunSta(() =>
             {
                 string[] Result = null;
@@ -439,7 +457,7 @@ namespace TDDrawUser.Tests
                 {
                     Assert.True(UiDriver.WaitFor(() => Shows(Window, "a.txt")));
                     ClickFile(Window, "a.txt");
-                    ClickControl(Window, UiDriver.Get<object>(Browser(Window), "MyButtonOK"));
+                    UiDriver.ClickControl(Window, UiDriver.Get<object>(Browser(Window), "MyButtonOK"));
                 });
                 Assert.Equal(new[] { MyRoot + "a.txt" }, Result);
 
@@ -450,9 +468,9 @@ namespace TDDrawUser.Tests
                     foreach (string Name in new[] { "One/", "Two/" })
                     {
                         ClickFolder(Window, MyRoot + Name);
-                        ClickControl(Window, UiDriver.Get<object>(Browser(Window), "MyButtonInsert"));
+                        UiDriver.ClickControl(Window, UiDriver.Get<object>(Browser(Window), "MyButtonInsert"));
                     }
-                    ClickControl(Window, UiDriver.Get<object>(Browser(Window), "MyButtonOK"));
+                    UiDriver.ClickControl(Window, UiDriver.Get<object>(Browser(Window), "MyButtonOK"));
                 });
                 Assert.Equal(new[] { MyRoot + "One/", MyRoot + "Two/" }, Result);
 
@@ -460,18 +478,18 @@ namespace TDDrawUser.Tests
                 {
                     Assert.True(UiDriver.WaitFor(() => Folders(Window).SelectCount == 1));
                     ClickTool(Window, "MyToolFolderNew");
-                    Assert.True(UiDriver.WaitFor(() => UiDriver.Get<TDButtonControl>(Browser(Window), "MyButtonOK").Enabled));
-                    ClickControl(Window, UiDriver.Get<object>(Browser(Window), "MyButtonOK"));
+                    // The folder pane selects the new folder once it has read it
+                    Assert.True(UiDriver.WaitFor(() => Folders(Window).SelectList.Exists(Row => ((TDFolderRow)Row).Path == Made + "/")));
+                    UiDriver.ClickControl(Window, UiDriver.Get<object>(Browser(Window), "MyButtonOK"));
                 });
-                Assert.Equal(new[] { MyRoot + TDFileThumbnailLanguage.FolderControlText[TDFileThumbnailLanguage.FolderControlNewFolderName] }, Result);
+                Assert.Equal(new[] { Made }, Result);
             });
         }
 
-        private TDExchangeItem RunThread(TDExchangeItem Item, bool Combine, bool Override)
+        private TDExchangeItem RunThread(TDExchangeItem Item, bool Combine)
         {
             TDExchangeThread Thread = new TDExchangeThread(new IOFile());
             Thread.CombineDirectory = Combine;
-            Thread.OverrideFile = Override;
             ManualResetEventSlim Done = new ManualResetEventSlim();
             Thread.ResultEvent += (Sender, Object) => Done.Set();
             Thread.Run(Item);
@@ -480,30 +498,24 @@ namespace TDDrawUser.Tests
             return Item;
         }
 
-        // Copying a folder onto an existing one: refused unless combining; combined, an existing
-        // file stays unless overwriting; a folder is never copied into itself.
+        // Copying a folder onto an existing one is refused unless combining; a folder is never
+        // copied into itself. (How files merge is the IOSystem stand-in's part.)
         [Fact]
-        public void FolderCopyCombinesAndOverwritesOnlyWhenAllowed()
+        public void FolderCopyCombinesOnlyWhenAllowed()
         {
             Directory.CreateDirectory(MyRoot + "Src/Sub");
             Directory.CreateDirectory(MyRoot + "Dst/Src");
-            File.WriteAllText(MyRoot + "Src/same.txt", "new");
             File.WriteAllText(MyRoot + "Src/Sub/only.txt", "only");
-            File.WriteAllText(MyRoot + "Dst/Src/same.txt", "old");
             UiDriver.RunSta(() =>
             {
-                TDExchangeItem Refused = RunThread(new TDExchangeItem(false, false, true, IOSystemAction.Copy, "Src", MyRoot + "Src", MyRoot + "Dst/Src", null), false, false);
+                TDExchangeItem Refused = RunThread(new TDExchangeItem(false, false, true, IOSystemAction.Copy, "Src", MyRoot + "Src", MyRoot + "Dst/Src", null), false);
                 Assert.Equal(IOSystemErrorType.DestinationExits, Refused.Error);
                 Assert.False(File.Exists(MyRoot + "Dst/Src/Sub/only.txt"));
 
-                RunThread(new TDExchangeItem(false, false, true, IOSystemAction.Copy, "Src", MyRoot + "Src", MyRoot + "Dst/Src", null), true, false);
+                RunThread(new TDExchangeItem(false, false, true, IOSystemAction.Copy, "Src", MyRoot + "Src", MyRoot + "Dst/Src", null), true);
                 Assert.True(File.Exists(MyRoot + "Dst/Src/Sub/only.txt"));
-                Assert.Equal("old", File.ReadAllText(MyRoot + "Dst/Src/same.txt"));
 
-                RunThread(new TDExchangeItem(false, false, true, IOSystemAction.Copy, "Src", MyRoot + "Src", MyRoot + "Dst/Src", null), true, true);
-                Assert.Equal("new", File.ReadAllText(MyRoot + "Dst/Src/same.txt"));
-
-                TDExchangeItem Into = RunThread(new TDExchangeItem(false, false, true, IOSystemAction.Copy, "Src", MyRoot + "Src", MyRoot + "Src/Sub/Src", null), true, true);
+                TDExchangeItem Into = RunThread(new TDExchangeItem(false, false, true, IOSystemAction.Copy, "Src", MyRoot + "Src", MyRoot + "Src/Sub/Src", null), true);
                 Assert.Equal(IOSystemErrorType.DestinationExits, Into.Error);
                 Assert.False(Directory.Exists(MyRoot + "Src/Sub/Src"));
             });

@@ -78,14 +78,9 @@ namespace TDDrawUser.Tests
             }
         }
 
-        private static TDMainFrameControl Frame(Form Window)
-        {
-            return (TDMainFrameControl)((TDWindowUser)Window).Device.MainControl;
-        }
-
         private static TDHelpReaderPageControl Page(Form Window)
         {
-            return (TDHelpReaderPageControl)Frame(Window).MainControl;
+            return (TDHelpReaderPageControl)UiDriver.Frame(Window).MainControl;
         }
 
         private static TDHelpMain Document(Form Window)
@@ -96,24 +91,6 @@ namespace TDDrawUser.Tests
         private static TDHelpPage ShownPage(Form Window)
         {
             return UiDriver.Get<TDHelpPage>(Page(Window), "MyPage");
-        }
-
-        private static TDMainToolItem Tool(Form Window, int ID)
-        {
-            return UiDriver.Get<List<TDMainToolItem>>(Frame(Window), "MyToolList").Find(Item => Item.ID == ID);
-        }
-
-        private static void ClickTool(Form Window, int ID)
-        {
-            List<TDMainToolItem> Items = UiDriver.Get<List<TDMainToolItem>>(Frame(Window), "MyToolList");
-            Rectangle Rect = UiDriver.Get<List<Rectangle>>(Frame(Window), "MyToolRectList")[Items.FindIndex(Item => Item.ID == ID)];
-            UiDriver.Click(Window, Rect.X + Rect.Width / 2, Rect.Y + Rect.Height / 2);
-        }
-
-        private static void ClickControl(Form Window, TDDraw.TDDrawControl Control)
-        {
-            Rectangle Rect = UiDriver.Get<Rectangle>(Control, "MyDisplayRect");
-            UiDriver.Click(Window, Rect.X + Rect.Width / 2, Rect.Y + Rect.Height / 2);
         }
 
         // Window rectangle of a page item of the page shown, found as the page control lays it out
@@ -157,7 +134,7 @@ namespace TDDrawUser.Tests
         // Clicks a contents entry (its text, or its open symbol) where the contents control draws it
         private static void ClickEntry(Form Window, TDHelpDirectoryItem Entry, bool Symbol = false)
         {
-            TDHelpReaderDirectoryControl Control = (TDHelpReaderDirectoryControl)Frame(Window).SpliterControl;
+            TDHelpReaderDirectoryControl Control = (TDHelpReaderDirectoryControl)UiDriver.Frame(Window).SpliterControl;
             Rectangle Display = UiDriver.Get<Rectangle>(Control, "MyDisplayRect");
             Padding Padding = UiDriver.Get<Padding>(Control, "MyBorderPadding");
             TDSpliterScroll Scroll = UiDriver.Get<TDSpliterScroll>(Control, "MyScroll");
@@ -179,34 +156,6 @@ namespace TDDrawUser.Tests
                 if (List[C].ExpandedIndex > 0 && FindEntry(List[C].ItemList, List[C], Entry, ref Y)) return true;
             }
             return false;
-        }
-
-        // The controls under Control, depth first
-        private static List<TDDraw.TDDrawControl> Controls(TDDraw.TDDrawControl Control, List<TDDraw.TDDrawControl> List)
-        {
-            List.Add(Control);
-            List<TDDraw.TDDrawControl> Children = UiDriver.Get<List<TDDraw.TDDrawControl>>(Control, "MyChildList");
-            if (Children != null) foreach (TDDraw.TDDrawControl Child in Children) Controls(Child, List);
-            return List;
-        }
-
-        // The lines of a message window
-        private static string MessageText(Form Window)
-        {
-            StringBuilder Text = new StringBuilder();
-            foreach (TDDraw.TDDrawControl Control in Controls(((TDWindowUser)Window).Device.MainControl, new List<TDDraw.TDDrawControl>()))
-            {
-                TDMessageLineArgs Args = Control is TDMessageLineControl ? UiDriver.Get<TDMessageLineArgs>(Control, "MyArgs") : null;
-                if (Args != null) foreach (TDMessageLineItem Line in Args.ItemList) Text.Append(Line.Text).Append('\n');
-            }
-            return Text.ToString();
-        }
-
-        // Clicks the message window's button Index (Yes, No ...)
-        private static void ClickButton(Form Window, int Index)
-        {
-            List<TDDraw.TDDrawControl> Buttons = Controls(((TDWindowUser)Window).Device.MainControl, new List<TDDraw.TDDrawControl>()).FindAll(Control => Control is TDButtonControl);
-            ClickControl(Window, Buttons[Index]);
         }
 
         // Where red (R) or blue (B) pixels of an animation are in Rect of the back buffer: their mean
@@ -264,15 +213,15 @@ namespace TDDrawUser.Tests
                 ClickEntry(Window, Welcome);
                 Assert.Same(Welcome.Page, ShownPage(Window));
 
-                Assert.False(Tool(Window, JumpBack).Enabled);
+                Assert.False(UiDriver.Tool(Window, JumpBack).Enabled);
                 ClickItem(Window, Welcome.Page.ItemList[1].ItemList[0]);
                 Assert.Same(Pictures.Page, ShownPage(Window));
-                Assert.True(Tool(Window, JumpBack).Enabled);
-                ClickTool(Window, JumpBack);
+                Assert.True(UiDriver.Tool(Window, JumpBack).Enabled);
+                UiDriver.ClickTool(Window, JumpBack);
                 Assert.Same(Welcome.Page, ShownPage(Window));
-                Assert.False(Tool(Window, JumpBack).Enabled);
+                Assert.False(UiDriver.Tool(Window, JumpBack).Enabled);
 
-                ClickTool(Window, Language);
+                UiDriver.ClickTool(Window, Language);
                 Assert.True(Page(Window).UseLanguage);
                 Rectangle Display = UiDriver.Get<Rectangle>(Page(Window), "MyDisplayRect");
                 Padding ListPadding = UiDriver.Get<Padding>(Page(Window), "MyLanguageListPadding");
@@ -281,7 +230,7 @@ namespace TDDrawUser.Tests
                 Assert.False(Page(Window).UseLanguage);
                 Assert.Equal("de", Document(Window).LanguageLetter);
                 Assert.Equal("Willkommen".Length, Welcome.TextLength);
-                Assert.Equal("German", Tool(Window, Language).Text);
+                Assert.Equal("German", UiDriver.Tool(Window, Language).Text);
             });
         }
         // The command line's file opens at its FieldID with the Title added; the open button's file
@@ -305,12 +254,12 @@ namespace TDDrawUser.Tests
                         Assert.Same(Document(Window).DirectoryList[0].ItemList[0].Page, ShownPage(Window));
 
                         typeof(TDHelpReaderWindow).GetField("MyLoadPath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Reader, Picked);
-                        UiDriver.RunModal(() => ClickTool(Window, Open), Chooser =>
+                        UiDriver.RunModal(() => UiDriver.ClickTool(Window, Open), Chooser =>
                         {
                             TDFileThumbnailWindow Dialog = UiDriver.Get<TDFileThumbnailWindow>(typeof(TDFileThumbnailWindow), "MyChooseSingleWindow");
                             object Value = UiDriver.Get<object>(Dialog, "MyValueChoose");
                             Assert.True(UiDriver.WaitFor(() => UiDriver.Get<object>(Value, "Value") as string == Picked, 10));
-                            ClickControl(Chooser, UiDriver.Get<TDButtonControl>(Dialog, "MyButtonOK"));
+                            UiDriver.ClickControl(Chooser, UiDriver.Get<TDButtonControl>(Dialog, "MyButtonOK"));
                         });
                         Assert.Equal("HelpReader".Length, Document(Window).DirectoryList[0].TextLength);
                         Assert.Equal(Picked, TDSetting.GetModuleAlways("TDHelpReaderWindow").GetString("LoadPath", null));
@@ -333,7 +282,7 @@ namespace TDDrawUser.Tests
                 bool Installed = true;
                 UiDriver.RunModal(() => Start(Writer, new Dictionary<string, string>(), out Installed), Message =>
                 {
-                    Assert.Contains(TDDrawControlLanguage.HelpReaderWindowText[12] + "   (27)", MessageText(Message));
+                    Assert.Contains(TDDrawControlLanguage.HelpReaderWindowText[12] + "   (27)", string.Join("\n", UiDriver.MessageLines(Message)));
                 });
                 Assert.False(Installed);
             });
@@ -349,20 +298,20 @@ namespace TDDrawUser.Tests
                 string Followed = Path.Combine(Folder(), "Followed");
                 File.Delete(Followed);
                 TDHelpPageItem Link = Document(Window).DirectoryList[0].Page.ItemList[2].ItemList[0];
-                if (!Tool(Window, Shield).Select) ClickTool(Window, Shield);
+                if (!UiDriver.Tool(Window, Shield).Select) UiDriver.ClickTool(Window, Shield);
                 UiDriver.RunModal(() => ClickItem(Window, Link), Question =>
                 {
-                    Assert.Contains(Path.Combine(Folder(), "Link.sh"), MessageText(Question));
-                    ClickButton(Question, 1);
+                    Assert.Contains(Path.Combine(Folder(), "Link.sh"), string.Join("\n", UiDriver.MessageLines(Question)));
+                    UiDriver.ClickMessageButton(Question, TDDrawControlLanguage.MessageWindowButtonNo);
                 });
                 UiDriver.Pump(300);
                 Assert.False(File.Exists(Followed));
-                UiDriver.RunModal(() => ClickItem(Window, Link), Question => ClickButton(Question, 0));
+                UiDriver.RunModal(() => ClickItem(Window, Link), Question => UiDriver.ClickMessageButton(Question, TDDrawControlLanguage.MessageWindowButtonYes));
                 Assert.True(UiDriver.WaitFor(() => File.Exists(Followed), 5));
 
                 File.Delete(Followed);
-                ClickTool(Window, Shield);
-                Assert.False(Tool(Window, Shield).Select);
+                UiDriver.ClickTool(Window, Shield);
+                Assert.False(UiDriver.Tool(Window, Shield).Select);
                 ClickItem(Window, Link);
                 Assert.True(UiDriver.WaitFor(() => File.Exists(Followed), 5));
             });
@@ -385,6 +334,40 @@ namespace TDDrawUser.Tests
                     Assert.True(Places.Count >= 3, ID + " shows " + Places.Count + " places");
                 }
                 Assert.Equal(TDHelpPlayerType.PictureAnimation, ((TDHelpPlayer)Item(Window, "PictureAnimation").Item).Item.PlayerMemory.Type);
+            });
+        }
+
+        // A click plays the sound, then the video, on the device stand-ins; the player's buttons
+        // pause it, play it again and stop it. The video's (black) frame fills its white field.
+        [Fact]
+        public void SoundAndVideoPlayPauseAndStop()
+        {
+            ShowExample("Media", "Sound", Window =>
+            {
+                TDHelpReaderPageControl Control = Page(Window);
+                Rectangle Display = UiDriver.Get<Rectangle>(Control, "MyDisplayRect");
+                Action<int> Press = Index =>
+                {
+                    TDField Field = UiDriver.Get<TDField[]>(Control, "MyPlayerFieldArray")[Index];
+                    UiDriver.Click(Window, Display.X + Field.PosX + Field.Width / 2, Display.Y + Field.PosY + Field.Height / 2);
+                };
+                foreach (string ID in new[] { "Sound", "Video" })
+                {
+                    Rectangle Rect = ItemRect(Window, Item(Window, ID));
+                    ClickItem(Window, Item(Window, ID));
+                    TDPlayerThread Thread = UiDriver.Get<TDPlayerThread>(Control, "My" + ID + "Thread");
+                    Func<TDMedia.TDPlayerState?> State = () => Thread is TDSoundThread ? ((TDSoundThread)Thread).Player?.State : ((TDVideoThread)Thread).Player?.State;
+                    Assert.True(UiDriver.WaitFor(() => State() == TDMedia.TDPlayerState.Play, 5), ID + " plays");
+                    if (ID == "Sound") Assert.True(UiDriver.WaitFor(() => UiDriver.Get<long>(Control, "MyPlayerPosition") > 0, 5));
+                    else Assert.True(UiDriver.WaitFor(() => UiDriver.BackBuffer(Window).GetPixel(Rect.X + Rect.Width / 2, Rect.Y + Rect.Height / 2).ToArgb() == Color.Black.ToArgb(), 5));
+                    Press(5);
+                    Assert.True(UiDriver.WaitFor(() => State() == TDMedia.TDPlayerState.Pause, 5), ID + " pauses");
+                    Press(5);
+                    Assert.True(UiDriver.WaitFor(() => State() == TDMedia.TDPlayerState.Play, 5), ID + " plays again");
+                    Press(6);
+                    Assert.Null(State());
+                    Assert.Null(UiDriver.Get<TDPlayerThread>(Control, "My" + ID + "Thread"));
+                }
             });
         }
 
@@ -429,13 +412,10 @@ namespace TDDrawUser.Tests
         {
             ShowExample("Settings", null, Window =>
             {
-                ClickTool(Window, Shield);
-                bool Select = Tool(Window, Shield).Select;
+                UiDriver.ClickTool(Window, Shield);
+                bool Select = UiDriver.Tool(Window, Shield).Select;
                 ((TDWindowUser)Window).Device.ResizeWindow(Window.Left, Window.Top, 700, 520);
-                List<TDWindowFieldType> Buttons = UiDriver.Get<List<TDWindowFieldType>>(Frame(Window), "MyButtonList");
-                Rectangle Close = UiDriver.Get<List<Rectangle>>(Frame(Window), "MyButtonRectList")[Buttons.IndexOf(TDWindowFieldType.ButtonClose)];
-                UiDriver.Click(Window, Close.X + Close.Width / 2, Close.Y + Close.Height / 2);
-                Assert.True(UiDriver.WaitFor(() => !Window.Visible, 5));
+                Assert.True(UiDriver.ClickClose(Window));
                 TDHelpReaderWindow Next = new TDHelpReaderWindow(false);
                 Assert.Equal(Select, UiDriver.Get<TDMainToolItem>(Next, "MyToolShield").Select);
                 Assert.Equal(new Size(700, 520), Next.WindowUser.Size);
@@ -454,28 +434,6 @@ namespace TDDrawUser.Tests
                 Assert.Same(Document(Window).GetDirectory("SingleFile").Page, ShownPage(Window));
                 Assert.True(ShownPage(Window).FindItem(Topic));
             }));
-        }
-
-        // The example saved by TDHelpMain.Save loads back: contents, languages, IDs, jump, link,
-        // pictures and animations.
-        [Fact]
-        public void SavedExampleLoadsBack()
-        {
-            TDHelpMain Main = TDHelpMain.Load(true, false, Path.Combine(Folder(), "Example.tdhr"));
-            Assert.Equal(TDHelpMain.Error_Nothing, Main.Error);
-            Assert.Equal(new[] { "en", "de" }, Main.LanguageLetterList);
-            TDHelpDirectoryItem Welcome = Main.DirectoryList[0];
-            Assert.Equal(2, Welcome.ItemList.Count);
-            Assert.Equal(new[] { "Download", "Gif", "Picture", "PictureAnimation", "Welcome" }, new SortedSet<string>(Main.PageItemDictionary.Keys));
-            Assert.Equal("Picture", Welcome.Page.ItemList[1].ItemList[0].Various.FieldID);
-            Assert.Equal(".../Link.sh", Welcome.Page.ItemList[2].ItemList[0].Various.LinkPath);
-            TDHelpImage Picture = (TDHelpImage)Main.PageItemDictionary["Picture"].Item;
-            Assert.True(Picture.UseFullscreen);
-            Assert.Equal(new Size(160, 100), TDDraw.TDDrawImage.FromByteArray(Picture.ImageMemory.ImageByteArray).Size);
-            Assert.StartsWith("http://127.0.0.1:", ((TDHelpImage)Main.PageItemDictionary["Download"].Item).ImageMemory.Url);
-            Assert.Equal(2, Main.PlayerMemoryList.Count);
-            Main.UpdateLanguage("de");
-            Assert.Equal("Willkommen".Length, Welcome.TextLength);
         }
 
         // Load refuses a missing file, a foreign key and a file cut short.

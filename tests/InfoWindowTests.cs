@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
-using TDDraw;
 using TDDrawUser;
 using Xunit;
 
@@ -14,50 +12,9 @@ namespace TDDrawUser.Tests
 {
     public class InfoWindowTests
     {
-        // Every control below Control (the device's main control and its children)
-        private static IEnumerable<TDDrawControl> Tree(TDDrawControl Control)
-        {
-            yield return Control;
-            List<TDDrawControl> Children = UiDriver.Get<List<TDDrawControl>>(Control, "MyChildList");
-            foreach (TDDrawControl Child in Children.ToList())
-            {
-                foreach (TDDrawControl Item in Tree(Child)) yield return Item;
-            }
-        }
-
-        private static IEnumerable<TDDrawControl> Tree(Form Window)
-        {
-            return Tree(((TDWindowUser)Window).Device.MainControl);
-        }
-
-        private static void ClickControl(Form Window, TDDrawControl Control)
-        {
-            Rectangle Rect = UiDriver.Get<Rectangle>(Control, "MyDisplayRect");
-            UiDriver.Click(Window, Rect.X + Rect.Width / 2, Rect.Y + Rect.Height / 2);
-        }
-
-        // The button of a message window that carries Text
-        private static void ClickButton(Form Window, string Text)
-        {
-            ClickControl(Window, Tree(Window).OfType<TDButtonControl>().Single(Button => Button.Text == Text));
-        }
-
-        private static string ButtonText(int Index)
-        {
-            return TDDrawControlLanguage.MessageWindowText[Index];
-        }
-
         private static T InfoPart<T>(string Name)
         {
             return UiDriver.Get<T>(UiDriver.Get<object>(typeof(TDMainInfoWindow), "MyMainWindow"), Name);
-        }
-
-        private static void ClickTool(Form Window, int ID)
-        {
-            TDMainFrameControl Frame = (TDMainFrameControl)((TDWindowUser)Window).Device.MainControl;
-            List<TDMainToolItem> Items = UiDriver.Get<List<TDMainToolItem>>(Frame, "MyToolList");
-            Rectangle Rect = UiDriver.Get<List<Rectangle>>(Frame, "MyToolRectList")[Items.FindIndex(Item => Item.ID == ID)];
-            UiDriver.Click(Window, Rect.X + Rect.Width / 2, Rect.Y + Rect.Height / 2);
         }
 
         // The usage message lists the program's options as Run sets them up, and its OK button ends it.
@@ -74,14 +31,12 @@ namespace TDDrawUser.Tests
                 Help.Show();
             }, Window =>
             {
-                List<string> Lines = Tree(Window).OfType<TDMessageLineControl>()
-                    .SelectMany(Line => UiDriver.Get<List<TDMessageLineItem>>(UiDriver.Get<TDMessageLineArgs>(Line, "MyArgs"), "MyItemList"))
-                    .Select(Item => Item.Text).ToList();
+                List<string> Lines = UiDriver.MessageLines(Window);
                 Assert.Contains(TDDrawControlLanguage.HelpMessageWindowText[TDDrawControlLanguage.HelpMessageWindowTitle], Lines);
                 Assert.Contains("\"C:\\Program Files\\Image.jpeg\"", Lines);
                 Assert.Contains("\"MultiLanguage=Save\"", Lines);
                 Assert.Contains("\"MultiLanguage=en\"", Lines);
-                ClickButton(Window, ButtonText(TDDrawControlLanguage.MessageWindowButtonOK));
+                UiDriver.ClickMessageButton(Window, TDDrawControlLanguage.MessageWindowButtonOK);
                 Assert.Equal(DialogResult.OK, Window.DialogResult);
             }));
         }
@@ -92,10 +47,9 @@ namespace TDDrawUser.Tests
         [Fact]
         public void SaveOptionAtStartWritesTheLanguageFileAndEnds()
         {
-            string Folder = Path.Combine(Path.GetTempPath(), "InfoWindowTests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Folder);
-            try
+            using (TempFolder Temp = new TempFolder())
             {
+                string Folder = Temp.Path;
                 string Bin = AppDomain.CurrentDomain.BaseDirectory;
                 foreach (string File in Directory.GetFiles(Bin, "*.dll").Concat(Directory.GetFiles(Bin, "HelpReader.exe*")))
                 {
@@ -125,10 +79,6 @@ namespace TDDrawUser.Tests
                 }
                 Assert.Equal(TDDrawControlLanguage.HelpMessageWindowTipLanguageChoose + 1,
                     Document.SelectSingleNode("/MultiLanguage/Language[@ISO='de']/TDDrawControlLanguage/HelpMessageWindow").ChildNodes.Count);
-            }
-            finally
-            {
-                Directory.Delete(Folder, true);
             }
         }
 
@@ -202,13 +152,13 @@ namespace TDDrawUser.Tests
                         TDButtonControl Apply = Buttons[6];
                         Assert.False(UiDriver.Get<bool>(Apply, "MyEnabled"));
 
-                        ClickControl(Window, Buttons[2]); // 200 %
+                        UiDriver.ClickControl(Window, Buttons[2]); // 200 %
                         Assert.Equal(2D, UiDriver.Get<double>(Panel, "MyDisplayFactor"));
                         Assert.Equal(200M, (decimal)Panel.ValueArray[3].Value);
                         Assert.True(UiDriver.Get<bool>(Apply, "MyEnabled"));
 
-                        UiDriver.RunModal(() => ClickControl(Window, Apply),
-                            Question => ClickButton(Question, ButtonText(TDDrawControlLanguage.MessageWindowButtonYes)));
+                        UiDriver.RunModal(() => UiDriver.ClickControl(Window, Apply),
+                            Question => UiDriver.ClickMessageButton(Question, TDDrawControlLanguage.MessageWindowButtonYes));
                         Assert.Equal(DialogResult.OK, Window.DialogResult);
                     });
                     Assert.Equal(2D, TDGlobalSetting.DisplayFactor);
@@ -233,50 +183,49 @@ namespace TDDrawUser.Tests
         public void MailPageHandsItsLinkToTheShell()
         {
             const string Link = "mailto:info@test.example?subject=Hi%20there&body=Line";
-            string Folder = Path.Combine(Path.GetTempPath(), "InfoWindowTests-" + Guid.NewGuid().ToString("N"));
-            string Marker = Path.Combine(Folder, "started");
             string PathBefore = Environment.GetEnvironmentVariable("PATH");
-            Directory.CreateDirectory(Folder);
-            try
+            using (TempFolder Temp = new TempFolder())
             {
-                File.WriteAllText(Path.Combine(Folder, Link), "#!/bin/sh\necho started > '" + Marker + "'\n");
-                Process.Start("chmod", "+x \"" + Path.Combine(Folder, Link) + "\"").WaitForExit();
-                Environment.SetEnvironmentVariable("PATH", Folder + Path.PathSeparator + PathBefore);
-
-                UiDriver.RunSta(() =>
+                string Marker = Path.Combine(Temp.Path, "started");
+                File.WriteAllText(Path.Combine(Temp.Path, Link), "#!/bin/sh\necho started > '" + Marker + "'\n");
+                Process.Start("chmod", "+x \"" + Path.Combine(Temp.Path, Link) + "\"").WaitForExit();
+                Environment.SetEnvironmentVariable("PATH", Temp.Path + Path.PathSeparator + PathBefore);
+                try
                 {
-                    TDMainInfoArgs Args = new TDMainInfoArgs(false);
-                    Args.Manufacturer = "Test";
-                    Args.MailAddress = "info@test.example";
-                    try
+                    UiDriver.RunSta(() =>
                     {
-                        TDMainInfoWindow.RemoveDialog();
-                        UiDriver.RunModal(() => TDMainInfoWindow.ShowDialog(Args), Window =>
+                        TDMainInfoArgs Args = new TDMainInfoArgs(false);
+                        Args.Manufacturer = "Test";
+                        Args.MailAddress = "info@test.example";
+                        try
                         {
-                            ClickTool(Window, TDMainInfoWindow.Symbol_Mail);
-                            TDMainInfoMailPanel Panel = InfoPart<TDMainInfoMailPanel>("MyMailPanel");
-                            ClickControl(Window, Panel.ValueArray[1]);
-                            UiDriver.Type(Window, "Hi there");
-                            ClickControl(Window, UiDriver.Get<TDTextControl>(Panel, "MyText"));
-                            UiDriver.Type(Window, "Line");
+                            TDMainInfoWindow.RemoveDialog();
+                            UiDriver.RunModal(() => TDMainInfoWindow.ShowDialog(Args), Window =>
+                            {
+                                UiDriver.ClickTool(Window, TDMainInfoWindow.Symbol_Mail);
+                                TDMainInfoMailPanel Panel = InfoPart<TDMainInfoMailPanel>("MyMailPanel");
+                                UiDriver.ClickControl(Window, Panel.ValueArray[1]);
+                                UiDriver.Type(Window, "Hi there");
+                                UiDriver.ClickControl(Window, UiDriver.Get<TDTextControl>(Panel, "MyText"));
+                                UiDriver.Type(Window, "Line");
 
-                            Form Error = null;
-                            UiDriver.RunModal(() => ClickControl(Window, Panel.ButtonArray[0]), Shown => Error = Shown, 5);
-                            Assert.Null(Error);
-                            Assert.True(UiDriver.WaitFor(() => File.Exists(Marker), 10));
-                            Assert.Equal(DialogResult.OK, Window.DialogResult);
-                        });
-                    }
-                    finally
-                    {
-                        TDMainInfoWindow.RemoveDialog();
-                    }
-                });
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("PATH", PathBefore);
-                Directory.Delete(Folder, true);
+                                Form Error = null;
+                                UiDriver.RunModal(() => UiDriver.ClickControl(Window, Panel.ButtonArray[0]), Shown => Error = Shown, 5);
+                                Assert.Null(Error);
+                                Assert.True(UiDriver.WaitFor(() => File.Exists(Marker), 10));
+                                Assert.Equal(DialogResult.OK, Window.DialogResult);
+                            });
+                        }
+                        finally
+                        {
+                            TDMainInfoWindow.RemoveDialog();
+                        }
+                    });
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("PATH", PathBefore);
+                }
             }
         }
 
@@ -285,11 +234,11 @@ namespace TDDrawUser.Tests
         [Fact]
         public void SettingSaveMergesIntoTheFile()
         {
-            string FilePath = Path.Combine(Path.GetTempPath(), "InfoWindowTests-" + Guid.NewGuid().ToString("N") + ".xml");
-            File.WriteAllText(FilePath, "<Setting Application=\"x\"><Other><Keep String=\"1\" /></Other>"
-                + "<InfoWindowTests><Width String=\"10\" /><Gone String=\"x\" /></InfoWindowTests></Setting>");
-            try
+            using (TempFolder Temp = new TempFolder())
             {
+                string FilePath = Path.Combine(Temp.Path, "Setting.xml");
+                File.WriteAllText(FilePath, "<Setting Application=\"x\"><Other><Keep String=\"1\" /></Other>"
+                    + "<InfoWindowTests><Width String=\"10\" /><Gone String=\"x\" /></InfoWindowTests></Setting>");
                 UiDriver.RunSta(() =>
                 {
                     TDSetting Setting = TDSetting.GetModuleAlways("InfoWindowTests");
@@ -306,10 +255,6 @@ namespace TDDrawUser.Tests
                 Assert.Equal("20", ((XmlElement)Document.SelectSingleNode("/Setting/InfoWindowTests/Width")).GetAttribute("String"));
                 Assert.Equal("A b", ((XmlElement)Document.SelectSingleNode("/Setting/InfoWindowTests/Name")).GetAttribute("String"));
                 Assert.Null(Document.SelectSingleNode("/Setting/InfoWindowTests/Gone"));
-            }
-            finally
-            {
-                File.Delete(FilePath);
             }
         }
     }

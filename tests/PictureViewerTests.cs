@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using TDDraw;
@@ -26,21 +25,9 @@ namespace TDDrawUser.Tests
             return new TDDrawImage(Bitmap);
         }
 
-        private static TDMainFrameControl Frame(Form Window)
-        {
-            return (TDMainFrameControl)((TDWindowUser)Window).Device.MainControl;
-        }
-
         private static TDPictureViewerControl Viewer(Form Window)
         {
-            return (TDPictureViewerControl)Frame(Window).MainControl;
-        }
-
-        private static void ClickTool(Form Window, int ID)
-        {
-            List<TDMainToolItem> Items = UiDriver.Get<List<TDMainToolItem>>(Frame(Window), "MyToolList");
-            Rectangle Rect = UiDriver.Get<List<Rectangle>>(Frame(Window), "MyToolRectList")[Items.FindIndex(Item => Item.ID == ID)];
-            UiDriver.Click(Window, Rect.X + Rect.Width / 2, Rect.Y + Rect.Height / 2);
+            return (TDPictureViewerControl)UiDriver.Frame(Window).MainControl;
         }
 
         // Window point where image pixel (X, Y) is shown
@@ -83,22 +70,22 @@ namespace TDDrawUser.Tests
                 Point Left = ToWindow(Window, 0, 40);
                 uint Outside = UiDriver.Pixel(Window, Left.X - 20, Left.Y);
 
-                ClickTool(Window, ZoomPos);
+                UiDriver.ClickTool(Window, ZoomPos);
                 Assert.Equal(2, Control.ZoomSize);
                 UiDriver.Pump(100);
                 Assert.NotEqual(Outside, UiDriver.Pixel(Window, Left.X - 20, Left.Y));
-                ClickTool(Window, ZoomNeg);
+                UiDriver.ClickTool(Window, ZoomNeg);
                 Assert.Equal(1, Control.ZoomSize);
 
                 // Clockwise the red left half becomes the top half
-                ClickTool(Window, RotationRight);
+                UiDriver.ClickTool(Window, RotationRight);
                 Assert.Equal(new Size(80, 120), Control.Image.Size);
                 Assert.Equal(Red, Shown(Window, 40, 10));
                 Assert.Equal(Blue, Shown(Window, 40, 110));
-                ClickTool(Window, RotationLeft);
+                UiDriver.ClickTool(Window, RotationLeft);
                 Assert.Equal(Red, Shown(Window, 10, 40));
 
-                ClickTool(Window, Quality);
+                UiDriver.ClickTool(Window, Quality);
                 Assert.False(Control.UseQuality);
 
                 // A notch towards the user doubles the zoom; once the picture is larger than the
@@ -126,10 +113,7 @@ namespace TDDrawUser.Tests
                 UiDriver.RunModal(() => Result = TDPictureViewerWindow.ShowDialog(true, true, MakeImage()), Window =>
                 {
                     ((TDWindowUser)Window).Device.ResizeWindow(Window.Left, Window.Top, 410, 330);
-                    List<TDWindowFieldType> Buttons = UiDriver.Get<List<TDWindowFieldType>>(Frame(Window), "MyButtonList");
-                    Rectangle Close = UiDriver.Get<List<Rectangle>>(Frame(Window), "MyButtonRectList")[Buttons.IndexOf(TDWindowFieldType.ButtonClose)];
-                    UiDriver.Click(Window, Close.X + Close.Width / 2, Close.Y + Close.Height / 2);
-                    Assert.True(UiDriver.WaitFor(() => !Window.Visible, 5));
+                    Assert.True(UiDriver.ClickClose(Window));
                 });
                 Assert.False(Result);
                 TDPictureViewerWindow Next = new TDPictureViewerWindow(true);
@@ -145,11 +129,11 @@ namespace TDDrawUser.Tests
             UiDriver.RunSta(() => UiDriver.RunModal(() => TDPictureViewerWindow.ShowDialog(true, true, MakeImage()), Window =>
             {
                 ((TDWindowUser)Window).Device.ResizeWindow(Window.Left, Window.Top, 420, 340);
-                ClickTool(Window, ZoomNeg);
+                UiDriver.ClickTool(Window, ZoomNeg);
                 Assert.Equal(1, Viewer(Window).ZoomSize);
                 for (int i = 0; i < 6; i++)
                 {
-                    ClickTool(Window, ZoomPos);
+                    UiDriver.ClickTool(Window, ZoomPos);
                 }
                 Assert.Equal(20, Viewer(Window).ZoomSize);
             }));

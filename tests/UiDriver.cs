@@ -3,10 +3,17 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
+using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
+using TDDraw;
+
+// The UI bodies share one thread anyway; run side by side, the rest of one test (folders made in
+// the temporary folder, files beside the tests, PATH) would change what another test's window shows.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 namespace TDDrawUser.Tests
 {
@@ -14,19 +21,22 @@ namespace TDDrawUser.Tests
     /// Drives real windows in-process. Every body runs on one shared STA thread, because the
     /// dialogs kept in static fields (KeepAlive) must be shown again on the thread that made them;
     /// UI tests therefore run one after another. A body that overruns its time fails its test and
-    /// leaves that thread behind; the next body gets a new one.
+    /// keeps that thread; the bodies after it then fail at once, as a new thread could not show the
+    /// kept dialogs.
     /// </summary>
     public static class UiDriver
     {
         private static readonly object MyLock = new object();
         private static BlockingCollection<Action> MyQueue;
         private static Exception MyThreadError;
+        private static string MyStuckBody;
 
         /// <summary>Runs Body on the UI thread and rethrows what it threw, or what a window event threw.</summary>
         public static void RunSta(Action Body, int TimeoutSeconds = 60)
         {
             lock (MyLock)
             {
+                if (MyStuckBody != null) throw new InvalidOperationException("the UI thread is still held by " + MyStuckBody);
                 if (MyQueue == null)
                 {
                     BlockingCollection<Action> Queue = new BlockingCollection<Action>();
@@ -53,8 +63,7 @@ namespace TDDrawUser.Tests
                 });
                 if (!Done.Wait(TimeSpan.FromSeconds(TimeoutSeconds)))
                 {
-                    MyQueue.CompleteAdding();
-                    MyQueue = null;
+                    MyStuckBody = Body.Method.Name;
                     throw new TimeoutException("UI body did not end within " + TimeoutSeconds + " s");
                 }
                 if (Error != null) ExceptionDispatchInfo.Capture(Error).Throw();
@@ -209,6 +218,88 @@ namespace TDDrawUser.Tests
             throw new MissingMemberException(Start.Name, Name);
         }
 
+        /// <summary>The frame of a program window or dialog (the device's main control).</summary>
+        public static TDMainFrameControl Frame(Form Window)
+        {
+            return (TDMainFrameControl)((TDWindowUser)Window).Device.MainControl;
+        }
+
+        /// <summary>The frame's tool with this ID.</summary>
+        public static TDMainToolItem Tool(Form Window, int ID)
+        {
+            return Get<List<TDMainToolItem>>(Frame(Window), "MyToolList").Find(Item => Item.ID == ID);
+        }
+
+        /// <summary>Clicks the middle of a tool of the window's frame.</summary>
+        public static void ClickTool(Form Window, TDMainToolItem Item)
+        {
+            int Index = Get<List<TDMainToolItem>>(Frame(Window), "MyToolList").IndexOf(Item);
+            Rectangle Rect = Get<List<Rectangle>>(Frame(Window), "MyToolRectList")[Index];
+            Click(Window, Rect.X + Rect.Width / 2, Rect.Y + Rect.Height / 2);
+        }
+
+        public static void ClickTool(Form Window, int ID)
+        {
+            ClickTool(Window, Tool(Window, ID));
+        }
+
+        /// <summary>Clicks a title-bar button (close, expand ...) of the window's frame.</summary>
+        public static void ClickFrameButton(Form Window, TDWindowFieldType Type)
+        {
+            object Frame = ((TDWindowUser)Window).Device.MainControl;
+            int Index = Get<List<TDWindowFieldType>>(Frame, "MyButtonList").IndexOf(Type);
+            Rectangle Rect = Get<List<Rectangle>>(Frame, "MyButtonRectList")[Index];
+            Click(Window, Rect.X + Rect.Width / 2, Rect.Y + Rect.Height / 2);
+        }
+
+        /// <summary>Clicks the frame's close button; true once the window is hidden (within 5 s).</summary>
+        public static bool ClickClose(Form Window)
+        {
+            ClickFrameButton(Window, TDWindowFieldType.ButtonClose);
+            return WaitFor(() => !Window.Visible, 5);
+        }
+
+        /// <summary>Clicks a control in its middle, or Left pixels from its left edge.</summary>
+        public static void ClickControl(Form Window, object Control, int Left = -1)
+        {
+            Rectangle Rect = Get<Rectangle>(Control, "MyDisplayRect");
+            Click(Window, Left < 0 ? Rect.X + Rect.Width / 2 : Rect.X + Left, Rect.Y + Rect.Height / 2);
+        }
+
+        /// <summary>The window's controls, its main control first, then depth first.</summary>
+        public static List<TDDrawControl> Controls(Form Window)
+        {
+            List<TDDrawControl> List = new List<TDDrawControl>();
+            AddControls(((TDWindowUser)Window).Device.MainControl, List);
+            return List;
+        }
+
+        private static void AddControls(TDDrawControl Control, List<TDDrawControl> List)
+        {
+            List.Add(Control);
+            List<TDDrawControl> Children = Get<List<TDDrawControl>>(Control, "MyChildList");
+            if (Children != null) foreach (TDDrawControl Child in Children.ToArray()) AddControls(Child, List);
+        }
+
+        /// <summary>The text lines of a message window.</summary>
+        public static List<string> MessageLines(Form Window)
+        {
+            List<string> Lines = new List<string>();
+            foreach (TDDrawControl Control in Controls(Window))
+            {
+                TDMessageLineArgs Args = Control is TDMessageLineControl ? Get<TDMessageLineArgs>(Control, "MyArgs") : null;
+                if (Args != null) foreach (TDMessageLineItem Line in Args.ItemList) Lines.Add(Line.Text);
+            }
+            return Lines;
+        }
+
+        /// <summary>Clicks a message window's button (Button: TDDrawControlLanguage.MessageWindowButtonYes ...).</summary>
+        public static void ClickMessageButton(Form Window, int Button)
+        {
+            string Text = TDDrawControlLanguage.MessageWindowText[Button];
+            ClickControl(Window, Controls(Window).FindAll(Control => Control is TDButtonControl && ((TDButtonControl)Control).Text == Text).Single());
+        }
+
         /// <summary>The window's back buffer (what the device last painted).</summary>
         public static Bitmap BackBuffer(Form Form)
         {
@@ -220,6 +311,22 @@ namespace TDDrawUser.Tests
         public static uint Pixel(Form Form, int X, int Y)
         {
             return (uint)BackBuffer(Form).GetPixel(X, Y).ToArgb();
+        }
+    }
+
+    /// <summary>A new empty folder in the temporary folder, removed with all it holds on Dispose.</summary>
+    public sealed class TempFolder : IDisposable
+    {
+        public readonly string Path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "TDDrawUser.Tests-" + Guid.NewGuid().ToString("N"));
+
+        public TempFolder()
+        {
+            Directory.CreateDirectory(Path);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(Path, true);
         }
     }
 }

@@ -65,8 +65,8 @@ namespace MakeHelp
 
         /// <summary>
         /// The example: three entries (one with two sub-entries), text, an in-page jump, a link, a
-        /// picture that opens full screen, a picture fetched over HTTP, a GIF and a picture
-        /// animation; English first, then German.
+        /// picture that opens full screen, a picture fetched over HTTP, a GIF, a picture
+        /// animation, a sound and a video; English first, then German.
         /// </summary>
         private static void MakeExample(string FilePath, Dictionary<string, string> Options)
         {
@@ -92,12 +92,12 @@ namespace MakeHelp
             MyMain.MakeDownloadImage(Download, Url, TDDrawMode.Normal, Download.Size, MakePicture(Color.SteelBlue, Color.Gold));
             AddItem(Pictures.Page, Download, "Download");
             TDHelpDirectoryItem Animations = AddEntry(Welcome, "Animations");
-            AddText(Animations.Page, "Click an animation to play it: a GIF, then a picture animation.", null);
-            foreach (TDHelpPlayerType Type in new[] { TDHelpPlayerType.Gif, TDHelpPlayerType.PictureAnimation })
+            AddText(Animations.Page, "Click an animation to play it: a GIF, a picture animation, a sound, a video.", null);
+            foreach (TDHelpPlayerType Type in new[] { TDHelpPlayerType.Gif, TDHelpPlayerType.PictureAnimation, TDHelpPlayerType.Sound, TDHelpPlayerType.Video })
             {
                 TDHelpPlayer Player = new TDHelpPlayer { Item = new TDHelpPlayerItem { Width = 96, Height = 96, Color = 0xFFFFFFFF, UseRepeat = true } };
-                byte[] Gif = Type == TDHelpPlayerType.Gif ? MakeGif(220, 30, 30) : MakeGif(30, 30, 220);
-                MyMain.MakePlayerMemory(Player.Item, Type, new Size(48, 48), Gif, 8 * 100 * TimeSpan.TicksPerMillisecond);
+                byte[] Data = Type == TDHelpPlayerType.Gif ? MakeGif(220, 30, 30) : Type == TDHelpPlayerType.PictureAnimation ? MakeGif(30, 30, 220) : MakeRiff(Type == TDHelpPlayerType.Sound);
+                MyMain.MakePlayerMemory(Player.Item, Type, Type == TDHelpPlayerType.Sound ? Size.Empty : new Size(48, 48), Data, (Type < TDHelpPlayerType.Gif ? 10 : 8) * 100 * TimeSpan.TicksPerMillisecond);
                 AddItem(Animations.Page, Player, Type.ToString());
             }
 
@@ -108,7 +108,7 @@ namespace MakeHelp
             MyMain.MakeLanguage("en");
             string[] German = { "Dieses Dokument hat examples/MakeHelp mit den Hilfe-Klassen der Bibliothek gebaut. Klicke eine Zeile unten an.",
                 "Zum Bild springen", "Den Link öffnen", "Ein Klick auf das Bild zeigt es im Vollbild. Das zweite Bild kommt von " + Url,
-                "Ein Klick spielt die Animation ab: ein GIF, dann eine Bildanimation." };
+                "Ein Klick spielt die Animation ab: ein GIF, eine Bildanimation, ein Ton, ein Video." };
             for (int C = 0; C < German.Length; C++) SetText(MyTextList[C], German[C]);
             Welcome.UpdateText("Willkommen", MyFont);
             Pictures.UpdateText("Bilder", MyFont);
@@ -215,6 +215,46 @@ namespace MakeHelp
                     using (SolidBrush Brush = new SolidBrush(Fore)) Graphics.FillEllipse(Brush, 50, 20, 60, 60);
                 }
                 Image.Save(Stream, ImageFormat.Png);
+                return Stream.ToArray();
+            }
+        }
+
+        /// <summary>
+        /// One second as RIFF: a silent 8 kHz 16-bit mono WAV, or the headers of a 48 by 48 AVI of
+        /// 10 frames at 10 per second without frame data (the players here read only the headers).
+        /// </summary>
+        private static byte[] MakeRiff(bool Wave)
+        {
+            using (MemoryStream Stream = new MemoryStream())
+            using (BinaryWriter Writer = new BinaryWriter(Stream))
+            {
+                Action<string> Text = Id => Writer.Write(Encoding.ASCII.GetBytes(Id));
+                Text("RIFF");
+                Writer.Write(0);
+                if (Wave)
+                {
+                    Text("WAVEfmt ");
+                    foreach (int Value in new[] { 16, 1 | 1 << 16, 8000, 16000, 2 | 16 << 16 }) Writer.Write(Value);
+                    Text("data");
+                    Writer.Write(16000);
+                    Writer.Write(new byte[16000]);
+                }
+                else
+                {
+                    Text("AVI LIST");
+                    Writer.Write(4 + 64 + 12 + 64);
+                    Text("hdrlavih");
+                    foreach (int Value in new[] { 56, 100000, 0, 0, 0, 10, 0, 1, 0, 48, 48, 0, 0, 0, 0 }) Writer.Write(Value);
+                    Text("LIST");
+                    Writer.Write(4 + 64);
+                    Text("strlstrh");
+                    Writer.Write(56);
+                    Text("vidsDIB ");
+                    foreach (int Value in new[] { 0, 0, 0, 1, 10, 0, 10, 0, -1, 0, 0, 48 | 48 << 16 }) Writer.Write(Value);
+                }
+                Writer.Flush();
+                Stream.Position = 4;
+                Writer.Write((int)Stream.Length - 8);
                 return Stream.ToArray();
             }
         }

@@ -58,33 +58,17 @@ namespace IOSystem
         }
     }
 
+    /// <summary>
+    /// The writer as the letter items save through it.
+    /// </summary>
     public interface IIOBinaryWriter
     {
         bool HasError { get; }
-        int LastID { get; set; }
-        long Position { get; }
-        long Size { get; }
-        void SetBoolean(bool Value);
-        void SetUInt8(byte Value);
-        void SetUInt16(ushort Value);
-        void SetUInt32(uint Value);
         void SetInt32(int Value);
-        void SetInt64(long Value);
         void SetDouble(double Value);
         void SetWChar(char Value);
-        void SetString(string Value);
-        void SetStringChar(string Value);
-        void SetStringFourChar(string Value);
-        void SetByteArray(byte[] Value);
-        void SetUInt32Array(uint[] Value);
-        void SetPoint(Point Value);
-        void SetPoint(int X, int Y);
-        void SetPointToSByte(sbyte X, sbyte Y);
         void SetSize(Size Value);
-        void SetSize(int Width, int Height);
         void SetSizeToInt16(Size Value);
-        void SetPadding(Padding Value);
-        void SetPadding(int Left, int Top, int Right, int Bottom);
     }
 
     public class IOBinaryWriter : IIOBinaryWriter

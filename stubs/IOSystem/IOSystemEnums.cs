@@ -77,21 +77,17 @@ namespace IOSystem
     }
 
     /// <summary>
-    /// File attributes; the low bits equal System.IO.FileAttributes, Symlink and MountPoint are added.
+    /// File attributes: the values of System.IO.FileAttributes (an entry's attributes are cast from
+    /// them), with Symlink and MountPoint added.
     /// </summary>
     [Flags]
     public enum IOSystemAttribute
     {
-        None = 0,
         ReadOnly = 0x1,
         Hidden = 0x2,
         System = 0x4,
-        Directory = 0x10,
         Archive = 0x20,
-        Device = 0x40,
-        Normal = 0x80,
         Temporary = 0x100,
-        SparseFile = 0x200,
         ReparsePoint = 0x400,
         Compressed = 0x800,
         Offline = 0x1000,
@@ -115,17 +111,13 @@ namespace IOSystem
     }
 
     /// <summary>
-    /// Volume kinds; the values equal System.IO.DriveType and serve as image index of a volume row.
+    /// Volume kinds: the values of System.IO.DriveType (a volume's kind is cast from it), which
+    /// serve as image index of a volume row.
     /// </summary>
     public enum IOSystemVolumeType
     {
         Unknown = 0,
         NoRootDirectory = 1,
-        Removable = 2,
-        Fixed = 3,
-        Network = 4,
-        CDRom = 5,
-        Ram = 6,
     }
 
     [Flags]
@@ -136,7 +128,7 @@ namespace IOSystem
     }
 
     /// <summary>
-    /// Which changes a watcher reports; the values equal System.IO.NotifyFilters.
+    /// Which changes a watcher reports; the values are those of System.IO.NotifyFilters (All: every one).
     /// </summary>
     [Flags]
     public enum IOSystemChangeFlags
@@ -147,9 +139,6 @@ namespace IOSystem
         Attributes = 0x4,
         Size = 0x8,
         LastWrite = 0x10,
-        LastAccess = 0x20,
-        Creation = 0x40,
-        Security = 0x100,
         All = 0x17F,
     }
 

@@ -108,14 +108,6 @@ namespace IOSystem
         public string Name { get; set; }
         public string Path { get; set; }
         public long Size { get; set; }
-
-        public IOFileProtectedItem(IOFileProtectedItemType Type, string Name, string Path, long Size)
-        {
-            this.Type = Type;
-            this.Name = Name;
-            this.Path = Path;
-            this.Size = Size;
-        }
     }
 
     /// <summary>

@@ -321,6 +321,61 @@ namespace IOSystem
             return IODirectory.GetPathWithSeparator(Folder) + Name;
         }
 
+        // False, with a FindNotFound error, when the top folder of a walk is not there.
+        private bool TopExists(string Name, string Path, object Destination)
+        {
+            if (Directory.Exists(Path)) return true;
+            AddError(true, IOSystemErrorType.FindNotFound, NameOf(Name, Path), Path, Destination);
+            return false;
+        }
+
+        // Makes the target folder (with CombineDirectory an existing one is used) and lists Source;
+        // null after an error.
+        private FileSystemInfo[] ListInto(string Name, string Source, string Destination)
+        {
+            if (Directory.Exists(Destination))
+            {
+                if (!CombineDirectory)
+                {
+                    AddError(true, IOSystemErrorType.DestinationExits, Name, Source, Destination);
+                    return null;
+                }
+            }
+            else
+            {
+                IOFile.ClearError();
+                try
+                {
+                    Directory.CreateDirectory(Destination);
+                }
+                catch (Exception Error)
+                {
+                    IOFile.SetError(Error);
+                    AddError(true, IOFile.IsLastErrorDiskFull ? IOSystemErrorType.AccessMemory : IOSystemErrorType.Create, Name, Source, Destination);
+                    return null;
+                }
+            }
+            FileSystemInfo[] Infos = List(Source);
+            if (Infos == null) AddError(true, IOSystemErrorType.Open, Name, Source, Destination);
+            return Infos;
+        }
+
+        // Deletes a folder the walk has emptied, found now at Target, and reports it done.
+        private void RemoveFolder(string Name, string Path, string Target, object Destination)
+        {
+            try
+            {
+                Directory.Delete(Target, false);
+            }
+            catch (Exception)
+            {
+                AddError(true, IOSystemErrorType.Delete, Name, Path, Destination);
+                return;
+            }
+            MyEntry = null;
+            DirectoryAfter(Path);
+        }
+
         ////////////////////////////////////////////////////////////////
         // Find
 
@@ -372,12 +427,7 @@ namespace IOSystem
                 ValueFile(File);
                 return;
             }
-            if (!Directory.Exists(Path))
-            {
-                AddError(true, IOSystemErrorType.FindNotFound, NameOf(Name, Path), Path, null);
-                return;
-            }
-            Value(NameOf(Name, Path), Path, 0);
+            if (TopExists(Name, Path, null)) Value(NameOf(Name, Path), Path, 0);
         }
 
         private void ValueFile(FileInfo File)
@@ -428,46 +478,15 @@ namespace IOSystem
                 CopyFile(new FileInfo(Source), Destination);
                 return;
             }
-            if (!Directory.Exists(Source))
-            {
-                AddError(true, IOSystemErrorType.FindNotFound, NameOf(Name, Source), Source, Destination);
-                return;
-            }
-            Copy(NameOf(Name, Source), Source, Destination, 0);
+            if (TopExists(Name, Source, Destination)) Copy(NameOf(Name, Source), Source, Destination, 0);
         }
 
         private void Copy(string Name, string Source, string Destination, int Depth)
         {
             if (Break) return;
             DirectoryBefore(Source);
-            if (Directory.Exists(Destination))
-            {
-                if (!CombineDirectory)
-                {
-                    AddError(true, IOSystemErrorType.DestinationExits, Name, Source, Destination);
-                    return;
-                }
-            }
-            else
-            {
-                IOFile.ClearError();
-                try
-                {
-                    Directory.CreateDirectory(Destination);
-                }
-                catch (Exception Error)
-                {
-                    IOFile.SetError(Error);
-                    AddError(true, IOFile.IsLastErrorDiskFull ? IOSystemErrorType.AccessMemory : IOSystemErrorType.Create, Name, Source, Destination);
-                    return;
-                }
-            }
-            FileSystemInfo[] Infos = List(Source);
-            if (Infos == null)
-            {
-                AddError(true, IOSystemErrorType.Open, Name, Source, Destination);
-                return;
-            }
+            FileSystemInfo[] Infos = ListInto(Name, Source, Destination);
+            if (Infos == null) return;
             foreach (FileSystemInfo Info in Infos)
             {
                 if (Break) return;
@@ -550,52 +569,21 @@ namespace IOSystem
 
         internal void RunMove(string Name, string Source, string Destination)
         {
-            if (!Directory.Exists(Source))
-            {
-                AddError(true, IOSystemErrorType.FindNotFound, NameOf(Name, Source), Source, Destination);
-                return;
-            }
-            Move(NameOf(Name, Source), Source, Destination);
+            if (TopExists(Name, Source, Destination)) Move(NameOf(Name, Source), Source, Destination);
         }
 
         private void Move(string Name, string Source, string Destination)
         {
             if (Break) return;
             DirectoryBefore(Source);
-            if (Directory.Exists(Destination))
+            // In one step when possible (same volume), else folder by folder.
+            if (!Directory.Exists(Destination) && IODirectory.Move(Source, Destination))
             {
-                if (!CombineDirectory)
-                {
-                    AddError(true, IOSystemErrorType.DestinationExits, Name, Source, Destination);
-                    return;
-                }
-            }
-            else
-            {
-                // In one step when possible (same volume), else folder by folder.
-                if (IODirectory.Move(Source, Destination))
-                {
-                    DirectoryAfter(Source);
-                    return;
-                }
-                IOFile.ClearError();
-                try
-                {
-                    Directory.CreateDirectory(Destination);
-                }
-                catch (Exception Error)
-                {
-                    IOFile.SetError(Error);
-                    AddError(true, IOFile.IsLastErrorDiskFull ? IOSystemErrorType.AccessMemory : IOSystemErrorType.Create, Name, Source, Destination);
-                    return;
-                }
-            }
-            FileSystemInfo[] Infos = List(Source);
-            if (Infos == null)
-            {
-                AddError(true, IOSystemErrorType.Open, Name, Source, Destination);
+                DirectoryAfter(Source);
                 return;
             }
+            FileSystemInfo[] Infos = ListInto(Name, Source, Destination);
+            if (Infos == null) return;
             foreach (FileSystemInfo Info in Infos)
             {
                 if (Break) return;
@@ -605,17 +593,7 @@ namespace IOSystem
                 else
                     MoveFile(Info, Target);
             }
-            try
-            {
-                Directory.Delete(Source, false);
-            }
-            catch (Exception)
-            {
-                AddError(true, IOSystemErrorType.Delete, Name, Source, Destination);
-                return;
-            }
-            MyEntry = null;
-            DirectoryAfter(Source);
+            RemoveFolder(Name, Source, Source, Destination);
         }
 
         // Files and linked folders.
@@ -652,12 +630,7 @@ namespace IOSystem
 
         internal void RunDelete(string Name, string Source)
         {
-            if (!Directory.Exists(Source))
-            {
-                AddError(true, IOSystemErrorType.FindNotFound, NameOf(Name, Source), Source, null);
-                return;
-            }
-            Delete(NameOf(Name, Source), Source);
+            if (TopExists(Name, Source, null)) Delete(NameOf(Name, Source), Source);
         }
 
         private void Delete(string Name, string Path)
@@ -671,39 +644,33 @@ namespace IOSystem
                 {
                     if (Break) return;
                     if (Info is DirectoryInfo && !IsLink(Info))
-                    {
                         Delete(Info.Name, Info.FullName);
-                        continue;
-                    }
-                    MyEntry = MakeEntry(Info);
-                    FileBefore(Info.FullName);
-                    try
-                    {
-                        // A linked folder goes as the link only.
-                        if (Info is DirectoryInfo)
-                            Directory.Delete(Info.FullName, false);
-                        else
-                            System.IO.File.Delete(Info.FullName);
-                    }
-                    catch (Exception)
-                    {
-                        AddError(false, IOSystemErrorType.Delete, Info.Name, Info.FullName, null);
-                        continue;
-                    }
-                    FileAfter(Info.FullName);
+                    else
+                        DeleteFile(Info);
                 }
             }
+            RemoveFolder(Name, Path, Path, null);
+        }
+
+        // Files and linked folders (a link goes as the link only).
+        private void DeleteFile(FileSystemInfo Info)
+        {
+            string Path = Info.FullName;
+            MyEntry = MakeEntry(Info);
+            FileBefore(Path);
             try
             {
-                Directory.Delete(Path, false);
+                if (Info is DirectoryInfo)
+                    Directory.Delete(Path, false);
+                else
+                    System.IO.File.Delete(Path);
             }
             catch (Exception)
             {
-                AddError(true, IOSystemErrorType.Delete, Name, Path, null);
+                AddError(false, IOSystemErrorType.Delete, Info.Name, Path, null);
                 return;
             }
-            MyEntry = null;
-            DirectoryAfter(Path);
+            FileAfter(Path);
         }
 
         ////////////////////////////////////////////////////////////////
@@ -711,12 +678,7 @@ namespace IOSystem
 
         internal void RunShredder(string Name, string Source)
         {
-            if (!Directory.Exists(Source))
-            {
-                AddError(true, IOSystemErrorType.FindNotFound, NameOf(Name, Source), Source, null);
-                return;
-            }
-            Shred(NameOf(Name, Source), Source);
+            if (TopExists(Name, Source, null)) Shred(NameOf(Name, Source), Source);
         }
 
         private void Shred(string Name, string Path)
@@ -751,32 +713,20 @@ namespace IOSystem
                 AddError(true, IOSystemErrorType.Move, Name, Path, null);
                 return;
             }
-            try
-            {
-                Directory.Delete(RandomPath, false);
-            }
-            catch (Exception)
-            {
-                AddError(true, IOSystemErrorType.Delete, Name, Path, null);
-                return;
-            }
-            MyEntry = null;
-            DirectoryAfter(Path);
+            RemoveFolder(Name, Path, RandomPath, null);
         }
 
         private void ShredFile(FileSystemInfo Info)
         {
-            string Path = Info.FullName;
-            MyEntry = MakeEntry(Info);
-            FileBefore(Path);
             // A linked folder is only unlinked.
             if (Info is DirectoryInfo)
             {
-                try { Directory.Delete(Path, false); }
-                catch (Exception) { AddError(false, IOSystemErrorType.Delete, Info.Name, Path, null); return; }
-                FileAfter(Path);
+                DeleteFile(Info);
                 return;
             }
+            string Path = Info.FullName;
+            MyEntry = MakeEntry(Info);
+            FileBefore(Path);
             long Length = ((FileInfo)Info).Length;
             IOShredder Shredder = new IOShredder(MyFile.RandomMemory);
             if (!Shredder.OpenFile(Path))

@@ -29,10 +29,8 @@ namespace TDDraw
         /// <summary>Count colours in the style, from the base colours (a palette or the stops of Array).</summary>
         public TDDrawColor(TDDrawColorStyle Style, int Count, uint[] BaseColors)
         {
-            MyStyle = Style;
-            MyBaseColors = BaseColors;
             MyCount = Count;
-            Update();
+            UpdateStyle(Style, BaseColors);
         }
 
         /// <summary>Count colours of a rounded gradient from Begin over Middle to End (see TDDrawSurface.CreateRoundColor).</summary>

@@ -57,98 +57,82 @@ namespace TDDraw
 
         public void FillRectangle(int X, int Y, int Width, int Height, uint Color)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.FillRectangle(X, Y, Width, Height, Color);
+            DrawSurface()?.FillRectangle(X, Y, Width, Height, Color);
         }
 
         public void FillRectangleAlpha(int X, int Y, int Width, int Height, uint Color)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.FillRectangleAlpha(X, Y, Width, Height, Color);
+            DrawSurface()?.FillRectangleAlpha(X, Y, Width, Height, Color);
         }
 
         public void FillRectangleRound(int X, int Y, int Width, int Height, int RoundX, int RoundY, uint Color)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.FillRectangleRound(X, Y, Width, Height, RoundX, RoundY, Color);
+            DrawSurface()?.FillRectangleRound(X, Y, Width, Height, RoundX, RoundY, Color);
         }
 
         public void FillRectangleRoundAlpha(int X, int Y, int Width, int Height, int RoundX, int RoundY, uint Color)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.FillRectangleRoundAlpha(X, Y, Width, Height, RoundX, RoundY, Color);
+            DrawSurface()?.FillRectangleRoundAlpha(X, Y, Width, Height, RoundX, RoundY, Color);
         }
 
         public void FillRectangleRoundXColorArray(int X, int Y, int Width, int RoundX, int RoundY, uint[] Colors)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.FillRectangleRoundXColorArray(X, Y, Width, RoundX, RoundY, Colors);
+            DrawSurface()?.FillRectangleRoundXColorArray(X, Y, Width, RoundX, RoundY, Colors);
         }
 
         public void FillRectangleRoundXColorArray(int X, int Y, int Width, int Height, int RoundX, int RoundY, uint[] Colors)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.FillRectangleRoundXColorArray(X, Y, Width, Height, RoundX, RoundY, Colors);
+            DrawSurface()?.FillRectangleRoundXColorArray(X, Y, Width, Height, RoundX, RoundY, Colors);
         }
 
         public void FillRectangleRoundXColorArray(int X, int Y, int Width, int Height, int RoundX, int RoundY, uint[] TopColors, uint[] BottomColors, uint BackColor)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.FillRectangleRoundXColorArray(X, Y, Width, Height, RoundX, RoundY, TopColors, BottomColors, BackColor);
+            DrawSurface()?.FillRectangleRoundXColorArray(X, Y, Width, Height, RoundX, RoundY, TopColors, BottomColors, BackColor);
         }
 
         public void FillEllipse(int X, int Y, int Width, int Height, uint Color)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.FillEllipse(X, Y, Width, Height, Color);
+            DrawSurface()?.FillEllipse(X, Y, Width, Height, Color);
         }
 
         public void DrawLineX(int X, int Y, int Width, uint Color)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawLineX(X, Y, Width, Color);
+            DrawSurface()?.DrawLineX(X, Y, Width, Color);
         }
 
         public void DrawLineY(int X, int Y, int Height, uint Color)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawLineY(X, Y, Height, Color);
+            DrawSurface()?.DrawLineY(X, Y, Height, Color);
         }
 
         public void DrawLineYAlpha(int X, int Y, int Height, uint Color)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawLineYAlpha(X, Y, Height, Color);
+            DrawSurface()?.DrawLineYAlpha(X, Y, Height, Color);
         }
 
         public void DrawRectangle(int X, int Y, int Width, int Height, uint Color)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawRectangle(X, Y, Width, Height, Color);
+            DrawSurface()?.DrawRectangle(X, Y, Width, Height, Color);
         }
 
         public void DrawRectangleAlpha(int X, int Y, int Width, int Height, uint Color)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawRectangleAlpha(X, Y, Width, Height, Color);
+            DrawSurface()?.DrawRectangleAlpha(X, Y, Width, Height, Color);
         }
 
         public void DrawRectangleSelectAlpha(int X, int Y, int Width, int Height, int Alpha)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawRectangleSelectAlpha(X, Y, Width, Height, Alpha);
+            DrawSurface()?.DrawRectangleSelectAlpha(X, Y, Width, Height, Alpha);
         }
 
         public void DrawRectangleRound(int X, int Y, int Width, int Height, int RoundX, int RoundY, uint Color)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawRectangleRound(X, Y, Width, Height, RoundX, RoundY, Color);
+            DrawSurface()?.DrawRectangleRound(X, Y, Width, Height, RoundX, RoundY, Color);
         }
 
         public void DrawRectangleRoundSize(int X, int Y, int Width, int Height, int RoundX, int RoundY, int Size, uint Color)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawRectangleRoundSize(X, Y, Width, Height, RoundX, RoundY, Size, Color);
+            DrawSurface()?.DrawRectangleRoundSize(X, Y, Width, Height, RoundX, RoundY, Size, Color);
         }
 
         /// <summary>Frame around the whole control with its own thickness on each side.</summary>
@@ -159,58 +143,49 @@ namespace TDDraw
 
         public void DrawBorderLine(int X, int Y, int Width, int Height, int Left, int Right, int Top, int Bottom, uint Color)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawBorderLine(X, Y, Width, Height, Left, Right, Top, Bottom, Color);
+            DrawSurface()?.DrawBorderLine(X, Y, Width, Height, Left, Right, Top, Bottom, Color);
         }
 
         public void DrawBorderLine(int X, int Y, int Width, int Height, uint LightColor, uint DarkColor)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawBorderLine(X, Y, Width, Height, LightColor, DarkColor);
+            DrawSurface()?.DrawBorderLine(X, Y, Width, Height, LightColor, DarkColor);
         }
 
         public void DrawLineXColorArray(int X, int Y, int Width, uint[] Colors)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawLineXColorArray(X, Y, Width, Colors);
+            DrawSurface()?.DrawLineXColorArray(X, Y, Width, Colors);
         }
 
         public void DrawLineXColorArrayAlpha(int X, int Y, int Width, uint[] Colors)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawLineXColorArrayAlpha(X, Y, Width, Colors);
+            DrawSurface()?.DrawLineXColorArrayAlpha(X, Y, Width, Colors);
         }
 
         public void DrawLineYColorArray(int X, int Y, int Height, uint[] Colors)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawLineYColorArray(X, Y, Height, Colors);
+            DrawSurface()?.DrawLineYColorArray(X, Y, Height, Colors);
         }
 
         public void DrawColorLineX(int X, int Y, int Width, TDDrawColor Color)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawColorLineX(X, Y, Width, Color);
+            DrawSurface()?.DrawColorLineX(X, Y, Width, Color);
         }
 
         public void DrawColorLineX(int X, int Y, int Width, int Height, TDDrawColor Color)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawColorLineX(X, Y, Width, Height, Color);
+            DrawSurface()?.DrawColorLineX(X, Y, Width, Height, Color);
         }
 
         // ------------------------------------------------------------------ images
 
         public void DrawImage(TDDrawImage Image, int X, int Y)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawImage(Image, X, Y);
+            DrawSurface()?.DrawImage(Image, X, Y);
         }
 
         public void DrawImage(int X, int Y, int Width, int Height, TDDrawImage Image, int SourceX, int SourceY)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawImage(X, Y, Width, Height, Image, SourceX, SourceY);
+            DrawSurface()?.DrawImage(X, Y, Width, Height, Image, SourceX, SourceY);
         }
 
         /// <summary>Copied image; when not Enabled it is drawn grey and faded.</summary>
@@ -227,14 +202,12 @@ namespace TDDraw
 
         public void DrawImageAlpha(TDDrawImage Image, int X, int Y)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawImageAlpha(Image, X, Y);
+            DrawSurface()?.DrawImageAlpha(Image, X, Y);
         }
 
         public void DrawImageAlpha(int X, int Y, int Width, int Height, TDDrawImage Image, int SourceX, int SourceY)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawImageAlpha(X, Y, Width, Height, Image, SourceX, SourceY);
+            DrawSurface()?.DrawImageAlpha(X, Y, Width, Height, Image, SourceX, SourceY);
         }
 
         public void DrawImageAlpha(bool Enabled, TDDrawImage Image, int X, int Y)
@@ -244,8 +217,7 @@ namespace TDDraw
 
         public void DrawImageAlpha(bool Enabled, int X, int Y, int Width, int Height, TDDrawImage Image, int SourceX, int SourceY)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawImageAlpha(Enabled, X, Y, Width, Height, Image, SourceX, SourceY);
+            DrawSurface()?.DrawImageAlpha(Enabled, X, Y, Width, Height, Image, SourceX, SourceY);
         }
 
         /// <summary>The part of the image grey and faded (disabled look).</summary>
@@ -256,26 +228,22 @@ namespace TDDraw
 
         public void DrawImageAlphaColor(int X, int Y, int Width, int Height, TDDrawImage Image, int SourceX, int SourceY, uint Color)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawImageAlphaColor(X, Y, Width, Height, Image, SourceX, SourceY, Color);
+            DrawSurface()?.DrawImageAlphaColor(X, Y, Width, Height, Image, SourceX, SourceY, Color);
         }
 
         public void DrawImageTransparent(TDDrawImage Image, int X, int Y)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawImageTransparent(Image, X, Y);
+            DrawSurface()?.DrawImageTransparent(Image, X, Y);
         }
 
         public void DrawImageTransparent(int X, int Y, int Width, int Height, TDDrawImage Image, int SourceX, int SourceY)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawImageTransparent(X, Y, Width, Height, Image, SourceX, SourceY);
+            DrawSurface()?.DrawImageTransparent(X, Y, Width, Height, Image, SourceX, SourceY);
         }
 
         public void DrawImageTransparent(int X, int Y, int Width, int Height, TDDrawImage Image, int SourceX, int SourceY, uint TransparentColor)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawImageTransparent(X, Y, Width, Height, Image, SourceX, SourceY, TransparentColor);
+            DrawSurface()?.DrawImageTransparent(X, Y, Width, Height, Image, SourceX, SourceY, TransparentColor);
         }
 
         public void DrawImageTransparent(bool Enabled, TDDrawImage Image, int X, int Y)
@@ -285,32 +253,27 @@ namespace TDDraw
 
         public void DrawImageTransparent(bool Enabled, int X, int Y, int Width, int Height, TDDrawImage Image, int SourceX, int SourceY)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawImageTransparent(Enabled, X, Y, Width, Height, Image, SourceX, SourceY);
+            DrawSurface()?.DrawImageTransparent(Enabled, X, Y, Width, Height, Image, SourceX, SourceY);
         }
 
         public void DrawImageShadowAlpha(TDDrawImage Image, int X, int Y, uint Color)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawImageShadowAlpha(Image, X, Y, Color);
+            DrawSurface()?.DrawImageShadowAlpha(Image, X, Y, Color);
         }
 
         public void DrawImageShadowAlpha(int X, int Y, int Width, int Height, TDDrawImage Image, int SourceX, int SourceY, uint Color)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawImageShadowAlpha(X, Y, Width, Height, Image, SourceX, SourceY, Color);
+            DrawSurface()?.DrawImageShadowAlpha(X, Y, Width, Height, Image, SourceX, SourceY, Color);
         }
 
         public void DrawImageShadowTransparent(TDDrawImage Image, int X, int Y, uint Color)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawImageShadowTransparent(Image, X, Y, Color);
+            DrawSurface()?.DrawImageShadowTransparent(Image, X, Y, Color);
         }
 
         public void DrawImageShadowTransparent(int X, int Y, int Width, int Height, TDDrawImage Image, int SourceX, int SourceY, uint Color)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawImageShadowTransparent(X, Y, Width, Height, Image, SourceX, SourceY, Color);
+            DrawSurface()?.DrawImageShadowTransparent(X, Y, Width, Height, Image, SourceX, SourceY, Color);
         }
 
         /// <summary>Shadow in Color whose own alpha weighs it (image alpha times colour alpha).</summary>
@@ -337,26 +300,22 @@ namespace TDDraw
 
         public void DrawImageFast(TDDrawImage Image, int X, int Y, int Width, int Height)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawImageFast(Image, X, Y, Width, Height);
+            DrawSurface()?.DrawImageFast(Image, X, Y, Width, Height);
         }
 
         public void DrawImageFastAlpha(TDDrawImage Image, int X, int Y, int Width, int Height)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawImageFastAlpha(Image, X, Y, Width, Height);
+            DrawSurface()?.DrawImageFastAlpha(Image, X, Y, Width, Height);
         }
 
         public void DrawImageFastTransparent(TDDrawImage Image, int X, int Y, int Width, int Height)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawImageFastTransparent(Image, X, Y, Width, Height);
+            DrawSurface()?.DrawImageFastTransparent(Image, X, Y, Width, Height);
         }
 
         public void DrawImageFastShadowAlpha(TDDrawImage Image, int X, int Y, int Width, int Height, uint Color)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawImageFastShadowAlpha(Image, X, Y, Width, Height, Color);
+            DrawSurface()?.DrawImageFastShadowAlpha(Image, X, Y, Width, Height, Color);
         }
 
         public void DrawImageFastShadowAlphaColorAlpha(TDDrawImage Image, int X, int Y, int Width, int Height, uint Color)
@@ -366,40 +325,34 @@ namespace TDDraw
 
         public void DrawImageFastShadowTransparent(TDDrawImage Image, int X, int Y, int Width, int Height, uint Color)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawImageFastShadowTransparent(Image, X, Y, Width, Height, Color);
+            DrawSurface()?.DrawImageFastShadowTransparent(Image, X, Y, Width, Height, Color);
         }
 
         /// <summary>The whole image scaled smoothly to (X, Y, Width, Height) in the given mode.</summary>
         public void DrawImageQuality(TDDrawMode Mode, int X, int Y, int Width, int Height, TDDrawImage Image)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawImageQuality(Mode, X, Y, Width, Height, Image);
+            DrawSurface()?.DrawImageQuality(Mode, X, Y, Width, Height, Image);
         }
 
         public void DrawImageQualityAlpha(int X, int Y, int Width, int Height, TDDrawImage Image)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawImageQualityAlpha(X, Y, Width, Height, Image);
+            DrawSurface()?.DrawImageQualityAlpha(X, Y, Width, Height, Image);
         }
 
         public void DrawImageLetter(TDDrawImageLetter Letter, int X, int Y, int ClipX, int ClipY, int ClipWidth, int ClipHeight)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawImageLetter(Letter, X, Y, ClipX, ClipY, ClipWidth, ClipHeight);
+            DrawSurface()?.DrawImageLetter(Letter, X, Y, ClipX, ClipY, ClipWidth, ClipHeight);
         }
 
         public void DrawImageLetterShadow(TDDrawImageLetter Letter, int X, int Y, int ClipX, int ClipY, int ClipWidth, int ClipHeight, uint Color)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawImageLetterShadow(Letter, X, Y, ClipX, ClipY, ClipWidth, ClipHeight, Color);
+            DrawSurface()?.DrawImageLetterShadow(Letter, X, Y, ClipX, ClipY, ClipWidth, ClipHeight, Color);
         }
 
         /// <summary>Copies what is drawn at (X, Y), the size of Image, into Image (e.g. to restore it later).</summary>
         public void CopyToImage(TDDrawImage Image, int X, int Y)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.CopyToImage(Image, X, Y);
+            DrawSurface()?.CopyToImage(Image, X, Y);
         }
 
         /// <summary>
@@ -425,32 +378,27 @@ namespace TDDraw
 
         public void DrawTextLine(TDDrawFont Font, string Text, int X, int Y, uint Color)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawTextLine(Font, Text, X, Y, Color);
+            DrawSurface()?.DrawTextLine(Font, Text, X, Y, Color);
         }
 
         public void DrawTextLine(TDDrawFont Font, string Text, int X, int Y, int Width, uint Color)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawTextLine(Font, Text, X, Y, Width, Color);
+            DrawSurface()?.DrawTextLine(Font, Text, X, Y, Width, Color);
         }
 
         public void DrawTextLine(TDDrawFont Font, string Text, int X, int Y, int Width, int Height, uint Color)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawTextLine(Font, Text, X, Y, Width, Height, Color);
+            DrawSurface()?.DrawTextLine(Font, Text, X, Y, Width, Height, Color);
         }
 
         public void DrawTextLine(TDDrawFont Font, string Text, int X, int Y, int Width, uint TextColor, uint BackColor)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawTextLine(Font, Text, X, Y, Width, TextColor, BackColor);
+            DrawSurface()?.DrawTextLine(Font, Text, X, Y, Width, TextColor, BackColor);
         }
 
         public void DrawTextLine(TDDrawFont Font, string Text, int X, int Y, int Width, int Height, uint TextColor, int SelectIndex, int SelectLength, uint SelectTextColor, uint SelectBackColor)
         {
-            TDDrawSurface Surface = DrawSurface();
-            if (Surface != null) Surface.DrawTextLine(Font, Text, X, Y, Width, Height, TextColor, SelectIndex, SelectLength, SelectTextColor, SelectBackColor);
+            DrawSurface()?.DrawTextLine(Font, Text, X, Y, Width, Height, TextColor, SelectIndex, SelectLength, SelectTextColor, SelectBackColor);
         }
 
         public int GetTextWidth(TDDrawFont Font, string Text)
@@ -510,16 +458,6 @@ namespace TDDraw
         }
 
         public uint[] CreateRoundColor(int Length, double Factor, TDDrawColorS Begin, TDDrawColorS Middle, TDDrawColorS End)
-        {
-            return TDDrawSurface.CreateRoundColor(Length, Factor, Begin, Middle, End);
-        }
-
-        public uint[] CreateRoundColor(int Length, double BetweenFactor, double MiddlePosition, uint Begin, uint Between, uint Middle, uint End)
-        {
-            return TDDrawSurface.CreateRoundColor(Length, BetweenFactor, MiddlePosition, Begin, Between, Middle, End);
-        }
-
-        public uint[] CreateRoundColor(int Length, double Factor, uint Begin, uint Middle, uint End)
         {
             return TDDrawSurface.CreateRoundColor(Length, Factor, Begin, Middle, End);
         }

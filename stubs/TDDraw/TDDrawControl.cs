@@ -97,9 +97,7 @@ namespace TDDraw
                     ClipboardChanged();
                     break;
                 case TDDrawMessage.MouseMove:
-                    SetMouseEvent(Value as MouseEventArgs);
-                    MyActivated = true;
-                    OnMouseMove(true);
+                    DeviceMouseMove(Value as MouseEventArgs);
                     break;
                 case TDDrawMessage.MouseDown:
                 case TDDrawMessage.MouseLeftDown:
@@ -112,8 +110,7 @@ namespace TDDraw
                     OnMouseDown(Button);
                     break;
                 case TDDrawMessage.MouseLeave:
-                    MyActivated = false;
-                    OnMouseLeave();
+                    DeviceMouseLeave();
                     break;
                 case TDDrawMessage.OnMouseUp:
                     MouseButtons Released = MyMouseButton;
@@ -146,10 +143,7 @@ namespace TDDraw
         /// <summary>Paints the control and its children and puts them on screen at once.</summary>
         public void DrawControl()
         {
-            if (MyDevice == null) return;
-            PaintControl();
-            MyDevice.AddUpdateRect(MyVisibleRect);
-            MyDevice.ToDeviceClip();
+            UpdatePaint(true);
         }
 
         /// <summary>Paints the control and its children; they reach the screen after the current event.</summary>

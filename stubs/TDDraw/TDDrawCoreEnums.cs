@@ -47,8 +47,6 @@ namespace TDDraw
     /// </summary>
     public enum TDHeaderType
     {
-        // Not recognised
-        Unknown = 0,
         MPEG = 1, Video = 1,
         AVI = 2, Group = 2,
         WMV = 3, Audio = 3,

@@ -12,8 +12,6 @@ namespace TDDraw
     public class TDDrawDevice
     {
         private Form MyForm;
-        private TDDrawRegionType MyType;
-        private TDDrawRegion MyRegion;
         private TDDrawControl MyMainControl;
         private TDDrawControl MyMouseControl;
         private TDDrawControl MyFocusControl;
@@ -21,7 +19,6 @@ namespace TDDraw
         private TDDrawControl MyDragFeedbackControl;
         private bool MyUseModal;
         private bool MyUseClipboardViewer;
-        private bool MyUseDeviceNotify;
         // Part of the back buffer waiting to be put on screen
         private Rectangle MyUpdateRect;
         private bool MyUpdatePosted;
@@ -41,7 +38,6 @@ namespace TDDraw
         /// <summary>Surface for Window, a Form whose client area it covers.</summary>
         public TDDrawDevice(TDDrawRegionType Type, Form Window, int MinWidth, int MinHeight)
         {
-            MyType = Type;
             MyForm = Window;
             MyForm.MinimumSize = new Size(MinWidth, MinHeight);
             MyForm.MouseMove += Form_MouseMove;
@@ -110,11 +106,10 @@ namespace TDDraw
             set { MyDragFeedbackControl = value; }
         }
 
-        /// <summary>The window's outline (recorded only; the window stays rectangular).</summary>
+        /// <summary>The window's outline (dropped: the window stays rectangular).</summary>
         public TDDrawRegion Region
         {
-            get { return MyRegion; }
-            set { MyRegion = value; }
+            set { }
         }
 
         public Size MinimumSize
@@ -144,7 +139,6 @@ namespace TDDraw
         public FormWindowState WindowState
         {
             get { return MyForm.WindowState; }
-            set { MyForm.WindowState = value; }
         }
 
         /// <summary>True while the window is shown with ShowDialog.</summary>
@@ -182,11 +176,10 @@ namespace TDDraw
             }
         }
 
-        /// <summary>Device (volume) arrival notifications wanted (recorded only).</summary>
+        /// <summary>Device (volume) arrival notifications wanted (dropped: none are sent).</summary>
         public bool UseDeviceNotify
         {
-            get { return MyUseDeviceNotify; }
-            set { MyUseDeviceNotify = value; }
+            set { }
         }
 
         #endregion

@@ -34,22 +34,21 @@ namespace TDDraw
         OddHalf = 2
     }
 
-    /// <summary>Image file formats (stored as a byte, 0 to 11).</summary>
+    /// <summary>An image file format as a document stores it (a byte; callers name no value).</summary>
     public enum TDDrawImageFormat : byte
     {
-        Bmp, Png, Jpeg, Gif, Tiff, Icon, Emf, Wmf, Exif, MemoryBmp, Cursor, Raw
     }
 
     /// <summary>Turns by 90 degrees.</summary>
     public enum TDDrawRotation
     {
-        Clockwise = 0, Right = 0, Counterclockwise = 1, Left = 1
+        Clockwise = 0, Right = 0, Counterclockwise = 1
     }
 
     /// <summary>The system icon size a TDDrawIconDictionary reads.</summary>
     public enum TDDrawIconSize
     {
-        Size16 = 16, Size32 = 32, Size48 = 48, Size256 = 256
+        Size16 = 16, Size48 = 48, Size256 = 256
     }
 
     /// <summary>Alignment of the lines of a letter text (same order as the documents store it).</summary>

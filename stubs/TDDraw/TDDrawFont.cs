@@ -11,7 +11,7 @@ namespace TDDraw
     public class TDDrawFont
     {
         private readonly Font MyFont;
-        private int MyHeight = -1, MyAscent = -1, MyAveCharWidth = -1, MyMaxCharWidth = -1;
+        private int MyHeight = -1, MyAscent = -1, MyAveCharWidth = -1, MyMaxCharWidth = -1, MyDrawOffset = -1;
         private readonly Dictionary<char, int> MyEndWidths = new Dictionary<char, int>();
 
         // Measuring and drawing share this format, so widths and drawn text agree
@@ -122,6 +122,24 @@ namespace TDDraw
             }
         }
 
+        /// <summary>
+        /// Rows that Graphics.DrawString (libgdiplus, placing lines by Pango's rounded metrics)
+        /// puts the baseline below Ascent (a row or two): where the foot of an "H" lands. Text is drawn
+        /// that much higher, so that it sits on Ascent and its descenders stay inside Height.
+        /// </summary>
+        internal int DrawOffset
+        {
+            get
+            {
+                if (MyDrawOffset < 0)
+                {
+                    int Left, Right, Top, Bottom;
+                    MyDrawOffset = InkBounds('H', 0, out Left, out Right, out Top, out Bottom, out _) ? Math.Max(0, Bottom + 1) : 0;
+                }
+                return MyDrawOffset;
+            }
+        }
+
         /// <summary>The em size in pixels.</summary>
         internal float PixelSize
         {
@@ -204,14 +222,20 @@ namespace TDDraw
         internal bool InkBounds(char Letter, out int Left, out int Right)
         {
             int Top, Bottom;
-            return InkBounds(Letter, out Left, out Right, out Top, out Bottom, out _);
+            return InkBounds(Letter, 0, out Left, out Right, out Top, out Bottom, out _);
         }
 
         /// <summary>
         /// Draws the character and finds its inked box (relative to the pen position on the
         /// baseline); Shape receives the character's coverage (alpha) cut to that box.
         /// </summary>
-        internal unsafe bool InkBounds(char Letter, out int Left, out int Right, out int Top, out int Bottom, out TDDrawImage Shape)
+        internal bool InkBounds(char Letter, out int Left, out int Right, out int Top, out int Bottom, out TDDrawImage Shape)
+        {
+            return InkBounds(Letter, DrawOffset, out Left, out Right, out Top, out Bottom, out Shape);
+        }
+
+        // The same, with the character drawn Offset rows higher
+        private unsafe bool InkBounds(char Letter, int Offset, out int Left, out int Right, out int Top, out int Bottom, out TDDrawImage Shape)
         {
             Left = Right = Top = Bottom = 0;
             Shape = null;
@@ -223,7 +247,7 @@ namespace TDDraw
                 using (Graphics G = Graphics.FromImage(Canvas))
                 {
                     G.TextRenderingHint = TextRenderingHint.AntiAlias;
-                    G.DrawString(Letter.ToString(), MyFont, Brushes.White, Pad, Pad, Format);
+                    G.DrawString(Letter.ToString(), MyFont, Brushes.White, Pad, Pad - Offset, Format);
                 }
                 BitmapData Data = Canvas.LockBits(new Rectangle(0, 0, Width, BoxHeight), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
                 int MinX = int.MaxValue, MaxX = -1, MinY = int.MaxValue, MaxY = -1;

@@ -431,15 +431,8 @@ namespace TDDraw
             }
         }
 
-        /// <summary>An independent copy.</summary>
-        public TDDrawImage Clone()
-        {
-            TDDrawImage Result = new TDDrawImage(Width, Height);
-            Result.SetPixels(GetPixels());
-            return Result;
-        }
-
-        private void Free()
+        // Frees the pixel memory (also from the finalizer)
+        private void FreeMemory()
         {
             if (MyMemory != IntPtr.Zero)
             {
@@ -447,6 +440,11 @@ namespace TDDraw
                 GC.RemoveMemoryPressure((long)MyWidth * MyHeight * 4);
             }
             MyMemory = IntPtr.Zero;
+        }
+
+        private void Free()
+        {
+            FreeMemory();
             if (MyBitmap != null) MyBitmap.Dispose();
             MyBitmap = null;
         }
@@ -465,11 +463,7 @@ namespace TDDraw
 
         ~TDDrawImage()
         {
-            if (MyMemory != IntPtr.Zero)
-            {
-                Marshal.FreeHGlobal(MyMemory);
-                GC.RemoveMemoryPressure((long)MyWidth * MyHeight * 4);
-            }
+            FreeMemory();
         }
     }
 }

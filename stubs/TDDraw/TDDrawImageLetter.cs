@@ -47,7 +47,6 @@ namespace TDDraw
         private readonly object MyLibrary;
         private TDDrawTextAlignment MyAlignment;
         private int MyTextLength;
-        private object[] MyFonts;
         private TDDrawImageLetterValue[][] MyLetters;
         private TDDrawImageLetterValue[] MySeparators;
         private uint[] MyColors;
@@ -162,7 +161,6 @@ namespace TDDraw
             MyMultiLine = false;
             MyAlignment = Alignment;
             MyTextLength = TextLength;
-            MyFonts = new object[] { Font };
             MyLetters = new TDDrawImageLetterValue[][] { Letters ?? new TDDrawImageLetterValue[0] };
             MySeparators = null;
             MyColors = new uint[] { Color };
@@ -185,7 +183,6 @@ namespace TDDraw
             MyMultiLine = true;
             MyAlignment = Alignment;
             MyTextLength = TextLength;
-            MyFonts = Fonts;
             MyLetters = Letters ?? new TDDrawImageLetterValue[0][];
             MySeparators = Separators;
             MyColors = Colors == null || Colors.Length == 0 ? new uint[] { 0xFF000000 } : Colors;

@@ -1031,7 +1031,7 @@ namespace TDDraw
                 using (SolidBrush Brush = new SolidBrush(System.Drawing.Color.FromArgb((int)Color)))
                 {
                     G.TextRenderingHint = TextRenderingHint.AntiAlias;
-                    G.DrawString(Text, Font.InternalFont, Brush, X + MyOrigin.X - Cut.X, Y + MyOrigin.Y - Cut.Y, TDDrawFont.Format);
+                    G.DrawString(Text, Font.InternalFont, Brush, X + MyOrigin.X - Cut.X, Y + MyOrigin.Y - Cut.Y - Font.DrawOffset, TDDrawFont.Format);
                 }
                 Part = new TDDrawImage(TextBitmap);
             }

@@ -29,11 +29,6 @@ namespace TDDraw
             return new short[] { (short)A, (short)B, (short)(Advance - A - B) };
         }
 
-        public static short[] GetCharWidths(Font Font, char Letter)
-        {
-            return GetCharWidths(new TDDrawFont(Font), Letter);
-        }
-
         /// <summary>
         /// The character's shape (white, coverage in the alpha) cut to its ink, drawn with the font
         /// of the wanted zoom. PosX receives the distance of the image from the pen position, PosY
@@ -48,11 +43,6 @@ namespace TDDraw
             PosX = Left;
             PosY = Top;
             return Shape;
-        }
-
-        public TDDrawImage MakeDisplayImage(Font Font, char Letter, double AWidth, double BlackWidth, ref double PosX, ref int PosY)
-        {
-            return MakeDisplayImage(new TDDrawFont(Font), Letter, AWidth, BlackWidth, ref PosX, ref PosY);
         }
     }
 }

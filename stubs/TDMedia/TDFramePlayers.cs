@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using TDDraw;
 
 namespace TDMedia
 {
@@ -26,22 +25,6 @@ namespace TDMedia
             return Open(TDMediaFrameList.FromImage(TDMediaData.FromPointer(Pointer)));
         }
 
-        public int FrameCount
-        {
-            get { return MyFrames.Count; }
-        }
-
-        public long Duration
-        {
-            get { return MyClock.Duration; }
-        }
-
-        public long Position
-        {
-            get { return MyClock.Position; }
-            set { MyClock.Position = value; }
-        }
-
         /// <summary>Asks for the current frame to be drawn again.</summary>
         public bool UpdateImage
         {
@@ -49,23 +32,7 @@ namespace TDMedia
             set { MyUpdateImage = value; }
         }
 
-        public bool HasHandle
-        {
-            get { return MyFrames.Count > 0; }
-        }
-
-        /// <summary>Running: a frame is due; Ended: the end was reached (once); OpenFailed: nothing open.</summary>
-        public TDFrameState MakeFrame()
-        {
-            switch (Step())
-            {
-                case FrameStep.Failure: return TDFrameState.OpenFailed;
-                case FrameStep.End: return TDFrameState.Ended;
-                case FrameStep.Frame: return TDFrameState.Running;
-                default: return TDFrameState.Nothing;
-            }
-        }
-
+        /// <summary>Draws the frame over BackColor.</summary>
         public bool MakeFrameImage(IntPtr Memory, int Width, int Height, RectangleF DestRect, RectangleF SourceRect)
         {
             return DrawFrame(Memory, Width, Height, DestRect, SourceRect, MyBackColor, false);
@@ -75,32 +42,11 @@ namespace TDMedia
     /// <summary>Base of the file player's frame-by-frame players (animation, icon, symbol).</summary>
     public abstract class TDMediaStepPlayer : TDMediaFramePlayer
     {
-        internal TDMediaStepPlayer()
-        {
-        }
-
-        public int FrameCount
-        {
-            get { return MyFrames.Count; }
-        }
-
         /// <summary>Index of the frame shown now.</summary>
         public long FramePosition
         {
             get { return FrameIndex; }
             set { FrameIndex = (int)value; }
-        }
-
-        /// <summary>MediaFrame: a frame is due; End: the end was reached (once); Success: nothing to do.</summary>
-        public TDFrameState MakeFrame()
-        {
-            switch (Step())
-            {
-                case FrameStep.Failure: return TDFrameState.Failure;
-                case FrameStep.End: return TDFrameState.End;
-                case FrameStep.Frame: return TDFrameState.MediaFrame;
-                default: return TDFrameState.Success;
-            }
         }
 
         public bool MakeFrameImageQuality(IntPtr Memory, int Width, int Height, RectangleF DestRect, RectangleF SourceRect)
@@ -128,16 +74,6 @@ namespace TDMedia
         {
             return Open(TDMediaFrameList.FromImage(TDMediaData.FromFile(FilePath)));
         }
-
-        public int Width
-        {
-            get { return Size.Width; }
-        }
-
-        public int Height
-        {
-            get { return Size.Height; }
-        }
     }
 
     /// <summary>
@@ -155,22 +91,6 @@ namespace TDMedia
             if (MyIcon == null) return false;
             SetSequenceIndex(GetSequenceIndexMaxSize());
             return true;
-        }
-
-        public uint BackColor
-        {
-            get { return MyBackColor; }
-            set { MyBackColor = value; }
-        }
-
-        public int Width
-        {
-            get { return Size.Width; }
-        }
-
-        public int Height
-        {
-            get { return Size.Height; }
         }
 
         /// <summary>The sequence with the largest pictures, or -1 when nothing is open.</summary>
@@ -251,12 +171,6 @@ namespace TDMedia
             get { return MyFileType; }
         }
 
-        public uint BackColor
-        {
-            get { return MyBackColor; }
-            set { MyBackColor = value; }
-        }
-
         public Size GetFrameSize(int Index)
         {
             if (Index < 0 || Index >= MyFrames.Count) return Size.Empty;
@@ -271,10 +185,10 @@ namespace TDMedia
     }
 
     /// <summary>
-    /// Plays a picture animation: the frames of an animated picture on a clock in 100 ns ticks.
-    /// Pictures carry no sound, so HasSound stays false and Volume is only kept.
+    /// Plays a picture animation: the GIF player's frames, which may be transparent. Pictures carry
+    /// no sound, so HasSound stays false and Volume is only kept.
     /// </summary>
-    public class TDPictureAnimationPlayer : TDMediaFramePlayer
+    public class TDPictureAnimationPlayer : TDGifPlayer
     {
         private bool MyHasAlpha;
         private double MyVolume = 1;
@@ -287,33 +201,11 @@ namespace TDMedia
         {
         }
 
-        private bool OpenFrames(TDMediaFrameList List)
+        internal override bool Open(TDMediaFrameList List)
         {
-            if (!Open(List)) return false;
+            if (!base.Open(List)) return false;
             MyHasAlpha = MyFrames.Exists(TDMediaDraw.HasAlpha);
             return true;
-        }
-
-        public bool OpenSource(string FilePath)
-        {
-            return OpenFrames(TDMediaFrameList.FromImage(TDMediaData.FromFile(FilePath)));
-        }
-
-        public bool OpenSource(TDDownloadMemory Memory)
-        {
-            return OpenFrames(TDMediaFrameList.FromImage(TDMediaData.FromMemory(Memory)));
-        }
-
-        public bool OpenSource(TDMemoryPointer Pointer)
-        {
-            return OpenFrames(TDMediaFrameList.FromImage(TDMediaData.FromPointer(Pointer)));
-        }
-
-        /// <summary>Colour under the frames (0 keeps them transparent).</summary>
-        public uint BackColor
-        {
-            get { return MyBackColor; }
-            set { MyBackColor = value; }
         }
 
         public uint ImageColor
@@ -321,25 +213,9 @@ namespace TDMedia
             get { return MyBackColor; }
         }
 
-        public long Duration
-        {
-            get { return MyClock.Duration; }
-        }
-
-        public long Position
-        {
-            get { return MyClock.Position; }
-            set { MyClock.Position = value; }
-        }
-
         public bool HasAlpha
         {
             get { return MyHasAlpha; }
-        }
-
-        public bool HasHandle
-        {
-            get { return MyFrames.Count > 0; }
         }
 
         public bool HasSound
@@ -347,44 +223,10 @@ namespace TDMedia
             get { return false; }
         }
 
-        public int Width
-        {
-            get { return Size.Width; }
-        }
-
-        public int Height
-        {
-            get { return Size.Height; }
-        }
-
-        public bool UpdateImage
-        {
-            get { return MyUpdateImage; }
-            set { MyUpdateImage = value; }
-        }
-
         public double Volume
         {
             get { return MyVolume; }
             set { MyVolume = value; }
-        }
-
-        /// <summary>MediaFrame: a frame is due; End: the end was reached (once); Success: nothing to do.</summary>
-        public TDFrameState MakeFrame()
-        {
-            switch (Step())
-            {
-                case FrameStep.Failure: return TDFrameState.Failure;
-                case FrameStep.End: return TDFrameState.End;
-                case FrameStep.Frame: return TDFrameState.MediaFrame;
-                default: return TDFrameState.Success;
-            }
-        }
-
-        /// <summary>Draws the frame over BackColor.</summary>
-        public bool MakeFrameImage(IntPtr Memory, int Width, int Height, RectangleF DestRect, RectangleF SourceRect)
-        {
-            return DrawFrame(Memory, Width, Height, DestRect, SourceRect, MyBackColor, false);
         }
 
         /// <summary>Draws the frame keeping its transparency.</summary>

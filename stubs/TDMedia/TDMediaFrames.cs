@@ -1,6 +1,7 @@
 // Stand-in for the author's TDMedia library (media players, thumbnails, file reading, downloads):
 // the shared inner workings: reading sources, drawing into 32-bit ARGB pixel memory, the play clock,
-// and decoding picture frames (GIF and other pictures through System.Drawing, ICO/CUR/ANI by hand).
+// decoding picture frames (GIF and other pictures through System.Drawing, ICO/CUR/ANI by hand), and
+// the bases of the players (the clock's controls, the picture frames).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -9,6 +10,7 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Runtime.InteropServices;
+using TDDraw;
 
 namespace TDMedia
 {
@@ -35,6 +37,22 @@ namespace TDMedia
         internal static byte[] FromPointer(TDMemoryPointer Pointer)
         {
             return Pointer == null ? null : Pointer.Data;
+        }
+
+        /// <summary>Count bytes of a stream at Offset, or null when they are not all there.</summary>
+        internal static byte[] ReadAt(Stream Stream, long Offset, int Count)
+        {
+            if (Offset < 0 || Offset + Count > Stream.Length) return null;
+            byte[] Result = new byte[Count];
+            Stream.Position = Offset;
+            int Done = 0;
+            while (Done < Count)
+            {
+                int Read = Stream.Read(Result, Done, Count - Done);
+                if (Read <= 0) return null;
+                Done += Read;
+            }
+            return Result;
         }
 
         internal static int Int16(byte[] Data, int Offset)
@@ -271,12 +289,14 @@ namespace TDMedia
             State = TDPlayerState.Stop;
         }
 
-        /// <summary>Stops at the end (the position stays there).</summary>
-        internal void Finish()
+        /// <summary>Once a play without repeat has run past the end: stops there (the position stays at the end) and gives true.</summary>
+        internal bool Finish()
         {
+            if (!AtEnd) return false;
             MyBase = Duration;
             MyWatch.Reset();
             State = TDPlayerState.Stop;
+            return true;
         }
     }
 
@@ -546,41 +566,38 @@ namespace TDMedia
     }
 
     /// <summary>
-    /// Base of the picture players (GIF, animation, icon, symbol, picture animation): a list of
-    /// frames shown one after another on the play clock; a frame is due for drawing when the clock
-    /// moved to another frame or a redraw was asked for.
+    /// Base of every player: the play clock (a position in 100 ns ticks) and its controls.
     /// </summary>
-    public abstract class TDMediaFramePlayer
+    public abstract class TDMediaPlayer
     {
         internal readonly TDMediaClock MyClock = new TDMediaClock();
-        internal readonly List<Bitmap> MyFrames = new List<Bitmap>();
-        internal readonly List<long> MyStarts = new List<long>();
-        internal uint MyBackColor;
-        internal int MyDrawnIndex = -1;
-        internal bool MyUpdateImage;
-
-        internal TDMediaFramePlayer()
-        {
-        }
-
-        /// <summary>Outcome of one MakeFrame pass, named by each player in its own words.</summary>
-        internal enum FrameStep { Failure, Nothing, Frame, End }
 
         public TDPlayerState State
         {
             get { return MyClock.State; }
         }
 
+        /// <summary>True while a source is open.</summary>
+        public bool HasHandle
+        {
+            get { return MyClock.State != TDPlayerState.Close; }
+        }
+
+        public long Duration
+        {
+            get { return MyClock.Duration; }
+        }
+
+        public virtual long Position
+        {
+            get { return MyClock.Position; }
+            set { MyClock.Position = value; }
+        }
+
         public bool Repeat
         {
             get { return MyClock.Repeat; }
             set { MyClock.Repeat = value; }
-        }
-
-        /// <summary>Size of the frame shown now.</summary>
-        public Size Size
-        {
-            get { return MyFrames.Count == 0 ? Size.Empty : MyFrames[FrameIndex].Size; }
         }
 
         public void Play()
@@ -593,9 +610,59 @@ namespace TDMedia
             MyClock.Pause();
         }
 
-        public void Stop()
+        public virtual void Stop()
         {
             MyClock.Stop();
+        }
+    }
+
+    /// <summary>
+    /// Base of the picture players (GIF, animation, icon, symbol, picture animation): a list of
+    /// frames shown one after another on the play clock; a frame is due for drawing when the clock
+    /// moved to another frame or a redraw was asked for.
+    /// </summary>
+    public abstract class TDMediaFramePlayer : TDMediaPlayer
+    {
+        internal readonly List<Bitmap> MyFrames = new List<Bitmap>();
+        internal readonly List<long> MyStarts = new List<long>();
+        internal uint MyBackColor;
+        internal int MyDrawnIndex = -1;
+        internal bool MyUpdateImage;
+
+        /// <summary>Colour under the frames (0 keeps them transparent).</summary>
+        public uint BackColor
+        {
+            get { return MyBackColor; }
+            set { MyBackColor = value; }
+        }
+
+        public int FrameCount
+        {
+            get { return MyFrames.Count; }
+        }
+
+        /// <summary>Size of the frame shown now.</summary>
+        public Size Size
+        {
+            get { return MyFrames.Count == 0 ? Size.Empty : MyFrames[FrameIndex].Size; }
+        }
+
+        public int Width
+        {
+            get { return Size.Width; }
+        }
+
+        public int Height
+        {
+            get { return Size.Height; }
+        }
+
+        /// <summary>MediaFrame: a frame is due; End: the end was reached (once); Failure: nothing is open; Success: nothing to do.</summary>
+        public TDFrameState MakeFrame()
+        {
+            if (MyFrames.Count == 0) return TDFrameState.Failure;
+            if (MyClock.Finish()) return TDFrameState.End;
+            return HasFrameDue ? TDFrameState.MediaFrame : TDFrameState.Success;
         }
 
         public virtual void Release()
@@ -629,7 +696,7 @@ namespace TDMedia
             return true;
         }
 
-        internal bool Open(TDMediaFrameList List)
+        internal virtual bool Open(TDMediaFrameList List)
         {
             return List != null && Open(List.Frames, List.Delays);
         }
@@ -653,17 +720,6 @@ namespace TDMedia
         private bool HasFrameDue
         {
             get { return MyFrames.Count > 0 && (MyUpdateImage || FrameIndex != MyDrawnIndex || MyClock.AtEnd); }
-        }
-
-        internal FrameStep Step()
-        {
-            if (MyFrames.Count == 0) return FrameStep.Failure;
-            if (MyClock.AtEnd)
-            {
-                MyClock.Finish();
-                return FrameStep.End;
-            }
-            return HasFrameDue ? FrameStep.Frame : FrameStep.Nothing;
         }
 
         /// <summary>Waits up to MilliSeconds for the next frame; true when one is due.</summary>

@@ -65,17 +65,7 @@ namespace TDMedia
 
         private byte[] Bytes(long Offset, int Count)
         {
-            if (Offset < 0 || Offset + Count > MyStream.Length) return null;
-            byte[] Result = new byte[Count];
-            MyStream.Position = Offset;
-            int Done = 0;
-            while (Done < Count)
-            {
-                int Read = MyStream.Read(Result, Done, Count - Done);
-                if (Read <= 0) return null;
-                Done += Read;
-            }
-            return Result;
+            return TDMediaData.ReadAt(MyStream, Offset, Count);
         }
 
         private static long BigEndian(byte[] Data, int Offset, int Count)
@@ -236,20 +226,12 @@ namespace TDMedia
         }
     }
 
-    /// <summary>Plays sound silently: a real clock over the file's real length.</summary>
-    public class TDSoundPlayer
+    /// <summary>Base of the sound and video players: opened on a media container and played silently.</summary>
+    public abstract class TDMediaStreamPlayer : TDMediaPlayer
     {
-        private readonly TDMediaClock MyClock = new TDMediaClock();
         private double MyVolume = 1;
-        private bool MyEnded;
 
-        private bool Open(TDMediaInfo Info)
-        {
-            Release();
-            if (Info == null || !Info.HasAudio) return false;
-            MyClock.Open(Info.Duration);
-            return true;
-        }
+        internal abstract bool Open(TDMediaInfo Info);
 
         public bool OpenSource(string FilePath)
         {
@@ -266,14 +248,25 @@ namespace TDMedia
             return Open(TDMediaInfo.FromBytes(TDMediaData.FromPointer(Pointer)));
         }
 
-        public TDPlayerState State
+        /// <summary>Only kept: there is no sound device.</summary>
+        public double Volume
         {
-            get { return MyClock.State; }
+            get { return MyVolume; }
+            set { MyVolume = value; }
         }
+    }
 
-        public bool HasHandle
+    /// <summary>Plays sound silently: a real clock over the file's real length.</summary>
+    public class TDSoundPlayer : TDMediaStreamPlayer
+    {
+        private bool MyEnded;
+
+        internal override bool Open(TDMediaInfo Info)
         {
-            get { return MyClock.State != TDPlayerState.Close; }
+            Release();
+            if (Info == null || !Info.HasAudio) return false;
+            MyClock.Open(Info.Duration);
+            return true;
         }
 
         /// <summary>Set by the device on a failure; the silent stand-in never fails once open.</summary>
@@ -284,52 +277,10 @@ namespace TDMedia
         {
             get
             {
-                if (MyClock.AtEnd)
-                {
-                    MyClock.Finish();
-                    MyEnded = true;
-                }
+                if (MyClock.Finish()) MyEnded = true;
                 return MyEnded;
             }
             set { MyEnded = value; }
-        }
-
-        public long Duration
-        {
-            get { return MyClock.Duration; }
-        }
-
-        public long Position
-        {
-            get { return MyClock.Position; }
-            set { MyClock.Position = value; }
-        }
-
-        public bool Repeat
-        {
-            get { return MyClock.Repeat; }
-            set { MyClock.Repeat = value; }
-        }
-
-        public double Volume
-        {
-            get { return MyVolume; }
-            set { MyVolume = value; }
-        }
-
-        public void Play()
-        {
-            MyClock.Play();
-        }
-
-        public void Pause()
-        {
-            MyClock.Pause();
-        }
-
-        public void Stop()
-        {
-            MyClock.Stop();
         }
 
         public void Release()
@@ -344,14 +295,12 @@ namespace TDMedia
     /// Plays video silently on a real clock over the file's real length and picture size; its
     /// frames are black, so one is due only after opening, seeking or stopping.
     /// </summary>
-    public class TDVideoPlayer
+    public class TDVideoPlayer : TDMediaStreamPlayer
     {
-        private readonly TDMediaClock MyClock = new TDMediaClock();
         private TDMediaInfo MyInfo;
-        private double MyVolume = 1;
         private bool MyFrameDue;
 
-        private bool Open(TDMediaInfo Info)
+        internal override bool Open(TDMediaInfo Info)
         {
             Release();
             if (Info == null) return false;
@@ -359,21 +308,6 @@ namespace TDMedia
             MyClock.Open(Info.Duration);
             MyFrameDue = true;
             return true;
-        }
-
-        public bool OpenSource(string FilePath)
-        {
-            return Open(TDMediaInfo.FromFile(FilePath));
-        }
-
-        public bool OpenSource(TDDownloadMemory Memory)
-        {
-            return Open(TDMediaInfo.FromBytes(TDMediaData.FromMemory(Memory)));
-        }
-
-        public bool OpenSource(TDMemoryPointer Pointer)
-        {
-            return Open(TDMediaInfo.FromBytes(TDMediaData.FromPointer(Pointer)));
         }
 
         public bool HasVideo
@@ -407,33 +341,18 @@ namespace TDMedia
             get { return new Size(Width, Height); }
         }
 
-        public TDPlayerState State
-        {
-            get { return MyClock.State; }
-        }
-
-        public bool HasHandle
-        {
-            get { return MyClock.State != TDPlayerState.Close; }
-        }
-
         /// <summary>The silent stand-in has no decoder that could fail.</summary>
         public bool HasError
         {
             get { return false; }
         }
 
-        public long Duration
+        public override long Position
         {
-            get { return MyClock.Duration; }
-        }
-
-        public long Position
-        {
-            get { return MyClock.Position; }
+            get { return base.Position; }
             set
             {
-                MyClock.Position = value;
+                base.Position = value;
                 MyFrameDue = true;
             }
         }
@@ -445,31 +364,9 @@ namespace TDMedia
             set { Position = value; }
         }
 
-        public bool Repeat
+        public override void Stop()
         {
-            get { return MyClock.Repeat; }
-            set { MyClock.Repeat = value; }
-        }
-
-        public double Volume
-        {
-            get { return MyVolume; }
-            set { MyVolume = value; }
-        }
-
-        public void Play()
-        {
-            MyClock.Play();
-        }
-
-        public void Pause()
-        {
-            MyClock.Pause();
-        }
-
-        public void Stop()
-        {
-            MyClock.Stop();
+            base.Stop();
             MyFrameDue = true;
         }
 
@@ -487,11 +384,7 @@ namespace TDMedia
         public TDFrameState MakeFrame()
         {
             if (MyInfo == null) return TDFrameState.Failure;
-            if (MyClock.AtEnd)
-            {
-                MyClock.Finish();
-                return TDFrameState.End;
-            }
+            if (MyClock.Finish()) return TDFrameState.End;
             if (!MyFrameDue) return TDFrameState.Success;
             if (HasVideo) return TDFrameState.MediaFrame;
             MyFrameDue = false;

@@ -403,21 +403,6 @@ namespace TDMedia
             return HasTag || (Info != null && Info.HasAudio);
         }
 
-        private static byte[] ReadAt(Stream Stream, long Offset, int Count)
-        {
-            if (Offset < 0 || Offset + Count > Stream.Length) return null;
-            byte[] Result = new byte[Count];
-            Stream.Position = Offset;
-            int Done = 0;
-            while (Done < Count)
-            {
-                int Read = Stream.Read(Result, Done, Count - Done);
-                if (Read <= 0) return null;
-                Done += Read;
-            }
-            return Result;
-        }
-
         private static int SyncSafe(byte[] Data, int Offset)
         {
             return (Data[Offset] & 0x7F) << 21 | (Data[Offset + 1] & 0x7F) << 14 | (Data[Offset + 2] & 0x7F) << 7 | (Data[Offset + 3] & 0x7F);
@@ -425,10 +410,10 @@ namespace TDMedia
 
         private bool ReadId3v2(Stream Stream)
         {
-            byte[] Header = ReadAt(Stream, 0, 10);
+            byte[] Header = TDMediaData.ReadAt(Stream, 0, 10);
             if (!TDMediaData.StartsWith(Header, 0, "ID3") || (Header[3] != 3 && Header[3] != 4)) return false;
             bool Version4 = Header[3] == 4;
-            byte[] Tag = ReadAt(Stream, 10, SyncSafe(Header, 6));
+            byte[] Tag = TDMediaData.ReadAt(Stream, 10, SyncSafe(Header, 6));
             if (Tag == null) return false;
             int Position = 0;
             if ((Header[5] & 0x40) != 0 && Tag.Length >= 4)
@@ -502,7 +487,7 @@ namespace TDMedia
 
         private bool ReadId3v1(Stream Stream)
         {
-            byte[] Tag = ReadAt(Stream, Stream.Length - 128, 128);
+            byte[] Tag = TDMediaData.ReadAt(Stream, Stream.Length - 128, 128);
             if (!TDMediaData.StartsWith(Tag, 0, "TAG")) return false;
             if (!MyUseText || HasInfoText) return true;
             Encoding Latin = Encoding.GetEncoding(28591);
