@@ -72,8 +72,8 @@ namespace TDDrawUser
           MyGraphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.Bicubic;
           MyGraphics.PixelOffsetMode = System.Drawing.Drawing2D.PixelOffsetMode.HighQuality;
           MyGraphics.DrawImage(SrcImage, new Rectangle(0, 0, Width, Height));
-          // libgdiplus writes the pixels back into the wrapped memory only when the bitmap is
-          // disposed.
+          // libgdiplus writes the drawing into the wrapped memory on LockBits.
+          DstImage.UnlockBits(DstImage.LockBits(new Rectangle(0, 0, Width, Height), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb));
           MyGraphics.Dispose();
           DstImage.Dispose();
         }

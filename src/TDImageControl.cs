@@ -966,8 +966,8 @@ namespace TDDrawUser
             //拉伸贴入
             MyGraphics.DrawImage(MiddleLastImage, new Rectangle(0, 0, NewDisplaySize.Width, NewDisplaySize.Height));
             MyGraphics.Dispose();
-            // libgdiplus writes the pixels back into the wrapped memory only when the bitmap is
-            // disposed.
+            //libgdiplus 在 LockBits 时才把绘图写入所包装的内存
+            NewImage.UnlockBits(NewImage.LockBits(new Rectangle(0, 0, NewDisplaySize.Width, NewDisplaySize.Height), System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb));
             NewImage.Dispose();
             return true;
         }

@@ -406,6 +406,21 @@ namespace TDDrawUser.Tests
             });
         }
 
+        // A picture scaled to another size (another display size, a downloaded picture of another
+        // size) keeps its colour.
+        [Fact]
+        public void ScaledPictureKeepsItsColour()
+        {
+            using (Bitmap Picture = new Bitmap(4, 4))
+            using (MemoryStream Stream = new MemoryStream())
+            {
+                using (Graphics Graph = Graphics.FromImage(Picture)) Graph.Clear(Color.DarkOrange);
+                Picture.Save(Stream, System.Drawing.Imaging.ImageFormat.Png);
+                TDDraw.TDDrawImage Scaled = TDHelpImage.MakeImage(Stream.ToArray(), 20, 10);
+                Assert.Equal(Color.DarkOrange.ToArgb(), System.Runtime.InteropServices.Marshal.ReadInt32(Scaled.Memory, (5 * 20 + 10) * 4));
+            }
+        }
+
         // Closing keeps the shield and the window size for the next reader.
         [Fact]
         public void CloseSavesShieldAndSize()
