@@ -59,6 +59,8 @@ namespace TDDrawUser
     private TDCheckedControl[] MyAttributeArray;
     private Boolean MyUseMenuPanelActive;
     private List<TDFolderRow> MyExchangeList;
+    // The folder that SeekFolder selects next is opened as a clicked one (not the start's).
+    private Boolean MyOpenSeekFolder;
     // Open folders watched one by one when the whole volume cannot be watched (Mono: "/").
     private Dictionary<String, TDWatcherThread> MyFolderWatcherDictionary;
     private List<TDVolumeItem> MyUnwatchedVolumeList;
@@ -277,6 +279,7 @@ namespace TDDrawUser
       // The parent is read again and the new folder selected once it is listed.
       TDVolumeItem VolumeItem = GetVolumeItem(Folder.Path);
       VolumeItem.FolderPath = Path + IODirectory.DirectorySeparatorChar;
+      MyOpenSeekFolder = true;
       ReadFolder(VolumeItem, Folder, true);
     }//FolderNew()
     //---
@@ -666,6 +669,8 @@ namespace TDDrawUser
         SelectRow(true, Row);
         UpdateList();
         VisibleRow(Row, TDVerticalAlignment.Center);
+        if (MyOpenSeekFolder && OpenEvent != null) OpenEvent(Row.Path);
+        MyOpenSeekFolder = false;
         return true;
       }//if
       if (!FolderPath.StartsWith(Row.Path, StringComparison.OrdinalIgnoreCase)) return false;

@@ -231,7 +231,7 @@ namespace TDDrawUser.Tests
         }
 
         // Tool buttons: a folder copied to the clipboard is inserted into another folder, a new
-        // folder is made in it, and a selected file is deleted; disk and panes change.
+        // folder is made and opened, and a selected file is deleted; disk and panes change.
         [Fact]
         public void ToolButtonsCopyMakeAndDelete()
         {
@@ -252,11 +252,13 @@ namespace TDDrawUser.Tests
                 ExpandFolder(Window, MyRoot + "Dst/");
                 Assert.True(UiDriver.WaitFor(() => Lists(Window, MyRoot + "Dst/Src/")));
 
-                ClickFolder(Window, MyRoot + "Dst/");
+                ClickFolder(Window, MyRoot);
+                Assert.True(UiDriver.WaitFor(() => Shows(Window, "gone.txt")));
                 ClickTool(Window, "MyToolFolderNew");
-                string NewFolder = MyRoot + "Dst/" + TDFileThumbnailLanguage.FolderControlText[TDFileThumbnailLanguage.FolderControlNewFolderName];
+                string NewFolder = MyRoot + TDFileThumbnailLanguage.FolderControlText[TDFileThumbnailLanguage.FolderControlNewFolderName];
                 Assert.True(Directory.Exists(NewFolder));
                 Assert.True(UiDriver.WaitFor(() => Lists(Window, NewFolder + "/")));
+                Assert.True(UiDriver.WaitFor(() => Tool(Window, "MyToolFileTitle").Text == "0" + " " + TDFileThumbnailLanguage.ThumbnailWindowText[30]));
 
                 ClickFolder(Window, MyRoot);
                 Assert.True(UiDriver.WaitFor(() => Shows(Window, "gone.txt")));
