@@ -121,6 +121,9 @@ namespace TDDrawUser
             // CreateParams say, so a short tip would get an empty strip beside it.
             this.FormBorderStyle = FormBorderStyle.None;
             this.TopLevel = true;
+            // Mono 显示窗口时总会给它键盘焦点（不理会 ShowWithoutActivation）；
+            // 禁用的窗口得不到焦点，按键留在正在工作的窗口
+            this.Enabled = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             // 提示窗口为活动的窗口所属的控件
             MyTipControl = new TDTipControl();

@@ -175,6 +175,34 @@ namespace TDDrawUser.Tests
             });
         }
 
+        // A tip shown over a button leaves the keyboard with the window (Mono hands keys to the
+        // form that has the focus, and focuses a form when it shows).
+        [Fact]
+        public void TipLeavesTheKeyboardWithTheWindow()
+        {
+            UiDriver.RunSta(() =>
+            {
+                try
+                {
+                    TDMainInfoWindow.RemoveDialog();
+                    UiDriver.RunModal(() => TDMainInfoWindow.ShowDialog(new TDMainInfoArgs(true)), Window =>
+                    {
+                        Window.Focus();
+                        Assert.True(Window.Focused);
+                        System.Drawing.Rectangle Rect = UiDriver.Get<System.Drawing.Rectangle>(InfoPart<TDMainInfoSettingPanel>("MySettingPanel").ButtonArray[2], "MyDisplayRect");
+                        UiDriver.MouseMove(Window, Rect.X + Rect.Width / 2, Rect.Y + Rect.Height / 2);
+                        Assert.True(UiDriver.WaitFor(() => TDTipWindow.IsVisible, 5));
+                        Assert.True(Window.Focused);
+                        TDTipWindow.HideTip();
+                    });
+                }
+                finally
+                {
+                    TDMainInfoWindow.RemoveDialog();
+                }
+            });
+        }
+
         // The mail page (shown for a program's own address) hands a mailto: link with the typed
         // subject and message to the shell. The link is caught by an executable of that very name
         // put first on PATH, which Mono's process start finds; a wrong link finds nothing and shows
