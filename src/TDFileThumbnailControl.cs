@@ -518,7 +518,10 @@ namespace TDDrawUser
         {
           foreach (TDFileGroupRow Row in Group.ItemList) Row.Selected = Row == SelectRow;
         }//if
-        Group.ItemList.Sort((A, B) => String.Compare(((TDFileGroupRow)A).Name, ((TDFileGroupRow)B).Name, StringComparison.CurrentCultureIgnoreCase));
+        // The group keeps the column and direction that the user sorted it by.
+        Boolean UserSort = false;
+        Group_SortEvent(ref UserSort, Group.ColumnToolSortIndex, Group.ItemList);
+        if (Group.ColumnToolArray[Group.ColumnToolSortIndex].Unsort) Group.ItemList.Reverse();
         if (Group.HasItem) AddGroupItem(Group);
       }//foreach
       UpdateSelectList();

@@ -293,7 +293,7 @@ namespace TDDrawUser
             // that hover moves back to this control without waiting for the mouse to move.
             if ( MyDevice.MouseControl == MyValueControl )
             {
-                MyValueControl.Message( ( TDDrawMessage )SymbolPageUp, null );
+                MyValueControl.Message( TDDrawMessage.MouseLeave, null );
                 MyDevice.MouseControl = null;
                 MyDevice.UpdateMouseMove( );
             }

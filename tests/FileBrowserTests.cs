@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using IOSystem;
@@ -135,6 +136,11 @@ namespace TDDrawUser.Tests
         // Moves the mouse over the file pane until it is over the item Name (of hover type Type)
         private static Point FilePoint(Form Window, string Name, TDImageGroupHoverType Type = TDImageGroupHoverType.Nothing)
         {
+            return PanePoint(Window, Name, (Row, Hover) => Row != null && Row.Name == Name && (Type == TDImageGroupHoverType.Nothing || Hover == Type));
+        }
+
+        private static Point PanePoint(Form Window, string What, Func<TDFileGroupRow, TDImageGroupHoverType, bool> Found)
+        {
             TDFileThumbnailControl Control = Files(Window);
             Rectangle Display = UiDriver.Get<Rectangle>(Control, "MyDisplayRect");
             for (int Y = Display.Y + 2; Y < Display.Bottom - 2; Y += 4)
@@ -143,11 +149,17 @@ namespace TDDrawUser.Tests
                 {
                     UiDriver.MouseMove(Window, X, Y);
                     TDFileGroupRow Row = UiDriver.Get<TDImageGroupRowItem>(Control, "MyRowItem") as TDFileGroupRow;
-                    TDImageGroupHoverType Hover = UiDriver.Get<TDImageGroupHoverType>(Control, "MyHoverType");
-                    if (Row != null && Row.Name == Name && (Type == TDImageGroupHoverType.Nothing || Hover == Type)) return new Point(X, Y);
+                    if (Found(Row, UiDriver.Get<TDImageGroupHoverType>(Control, "MyHoverType"))) return new Point(X, Y);
                 }
             }
-            throw new InvalidOperationException(Name + " is not shown");
+            throw new InvalidOperationException(What + " is not shown");
+        }
+
+        // Clicks the first spot of the file pane of hover type Type (of column SubIndex, when given)
+        private static void ClickPane(Form Window, TDImageGroupHoverType Type, int SubIndex = -1)
+        {
+            Point Point = PanePoint(Window, Type.ToString(), (Row, Hover) => Hover == Type && (SubIndex < 0 || UiDriver.Get<int>(Files(Window), "MySubIndex") == SubIndex));
+            UiDriver.Click(Window, Point.X, Point.Y);
         }
 
         private static void ClickFile(Form Window, string Name)
@@ -415,6 +427,48 @@ namespace TDDrawUser.Tests
             // Mono run as root never reports read-only, so the mode is read with stat
             ProcessStartInfo Info = new ProcessStartInfo("stat", "-c %a \"" + MyRoot + "a.txt\"") { UseShellExecute = false, RedirectStandardOutput = true };
             using (Process Stat = Process.Start(Info)) Assert.Equal("444", Stat.StandardOutput.ReadToEnd().Trim());
+        }
+
+        // A click on a file's name opens the editor under the mouse; Enter with the mouse still
+        // there renames the file on disk.
+        [Fact]
+        public void NameCellRenamesTheFile()
+        {
+            File.WriteAllText(MyRoot + "notes.txt", "notes");
+            MakePicture("wide.png");
+            UiDriver.RunSta(() => UiDriver.RunModal(() => TDFileThumbnailWindow.ShowDialog(TDFileThumbnailAction.Nothing, MyRoot), Window =>
+            {
+                Assert.True(UiDriver.WaitFor(() => Shows(Window, "notes.txt")));
+                Point Point = FilePoint(Window, "notes.txt", TDImageGroupHoverType.ItemTextEdit);
+                UiDriver.Click(Window, Point.X, Point.Y);
+                UiDriver.Key(Window, Keys.End);
+                UiDriver.Type(Window, "2\r");
+                Assert.True(UiDriver.WaitFor(() => File.Exists(MyRoot + "notes2.txt") && Shows(Window, "notes2.txt")));
+            }));
+        }
+
+        // A group sorted by a column head stays so sorted when the folder is read again, and a
+        // second click on the head reverses that order.
+        [Fact]
+        public void ColumnSortStaysWhenTheFolderChanges()
+        {
+            File.WriteAllText(MyRoot + "a.txt", "aaa");
+            File.WriteAllText(MyRoot + "b.txt", "bbbbbbbbbb");
+            File.WriteAllText(MyRoot + "c.txt", "c");
+            UiDriver.RunSta(() => UiDriver.RunModal(() => TDFileThumbnailWindow.ShowDialog(TDFileThumbnailAction.Nothing, MyRoot), Window =>
+            {
+                Func<string> Names = () => string.Join(" ", FileRows(Window).ConvertAll(Row => Row.Name));
+                Assert.True(UiDriver.WaitFor(() => Names() == "a.txt b.txt c.txt"));
+                ClickPane(Window, TDImageGroupHoverType.ButtonColumn);
+                if (!UiDriver.Get<IList>(Files(Window), "MyItemList").Cast<TDImageGroupItem>().First().ExpandedTool) ClickPane(Window, TDImageGroupHoverType.ButtonToolExpanded);
+                ClickPane(Window, TDImageGroupHoverType.ToolColumnSort, TDFileGroup.ToolColumnIndexSize);
+                Assert.Equal("c.txt a.txt b.txt", Names());
+                File.WriteAllText(MyRoot + "d.txt", "dd");
+                Assert.True(UiDriver.WaitFor(() => Shows(Window, "d.txt")));
+                Assert.Equal("c.txt d.txt a.txt b.txt", Names());
+                ClickPane(Window, TDImageGroupHoverType.ToolColumnSort, TDFileGroup.ToolColumnIndexSize);
+                Assert.Equal("b.txt a.txt d.txt c.txt", Names());
+            }));
         }
 
         // Closing saves the split and the size; the next browser window opens with them.
