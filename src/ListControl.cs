@@ -671,12 +671,14 @@ namespace TDDrawUser {
       int Index = MyItemList.IndexOf(Item);
       if(Index == -1) return;
 
-      // In single mode, indexes after the removed row shift down by one while MyItemSelectIndex
-      // does not.
+      // In single mode, indexes after the removed row shift down by one and MyItemSelectIndex
+      // follows them.
       if(MyItemMultiSelectable) MyItemSelectList.Remove(Item);
       else {
         if(MyItemSelectIndex == Index)
           MyItemSelectIndex = -1;
+        else if(MyItemSelectIndex > Index)
+          MyItemSelectIndex--;
       }
 
       MyItemList.Remove(Item);
@@ -690,6 +692,8 @@ namespace TDDrawUser {
       else {
         if(MyItemSelectIndex == Index)
           MyItemSelectIndex = -1;
+        else if(MyItemSelectIndex > Index)
+          MyItemSelectIndex--;
       }
 
       MyItemList.RemoveAt(Index);
@@ -704,19 +708,20 @@ namespace TDDrawUser {
         for(int i = Index; i < Index + Count; i++)
           MyItemList[i].Selected = false;
 
-        // Drops every selected item, not just the ones in the range; the flags cleared above keep
-        // those out.
+        // Drops the tracked items whose flags were cleared above, which are the ones in the range.
         MyItemSelectList.RemoveAll(RemoveSelected);
       } else {
         if(MyItemSelectIndex >= Index && MyItemSelectIndex < Index + Count)
           MyItemSelectIndex = -1;
+        else if(MyItemSelectIndex >= Index + Count)
+          MyItemSelectIndex -= Count;
       }
 
       MyItemList.RemoveRange(Index, Count);
     }
 
     private bool RemoveSelected(ITDListItem Item) {
-      return Item.Selected;
+      return !Item.Selected;
     }
 
     public void SetItemText(int Index, string Text) {
@@ -759,8 +764,10 @@ namespace TDDrawUser {
     }
 
     public void SortList () {
-      // The sort reorders rows but leaves MyItemSelectIndex pointing at the old position.
+      // The sort reorders rows, so MyItemSelectIndex is looked up again for the selected item.
+      ITDListItem SelectItem = GetItem(MyItemSelectIndex);
       MyItemList.Sort(this);
+      if(SelectItem != null) MyItemSelectIndex = MyItemList.IndexOf(SelectItem);
     }
 
     // 리스트 및 선택한 리스트 목록 지우기
