@@ -47,14 +47,14 @@ public string TipText
     get {return MyTipText;}
     set {
         MyTipText = value;
-        if (value == null || value == String.Empty)
+        if ((value == null || value == String.Empty) && MyImageTipTextArray == null)
             {MyTipItem = null; return;}
         if (MyTipItem != null) return;
         MyTipItem = new TDTipItem();
         }
     }
 /// <summary>
-/// Per-frame tips indexed by the current frame; used only when TipText is null.
+/// Per-frame tips indexed by the current frame; used only when TipText is null or empty.
 /// </summary>
 protected string[] MyImageTipTextArray;
 public string[] ImageTipTextArray
@@ -62,7 +62,7 @@ public string[] ImageTipTextArray
     get {return MyImageTipTextArray;}
     set {
         MyImageTipTextArray = value;
-        if (value == null)
+        if (value == null && (MyTipText == null || MyTipText == String.Empty))
             {MyTipItem = null; return;}
         if (MyTipItem != null) return;
         MyTipItem = new TDTipItem();
@@ -111,7 +111,7 @@ protected void ShowTipText()
     {
     string TipText = null;
     // A fixed TipText takes priority over the per-frame tips.
-    if (MyTipText != null) TipText = MyTipText;
+    if (MyTipText != null && MyTipText != String.Empty) TipText = MyTipText;
     else if (MyImageIndex >= 0 && MyImageIndex < MyImageTipTextArray.Length)
         TipText = MyImageTipTextArray[MyImageIndex];
     // Frames without tip text show nothing rather than an empty tip.
