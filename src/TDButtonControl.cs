@@ -751,7 +751,7 @@ namespace TDDrawUser
       // Only reacts while the pointer is over the control. The hand cursor is set on each move.
       if (!Activated)
         return;
-      if (MyTipText != null)
+      if (MyTipItem != null)
         ShowTipText();
       MyDevice.Cursor = Cursors.Hand;
       base.UpdatePaint(false);
