@@ -81,6 +81,10 @@ namespace TDDrawUser
             set
             {
                 MyStyle = value;
+                if (value == TDControlStyle.Button && (MyTopColorArray == null || MyBottomColorArray == null))
+                {
+                    UpdateButtonStyleColor();
+                }
             }
             get
             {
