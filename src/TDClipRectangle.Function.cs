@@ -20,6 +20,7 @@ namespace TDDrawUser
         public event ThreadHandle CloseEvent;
         private System.Windows.Threading.Dispatcher MyWorkDispatcher;
         private System.Windows.Threading.Dispatcher MyResultDispatcher;
+        private System.Threading.ManualResetEvent MyWorkReady;
         public TDPanelTableThreadArgs ResultArgs;
         public TDPanelTableThreadArgs WorkArgs;
         public int Index;
@@ -40,6 +41,7 @@ namespace TDDrawUser
         void ThreadWork()
         {
             MyWorkDispatcher = System.Windows.Threading.Dispatcher.CurrentDispatcher;
+            MyWorkReady.Set();
             if (StartEvent != null) StartEvent(this);
             // Blocks and processes queued work until the dispatcher shuts down. CloseEvent is then
             // raised on the worker thread.
@@ -75,6 +77,7 @@ namespace TDDrawUser
         {
             if (MyResultDispatcher != null) return;
             MyResultDispatcher = System.Windows.Threading.Dispatcher.CurrentDispatcher;
+            MyWorkReady = new System.Threading.ManualResetEvent(false);
             System.Threading.Thread t = new System.Threading.Thread(ThreadWork);
             t.Start();
         }
@@ -84,7 +87,11 @@ namespace TDDrawUser
         /// </summary>
         public void Close()
         {
-            if (MyWorkDispatcher != null) MyWorkDispatcher.InvokeShutdown();
+            if (MyWorkReady != null) MyWorkReady.WaitOne();
+            MyWorkReady = null;
+            // The shutdown is queued to the worker itself: Mono's InvokeShutdown only sets a flag
+            // that an idle dispatcher does not look at until an operation wakes it.
+            if (MyWorkDispatcher != null) MyWorkDispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Send, new Action(MyWorkDispatcher.InvokeShutdown));
             if (MyResultDispatcher != null) MyResultDispatcher.InvokeShutdown();
             MyWorkDispatcher = null;
             MyResultDispatcher = null;
@@ -109,6 +116,7 @@ namespace TDDrawUser
         public long Height;
         public TDDrawControl Control;
         public List<TDPanelTableItem> ItemList;
+        private long MyMinWidth, MyMaxWidth, MyMinHeight, MyMaxHeight;
         /// <summary>
         /// Leaf item built around one control. It has no child list, so it cannot take children
         /// through AddItem, and UpdateList does nothing for it.
@@ -186,6 +194,7 @@ namespace TDDrawUser
             this.Padding = Padding;
             this.Control = Control;
             ItemList = new List<TDPanelTableItem>();
+            SetLimits(Margin, HorizontalIndex, VerticalIndex, MinSize, MaxSize);
             long h = Margin.Horizontal;
             long v = Margin.Vertical;
             if (h < 0) h = 0;
@@ -236,6 +245,21 @@ namespace TDDrawUser
                 MaxHeight = h1;
                 Height = h2;
             }
+        }
+        private void SetLimits(Padding Margin, int HorizontalIndex, int VerticalIndex, Size MinSize, Size MaxSize)
+        {
+            long h = Margin.Horizontal;
+            long v = Margin.Vertical;
+            if (h < 0) h = 0;
+            if (v < 0) v = 0;
+            MyMinWidth = h + MinSize.Width;
+            if (MyMinWidth < h) MyMinWidth = h;
+            MyMaxWidth = h + MaxSize.Width;
+            if (MyMaxWidth < MyMinWidth) MyMaxWidth = MyMinWidth;
+            MyMinHeight = v + MinSize.Height;
+            if (MyMinHeight < v) MyMinHeight = v;
+            MyMaxHeight = v + MaxSize.Height;
+            if (MyMaxHeight < MyMinHeight) MyMaxHeight = MyMinHeight;
         }
         void ResizeHorizontal(long X, long Y, long Width, long Height)
         {
@@ -579,11 +603,11 @@ namespace TDDrawUser
             }
             else
             {
-                if (minw < MinWidth) minw = MinWidth;
+                if (minw < MyMinWidth) minw = MyMinWidth;
                 // A MaxWidth above the bare margin and padding counts as a set limit, raised if
                 // needed to the summed minimum. Otherwise the row's maximum stays the sum of its
                 // children's maximums.
-                if (MaxWidth > hex) maxw = minw > MaxWidth ? minw : MaxWidth;
+                if (MyMaxWidth > hex) maxw = minw > MyMaxWidth ? minw : MyMaxWidth;
                 // The preferred width is at least the item's own Width and never above the maximum
                 // found here.
                 if (widw < Width) widw = Width;
@@ -598,8 +622,8 @@ namespace TDDrawUser
             }
             else
             {
-                if (minh < MinHeight) minh = MinHeight;
-                if (MaxHeight > vex) maxh = minh > MaxHeight ? minh : MaxHeight;
+                if (minh < MyMinHeight) minh = MyMinHeight;
+                if (MyMaxHeight > vex) maxh = minh > MyMaxHeight ? minh : MyMaxHeight;
                 if (heih < Height) heih = Height;
                 if (heih > maxh) heih = maxh;
             }
@@ -645,8 +669,8 @@ namespace TDDrawUser
             }
             else
             {
-                if (minw < MinWidth) minw = MinWidth;
-                if (MaxWidth > hex) maxw = minw > MaxWidth ? minw : MaxWidth;
+                if (minw < MyMinWidth) minw = MyMinWidth;
+                if (MyMaxWidth > hex) maxw = minw > MyMaxWidth ? minw : MyMaxWidth;
                 if (widw < Width) widw = Width;
                 if (widw > maxw) widw = maxw;
             }
@@ -659,8 +683,8 @@ namespace TDDrawUser
             }
             else
             {
-                if (minh < MinHeight) minh = MinHeight;
-                if (MaxHeight > vex) maxh = minh > MaxHeight ? minh : MaxHeight;
+                if (minh < MyMinHeight) minh = MyMinHeight;
+                if (MyMaxHeight > vex) maxh = minh > MyMaxHeight ? minh : MyMaxHeight;
                 if (heih < Height) heih = Height;
                 if (heih > maxh) heih = maxh;
             }
