@@ -169,10 +169,11 @@ namespace TDDrawUser {
 			newObj.SelectBackground = SelectBackground;
 			// Color must be set before ForegroundColor and BackgroundColor, because its setter
 			// overwrites both; the next two lines then restore the source's own pair. DefaultColor
-			// is not copied and stays 0xff000000.
+			// is copied as well.
 			newObj.Color = Color;
 			newObj.ForegroundColor = ForegroundColor;
 			newObj.BackgroundColor = BackgroundColor;
+			newObj.DefaultColor = DefaultColor;
 			foreach (KeyValuePair<uint, uint> pair in ColorDictionary) {
 				newObj.ColorDictionary[pair.Key] = pair.Value;
 			}
