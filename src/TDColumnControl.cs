@@ -506,7 +506,7 @@ namespace TDDrawUser
 				{
 					MyTextPadding.Top = 0;
 				}
-				MyTextPadding.Bottom = MyRowHeight - MyTextPadding.Top;
+				MyTextPadding.Bottom = MyRowHeight - MyFont.Height - MyTextPadding.Top;
 			}
 		}
 
@@ -669,7 +669,7 @@ namespace TDDrawUser
 				{
 					MyColumnTextPadding.Top = 0;
 				}
-				MyColumnTextPadding.Bottom = MyColumnHeight - MyColumnTextPadding.Top;
+				MyColumnTextPadding.Bottom = MyColumnHeight - MyFont.Height - MyColumnTextPadding.Top;
 				MyAutoScrollMargin = new Padding(margin, MyColumnHeight + margin, margin, margin);
 				MyColumnColorArray = CreateRoundColor(MyColumnHeight, 0.5, 0.6, GetColorS(4294243572u), GetColorS(uint.MaxValue), GetColorS(4294506744u), GetColorS(4293585642u));
 			}
@@ -1441,8 +1441,8 @@ namespace TDDrawUser
 				{
 					DrawImageAlpha(X + MyColumnImageRect.X, MyColumnImageRect.Y, MyColumnImageRect.Width, MyColumnImageRect.Height, MyColumnImage, MyColumnImageRect.Width * (Item.ImageIndex + 1), 0);
 				}
-				X += MyImageStripRect.Width;
-				Width -= MyImageStripRect.Width;
+				X += MyColumnImageRect.Width;
+				Width -= MyColumnImageRect.Width;
 			}
 			int textWidth = Item.TextWidth;
 			if (textWidth > Width - TextPadding.Left - 1)
