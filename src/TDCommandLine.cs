@@ -99,7 +99,7 @@ namespace TDDrawUser{
    if(Flag == true){
     // Skips any token starting at index 0 or 1, which covers the program path, quoted or not.
     if(StartIndex > 1){
-     string CurrentString = OptionString.Substring(StartIndex,TextLength).Trim();
+     string CurrentString = OptionString.Substring(StartIndex,I-StartIndex+1).Replace("\"","").Trim();
      if(CurrentString != String.Empty){
       IOSystemType CurrentType = IODirectory.GetSystemType(CurrentString);
       // Drive and root directories both count as directories, and only the first one fills
