@@ -203,7 +203,7 @@ namespace TDDrawUser
             // Data holds a boxed Int32, not a string. Readers must unbox it according to
             // DisplayType.
             DisplayType = TDDataDisplayType.ImageIndex;
-            StyleFlags = TDDataStyleFlags.BorderAll;
+            StyleFlags = UseButton ? TDDataStyleFlags.BorderAllUseButton : TDDataStyleFlags.BorderAll;
             Data = ImageIndex;
             this.Width = Width;
             this.Tag = Tag;
