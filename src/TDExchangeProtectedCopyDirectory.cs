@@ -228,6 +228,11 @@ namespace TDDrawUser {
                 MyReadFile = null;
             }
 
+            if (MyStream != IntPtr.Zero) {
+                System.Runtime.InteropServices.Marshal.Release(MyStream);
+                MyStream = IntPtr.Zero;
+            }
+
             if (Delete) {
                 // The path is rebuilt from the current parent and item name, so this must run
                 // before MyParentItem or MyItem move on.
