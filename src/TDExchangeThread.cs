@@ -330,10 +330,10 @@ namespace TDDrawUser
                 return;
             }
 
-            // A destination that contains the source path would copy the folder into itself and
-            // recurse, so it is refused. Example: source "C:\A\" trims to "C:\A", and "C:\A\B"
-            // contains it. This is a plain substring test, so "C:\AB" is refused as well.
-            if (((string)Item.Destination).Contains(Item.Source.TrimEnd('\\')))
+            // A destination that is the source or lies under it would copy the folder into itself
+            // and recurse, so it is refused. Example: source "C:\A\" trims to "C:\A", and "C:\A\B"
+            // lies under it. The test ignores letter case, and a sibling such as "C:\AB" is allowed.
+            if (((string)Item.Destination).TrimEnd(IODirectory.DirectorySeparatorChar).Equals(Item.Source.TrimEnd(IODirectory.DirectorySeparatorChar), StringComparison.OrdinalIgnoreCase) || ((string)Item.Destination).StartsWith(Item.Source.TrimEnd(IODirectory.DirectorySeparatorChar) + IODirectory.DirectorySeparator, StringComparison.OrdinalIgnoreCase))
             {
                 Item.Error = IOSystemErrorType.DestinationExits;
                 Item.Message = MyDestDirectoryExitsCombine;

@@ -555,7 +555,7 @@ namespace TDDrawUser.Tests
         }
 
         // Copying a folder onto an existing one is refused unless combining; a folder is never
-        // copied into itself. (How files merge is the IOSystem stand-in's part.)
+        // copied into itself, but may be copied beside itself under a longer name. (How files merge is the IOSystem stand-in's part.)
         [Fact]
         public void FolderCopyCombinesOnlyWhenAllowed()
         {
@@ -574,6 +574,9 @@ namespace TDDrawUser.Tests
                 TDExchangeItem Into = RunThread(new TDExchangeItem(false, false, true, IOSystemAction.Copy, "Src", MyRoot + "Src", MyRoot + "Src/Sub/Src", null), true);
                 Assert.Equal(IOSystemErrorType.DestinationExits, Into.Error);
                 Assert.False(Directory.Exists(MyRoot + "Src/Sub/Src"));
+
+                RunThread(new TDExchangeItem(false, false, true, IOSystemAction.Copy, "Src", MyRoot + "Src", MyRoot + "Src2", null), false);
+                Assert.True(File.Exists(MyRoot + "Src2/Sub/only.txt"));
             });
         }
     }
