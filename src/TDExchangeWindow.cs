@@ -1131,8 +1131,17 @@ namespace TDDrawUser
 			{
 				case TDWindowFieldType.ButtonClose:
 				{
-					// The close button only hides the window. The run continues, and
+					// After a finished run the close button closes the window, which releases the
+					// run. Otherwise it only hides the window. The run continues, and
 					// Thread_ResultEvent releases it when the last item finishes while hidden.
+					if(this.MyButtonOK.Enabled == true)
+					{
+						this.MyWindow.Hide();
+						this.MyWindow.Close();
+
+						return;
+					}
+
 					this.MyWindow.Hide();
 
 					return;
@@ -1798,10 +1807,10 @@ namespace TDDrawUser
 		}
 
 		/// <summary>
-		/// Starts a run on this instance. It returns false for a null or empty list, and a visible
-		/// earlier run is released as cancelled. ShowTime below 0 keeps the window hidden unless an
-		/// item fails. Above 0, the window is shown after that many milliseconds. 0 shows it at
-		/// once.
+		/// Starts a run on this instance. It returns false for a null or empty list, and an earlier
+		/// run that is visible or still open is released as cancelled. ShowTime below 0 keeps the
+		/// window hidden unless an item fails. Above 0, the window is shown after that many
+		/// milliseconds. 0 shows it at once.
 		/// </summary>
 		public bool Install(int ShowTime, IWin32Window Parent, ITDExchange ParentEvent, List<TDExchangeItem> ItemList)
 		{
@@ -1810,7 +1819,7 @@ namespace TDDrawUser
 				return false;
 			}
 
-			if(this.MyWindow.Visible == true)
+			if(this.MyWindow.Visible == true || this.MyThread != null)
 			{
 				this.Release(true);
 				this.MyWindow.Visible = false;

@@ -301,6 +301,11 @@ namespace TDDrawUser.Tests
                 DragFolder(Window, MyRoot + "A/Docs/", MyRoot + "B/");
                 Assert.True(UiDriver.WaitFor(() => Exchange().Visible && ExchangeErrors().Count == 1));
                 Assert.Equal(IOSystemErrorType.DestinationExits, ExchangeErrors()[0].Error);
+                // Closed after a failed run, the window releases the run as OK does
+                UiDriver.ClickFrameButton(Exchange(), TDWindowFieldType.ButtonClose);
+                Assert.Empty(ExchangeErrors());
+                DragFolder(Window, MyRoot + "A/Docs/", MyRoot + "B/");
+                Assert.True(UiDriver.WaitFor(() => Exchange().Visible && ExchangeErrors().Count == 1));
                 // The expand button shows the list of failed items
                 if (!((TDMainExpandedControl)((TDWindowUser)Exchange()).Device.MainControl).Expanded) UiDriver.ClickFrameButton(Exchange(), TDWindowFieldType.ButtonExpand);
 
