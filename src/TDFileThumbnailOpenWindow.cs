@@ -202,6 +202,8 @@ namespace TDDrawUser
 			// description|program|command.
 			string ExtentionString = MySetting.GetString(GetExtention(MyExtention), string.Empty);
 
+			MyItemArray = null;
+			MyItemIndex = -1;
 			MyListControl.ClearList();
 			MyListControl.AddTextImageIndex(MyLanguage[8], Symbol_ItemOK, 0);
 			MyItemList.Clear();
