@@ -749,8 +749,9 @@ namespace TDDrawUser
       foreach (TDRowItem Item in MyColumn)
       {
         var Path = (String)Item.Tag;
-        //ファイル判定
-        if (IOFile.Exists(Path))
+        //ファイル・フォルダ判定
+        IOSystemType SystemType = IODirectory.GetSystemType(Path);
+        if (IOFile.Exists(Path) || SystemType == IOSystemType.Directory || SystemType == IOSystemType.Root)
         {
           MyPathes[Count++] = Path;
         }
