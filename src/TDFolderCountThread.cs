@@ -64,6 +64,7 @@ namespace TDDrawUser {
         int MyDirCount;
         int MyFileCount;
         long MyFileSize;
+        long MyClusterSize;
 
         /// <summary>
         ///     初始化成员<br />
@@ -76,7 +77,7 @@ namespace TDDrawUser {
 
         /// <summary>
         /// ThreadObject must be a List&lt;string&gt; of paths on entry. An empty list gives a
-        /// result of all zeros, with the cluster size taken from the message.
+        /// result of all zeros.
         /// </summary>
         protected override void OnThreadWork() {
             List<string> PathList = (List<string>)(ThreadObject);
@@ -85,6 +86,7 @@ namespace TDDrawUser {
             MyDirCount = 0;
             MyFileCount = 0;
             MyFileSize = 0;
+            MyClusterSize = 0;
 
             foreach (string Path in PathList) {
                 // The counters are reset before each path, because the message's Value* fields
@@ -99,12 +101,12 @@ namespace TDDrawUser {
                 MyDirCount += MyMessage.ValueDirectoryCount;
                 MyFileCount += MyMessage.ValueFileCount;
                 MyFileSize += MyMessage.ValueFileSize;
+                MyClusterSize += MyMessage.ValueClusterSize;
             }
 
             if (StateRun) {
-                // Only the cluster size of the last processed path is reported; it is not summed
-                // across paths.
-                ThreadObject = new TDFolderCount(MyDirCount, MyFileCount, MyFileSize, MyMessage.ValueClusterSize);
+                // The allocated size is summed across paths, like the other totals.
+                ThreadObject = new TDFolderCount(MyDirCount, MyFileCount, MyFileSize, MyClusterSize);
             }
 
             MyMessage.Clear();
@@ -133,7 +135,7 @@ namespace TDDrawUser {
                     MyMessage.ValueDirectoryCount + MyDirCount,
                     MyMessage.ValueFileCount + MyFileCount,
                     MyMessage.ValueFileSize + MyFileSize,
-                    MyMessage.ValueClusterSize
+                    MyMessage.ValueClusterSize + MyClusterSize
                     ));
             }
         }
@@ -162,7 +164,7 @@ namespace TDDrawUser {
                     MyMessage.ValueDirectoryCount + MyDirCount,
                     MyMessage.ValueFileCount + MyFileCount,
                     MyMessage.ValueFileSize + MyFileSize,
-                    MyMessage.ValueClusterSize
+                    MyMessage.ValueClusterSize + MyClusterSize
                     ));
             }
         }
