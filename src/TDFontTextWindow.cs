@@ -42,6 +42,8 @@ namespace TDDrawUser
         private TDTextControl MyText;
         private TDDraw.TDDrawFont MyDefaultFont;
         private uint MyDefaultColor;
+        private uint MyDefaultForegroundColor;
+        private uint MyDefaultBackgroundColor;
 
         private TDSetting MySetting;
 
@@ -191,6 +193,8 @@ namespace TDDrawUser
 
             if (MyValueColorArgs != null) {
                 this.MyDefaultColor = MyValueColorArgs.Color;
+                this.MyDefaultForegroundColor = MyValueColorArgs.ForegroundColor;
+                this.MyDefaultBackgroundColor = MyValueColorArgs.BackgroundColor;
 
                 this.MyToolColor.Visible = true;
                 if (MyValueColorArgs.UseBackground) {
@@ -474,6 +478,10 @@ namespace TDDrawUser
             }
             if (this.FontTextArguments.ColorArgs != null) {
                 this.FontTextArguments.ColorArgs.Color = this.MyDefaultColor;
+                if (this.FontTextArguments.ColorArgs.UseBackground) {
+                    this.FontTextArguments.ColorArgs.ForegroundColor = this.MyDefaultForegroundColor;
+                    this.FontTextArguments.ColorArgs.BackgroundColor = this.MyDefaultBackgroundColor;
+                }
             }
 
             Remove();
