@@ -824,7 +824,7 @@ namespace TDDrawUser
                         MakeColumnStyle(Temp.Family);
                         // MyPreviewFont.Style keeps the previous style when the family changes, if
                         // the new family offers it.
-                        UpdateColumnStyle(MyPreviewFont.Style);
+                        UpdateColumnStyle(MyPreviewFont != null ? MyPreviewFont.Style : FontArguments.Font.Style);
                         UpdatePreview();
                         UpdateColumnFontOld(null);
                         return;
@@ -871,7 +871,7 @@ namespace TDDrawUser
                             MyColumnFont.UpdateList();
                             MyColumnFont.UpdatePaint();
                             MakeColumnStyle(Temp.Family);
-                            UpdateColumnStyle(MyPreviewFont.Style);
+                            UpdateColumnStyle(MyPreviewFont != null ? MyPreviewFont.Style : FontArguments.Font.Style);
                             UpdatePreview();
                             UpdateColumnFontOld(null);
                             return;
@@ -1032,7 +1032,7 @@ namespace TDDrawUser
             MyValueFont.Value = Font.Name;
             MyValueFont.UpdatePaint();
             MakeColumnStyle(Font.Family);
-            UpdateColumnStyle(MyPreviewFont.Style);
+            UpdateColumnStyle(MyPreviewFont != null ? MyPreviewFont.Style : FontArguments.Font.Style);
             UpdatePreview();
             UpdateColumnFontOld(null);
         }
