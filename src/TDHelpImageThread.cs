@@ -88,7 +88,7 @@ namespace TDDrawUser
 			TDDrawImage NewImage = new TDDrawImage(Width, Height, true);
 
 			// if the view is equal or larger than the image, use fast draw-method
-			if (OrginalImage.Width >= Width && OrginalImage.Height >= Height)
+			if (OrginalImage.Width <= Width && OrginalImage.Height <= Height)
 			{
 				// create a surface from the image
 				TDDrawSurface Surface = new TDDrawSurface(NewImage);
@@ -121,6 +121,12 @@ namespace TDDrawUser
 
 				// draw it
 				Graphics.DrawImage(BitmapFrom, new Rectangle(0, 0, Width, Height));
+
+				Graphics.Dispose();
+
+				BitmapFrom.Dispose();
+
+				BitmapTo.Dispose();
 			}
 			catch (Exception)
 			{
