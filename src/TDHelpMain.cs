@@ -900,7 +900,13 @@ public class TDHelpMain {
 		PagePadding = Reader.GetPadding () ;
 		DocumentFactor = Reader.GetDouble () ;
 		if ( DocumentFactor < 1.0D || DocumentFactor > 4.0D || Reader.HasError ) { return LoadResult ( Error_Main ) ; }
+		Padding LoadDirectoryPadding = DirectoryPadding ;
+		Padding LoadPagePadding = PagePadding ;
+		int LoadJpegQuality = PreviewJpegQuality ;
 		Install ( DocumentFactor , DisplayFactor ) ;
+		DirectoryPadding = LoadDirectoryPadding ;
+		PagePadding = LoadPagePadding ;
+		if ( UsePreview ) { PreviewJpegQuality = LoadJpegQuality ; }
 		int LetterCount = Reader.GetInt32 () ;
 		if ( LetterCount > 0 ) {
 			LanguageLetterList = new List<string> () ;
