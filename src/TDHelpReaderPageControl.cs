@@ -2146,7 +2146,10 @@ namespace TDDrawUser
 				}
 				if (MyDownloadImageList.Count > 0)
 				{
-					StartDownloadImageThread();
+					if (MyDownloadImageThread == null)
+					{
+						StartDownloadImageThread();
+					}
 					NextImageDownload(null);
 				}
 			}
