@@ -627,11 +627,14 @@ namespace TDDrawUser
                 Value = new TDHelpReaderWindow(true);
                 // KeepAlive keeps the cached window reusable after its dialog closes.
                 Value.MyWindow.KeepAlive = true;
-                Value.Install(FilePath, FieldID);
+                Boolean Loaded = Value.Install(FilePath, FieldID);
                 Value.MyWindow.ShowDialog();
-                // The window is cached only after the first ShowDialog returns, and even when
-                // loading failed.
-                MyWindowReader[Name] = Value;
+                // The window is cached only after the first ShowDialog returns, and only when
+                // loading succeeded.
+                if (Loaded)
+                    MyWindowReader[Name] = Value;
+                else
+                    Value.MyWindow.Dispose();
             }
             else
             {
