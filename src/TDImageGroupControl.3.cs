@@ -98,9 +98,8 @@ namespace TDDrawUser
                         long NewValue;
                         if (MyPlayerMode == TDImageGroupPlayerMode.Frames) NewValue = MyPlayerSliderPosition + 1;
                         else NewValue = MyPlayerSliderPosition + 400000;
-                        // Here the limit is MyPlayerDuration itself, while slider dragging is
-                        // limited to MyPlayerDuration - 1.
-                        if (NewValue > MyPlayerDuration) NewValue = MyPlayerDuration;
+                        // As with slider dragging, the limit is MyPlayerDuration - 1.
+                        if (NewValue > MyPlayerDuration - 1) NewValue = Math.Max(MyPlayerDuration - 1, 0);
                         if (MyPlayerSliderPosition == NewValue) return;
 
                         MyPlayerSliderPosition = NewValue;
