@@ -803,16 +803,16 @@ namespace TDDrawUser
                 {
                     ItemIndexX = ( MousePosX - ( PosX + MyGroupPosX ) ) / ItemWidth;
 
-                    // This offset does not include PosX, unlike the index above, so it is exact
-                    // only when the horizontal scroll is 0.
-                    ItemOffsetX = MousePosX - ( MyGroupPosX + ItemIndexX * ItemWidth );
+                    // This offset includes PosX, like the index above, so it follows the
+                    // horizontal scroll.
+                    ItemOffsetX = MousePosX - ( PosX + MyGroupPosX + ItemIndexX * ItemWidth );
                 }
             }
             else
             {
                 ItemIndexX = ( MousePosX - ( PosX + MyGroupPosX ) ) / ItemWidth;
 
-                ItemOffsetX = MousePosX - ( MyGroupPosX + ItemIndexX * ItemWidth );
+                ItemOffsetX = MousePosX - ( PosX + MyGroupPosX + ItemIndexX * ItemWidth );
             }
 
             if ( ItemIndexX < 0 || ItemIndexX >= ItemCountX ) { return TDImageGroupHoverType.Nothing; } // nothing
