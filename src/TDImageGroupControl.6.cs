@@ -470,7 +470,7 @@ namespace TDDrawUser
                 int index = tool.ItemImageIndex;
                 // A negative index means the column has no image or text of that kind. A
                 // non-negative index is used directly as an index into the row's arrays.
-                if (index > -1)
+                if (index > -1 && Item.ImageArray[index] != null)
                 {
                     TDImageGroupImageItem image = Item.ImageArray[index];
                     switch (image.Mode)
@@ -637,6 +637,7 @@ namespace TDDrawUser
                         case TDDrawMode.NoTransparent:
                             DrawImageFast(Image.Image, X, Y, W, H);
                             break;
+                        case TDDrawMode.Transparent:
                         case TDDrawMode.Alpha:
                             DrawImageFastAlpha(Image.Image, X, Y, W, H);
                             break;
