@@ -51,7 +51,11 @@ namespace TDDrawUser
 		public TDControlStyle Style
 		{
 			get { return MyStyle; }
-			set { MyStyle = value; }
+			set
+			{
+				MyStyle = value;
+				if (MyStyle == TDControlStyle.Button && (MyTopColorArray == null || MyBottomColorArray == null)) UpdateButtonStyleColor();
+			}
 		}
 		public uint TopColor
 		{
