@@ -87,7 +87,7 @@ namespace TDDrawUser {
         public TDMainInfoBusinessPanel() {}
 
         /// <summary>
-        /// Производит замену пробелов на проценты.
+        /// Производит замену пробелов и служебных символов на проценты.
         /// </summary>
         /// <param name="Value">Значение строки для замены.</param>
         /// <returns>
@@ -99,7 +99,7 @@ namespace TDDrawUser {
 
             foreach (var Value_Char in Value) {
 
-                if (!Char.IsWhiteSpace(Value_Char))
+                if (!Char.IsWhiteSpace(Value_Char) && Value_Char != '&' && Value_Char != '#' && Value_Char != '%')
                     Result += Value_Char;
                 else
                     Result += "%" + Convert.ToUInt16(Value_Char).ToString("X2");}
@@ -171,8 +171,8 @@ namespace TDDrawUser {
             var LineString = "mailto:" + MainAddress;
 
             LineString += "?subject=" + MainSubject;
-            // Spaces and line breaks in the body become %20 and %0D%0A. Other characters, such as
-            // '&', are left as they are.
+            // Spaces and line breaks in the body become %20 and %0D%0A. The characters '&', '#'
+            // and '%' are escaped in the same way.
             LineString += "&body=" + GetNormalizeString(MainBody);
 
             try {
