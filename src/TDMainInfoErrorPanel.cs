@@ -105,7 +105,7 @@ namespace TDDrawUser
 
             foreach (char TempChar in Value)
             {
-                if (Char.IsWhiteSpace(TempChar))
+                if (Char.IsWhiteSpace(TempChar) || "%&#".IndexOf(TempChar) >= 0)
                 {
                     RetValue += '%';
                     RetValue += Convert.ToUInt16(TempChar).ToString("X2");
