@@ -84,7 +84,7 @@ namespace TDDrawUser
 
             foreach (char TempChar in Value)
             {
-                if (Char.IsWhiteSpace(TempChar))
+                if (Char.IsWhiteSpace(TempChar) || TempChar == '&' || TempChar == '#' || TempChar == '%' || TempChar == '?')
                 {
                     RetValue += '%';
                     RetValue += Convert.ToUInt16(TempChar).ToString("X2");
