@@ -916,7 +916,7 @@ namespace TDDrawUser
                             }
                         }
                     }
-                    if (Update)
+                    if (Update && FindRegistryKey(Info.Extension))
                     {
                         if (DeleteRegistryKey(true, Info.Extension) == false)
                         {
@@ -941,7 +941,7 @@ namespace TDDrawUser
                             }
                         }
                     }
-                    if (Update)
+                    if (Update && FindRegistryKey(Info.Extension))
                     {
                         if (DeleteRegistryKey(true, Info.Extension) == false)
                         {
@@ -965,7 +965,7 @@ namespace TDDrawUser
                     if (TDMessageLineWindow.ShowQuestion(Language[59], null) != System.Windows.Forms.DialogResult.Yes) return;
                 }
             }
-            if (DeleteRegistryKey(true, MyArgs.ProgramName) == false)
+            if (FindRegistryKey(MyArgs.ProgramName) && DeleteRegistryKey(true, MyArgs.ProgramName) == false)
             {
                 TDMessageLineWindow.ShowError(Language[58] + " (Error 7)", MyRegistryMessage);
             }
