@@ -85,7 +85,7 @@ namespace TDDrawUser {
         public TDMainInfoSuggestionsPanel() {}
 
         /// <summary>
-        /// Производит замену пробелов на проценты.
+        /// Производит замену пробелов и служебных символов на проценты.
         /// </summary>
         /// <param name="Value">Значение строки для замены.</param>
         /// <returns>
@@ -99,7 +99,7 @@ namespace TDDrawUser {
 
             foreach (var Value_Char in Value) {
 
-                if (!Char.IsWhiteSpace(Value_Char))
+                if (!Char.IsWhiteSpace(Value_Char) && "&#%+".IndexOf(Value_Char) < 0)
                     Result += Value_Char;
                 else
                     Result += "%" + Convert.ToUInt16(Value_Char).ToString("X2");}
