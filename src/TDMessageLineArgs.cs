@@ -631,8 +631,8 @@ namespace TDDrawUser {
             Item.ColumnIndex = -1;
             Item.Text = Text;
             Item.TipText = TipText;
-            Item.BackColor = BorderColor;
-            Item.BorderColor = BackColor;
+            Item.BackColor = BackColor;
+            Item.BorderColor = BorderColor;
             Item.TopColorArray = TopColorArray;
             Item.BottomColorArray = BottomColorArray;
             Item.Width = Item.DistancePadding.Horizontal + Item.BorderPadding.Horizontal + Item.TextWidth;
@@ -735,8 +735,8 @@ namespace TDDrawUser {
             Item.NewLine = NewLine;
             Item.UseRoundBorder = UseRoundBorder;
             Item.ColumnIndex = ColumnIndex;
-            Item.BackColor = BorderColor;
-            Item.BorderColor = BackColor;
+            Item.BackColor = BackColor;
+            Item.BorderColor = BorderColor;
             Item.TopColorArray = TopColorArray;
             Item.BottomColorArray = BottomColorArray;
             Item.Width = Item.DistancePadding.Horizontal + Item.BorderPadding.Horizontal + Item.TextWidth;
@@ -1140,8 +1140,8 @@ namespace TDDrawUser {
             Item.NewLine = true;
             Item.UseRoundBorder = UseRoundBorder;
             Item.ColumnIndex = -1;
-            Item.BackColor = BorderColor;
-            Item.BorderColor = BackColor;
+            Item.BackColor = BackColor;
+            Item.BorderColor = BorderColor;
             Item.TopColorArray = TopColorArray;
             Item.BottomColorArray = BottomColorArray;
             Item.Width = Item.DistancePadding.Horizontal + Item.BorderPadding.Horizontal + Item.Image.Width;
@@ -1262,8 +1262,8 @@ namespace TDDrawUser {
             Item.NewLine = NewLine;
             Item.UseRoundBorder = UseRoundBorder;
             Item.ColumnIndex = ColumnIndex;
-            Item.BackColor = BorderColor;
-            Item.BorderColor = BackColor;
+            Item.BackColor = BackColor;
+            Item.BorderColor = BorderColor;
             Item.TopColorArray = TopColorArray;
             Item.BottomColorArray = BottomColorArray;
             Item.Width = Item.DistancePadding.Horizontal + Item.BorderPadding.Horizontal + Item.Image.Width;
@@ -1495,8 +1495,8 @@ namespace TDDrawUser {
             Item.NewLine = true;
             Item.UseRoundBorder = UseRoundBorder;
             Item.ColumnIndex = -1;
-            Item.BackColor = BorderColor;
-            Item.BorderColor = BackColor;
+            Item.BackColor = BackColor;
+            Item.BorderColor = BorderColor;
             Item.TopColorArray = TopColorArray;
             Item.BottomColorArray = BottomColorArray;
             Item.Width = Item.DistancePadding.Horizontal + Item.BorderPadding.Horizontal + ImageStripItemSize.Width;
@@ -1617,8 +1617,8 @@ namespace TDDrawUser {
             Item.NewLine = NewLine;
             Item.UseRoundBorder = UseRoundBorder;
             Item.ColumnIndex = ColumnIndex;
-            Item.BackColor = BorderColor;
-            Item.BorderColor = BackColor;
+            Item.BackColor = BackColor;
+            Item.BorderColor = BorderColor;
             Item.TopColorArray = TopColorArray;
             Item.BottomColorArray = BottomColorArray;
             Item.Width = Item.DistancePadding.Horizontal + Item.BorderPadding.Horizontal + ImageStripItemSize.Width;
