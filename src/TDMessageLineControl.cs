@@ -601,6 +601,8 @@ namespace TDDrawUser
 
         protected override void OnMouseUp(MouseButtons Button)
         {
+            MyMouseDown = false;
+
             if (MyHoverItem == null)
             {
                 return;
