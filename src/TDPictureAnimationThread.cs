@@ -345,10 +345,10 @@ namespace TDDrawUser{
 //----------------------------------------
 
  private void MessageBackColor(TDPlayerThreadMessage Message){
-  // Null reads back ImageColor, while a value sets BackColor, so the read and the write go to
-  // different properties.
+  // Null reads back BackColor, while a value sets BackColor, so the read and the write go to
+  // the same property.
   if(Message.Value == null){
-   Message.Value = MyPlayer.ImageColor;
+   Message.Value = MyPlayer.BackColor;
   } else{
    MyPlayer.BackColor = (uint)Message.Value;
   }
@@ -802,7 +802,7 @@ namespace TDDrawUser{
 //----------------------------------------
 
  public bool SendBackColor(uint Color){
-  // The reply to a query holds ImageColor, not the value set here.
+  // The reply to a query holds BackColor, the value set here.
   return SendMessage(TDPictureAnimationThread.Message_BackColor,Color);
  }
 	}
