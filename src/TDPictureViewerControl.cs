@@ -245,9 +245,9 @@ namespace TDDrawUser
         // 得到缩放最大值
         private int GetZoomMax()
         {
-            // A view with no size yet allows only zoom 1, which also prevents a divide by zero
-            // below.
-            if (MyWidth < 1 || MyHeight < 1)
+            // A view with no image or no size yet allows only zoom 1, which also prevents a divide
+            // by zero below.
+            if (MyImage == null || MyWidth < 1 || MyHeight < 1)
             {
                 return 1 ;
             }
@@ -429,12 +429,14 @@ namespace TDDrawUser
                 return ;
             }
             
+            int OldPosX = MyScroll.PosX ;
+            int OldPosY = MyScroll.PosY ;
+            
             MyScroll.PosX = PosX ;
             MyScroll.PosY = PosY ;
             
-            // If the scroll clamped both axes, neither moved as asked, so there is nothing new to
-            // show.
-            if (MyScroll.PosX != PosX && MyScroll.PosY != PosY)
+            // If the scroll moved on neither axis, there is nothing new to show.
+            if (MyScroll.PosX == OldPosX && MyScroll.PosY == OldPosY)
             {
                 return ;
             }

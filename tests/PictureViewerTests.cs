@@ -100,6 +100,13 @@ namespace TDDrawUser.Tests
                 // The picture follows the mouse
                 UiDriver.Drag(Window, Cursor.X, Cursor.Y, Cursor.X - 40, Cursor.Y - 20);
                 Assert.Equal(Under, ToImage(Window, Cursor.X - 40, Cursor.Y - 20));
+
+                // Dragged far past the top left corner, the picture is shown from that corner
+                UiDriver.MouseDown(Window, Cursor.X, Cursor.Y);
+                UiDriver.MouseMove(Window, Cursor.X + 600, Cursor.Y + 600, MouseButtons.Left);
+                Point Corner = ToWindow(Window, 58, 2);
+                Assert.Equal(Red, UiDriver.Pixel(Window, Corner.X, Corner.Y));
+                UiDriver.MouseUp(Window, Cursor.X + 600, Cursor.Y + 600);
             }));
         }
 
