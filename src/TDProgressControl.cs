@@ -685,12 +685,13 @@ namespace TDDrawUser
         /// </summary>
         private void CloseWindow()
         {
-            // Close on a window that was never shown only drops the progress object and stops the
-            // timer, so a quick task never shows the dialog.
+            // Close on a window that was never shown drops the progress object, stops the timer
+            // and unlocks the parent, so a quick task never shows the dialog.
             MyTimer.Enabled = false;
             MyProgress = null;
             if (!MyWindow.Visible)
             {
+                Release(false);
                 return;
             }
             // On finish the bar is filled and the user has to confirm with OK.
