@@ -834,22 +834,22 @@ namespace TDDrawUser {
                     // timer.
                     if (Location.X < ClientRect.X + AutoScrollPadding.Left) {
                         if (!ButtonLeftEnabled) return true;
-                        RunTimer();
+                        if (MyTimer == null || !MyTimer.Enabled) RunTimer();
                         return true;
                     }
                     if (Location.Y < ClientRect.Y + AutoScrollPadding.Top) {
                         if (!ButtonTopEnabled) return true;
-                        RunTimer();
+                        if (MyTimer == null || !MyTimer.Enabled) RunTimer();
                         return true;
                     }
                     if (Location.X > ClientRect.Right - AutoScrollPadding.Right) {
                         if (!ButtonRightEnabled) return true;
-                        RunTimer();
+                        if (MyTimer == null || !MyTimer.Enabled) RunTimer();
                         return true;
                     }
                     if (Location.Y > ClientRect.Bottom - AutoScrollPadding.Bottom) {
                         if (!ButtonBottomEnabled) return true;
-                        RunTimer();
+                        if (MyTimer == null || !MyTimer.Enabled) RunTimer();
                         return true;
                     }
                     // Inside the padding on every side, auto-scroll stops.
@@ -1069,29 +1069,29 @@ namespace TDDrawUser {
             MyMouseLocation = Location;
             if (Location.X < ClientRect.X + AutoScrollPadding.Left) {
                 if (!ButtonLeftEnabled) return true;
-                if (!MyTimer.Enabled) RunTimer();
+                if (MyTimer != null && !MyTimer.Enabled) RunTimer();
                 return true;
             }
             if (Location.Y < ClientRect.Y + AutoScrollPadding.Top) {
                 if (!ButtonTopEnabled) return true;
-                if (!MyTimer.Enabled) RunTimer();
+                if (MyTimer != null && !MyTimer.Enabled) RunTimer();
                 return true;
             }
             if (Location.X > ClientRect.Right - AutoScrollPadding.Right) {
                 if (!ButtonRightEnabled) return true;
-                if (!MyTimer.Enabled) RunTimer();
+                if (MyTimer != null && !MyTimer.Enabled) RunTimer();
                 return true;
             }
             if (Location.Y > ClientRect.Bottom - AutoScrollPadding.Bottom) {
                 if (!ButtonBottomEnabled) return true;
-                if (!MyTimer.Enabled) RunTimer();
+                if (MyTimer != null && !MyTimer.Enabled) RunTimer();
                 return true;
             }
             StopTimer();
             return true;
         }
         public void StopAutoScroll() {
-            MyTimer.Enabled = false;
+            if (MyTimer != null) MyTimer.Enabled = false;
         }
         //绘制方法
         public void DrawBar(bool Background) {
