@@ -291,7 +291,7 @@ namespace TDDrawUser
                                         }
                                     }
                                 }
-                                else
+                                else if (sItemPair.Value != null)
                                 {
                                     //存在しない
                                     tItemElement = tXmlDocument.CreateElement(sItemPair.Key);
