@@ -269,7 +269,7 @@ namespace TDDrawUser
 			int Height = MyHeight - MySliderPadding.Vertical;
 			int BarY = PosY + Height / 2;
 
-			if (MyRasterStep > 0)
+			if (MyRasterStep > 0 && MyValueSize > 0)
 			{
 				// Value
 				int X;
@@ -363,9 +363,9 @@ namespace TDDrawUser
 
 		protected void SetSliderPos()
 		{
-			// A bar narrower than two pixels has no usable range, so the thumb is parked at the
-			// start instead of dividing by a tiny width.
-			if (MySliderSize < 2)
+			// A bar narrower than two pixels or an empty value range has no usable span, so the
+			// thumb is parked at the start instead of dividing by a tiny width or zero range.
+			if (MySliderSize < 2 || MyValueSize <= 0)
 			{
 				MySliderPos = 0;
 				return;
@@ -375,9 +375,8 @@ namespace TDDrawUser
 			double V = MyValue;
 
 			// Inverse of GetSliderValue without raster snapping. Example: Min -50, Max 50, Value
-			// 0, MySliderSize 200 gives (0 + 50) * 200 / 100 = 100. If Min equals Max, MyValueSize
-			// is zero and the double division yields NaN or infinity, which Convert.ToInt32
-			// rejects.
+			// 0, MySliderSize 200 gives (0 + 50) * 200 / 100 = 100. A zero MyValueSize is handled
+			// by the early return above.
 			MySliderPos = Convert.ToInt32((V - Offset) * MySliderSize / MyValueSize);
 		}
 
@@ -469,7 +468,7 @@ namespace TDDrawUser
 			double Offset = MyValueMin;
 
 			// Raster
-			if (MyRasterStep > 0)
+			if (MyRasterStep > 0 && MyValueSize > 0)
 			{
 				int V = MyRasterValue;
 				int LastX = - 2;
@@ -584,6 +583,7 @@ namespace TDDrawUser
 				// The editor is set up for Int32 within [Min, Max], so the value is taken unboxed
 				// as an int without clamping again here.
 				MyValue = (int)Value;
+				SetSliderPos();
 
 			}
 
