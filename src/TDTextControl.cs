@@ -654,10 +654,11 @@ namespace TDDrawUser {
 
 			// 각 값을 초과하면 idx만큼 리스트에서 제거
 			if (MyRestoreList.Count == MyRestoreMaxCount) {
-				for (int i = 0; i < MyRestoreRemoveCount; i++) {
+				int RemoveCount = Math.Min(MyRestoreRemoveCount, MyRestoreList.Count);
+				for (int i = 0; i < RemoveCount; i++) {
 					MyRestoreLength -= MyRestoreList[i].Length;
 				}
-				MyRestoreList.RemoveRange(0, MyRestoreRemoveCount);
+				MyRestoreList.RemoveRange(0, RemoveCount);
 			}
 			if (MyRestoreLength > MyRestoreMaxLength) {
 				// 제거해야 하는 크기 확인
@@ -1010,6 +1011,9 @@ namespace TDDrawUser {
 
 			// 라인 수행
 			string[] TextArray = TextValue.Split(new string[] { Environment.NewLine }, StringSplitOptions.None);
+			if (MyTextList.Count == 0) {
+				UpdateSize();
+			}
 
 			// 선택인 경우
 			if (MyDevice.FocusControl == this) {
@@ -2213,10 +2217,14 @@ namespace TDDrawUser {
 					// A caret drag returns early, because MouseUpCaret already repaints.
 					return;
 				case TDTextHoverType.Restore:
-					UpdateRestore(RemoveRestoreItem());
+					if (!MyReadOnly) {
+						UpdateRestore(RemoveRestoreItem());
+					}
 					break;
 				case TDTextHoverType.Insert:
-					MouseUpInsert();
+					if (!MyReadOnly) {
+						MouseUpInsert();
+					}
 					break;
 				case TDTextHoverType.Copy:
 					MouseUpCopy();
