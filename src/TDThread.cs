@@ -257,7 +257,7 @@ namespace TDDrawUser
             MyObject = null;
             if (MyThreadState != TDThreadState.Run)
                 return;
-            MyThreadState = TDThreadState.Stop;
+            MyThreadState = TDThreadState.Break;
         }
 
         /// <summary>
