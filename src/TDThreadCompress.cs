@@ -476,10 +476,10 @@ namespace TDDrawUser
             int Size = (int)Mode;
             // The source rectangle becomes target coordinates; Width and Height get 1 added to
             // cover pixels cut by rounding, e.g. source 0,0,101,51 at factor 2 gives 0,0,51,26.
+            SrcRect.Width = (SrcRect.X + SrcRect.Width) / Size - SrcRect.X / Size;
+            SrcRect.Height = (SrcRect.Y + SrcRect.Height) / Size - SrcRect.Y / Size;
             SrcRect.X /= Size;
             SrcRect.Y /= Size;
-            SrcRect.Width /= Size;
-            SrcRect.Height /= Size;
             SrcRect.Width += 1;
             SrcRect.Height += 1;
             MySurface.SetClip(DestImage);
