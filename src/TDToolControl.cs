@@ -2275,7 +2275,7 @@ namespace TDDrawUser
 
         /// <summary>
         /// The width always follows the display rectangle. The height follows it only while
-        /// LockHeight is off. The gradient arrays are not rebuilt here.
+        /// LockHeight is off. The gradient arrays are rebuilt when the height changes.
         /// </summary>
         protected override void OnResize()
         {
@@ -2284,7 +2284,10 @@ namespace TDDrawUser
             {
                 return;
             }
-            MyHeight = MyDisplayRect.Height;
+            if (MyHeight != MyDisplayRect.Height)
+            {
+                Height = MyDisplayRect.Height;
+            }
         }
 
         protected override void OnPaint()
