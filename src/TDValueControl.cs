@@ -2361,7 +2361,7 @@ namespace TDDrawUser
             // earlier with its own format string.
             if( MyUseHexadecimal ) {
                 // The hex character set includes x/X so the "0x" prefix can be typed.
-                MyFormatString = "0123456789xXaAbBcCeEfF";
+                MyFormatString = "0123456789xXaAbBcCdDeEfF";
             } else {
                 MyFormatString = "0123456789";
             }
@@ -2539,7 +2539,7 @@ namespace TDDrawUser
 
             if( UseHexadecimal ) {
                 MyUseHexadecimal = true;
-                MyFormatString = "0123456789xXaAbBcCeEfF";
+                MyFormatString = "0123456789xXaAbBcCdDeEfF";
                 MyTextMaxLength = MaxLengthHex;
 
                 if( Value == null ) {
@@ -3896,6 +3896,10 @@ namespace TDDrawUser
 
                     if( MyUseHexadecimal ) {
                         MyValue = GetHexValue( MyText );
+
+                        if( MyValue == null ) {
+                            TryParseValue( MyText, MyCode, ref MyValue );
+                        }
                     } else {
                         TryParseValue( MyText, MyCode, ref MyValue );
                     }

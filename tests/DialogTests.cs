@@ -121,6 +121,29 @@ namespace TDDrawUser.Tests
             Assert.False(Args.SelectBackground);
         }
 
+        // A colour typed in hexadecimal, D digits included, is what Apply returns.
+        [Fact]
+        public void ColorWindowTakesATypedColor()
+        {
+            TDColorArgs Args = null;
+            UiDriver.RunSta(() =>
+            {
+                Args = new TDColorArgs();
+                Args.Install(true, 0xFF102030);
+                UiDriver.RunModal(() => TDColorWindow.ShowDialog(Args), Window =>
+                {
+                    TDColorChooseControl Chooser = UiDriver.Get<TDColorChooseControl>(UiDriver.Get<TDColorWindow>(typeof(TDColorWindow), "MyColorWindow"), "MyColor");
+                    Rectangle Text = UiDriver.Get<Rectangle>(Chooser, "MyTextRect");
+                    Rectangle Display = UiDriver.Get<Rectangle>(Chooser, "MyDisplayRect");
+                    UiDriver.Click(Window, Display.X + Text.X + Text.Width / 2, Display.Y + Text.Y + Text.Height / 2);
+                    UiDriver.Key(Window, Keys.End);
+                    UiDriver.Type(Window, new string('\b', 10) + "FFDD0000\r");
+                    UiDriver.ClickTool(Window, 5);
+                });
+            });
+            Assert.Equal(0xFFDD0000u, Args.Color);
+        }
+
         // The text window edits the text, sets the alignment and opens the colour and font windows
         // from its tools; Apply returns all of it in the arguments.
         [Fact]
