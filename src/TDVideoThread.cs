@@ -310,7 +310,7 @@ namespace TDDrawUser{
   // Cleared even when the image came from the message, so a pending image is dropped by any paint.
   MyImage = null;
 //★ Make_FrameImage
-  if(Image == null || MyPlayer.MakeFrameImage(Image.Memory,Image.Width,Image.Height,new RectangleF(0.0F,0.0F,(float)Image.Width,(float)Image.Height),DestinationRectF) == false){
+  if(Image != null && MyPlayer.MakeFrameImage(Image.Memory,Image.Width,Image.Height,new RectangleF(0.0F,0.0F,(float)Image.Width,(float)Image.Height),DestinationRectF) == false){
    MyPlayer.Release();
    SendThreadMessage(TDVideoThread.ThreadMessage_ErrorRelease);
   }
