@@ -1417,7 +1417,7 @@ namespace TDDrawUser
 								break;
 							}
 
-							if(Source.Contains(Item.Source) == true)
+							if(Source.TrimEnd(IODirectory.DirectorySeparatorChar).Equals(Item.Source.TrimEnd(IODirectory.DirectorySeparatorChar), StringComparison.OrdinalIgnoreCase) || Source.StartsWith(Item.Source.TrimEnd(IODirectory.DirectorySeparatorChar) + IODirectory.DirectorySeparator, StringComparison.OrdinalIgnoreCase))
 							{
 								Error = true;
 								break;
@@ -1460,7 +1460,7 @@ namespace TDDrawUser
 								break;
 							}
 
-							if(Source.Contains(Item.Source) == true)
+							if(Source.TrimEnd(IODirectory.DirectorySeparatorChar).Equals(Item.Source.TrimEnd(IODirectory.DirectorySeparatorChar), StringComparison.OrdinalIgnoreCase) || Source.StartsWith(Item.Source.TrimEnd(IODirectory.DirectorySeparatorChar) + IODirectory.DirectorySeparator, StringComparison.OrdinalIgnoreCase))
 							{
 								Error = true;
 								break;
