@@ -37,7 +37,7 @@ public bool Enabled
 public TDDrawMode DrawMode
     { get {return MyDrawMode;} set {MyDrawMode = value;} }
 public TDControlStyle Style
-    { get {return MyStyle;} set {MyStyle = value;} }
+    { get {return MyStyle;} set {MyStyle = value; if (MyStyle == TDControlStyle.Button && (MyTopColorArray == null || MyBottomColorArray == null)) UpdateButtonStyleColor();} }
 
 public uint BackColor
     { get {return MyBackColor;} set {MyBackColor = value;} }

@@ -35,7 +35,7 @@ public bool UseVertical
     { get {return MyUseVertical;} set {MyUseVertical = value;} }
 
 public TDControlStyle Style
-    { get {return MyStyle;} set {MyStyle = value;} }
+    { get {return MyStyle;} set {MyStyle = value; if (MyStyle == TDControlStyle.Button && (MyTopColorArray == null || MyBottomColorArray == null)) UpdateButtonStyleColor();} }
 
 public uint LineColor
     { get {return MyLineColor;} set {MyLineColor = value;} }
