@@ -195,6 +195,11 @@ namespace TDDrawUser {
                 MyReadFile = null;
             }
 
+            if (MyStream != IntPtr.Zero) {
+                System.Runtime.InteropServices.Marshal.Release(MyStream);
+                MyStream = IntPtr.Zero;
+            }
+
             if (Delete) {
                 // MyDestPath is set only after the target is created, in Begin, so a delete before
                 // that point uses a null path.
