@@ -76,6 +76,7 @@ namespace TDDrawUser
           DstImage.UnlockBits(DstImage.LockBits(new Rectangle(0, 0, Width, Height), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb));
           MyGraphics.Dispose();
           DstImage.Dispose();
+          SrcImage.Dispose();
         }
         catch (Exception) { return null; }
         return DrawImage;

@@ -1172,6 +1172,9 @@ namespace TDDrawUser
                 Graph.DrawImage(FromImage,new Rectangle(0,0,Width,Height));
                 // libgdiplus writes the drawing into the wrapped memory on LockBits.
                 ToImage.UnlockBits(ToImage.LockBits(new Rectangle(0,0,Width,Height),ImageLockMode.ReadOnly,PixelFormat.Format32bppArgb));
+                Graph.Dispose();
+                FromImage.Dispose();
+                ToImage.Dispose();
                 }
             catch (Exception)
                 {return null;}
