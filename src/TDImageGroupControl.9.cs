@@ -88,9 +88,9 @@ namespace TDDrawUser
                     if (PlayerButtonEvent != null) PlayerButtonEvent(true, MyHoverType, MyPlayerRowItem);
                     break;
                 case TDImageGroupHoverType.NextStepButton: //预览递增
-                    // Mirrors the backward step, but clamps at MyPlayerDuration instead of 0.
+                    // Mirrors the backward step, but clamps at MyPlayerDuration - 1 instead of 0.
                     long j = MyPlayerMode == TDImageGroupPlayerMode.Frames ? MyPlayerSliderPosition + 1L : MyPlayerSliderPosition + 400000L;
-                    if (j > MyPlayerDuration) j = MyPlayerDuration;
+                    if (j > MyPlayerDuration - 1) j = Math.Max(MyPlayerDuration - 1, 0);
                     if (MyPlayerSliderPosition != j)
                     {
                         MyPlayerSliderPosition = j;
