@@ -104,9 +104,9 @@ namespace TDDrawUser
         }
 
         /// <summary>
-        /// Percent-encodes only whitespace, so line breaks survive as %0D%0A in the mailto body.
-        /// For example "A=1\r\n" becomes "A=1%0D%0A". Every other character passes through
-        /// unchanged, including '&amp;', '#', '%' and '?'.
+        /// Percent-encodes whitespace, '&amp;', '#' and '%', so line breaks survive as %0D%0A in the
+        /// mailto body. For example "A=1\r\n" becomes "A=1%0D%0A". Every other character passes
+        /// through unchanged, including '?'.
         /// </summary>
         private string GetNormalizeString(string Value)
         {
@@ -114,7 +114,7 @@ namespace TDDrawUser
 
             foreach (char TempChar in Value)
             {
-                if (Char.IsWhiteSpace(TempChar))
+                if (Char.IsWhiteSpace(TempChar) || "%&#".IndexOf(TempChar) >= 0)
                 {
                     RetValue += '%';
                     RetValue += Convert.ToUInt16(TempChar).ToString("X2");

@@ -96,7 +96,7 @@ namespace TDDrawUser {
         public TDMainInfoMailPanel() {}
 
         /// <summary>
-        /// Производит замену пробелов на проценты.
+        /// Производит замену пробелов и служебных символов на проценты.
         /// </summary>
         /// <param name="Value">Значение строки для замены.</param>
         /// <returns>
@@ -108,7 +108,7 @@ namespace TDDrawUser {
 
             foreach (var Value_Char in Value) {
 
-                if (!Char.IsWhiteSpace(Value_Char))
+                if (!Char.IsWhiteSpace(Value_Char) && Value_Char != '&' && Value_Char != '#' && Value_Char != '%')
                     Result += Value_Char;
                 else
                     Result += "%" + Convert.ToUInt16(Value_Char).ToString("X2");}

@@ -204,13 +204,13 @@ namespace TDDrawUser.Tests
         }
 
         // The mail page (shown for a program's own address) hands a mailto: link with the typed
-        // subject and message to the shell. The link is caught by an executable of that very name
-        // put first on PATH, which Mono's process start finds; a wrong link finds nothing and shows
-        // the error window instead.
+        // subject and message to the shell, '&' escaped. The link is caught by an executable of that
+        // very name put first on PATH, which Mono's process start finds; a wrong link finds nothing
+        // and shows the error window instead.
         [Fact]
         public void MailPageHandsItsLinkToTheShell()
         {
-            const string Link = "mailto:info@test.example?subject=Hi%20there&body=Line";
+            const string Link = "mailto:info@test.example?subject=Hi%20there&body=Q%26A";
             string PathBefore = Environment.GetEnvironmentVariable("PATH");
             using (TempFolder Temp = new TempFolder())
             {
@@ -235,7 +235,7 @@ namespace TDDrawUser.Tests
                                 UiDriver.ClickControl(Window, Panel.ValueArray[1]);
                                 UiDriver.Type(Window, "Hi there");
                                 UiDriver.ClickControl(Window, UiDriver.Get<TDTextControl>(Panel, "MyText"));
-                                UiDriver.Type(Window, "Line");
+                                UiDriver.Type(Window, "Q&A");
 
                                 Form Error = null;
                                 UiDriver.RunModal(() => UiDriver.ClickControl(Window, Panel.ButtonArray[0]), Shown => Error = Shown, 5);
