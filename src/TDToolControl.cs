@@ -525,6 +525,7 @@ namespace TDDrawUser
                 {
                     MyEditItem.Text = Value.ToString();
                     MyEditItem.Value.Value = Value;
+                    if (MyEditItem.Action == TDToolAction.ValueSliderButton) SetSliderPosX(MyEditItem);
                 }
             }
             // The editor is closed before redrawing so the item's own text is painted in place of
@@ -611,6 +612,7 @@ namespace TDDrawUser
         /// <param name="Item"></param>
         protected void SetSliderPosX(TDToolItem Item)
         {
+            if (Item.Value.ValueMin != null && Item.Value.ValueMin.Equals(Item.Value.ValueMax)) { Item.SliderPosX = 0; return; }
             // Maps the item's current value linearly onto 0..SliderWidth. A null ValueMin or
             // ValueMax falls back to the full range of the value's type.
             decimal RangeW = Item.SliderWidth;
@@ -1399,6 +1401,7 @@ namespace TDDrawUser
         /// </summary>
         protected int GetSliderPosX(TDToolItem Item, object ItemValue)
         {
+            if (Item.Value.ValueMin != null && Item.Value.ValueMin.Equals(Item.Value.ValueMax)) return 0;
             // Same mapping as SetSliderPosX but for an arbitrary value. It returns the position
             // instead of storing it, so callers can locate a value such as zero on the slider.
             decimal RangeW = Item.SliderWidth;
