@@ -202,8 +202,8 @@ namespace TDDrawUser
     // Load a version 1 Language file Letter Item.
     private TDDrawLetterItem LoadReaderV1(TDHelpMain Main, TDDrawLetterLibrary Library, TDDrawLetterFont Font, TDDrawImage Image, IOBinaryReader Reader)
     {
-      // LastID is set to 7 before any read; the value is kept as it stands.
-      Reader.LastID = 7;
+      // LastID is set to the letter error code before any read.
+      Reader.LastID = TDHelpMain.Error_LibraryLetter;
       Int16 intAWidth = Reader.GetInt16();
       Int16 intAWidthBlackSpace = Reader.GetInt16();
       Int16 intAWidthSpace = Reader.GetInt16();
@@ -248,7 +248,7 @@ namespace TDDrawUser
     // Load a version 2 Language file Letter Item.
     private TDDrawLetterItem LoadReaderV2(TDHelpMain Main, TDDrawLetterLibrary Library, TDDrawLetterFont Font, TDDrawImage Image, IOBinaryReader Reader)
     {
-      Reader.LastID = 7;
+      Reader.LastID = TDHelpMain.Error_LibraryLetter;
       rWidth = Reader.GetDouble();
 
       // Image A
@@ -308,7 +308,7 @@ namespace TDDrawUser
     // Load a Sami Writer File Letter Item in a language file.
     private TDDrawLetterItem LoadWriterV1(TDHelpMain Main, TDDrawLetterLibrary Library, TDDrawLetterFont Font, TDDrawImage Image, IOBinaryReader Reader)
     {
-      Reader.LastID = 7;
+      Reader.LastID = TDHelpMain.Error_LibraryLetter;
       Letter = Reader.GetWChar();
       // The three Int16 width parts are read only to skip them; rWidth is rebuilt from the font by
       // MakeZoom below.
@@ -343,7 +343,7 @@ namespace TDDrawUser
     // Load a Sami Writer File Letter Item
     private TDDrawLetterItem LoadWriterV2(TDHelpMain Main, TDDrawLetterLibrary Library, TDDrawLetterFont Font, TDDrawImage Image, IOBinaryReader Reader)
     {
-      Reader.LastID = 7;
+      Reader.LastID = TDHelpMain.Error_LibraryLetter;
       Letter = Reader.GetWChar();
       rWidth = Reader.GetDouble();
       

@@ -263,7 +263,7 @@ namespace TDDrawUser
         /// </summary>
         public bool Save(TDHelpMain Main, IOBinaryWriter Writer)
         {
-            Writer.LastID = 2;
+            Writer.LastID = TDHelpMain.Error_LibraryImage;
 
             int[] PixelArray = MakePixelArray();
             Writer.SetBoolean(PixelArray != null);
@@ -274,7 +274,7 @@ namespace TDDrawUser
             }
             if (Writer.HasError) return false;
 
-            Writer.LastID = 4;
+            Writer.LastID = TDHelpMain.Error_LibraryFont;
             Writer.SetInt32(MyFontList.Count);
 
             int LetterIndex = 0;
@@ -283,7 +283,7 @@ namespace TDDrawUser
                 TDDrawLetterFont Font = MyFontList[FontIndex];
                 Font.SaveIndex = FontIndex;
 
-                Writer.LastID = 4;
+                Writer.LastID = TDHelpMain.Error_LibraryFont;
                 Writer.SetString(Font.Font.Name);
                 Writer.SetDouble(Font.dSize);
                 Writer.SetUInt8((byte)Font.Font.Style);
@@ -291,7 +291,7 @@ namespace TDDrawUser
 
                 foreach (TDDrawLetterItem Letter in Font.LetterList)
                 {
-                    Writer.LastID = 7;
+                    Writer.LastID = TDHelpMain.Error_LibraryLetter;
                     Letter.SaveIndex = LetterIndex++;
                     if (!Letter.Save(Main, Writer)) return false;
                 }
@@ -311,33 +311,33 @@ namespace TDDrawUser
             Library.MyZoomFactor = Main.ZoomFactor;
 
             // [Letter Image] //
-            Reader.LastID = 2;
+            Reader.LastID = TDHelpMain.Error_LibraryImage;
             if (Reader.GetBoolean())
             {
                 Size ImageSize = Reader.GetSize();
                 byte[] ImageByteArray = Reader.GetByteArray();
                 if (Reader.HasError || ImageSize.Width < 1 || ImageSize.Height < 1 || ImageByteArray == null) return null;
 
-                Reader.LastID = 3;
+                Reader.LastID = TDHelpMain.Error_LibraryImageMemory;
                 Library.MyImage = Decompress(ImageByteArray, ImageSize);
                 if (Library.MyImage == null || !Library.MyImage.HasMemory) return null;
             }
 
             // [Fonts] //
-            Reader.LastID = 4;
+            Reader.LastID = TDHelpMain.Error_LibraryFont;
             int FontCount = Reader.GetInt32();
             if (Reader.HasError || FontCount < 0) return null;
 
             for (int FontIndex = 0; FontIndex < FontCount; FontIndex++)
             {
-                Reader.LastID = 4;
+                Reader.LastID = TDHelpMain.Error_LibraryFont;
                 string Name = Reader.GetString();
                 double Size = Reader.GetDouble();
                 FontStyle Style = (FontStyle)Reader.GetUInt8();
                 int LetterCount = Reader.GetInt32();
                 if (Reader.HasError || Name == null || Size <= 0 || LetterCount < 0) return null;
 
-                Reader.LastID = 5;
+                Reader.LastID = TDHelpMain.Error_LibraryFontType;
                 TDDrawLetterFont Font;
                 try
                 {
