@@ -340,9 +340,9 @@ namespace TDDrawUser
         // Save
         private Boolean SaveV1(TDHelpMain Main, IOBinaryWriter Writer)
         {
-            // LastID is set to the same value at the same two points in every save and load
-            // method. The reader and writer must stay paired on these markers.
-            Writer.LastID = ExpandedTimeStep;
+            // LastID is set to the directory error code at the same two points in every save and
+            // load method.
+            Writer.LastID = TDHelpMain.Error_Directory;
             Writer.SetUInt16(this.Flags);
             Writer.SetPadding(this.BorderPadding);
             // The effective insets are written, not the raw TextPadding. After a load, TextPadding
@@ -400,7 +400,7 @@ namespace TDDrawUser
                 if (this.Page.Save(Main, Writer) == false) return (false);
             }
 
-            Writer.LastID = ExpandedTimeStep;
+            Writer.LastID = TDHelpMain.Error_Directory;
             Writer.SetInt32(this.ItemList.Count);
             foreach (TDHelpDirectoryItem Item in this.ItemList) if (Item.Save(Main, Writer) == false) return (false);
 
@@ -413,7 +413,7 @@ namespace TDDrawUser
         /// </summary>
         private Boolean SaveReaderV2(TDHelpMain Main, IOBinaryWriter Writer)
         {
-            Writer.LastID = ExpandedTimeStep;
+            Writer.LastID = TDHelpMain.Error_Directory;
             Writer.SetUInt16(this.Flags);
             Writer.SetPadding(this.BorderPadding);
             Writer.SetPadding(this.TextLeft, this.TextTop, this.TextRight, this.TextBottom);
@@ -460,7 +460,7 @@ namespace TDDrawUser
                 if (this.Page.Save(Main, Writer) == false) return (false);
             }
 
-            Writer.LastID = ExpandedTimeStep;
+            Writer.LastID = TDHelpMain.Error_Directory;
             Writer.SetInt32(this.ItemList.Count);
             foreach (TDHelpDirectoryItem Item in this.ItemList) if (Item.Save(Main, Writer) == false) return (false);
 
@@ -474,7 +474,7 @@ namespace TDDrawUser
         /// </summary>
         private Boolean SaveWriterV2(TDHelpMain Main, IOBinaryWriter Writer)
         {
-            Writer.LastID = ExpandedTimeStep;
+            Writer.LastID = TDHelpMain.Error_Directory;
             Writer.SetUInt16(this.Flags);
             Writer.SetPadding(this.BorderPadding);
             Writer.SetPadding(this.TextLeft, this.TextTop, this.TextRight, this.TextBottom);
@@ -511,7 +511,7 @@ namespace TDDrawUser
 
             // The child count is written ahead of the children, and each child is saved
             // recursively with the same layout.
-            Writer.LastID = ExpandedTimeStep;
+            Writer.LastID = TDHelpMain.Error_Directory;
             Writer.SetInt32(this.ItemList.Count);
             foreach (TDHelpDirectoryItem Item in this.ItemList) if (Item.Save(Main, Writer) == false) return (false);
 
@@ -521,7 +521,7 @@ namespace TDDrawUser
         // Load
         private TDHelpDirectoryItem LoadReaderV1(TDHelpMain Main, IOBinaryReader Reader, TDHelpDirectoryItem Parent)
         {
-            Reader.LastID = ExpandedTimeStep;
+            Reader.LastID = TDHelpMain.Error_Directory;
             this.Flags = Reader.GetUInt16();
             this.BorderPadding = Reader.GetPadding();
             this.TextPadding = Reader.GetPadding();
@@ -611,7 +611,7 @@ namespace TDDrawUser
                 if (this.Page == null) return (null);
             }
 
-            Reader.LastID = ExpandedTimeStep;
+            Reader.LastID = TDHelpMain.Error_Directory;
             Int32 ListCount = Reader.GetInt32();
             for (Int32 i = 0; i < ListCount; ++i)
             {
@@ -628,7 +628,7 @@ namespace TDDrawUser
         }
         private TDHelpDirectoryItem LoadReaderV2(TDHelpMain Main, IOBinaryReader Reader, TDHelpDirectoryItem Parent)
         {
-            Reader.LastID = ExpandedTimeStep;
+            Reader.LastID = TDHelpMain.Error_Directory;
             this.Flags = Reader.GetUInt16();
             this.BorderPadding = Reader.GetPadding();
             this.TextPadding = Reader.GetPadding();
@@ -697,7 +697,7 @@ namespace TDDrawUser
                 if (this.Page == null) return (null);
             }
 
-            Reader.LastID = ExpandedTimeStep;
+            Reader.LastID = TDHelpMain.Error_Directory;
             Int32 ListCount = Reader.GetInt32();
             // A negative child count is treated as a corrupt stream.
             if (ListCount < 0) return (null);
@@ -714,7 +714,7 @@ namespace TDDrawUser
         }
         private TDHelpDirectoryItem LoadWriterV1(TDHelpMain Main, IOBinaryReader Reader, TDHelpDirectoryItem Parent)
         {
-            Reader.LastID = ExpandedTimeStep;
+            Reader.LastID = TDHelpMain.Error_Directory;
             this.Flags = Reader.GetUInt16();
             this.BorderPadding = Reader.GetPadding();
             this.TextPadding = Reader.GetPadding();
@@ -793,7 +793,7 @@ namespace TDDrawUser
                 if (this.Page == null) return (null);
             }
 
-            Reader.LastID = ExpandedTimeStep;
+            Reader.LastID = TDHelpMain.Error_Directory;
             Int32 ListCount = Reader.GetInt32();
             for (Int32 i = 0; i < ListCount; ++i)
             {
@@ -808,7 +808,7 @@ namespace TDDrawUser
         }
         private TDHelpDirectoryItem LoadWriterV2(TDHelpMain Main, IOBinaryReader Reader, TDHelpDirectoryItem Parent)
         {
-            Reader.LastID = ExpandedTimeStep;
+            Reader.LastID = TDHelpMain.Error_Directory;
             this.Flags = Reader.GetUInt16();
             this.BorderPadding = Reader.GetPadding();
             this.TextPadding = Reader.GetPadding();
@@ -871,7 +871,7 @@ namespace TDDrawUser
                 if (this.Page == null) return (null);
             }
 
-            Reader.LastID = ExpandedTimeStep;
+            Reader.LastID = TDHelpMain.Error_Directory;
             Int32 ListCount = Reader.GetInt32();
             if (ListCount < 0) return (null);
             for (Int32 i = 0; i < ListCount; ++i)
