@@ -236,7 +236,7 @@ namespace TDDrawUser
             MyTimer.Tick += Timer_Tick;
             // Each tick moves every animating item by one frame, so a full expand or collapse
             // takes about ItemCount - 1 ticks of 15 ms.
-            MyTimer.Interval = 15; //過度效應速度
+            MyTimer.Interval = TDHelpDirectoryItem.ExpandedTimeStep; //過度效應速度
             MyTimerList = new List<TDHelpDirectoryItem>();
         }
         private void StartDirectoryImageThread()
