@@ -85,9 +85,9 @@ namespace TDDrawUser
 
         bool SaveV1(TDHelpMain Main, IOBinaryWriter Writer)
         {
-            // Every writer and loader sets LastID to 16 before the first field. The same value is
-            // used on both sides.
-            Writer.LastID = 16;
+            // Every writer and loader sets LastID to Error_DirectoryLanguage before the first field.
+            // The same value is used on both sides.
+            Writer.LastID = TDHelpMain.Error_DirectoryLanguage;
 
             Writer.SetUInt32(this.TextColor);
             Writer.SetInt32(this.TextLength);
@@ -111,7 +111,7 @@ namespace TDDrawUser
 
         bool SaveReaderV2(TDHelpMain Main, IOBinaryWriter Writer)
         {
-            Writer.LastID = 16;
+            Writer.LastID = TDHelpMain.Error_DirectoryLanguage;
 
             Writer.SetUInt32(this.TextColor);
             Writer.SetInt32(this.TextLength);
@@ -130,7 +130,7 @@ namespace TDDrawUser
 
         bool SaveWriterV2(TDHelpMain Main, IOBinaryWriter Writer)
         {
-            Writer.LastID = 16;
+            Writer.LastID = TDHelpMain.Error_DirectoryLanguage;
 
             Writer.SetUInt32(this.TextColor);
             Writer.SetInt32(this.TextLength);
@@ -156,7 +156,7 @@ namespace TDDrawUser
         /// </summary>
         TDHelpDirectoryLanguage LoadReaderV1(TDHelpMain Main, IOBinaryReader Reader)
         {
-            Reader.LastID = 16;
+            Reader.LastID = TDHelpMain.Error_DirectoryLanguage;
 
             TextColor = Reader.GetUInt32();
             // The size field is skipped. Only the file position matters here.
@@ -214,7 +214,7 @@ namespace TDDrawUser
 
         TDHelpDirectoryLanguage LoadReaderV2(TDHelpMain Main, IOBinaryReader Reader)
         {
-            Reader.LastID = 16;
+            Reader.LastID = TDHelpMain.Error_DirectoryLanguage;
 
             TextColor = Reader.GetUInt32();
             TextLength = Reader.GetInt32();
@@ -259,7 +259,7 @@ namespace TDDrawUser
 
         TDHelpDirectoryLanguage LoadWriterV1(TDHelpMain Main, IOBinaryReader Reader)
         {
-            Reader.LastID = 16;
+            Reader.LastID = TDHelpMain.Error_DirectoryLanguage;
 
             TextColor = Reader.GetUInt32();
             Reader.GetSize();
@@ -319,7 +319,7 @@ namespace TDDrawUser
 
         TDHelpDirectoryLanguage LoadWriterV2(TDHelpMain Main, IOBinaryReader Reader)
         {
-            Reader.LastID = 16;
+            Reader.LastID = TDHelpMain.Error_DirectoryLanguage;
 
             TextColor = Reader.GetUInt32();
             TextLength = Reader.GetInt32();
