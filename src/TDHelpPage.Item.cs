@@ -109,7 +109,7 @@ namespace TDDrawUser
 			// just their layout fields.
 			if( Parent == null )
 			{
-				Writer.LastID = 19;
+				Writer.LastID = TDHelpMain.Error_PageItem;
 				Writer.SetUInt8( (byte)Item.Type );
 				if( Item.Save( Main, Writer ) == false )
 				{
@@ -119,7 +119,7 @@ namespace TDDrawUser
 
 			if( ItemDictionary == null )
 			{
-				Writer.LastID = 19;
+				Writer.LastID = TDHelpMain.Error_PageItem;
 				Writer.SetUInt16( Flags );
 				Writer.SetPadding( BorderPadding );
 				Writer.SetInt32( Width );
@@ -206,7 +206,7 @@ namespace TDDrawUser
 			{
 				// 親データの場合
 
-				Writer.LastID = 19;
+				Writer.LastID = TDHelpMain.Error_PageItem;
 
 				// 要素IDの書き込み
 				if( UseID == true )
@@ -233,7 +233,7 @@ namespace TDDrawUser
 		{
 			if( Parent == null )
 			{
-				Writer.LastID = 19;
+				Writer.LastID = TDHelpMain.Error_PageItem;
 				Writer.SetUInt8( (byte)Item.Type );
 				if( Item.Save( Main, Writer ) == false )
 				{
@@ -243,7 +243,7 @@ namespace TDDrawUser
 
 			if( ItemDictionary == null )
 			{
-				Writer.LastID = 19;
+				Writer.LastID = TDHelpMain.Error_PageItem;
 				Writer.SetUInt16( Flags );
 				Writer.SetPadding( BorderPadding );
 				Writer.SetInt32( Width );
@@ -302,7 +302,7 @@ namespace TDDrawUser
 			{
 				// 親データの場合
 
-				Writer.LastID = 19;
+				Writer.LastID = TDHelpMain.Error_PageItem;
 
 				// 要素IDの書き込み
 				if( UseID == true )
@@ -331,7 +331,7 @@ namespace TDDrawUser
 		{
 			if( Parent == null )
 			{
-				Writer.LastID = 19;
+				Writer.LastID = TDHelpMain.Error_PageItem;
 				Writer.SetUInt8( (byte)Item.Type );
 				if( Item.Save( Main, Writer ) == false )
 				{
@@ -341,7 +341,7 @@ namespace TDDrawUser
 
 			if( ItemDictionary == null )
 			{
-				Writer.LastID = 19;
+				Writer.LastID = TDHelpMain.Error_PageItem;
 				Writer.SetUInt16( Flags );
 				Writer.SetPadding( BorderPadding );
 				Writer.SetInt32( Width );
@@ -382,7 +382,7 @@ namespace TDDrawUser
 			{
 				// 親データの場合
 
-				Writer.LastID = 19;
+				Writer.LastID = TDHelpMain.Error_PageItem;
 
 				// 要素IDの書き込み
 				if( UseID == true )
@@ -406,7 +406,7 @@ namespace TDDrawUser
 		private TDHelpPageItem LoadReaderV1( TDHelpMain Main, IOSystem.IOBinaryReader Reader, TDHelpPageItem Parent )
 		{
 			// 親なら、要素タイプを読む
-			Reader.LastID = 19;
+			Reader.LastID = TDHelpMain.Error_PageItem;
 			if( Parent == null )
 			{
 				switch( (TDHelpPageType)Reader.GetUInt8() )
@@ -556,7 +556,7 @@ namespace TDDrawUser
 
 			if( UseID == true )
 			{
-				Reader.LastID = 19;
+				Reader.LastID = TDHelpMain.Error_PageItem;
 				ID = Reader.GetString();
 
 				// A set ID flag with a missing or empty ID fails the load; a duplicate ID simply
@@ -592,7 +592,7 @@ namespace TDDrawUser
 		private TDHelpPageItem LoadReaderV2( TDHelpMain Main, IOSystem.IOBinaryReader Reader, TDHelpPageItem Parent )
 		{
 			// 親なら、要素タイプを読む
-			Reader.LastID = 19;
+			Reader.LastID = TDHelpMain.Error_PageItem;
 			if( Parent == null )
 			{
 				switch( (TDHelpPageType)Reader.GetUInt8() )
@@ -701,7 +701,7 @@ namespace TDDrawUser
 
 			if( UseID == true )
 			{
-				Reader.LastID = 19;
+				Reader.LastID = TDHelpMain.Error_PageItem;
 				ID = Reader.GetString();
 
 				if( ID == null || ID == String.Empty )
@@ -735,7 +735,7 @@ namespace TDDrawUser
 		private TDHelpPageItem LoadWriterV1( TDHelpMain Main, IOSystem.IOBinaryReader Reader, TDHelpPageItem Parent )
 		{
 			// 親なら、要素タイプを読む
-			Reader.LastID = 19;
+			Reader.LastID = TDHelpMain.Error_PageItem;
 			if( Parent == null )
 			{
 				switch( (TDHelpPageType)Reader.GetUInt8() )
@@ -865,7 +865,7 @@ namespace TDDrawUser
 
 			if( UseID == true )
 			{
-				Reader.LastID = 19;
+				Reader.LastID = TDHelpMain.Error_PageItem;
 				ID = Reader.GetString();
 
 				if( ID == null || ID == String.Empty )
@@ -899,7 +899,7 @@ namespace TDDrawUser
 		private TDHelpPageItem LoadWriterV2( TDHelpMain Main, IOSystem.IOBinaryReader Reader, TDHelpPageItem Parent )
 		{
 			// 親なら、要素タイプを読む
-			Reader.LastID = 19;
+			Reader.LastID = TDHelpMain.Error_PageItem;
 			if( Parent == null )
 			{
 				switch( (TDHelpPageType)Reader.GetUInt8() )
@@ -997,7 +997,7 @@ namespace TDDrawUser
 
 			if( UseID == true )
 			{
-				Reader.LastID = 19;
+				Reader.LastID = TDHelpMain.Error_PageItem;
 				ID = Reader.GetString();
 
 				if( ID == null || ID == String.Empty )

@@ -23,8 +23,9 @@ namespace TDDrawUser
 
         private bool SaveV1(TDHelpMain Main, IOBinaryWriter Writer)
         {
-            // Record tag for a page, set before writing; each line sets 18 for its own record.
-            Writer.LastID = 17;
+            // Error code for a page, set before writing; each line sets Error_PageLine for its own
+            // record.
+            Writer.LastID = TDHelpMain.Error_Page;
             // The line count goes first so the loader knows how many lines to read.
             Writer.SetInt32(ItemList.Count);
             foreach (TDHelpPageLine Item in ItemList) if (!Item.Save(Main, Writer)) return false;
@@ -33,7 +34,7 @@ namespace TDDrawUser
 
         private bool SaveReaderV2(TDHelpMain Main, IOBinaryWriter Writer)
         {
-            Writer.LastID = 17;
+            Writer.LastID = TDHelpMain.Error_Page;
             Writer.SetInt32(ItemList.Count);
             foreach (TDHelpPageLine Item in ItemList) if (!Item.Save(Main, Writer)) return false;
             return !Writer.HasError;
@@ -41,7 +42,7 @@ namespace TDDrawUser
 
         private bool SaveWriterV2(TDHelpMain Main, IOBinaryWriter Writer)
         {
-            Writer.LastID = 17;
+            Writer.LastID = TDHelpMain.Error_Page;
             Writer.SetInt32(ItemList.Count);
             foreach (TDHelpPageLine Item in ItemList) if (!Item.Save(Main, Writer)) return false;
             return !Writer.HasError;
@@ -53,7 +54,7 @@ namespace TDDrawUser
         /// </summary>
         private TDHelpPage LoadReaderV1(TDHelpMain Main, IOBinaryReader Reader)
         {
-            Reader.LastID = 17;
+            Reader.LastID = TDHelpMain.Error_Page;
             int ItemCount = Reader.GetInt32();
             // A negative count can only come from bad data, so the page is rejected.
             if (ItemCount < 0) return null;
@@ -70,7 +71,7 @@ namespace TDDrawUser
 
         private TDHelpPage LoadReaderV2(TDHelpMain Main, IOBinaryReader Reader)
         {
-            Reader.LastID = 17;
+            Reader.LastID = TDHelpMain.Error_Page;
             int ItemCount = Reader.GetInt32();
             if (ItemCount < 0) return null;
             for (int Index = 0; Index < ItemCount; Index++)
@@ -85,7 +86,7 @@ namespace TDDrawUser
 
         private TDHelpPage LoadWriterV1(TDHelpMain Main, IOBinaryReader Reader)
         {
-            Reader.LastID = 17;
+            Reader.LastID = TDHelpMain.Error_Page;
             int ItemCount = Reader.GetInt32();
             if (ItemCount < 0) return null;
             for (int Index = 0; Index < ItemCount; Index++)
@@ -100,7 +101,7 @@ namespace TDDrawUser
 
         private TDHelpPage LoadWriterV2(TDHelpMain Main, IOBinaryReader Reader)
         {
-            Reader.LastID = 17;
+            Reader.LastID = TDHelpMain.Error_Page;
             int ItemCount = Reader.GetInt32();
             if (ItemCount < 0) return null;
             for (int Index = 0; Index < ItemCount; Index++)

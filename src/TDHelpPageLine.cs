@@ -41,9 +41,9 @@ namespace TDDrawUser
 
         private bool SaveV1(TDHelpMain Main, IOBinaryWriter Writer)
         {
-            // Record tag for a line, set before any field is written; the page uses 17 for its own
-            // record.
-            Writer.LastID = 18;
+            // Error code for a line, set before any field is written; the page uses Error_Page for
+            // its own record.
+            Writer.LastID = TDHelpMain.Error_PageLine;
             // With no language list a single height is written, otherwise one value per letter in
             // list order; loading reads them back in that same order, so the two must stay in
             // step.
@@ -58,7 +58,7 @@ namespace TDDrawUser
 
         private bool SaveReaderV2(TDHelpMain Main, IOBinaryWriter Writer)
         {
-            Writer.LastID = 18;
+            Writer.LastID = TDHelpMain.Error_PageLine;
             if (Main.LanguageLetterList == null) Writer.SetInt32(Height);
             else foreach (string Letter in Main.LanguageLetterList) Writer.SetInt32(HeightDictionary[Letter]);
             Writer.SetInt32(ItemList.Count);
@@ -68,7 +68,7 @@ namespace TDDrawUser
 
         private bool SaveWriterV2(TDHelpMain Main, IOBinaryWriter Writer)
         {
-            Writer.LastID = 18;
+            Writer.LastID = TDHelpMain.Error_PageLine;
             if (Main.LanguageLetterList == null) Writer.SetInt32(Height);
             else foreach (string Letter in Main.LanguageLetterList) Writer.SetInt32(HeightDictionary[Letter]);
             Writer.SetInt32(ItemList.Count);
@@ -82,7 +82,7 @@ namespace TDDrawUser
         /// </summary>
         private TDHelpPageLine LoadReaderV1(TDHelpMain Main, IOBinaryReader Reader)
         {
-            Reader.LastID = 18;
+            Reader.LastID = TDHelpMain.Error_PageLine;
             // The language list must match the one used when saving, or the heights and everything
             // after them are read out of step.
             if (Main.LanguageLetterList == null) Height = Reader.GetInt32();
@@ -109,7 +109,7 @@ namespace TDDrawUser
 
         private TDHelpPageLine LoadReaderV2(TDHelpMain Main, IOBinaryReader Reader)
         {
-            Reader.LastID = 18;
+            Reader.LastID = TDHelpMain.Error_PageLine;
             if (Main.LanguageLetterList == null) Height = Reader.GetInt32();
             else
             {
@@ -130,7 +130,7 @@ namespace TDDrawUser
 
         private TDHelpPageLine LoadWriterV1(TDHelpMain Main, IOBinaryReader Reader)
         {
-            Reader.LastID = 18;
+            Reader.LastID = TDHelpMain.Error_PageLine;
             if (Main.LanguageLetterList == null) Height = Reader.GetInt32();
             else
             {
@@ -151,7 +151,7 @@ namespace TDDrawUser
 
         private TDHelpPageLine LoadWriterV2(TDHelpMain Main, IOBinaryReader Reader)
         {
-            Reader.LastID = 18;
+            Reader.LastID = TDHelpMain.Error_PageLine;
             if (Main.LanguageLetterList == null) Height = Reader.GetInt32();
             else
             {

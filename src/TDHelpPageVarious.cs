@@ -160,7 +160,7 @@ namespace TDDrawUser {
 		/// the two sides must change together.
 		/// </summary>
 		private Boolean SaveV1(TDHelpMain Main,IOSystem.IOBinaryWriter Writer) {
-			Writer.LastID = 20;
+			Writer.LastID = TDHelpMain.Error_PageVarious;
 			Writer.SetUInt16(this.Flags);
 			if(this.UseHover) {
 				Writer.SetPointToSByte(this.HoverX,this.HoverY);
@@ -196,7 +196,7 @@ namespace TDDrawUser {
 		}
 
 		private Boolean SaveReaderV2(TDHelpMain Main,IOSystem.IOBinaryWriter Writer) {
-			Writer.LastID = 20;
+			Writer.LastID = TDHelpMain.Error_PageVarious;
 			Writer.SetUInt16(this.Flags);
 			if(this.UseHover) {
 				Writer.SetPointToSByte(this.HoverX,this.HoverY);
@@ -228,7 +228,7 @@ namespace TDDrawUser {
 		}
 
 		private Boolean SaveWriterV2(TDHelpMain Main,IOSystem.IOBinaryWriter Writer) {
-			Writer.LastID = 20;
+			Writer.LastID = TDHelpMain.Error_PageVarious;
 			Writer.SetUInt16(this.Flags);
 			if(this.UseHover) {
 				Writer.SetPointToSByte(this.HoverX,this.HoverY);
@@ -265,7 +265,7 @@ namespace TDDrawUser {
 		/// value, which is null on a new instance.
 		/// </summary>
 		private TDHelpPageVarious LoadReaderV1(TDHelpMain Main,IOSystem.IOBinaryReader Reader) {
-			Reader.LastID = 20;
+			Reader.LastID = TDHelpMain.Error_PageVarious;
 			this.Flags = Reader.GetUInt16();
 			if(this.UseHover) {
 				this.HoverX = Reader.GetInt8();
@@ -307,7 +307,7 @@ namespace TDDrawUser {
 		}
 
 		private TDHelpPageVarious LoadReaderV2(TDHelpMain Main,IOSystem.IOBinaryReader Reader) {
-			Reader.LastID = 20;
+			Reader.LastID = TDHelpMain.Error_PageVarious;
 			this.Flags = Reader.GetUInt16();
 			if(this.UseHover) {
 				this.HoverX = Reader.GetInt8();
@@ -345,7 +345,7 @@ namespace TDDrawUser {
 		}
 
 		private TDHelpPageVarious LoadWriterV1(TDHelpMain Main,IOSystem.IOBinaryReader Reader) {
-			Reader.LastID = 20;
+			Reader.LastID = TDHelpMain.Error_PageVarious;
 			this.Flags = Reader.GetUInt16();
 			if(this.UseHover) {
 				this.HoverX = Reader.GetInt8();
@@ -383,7 +383,7 @@ namespace TDDrawUser {
 		}
 
 		private TDHelpPageVarious LoadWriterV2(TDHelpMain Main,IOSystem.IOBinaryReader Reader) {
-			Reader.LastID = 20;
+			Reader.LastID = TDHelpMain.Error_PageVarious;
 			this.Flags = Reader.GetUInt16();
 			if(this.UseHover) {
 				this.HoverX = Reader.GetInt8();
