@@ -98,14 +98,14 @@ namespace TDDrawUser
 
         public bool Save(TDHelpMain Main, IOBinaryWriter Writer)
         {
-            Writer.LastID = 21;
+            Writer.LastID = TDHelpMain.Error_Empty;
             Writer.SetSize(Width, Height);
             return !Writer.HasError;
         }
 
         public static TDHelpEmpty Load(TDHelpMain Main, IOBinaryReader Reader)
         {
-            Reader.LastID = 21;
+            Reader.LastID = TDHelpMain.Error_Empty;
 
             TDHelpEmpty Item = new TDHelpEmpty();
             Item.Width = Reader.GetInt32();

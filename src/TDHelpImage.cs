@@ -286,7 +286,7 @@ namespace TDDrawUser
             if (this.ItemDictionary == null)
                 {
                 // [Save Image] //
-                Writer.LastID = 24;
+                Writer.LastID = TDHelpMain.Error_Image;
 
                 Writer.SetUInt16(this.Flags);
 
@@ -339,7 +339,7 @@ namespace TDDrawUser
 
 
             // [Save Image] //
-            Writer.LastID = 24;
+            Writer.LastID = TDHelpMain.Error_Image;
 
             Writer.SetUInt16(this.Flags);
 
@@ -376,7 +376,7 @@ namespace TDDrawUser
 
 
             // [Save Image] //
-            Writer.LastID = 24;
+            Writer.LastID = TDHelpMain.Error_Image;
 
             Writer.SetUInt16(this.Flags);
 
@@ -414,7 +414,7 @@ namespace TDDrawUser
         TDHelpImage LoadReaderV1(TDHelpMain Main,IOBinaryReader Reader,TDHelpImage Parent)
             {
             // [Load Image] //
-            Reader.LastID = 24;
+            Reader.LastID = TDHelpMain.Error_Image;
 
             // [Load] //
             this.Flags = Reader.GetUInt16();
@@ -490,7 +490,7 @@ namespace TDDrawUser
         TDHelpImage LoadReaderV2(TDHelpMain Main,IOBinaryReader Reader,TDHelpImage Parent)
             {
             // [Load Image] //
-            Reader.LastID = 24;
+            Reader.LastID = TDHelpMain.Error_Image;
 
             // [Load] //
             this.Flags = Reader.GetUInt16();
@@ -563,7 +563,7 @@ namespace TDDrawUser
         TDHelpImage LoadWriterV1(TDHelpMain Main,IOBinaryReader Reader,TDHelpImage Parent)
             {
             // [Load Image] //
-            Reader.LastID = 24;
+            Reader.LastID = TDHelpMain.Error_Image;
 
             // [Load] //
             this.Flags = Reader.GetUInt16();
@@ -674,7 +674,7 @@ namespace TDDrawUser
         TDHelpImage LoadWriterV2(TDHelpMain Main,IOBinaryReader Reader,TDHelpImage Parent)
             {
             // [Load Image] //
-            Reader.LastID = 24;
+            Reader.LastID = TDHelpMain.Error_Image;
 
             // [Load] //
             this.Flags = Reader.GetUInt16();

@@ -72,7 +72,7 @@ namespace TDDrawUser
         /// </summary>
         bool SaveV2(TDHelpImageType Type, TDHelpMain Main, IOBinaryWriter Writer)
         {
-            Writer.LastID = 28;
+            Writer.LastID = TDHelpMain.Error_ImageMemory;
 
             if (Type == TDHelpImageType.FieldDownload)
                 Writer.SetString(Url);
@@ -99,7 +99,7 @@ namespace TDDrawUser
         /// </summary>
         TDHelpImageMemory LoadV1(TDHelpImageType Type, TDHelpMain Main, IOBinaryReader Reader)
         {
-            Reader.LastID = 28;
+            Reader.LastID = TDHelpMain.Error_ImageMemory;
 
             ImageMode = (TDDrawMode)Reader.GetUInt8();
             ImageSize = Reader.GetSize();
@@ -113,7 +113,7 @@ namespace TDDrawUser
 
         TDHelpImageMemory LoadV2(TDHelpImageType Type, TDHelpMain Main, IOBinaryReader Reader)
         {
-            Reader.LastID = 28;
+            Reader.LastID = TDHelpMain.Error_ImageMemory;
 
             if (Type == TDHelpImageType.FieldDownload)
             {
@@ -156,7 +156,7 @@ namespace TDDrawUser
         }
 
         /// <summary>
-        /// Returns null on any read error or bad value; Reader.LastID then holds 28.
+        /// Returns null on any read error or bad value; Reader.LastID then holds Error_ImageMemory.
         /// </summary>
         public static TDHelpImageMemory Load(TDHelpImageType Type, TDHelpMain Main, IOBinaryReader Reader)
         {

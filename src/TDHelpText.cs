@@ -279,7 +279,7 @@ namespace TDDrawUser
         {
             if (ItemDictionary == null)
             {
-                Writer.LastID = 22;
+                Writer.LastID = TDHelpMain.Error_Text;
 
                 Writer.SetUInt16(Flags);
 
@@ -334,7 +334,7 @@ namespace TDDrawUser
                     if (!ItemDictionary[Letter].SaveReaderV2 (Main, Writer)) return false;
                 return !Writer.HasError;
             }
-            Writer.LastID = 22;
+            Writer.LastID = TDHelpMain.Error_Text;
 
             Writer.SetUInt16(Flags);
 
@@ -382,7 +382,7 @@ namespace TDDrawUser
                     if (!ItemDictionary[Letter].SaveWriterV2(Main, Writer)) return false;
                 return !Writer.HasError;
             }
-            Writer.LastID = 22;
+            Writer.LastID = TDHelpMain.Error_Text;
 
             Writer.SetUInt16(Flags);
 
@@ -424,7 +424,7 @@ namespace TDDrawUser
 
         TDHelpText LoadReaderV1(TDHelpMain Main, IOSystem.IOBinaryReader Reader, TDHelpText Parent)
         {
-            Reader.LastID = 22;
+            Reader.LastID = TDHelpMain.Error_Text;
 
             Flags = Reader.GetUInt16();
 
@@ -519,7 +519,7 @@ namespace TDDrawUser
 
         TDHelpText LoadReaderV2(TDHelpMain Main, IOSystem.IOBinaryReader Reader, TDHelpText Parent)
         {
-            Reader.LastID = 22;
+            Reader.LastID = TDHelpMain.Error_Text;
 
             Flags = Reader.GetUInt16();
 
@@ -610,7 +610,7 @@ namespace TDDrawUser
 
         TDHelpText LoadWriterV1(TDHelpMain Main, IOSystem.IOBinaryReader Reader, TDHelpText Parent)
         {
-            Reader.LastID = 22; 
+            Reader.LastID = TDHelpMain.Error_Text; 
 
             Flags = Reader.GetUInt16();
 
@@ -713,7 +713,7 @@ namespace TDDrawUser
 
         TDHelpText LoadWriterV2(TDHelpMain Main, IOSystem.IOBinaryReader Reader, TDHelpText Parent)
         {
-            Reader.LastID = 22;
+            Reader.LastID = TDHelpMain.Error_Text;
 
             Flags = Reader.GetUInt16();
 
