@@ -103,7 +103,7 @@ namespace TDDrawUser
 
         public bool Save(TDHelpMain Main, IOBinaryWriter Writer)
         {
-            Writer.LastID = 25;
+            Writer.LastID = TDHelpMain.Error_Player;
             Writer.SetBoolean(Image != null);
 
             if (Image != null && !Image.Save(Main, Writer))
@@ -116,7 +116,7 @@ namespace TDDrawUser
 
         public static TDHelpPlayer Load(TDHelpMain Main, IOBinaryReader Reader)
         {
-            Reader.LastID = 25;
+            Reader.LastID = TDHelpMain.Error_Player;
 
             TDHelpPlayer Player = new TDHelpPlayer();
             bool UseImage = Reader.GetBoolean();

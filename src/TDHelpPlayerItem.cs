@@ -135,7 +135,7 @@ namespace TDDrawUser
                 return !Writer.HasError;
             }
 
-            Writer.LastID = 26;
+            Writer.LastID = TDHelpMain.Error_PlayerItem;
 
             Writer.SetUInt16(Flags);
             Writer.SetSize(Width, Height);
@@ -164,7 +164,7 @@ namespace TDDrawUser
         /// </summary>
         TDHelpPlayerItem LoadV2(TDHelpMain Main, IOBinaryReader Reader, TDHelpPlayerItem Parent)
         {
-            Reader.LastID = 26;
+            Reader.LastID = TDHelpMain.Error_PlayerItem;
 
             Flags = Reader.GetUInt16();
             Width = Reader.GetInt32();

@@ -34,7 +34,7 @@ namespace TDDrawUser
 
         public bool Save(TDHelpMain Main, IOBinaryWriter Writer)
         {
-            Writer.LastID = 29;
+            Writer.LastID = TDHelpMain.Error_PlayerMemory;
 
             Writer.SetUInt8((byte)Type);
             Writer.SetSize(Size);
@@ -49,7 +49,7 @@ namespace TDDrawUser
         /// </summary>
         public static TDHelpPlayerMemory Load(TDHelpMain Main, IOBinaryReader Reader)
         {
-            Reader.LastID = 29;
+            Reader.LastID = TDHelpMain.Error_PlayerMemory;
 
             TDHelpPlayerMemory Item = new TDHelpPlayerMemory();
 
