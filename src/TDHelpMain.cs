@@ -142,7 +142,7 @@ public class TDHelpMain {
 	/// Reader and Writer are created once and used for every load and save of this instance.
 	/// </summary>
 	public TDHelpMain () {
-		Version = 2 ;
+		Version = VersionNumber ;
 		DisplayFactorReadOnly = TDGlobalSetting.ZoomFactor ;
 		DisplayFactorWriteable = TDGlobalSetting.ZoomFactor ;
 		DisplayFactor = TDGlobalSetting.ZoomFactor ;
@@ -1496,7 +1496,7 @@ public class TDHelpMain {
 		if ( !IOMemory.IsMemoryAvailable ( (UInt64) Size1 ) ) { return HelpMain.LoadResult ( Error_MainMemory ) ; }
 		HelpMain.Version = Reader.GetUInt8 () ;
 		// Only versions 1 and 2 are accepted. Zero or anything higher is rejected.
-		if ( HelpMain.Version == 0 || HelpMain.Version > 2 ) { return HelpMain.LoadResult ( Error_MainVersion ) ; }
+		if ( HelpMain.Version == 0 || HelpMain.Version > VersionNumber ) { return HelpMain.LoadResult ( Error_MainVersion ) ; }
 		if ( HelpMain.UseWriter ) {
 			switch ( HelpMain.Version ) {
 			case 1 : return HelpMain.LoadWriterV1 ( Reader ) ;
