@@ -330,7 +330,7 @@ namespace TDDrawUser
                 case Message_SnapShot: MessageSnapShot(Message); break;
                 case Message_Preview: MessagePreview(Message); break;
                 case Message_Step: MessageStep(Message); break;
-                case 0: MessageClose(); break;
+                case Message_Close: MessageClose(); break;
             }
 
             MyThreadDispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal,
