@@ -240,7 +240,7 @@ namespace TDDrawUser
             String Error = "   (" + Code + ")";
             switch (Code)
             {
-                case 0:
+                case TDHelpMain.Error_Nothing:
                     // UseButtonHelp is false only in the dialog variant, so icon and info from the
                     // file are applied only in the standalone window.
                     if (MyMainControl.UseButtonHelp)
@@ -332,24 +332,24 @@ namespace TDDrawUser
                     MyMainControl.UpdateScroll();
                     MyMainControl.DrawControl();
                     return true;
-                case 10:
-                    // Codes 10 to 14 and 27 each have their own message; every other nonzero code
-                    // falls back to message 11.
+                case TDHelpMain.Error_MainOpen:
+                    // Error_MainOpen to Error_MainVersion and Error_ReadOnly each have their own
+                    // message; every other nonzero code falls back to message 11.
                     TDMessageLineWindow.ShowError(MyLanguage[6] + Error, FilePath);
                     break;
-                case 11:
+                case TDHelpMain.Error_MainKey:
                     TDMessageLineWindow.ShowError(MyLanguage[7] + Error, FilePath);
                     break;
-                case 12:
+                case TDHelpMain.Error_MainSize:
                     TDMessageLineWindow.ShowError(MyLanguage[8] + Error, FilePath);
                     break;
-                case 13:
+                case TDHelpMain.Error_MainMemory:
                     TDMessageLineWindow.ShowError(MyLanguage[9] + Error, FilePath);
                     break;
-                case 14:
+                case TDHelpMain.Error_MainVersion:
                     TDMessageLineWindow.ShowError(MyLanguage[10] + Error, FilePath);
                     break;
-                case 27:
+                case TDHelpMain.Error_ReadOnly:
                     TDMessageLineWindow.ShowError(MyLanguage[12] + Error, FilePath);
                     break;
                 default:
