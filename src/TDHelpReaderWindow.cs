@@ -56,7 +56,7 @@ namespace TDDrawUser
             MyLanguage = TDDrawControlLanguage.HelpReaderWindowText;
             // The neutral language label is the text the language button shows when no language is
             // picked.
-            MyLanguageNeutral = MyLanguage[5];
+            MyLanguageNeutral = MyLanguage[TDDrawControlLanguage.HelpReaderWindowLanguageNeutral];
 
             MySetting = TDSetting.GetModuleAlways("TDHelpReaderWindow");
             MyLoadPath = MySetting.GetString("LoadPath", Environment.GetFolderPath(Environment.SpecialFolder.Personal));
@@ -68,7 +68,7 @@ namespace TDDrawUser
             // MyMainControl as its main control.
             InstallMain(UseDialog);
 
-            MyWindow = new TDWindowUser(MyLanguage[0]);
+            MyWindow = new TDWindowUser(MyLanguage[TDDrawControlLanguage.HelpReaderWindowTitle]);
             MyWindow.Icon = Resources.IconHelpReaderWindow;
             MyWindow.ShowIcon = !UseDialog;
             MyWindow.ShowInTaskbar = !UseDialog;
@@ -98,7 +98,7 @@ namespace TDDrawUser
                 MyMainControl.MainImage = MyMainImage;
                 MyMainControl.MainImageMode = TDDrawMode.SmoothZoom;
                 MyMainControl.InfoArgs.AddProgramInfo("TDHelpReader", "35e3d5bc-0ce5-4b85-a835-e2eb62967802");
-                MyMainControl.InfoArgs.AddFileExtension("Two Dimensional Help Reader", ".tdhr", MyLanguage[15]);
+                MyMainControl.InfoArgs.AddFileExtension("Two Dimensional Help Reader", ".tdhr", MyLanguage[TDDrawControlLanguage.HelpReaderWindowDescriptionFileExtension]);
             }
             MyMainControl.ToolImage = TDGlobalSetting.ZoomImage(Resources.ImageHelpReaderWindowSmall, Resources.ImageHelpReaderWindowMiddle, Resources.ImageHelpReaderWindowLarge, 20, 20);
             MyMainControl.ToolImageSize = TDGlobalSetting.ZoomSize(20, 20);
@@ -108,24 +108,24 @@ namespace TDDrawUser
             // checks.
             if (!UseDialog)
             {
-                MyToolOpen = MyMainControl.AddToolImageButton(true, false, Symbol_Open, Symbol_Open, MyLanguage[1]);
-                MyToolShield = MyMainControl.AddToolImageButton(true, true, Symbol_Shield, Symbol_Shield, MyLanguage[2]);
+                MyToolOpen = MyMainControl.AddToolImageButton(true, false, Symbol_Open, Symbol_Open, MyLanguage[TDDrawControlLanguage.HelpReaderWindowToolTipOpen]);
+                MyToolShield = MyMainControl.AddToolImageButton(true, true, Symbol_Shield, Symbol_Shield, MyLanguage[TDDrawControlLanguage.HelpReaderWindowToolTipShield]);
                 MyToolShield.Select = MySetting.GetBoolean("LinkShield", true);
                 MyMainControl.AddToolEmpty();
-                MyToolJumpBack = MyMainControl.AddToolImageButton(true, false, Symbol_JumpBack, Symbol_JumpBack, MyLanguage[3]);
+                MyToolJumpBack = MyMainControl.AddToolImageButton(true, false, Symbol_JumpBack, Symbol_JumpBack, MyLanguage[TDDrawControlLanguage.HelpReaderWindowToolTipJumpBack]);
                 MyMainControl.AddToolEmpty();
                 // The open button exists only in the standalone variant. Symbol_Open therefore
                 // never reaches the tool click handler in the dialog.
-                MyToolLanugage = MyMainControl.AddToolImageTextButton(true, true, Symbol_Language, Symbol_Language, MyLanguageNeutral, 0xFFD45714, MyLanguage[4]);
+                MyToolLanugage = MyMainControl.AddToolImageTextButton(true, true, Symbol_Language, Symbol_Language, MyLanguageNeutral, 0xFFD45714, MyLanguage[TDDrawControlLanguage.HelpReaderWindowToolTipLanguage]);
             }
             else
             {
-                MyToolLanugage = MyMainControl.AddToolImageTextButton(true, true, Symbol_Language, Symbol_Language, MyLanguageNeutral, 0xFFD45714, MyLanguage[4]);
+                MyToolLanugage = MyMainControl.AddToolImageTextButton(true, true, Symbol_Language, Symbol_Language, MyLanguageNeutral, 0xFFD45714, MyLanguage[TDDrawControlLanguage.HelpReaderWindowToolTipLanguage]);
                 MyMainControl.AddToolEmpty();
-                MyToolShield = MyMainControl.AddToolImageButton(true, true, Symbol_Shield, Symbol_Shield, MyLanguage[2]);
+                MyToolShield = MyMainControl.AddToolImageButton(true, true, Symbol_Shield, Symbol_Shield, MyLanguage[TDDrawControlLanguage.HelpReaderWindowToolTipShield]);
                 MyToolShield.Select = MySetting.GetBoolean("LinkShield", true);
                 MyMainControl.AddToolEmpty();
-                MyToolJumpBack = MyMainControl.AddToolImageButton(true, false, Symbol_JumpBack, Symbol_JumpBack, MyLanguage[3]);
+                MyToolJumpBack = MyMainControl.AddToolImageButton(true, false, Symbol_JumpBack, Symbol_JumpBack, MyLanguage[TDDrawControlLanguage.HelpReaderWindowToolTipJumpBack]);
             }
 
             MyDirectory = new TDHelpReaderDirectoryControl(new TDSpliterScroll(MyMainControl));
@@ -263,13 +263,13 @@ namespace TDDrawUser
                             MyMainControl.InfoArgs.InternetAdress = Main.InfoInternet;
                             MyMainControl.InfoArgs.MailAddress = Main.InfoEMail;
                             MyMainControl.InfoArgs.AddProgramInfo("TDHelpReader", "35e3d5bc-0ce5-4b85-a835-e2eb62967802");
-                            MyMainControl.InfoArgs.AddFileExtension("Two Dimensional Help Reader", ".tdhr", MyLanguage[15]);
+                            MyMainControl.InfoArgs.AddFileExtension("Two Dimensional Help Reader", ".tdhr", MyLanguage[TDDrawControlLanguage.HelpReaderWindowDescriptionFileExtension]);
                         }
                         else
                         {
                             MyMainControl.ResetMainInfo();
                             MyMainControl.InfoArgs.AddProgramInfo("TDHelpReader", "35e3d5bc-0ce5-4b85-a835-e2eb62967802");
-                            MyMainControl.InfoArgs.AddFileExtension("Two Dimensional Help Reader", ".tdhr", MyLanguage[15]);
+                            MyMainControl.InfoArgs.AddFileExtension("Two Dimensional Help Reader", ".tdhr", MyLanguage[TDDrawControlLanguage.HelpReaderWindowDescriptionFileExtension]);
                         }
                     }
 
@@ -334,26 +334,26 @@ namespace TDDrawUser
                     return true;
                 case TDHelpMain.Error_MainOpen:
                     // Error_MainOpen to Error_MainVersion and Error_ReadOnly each have their own
-                    // message; every other nonzero code falls back to message 11.
-                    TDMessageLineWindow.ShowError(MyLanguage[6] + Error, FilePath);
+                    // message; every other nonzero code falls back to the default load message.
+                    TDMessageLineWindow.ShowError(MyLanguage[TDDrawControlLanguage.HelpReaderWindowMessageErrorLoadOpen] + Error, FilePath);
                     break;
                 case TDHelpMain.Error_MainKey:
-                    TDMessageLineWindow.ShowError(MyLanguage[7] + Error, FilePath);
+                    TDMessageLineWindow.ShowError(MyLanguage[TDDrawControlLanguage.HelpReaderWindowMessageErrorLoadKey] + Error, FilePath);
                     break;
                 case TDHelpMain.Error_MainSize:
-                    TDMessageLineWindow.ShowError(MyLanguage[8] + Error, FilePath);
+                    TDMessageLineWindow.ShowError(MyLanguage[TDDrawControlLanguage.HelpReaderWindowMessageErrorLoadSize] + Error, FilePath);
                     break;
                 case TDHelpMain.Error_MainMemory:
-                    TDMessageLineWindow.ShowError(MyLanguage[9] + Error, FilePath);
+                    TDMessageLineWindow.ShowError(MyLanguage[TDDrawControlLanguage.HelpReaderWindowMessageErrorLoadMemory] + Error, FilePath);
                     break;
                 case TDHelpMain.Error_MainVersion:
-                    TDMessageLineWindow.ShowError(MyLanguage[10] + Error, FilePath);
+                    TDMessageLineWindow.ShowError(MyLanguage[TDDrawControlLanguage.HelpReaderWindowMessageErrorLoadVersion] + Error, FilePath);
                     break;
                 case TDHelpMain.Error_ReadOnly:
-                    TDMessageLineWindow.ShowError(MyLanguage[12] + Error, FilePath);
+                    TDMessageLineWindow.ShowError(MyLanguage[TDDrawControlLanguage.HelpReaderWindowMessageErrorLoadReadOnly] + Error, FilePath);
                     break;
                 default:
-                    TDMessageLineWindow.ShowError(MyLanguage[11] + Error, FilePath);
+                    TDMessageLineWindow.ShowError(MyLanguage[TDDrawControlLanguage.HelpReaderWindowMessageErrorLoadDefault] + Error, FilePath);
                     break;
             }
 
@@ -573,7 +573,7 @@ namespace TDDrawUser
             // Absicherung aktiv?
             if (!MyToolShield.Select)
                 return true;
-            else if (TDMessageLineWindow.ShowQuestion(MyLanguage[14], LinkPath) == DialogResult.Yes)
+            else if (TDMessageLineWindow.ShowQuestion(MyLanguage[TDDrawControlLanguage.HelpReaderWindowMessageInfoShield], LinkPath) == DialogResult.Yes)
                 return true;
             else
                 return false;
@@ -613,7 +613,7 @@ namespace TDDrawUser
                 FilePath = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + IODirectory.DirectorySeparator + @"ElnoVan\" + IOFile.GetFileNameWithoutExtension(Application.ExecutablePath) + IODirectory.DirectorySeparator + FileName;
                 if (!IOFile.Exists(FilePath))
                 {
-                    TDMessageLineWindow.ShowError(TDDrawControlLanguage.HelpReaderWindowText[13], FilePath);
+                    TDMessageLineWindow.ShowError(TDDrawControlLanguage.HelpReaderWindowText[TDDrawControlLanguage.HelpReaderWindowMessageErrorExists], FilePath);
                     return;
                 }
             }
