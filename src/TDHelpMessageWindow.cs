@@ -89,23 +89,23 @@ namespace TDDrawUser
         public void Install()
         {
             // Head line.
-            MyArgs.AddTextStyle(true, MyLanguage[0], null, TDMessageLineStyleColor.Blue, 5, 20);
+            MyArgs.AddTextStyle(true, MyLanguage[TDDrawControlLanguage.HelpMessageWindowTitle], null, TDMessageLineStyleColor.Blue, 5, 20);
             // FilePath.
             if (MyUseFilePath)
                 {
                 // MyLanguage must hold at least 13 entries (indices 0 to 12), or Install throws
                 // IndexOutOfRangeException. With the preset empty FileName the path line reads
                 // "C:\Program Files\" and the extension label ends after the colon.
-                MyArgs.AddTextStyleColumn(true, true, 0, "\"C:\\Program Files\\" + MyFileName + "\"", MyLanguage[1] + ": " + MyFileExtension, TDMessageLineStyleColor.Blue);
-                MyArgs.AddTextStyleColumn(false, true, 1, MyLanguage[2], MyLanguage[3]);
+                MyArgs.AddTextStyleColumn(true, true, 0, "\"C:\\Program Files\\" + MyFileName + "\"", MyLanguage[TDDrawControlLanguage.HelpMessageWindowFileFormat] + ": " + MyFileExtension, TDMessageLineStyleColor.Blue);
+                MyArgs.AddTextStyleColumn(false, true, 1, MyLanguage[TDDrawControlLanguage.HelpMessageWindowFileOpen], MyLanguage[TDDrawControlLanguage.HelpMessageWindowTipFileOpen]);
                 }
             // DownloadPath.
             if (MyUseDownloadPath)
                 {
-                // The download line reuses the index 1 label and FileExtension, so the path and
-                // download lines carry the same extension caption when both flags are set.
-                MyArgs.AddTextStyleColumn(true, true, 0, "\"http://www.myfiles.com/" + MyFileName + "\"", MyLanguage[1] + ": " + MyFileExtension, TDMessageLineStyleColor.Blue);
-                MyArgs.AddTextStyleColumn(false, true, 1, MyLanguage[4], MyLanguage[5]);
+                // The download line reuses the file format label and FileExtension, so the path
+                // and download lines carry the same extension caption when both flags are set.
+                MyArgs.AddTextStyleColumn(true, true, 0, "\"http://www.myfiles.com/" + MyFileName + "\"", MyLanguage[TDDrawControlLanguage.HelpMessageWindowFileFormat] + ": " + MyFileExtension, TDMessageLineStyleColor.Blue);
+                MyArgs.AddTextStyleColumn(false, true, 1, MyLanguage[TDDrawControlLanguage.HelpMessageWindowUrlOpen], MyLanguage[TDDrawControlLanguage.HelpMessageWindowTipUrlOpen]);
                 }
             // FolderPath.
             if (MyUseFolderPath)
@@ -113,19 +113,19 @@ namespace TDDrawUser
                 // The folder line has no second column text, unlike the path and download lines,
                 // and does not use FileName.
                 MyArgs.AddTextStyleColumn(true, true, 0, "\"C:\\Program Files\"", null, TDMessageLineStyleColor.Blue);
-                MyArgs.AddTextStyleColumn(false, true, 1, MyLanguage[6], MyLanguage[7]);
+                MyArgs.AddTextStyleColumn(false, true, 1, MyLanguage[TDDrawControlLanguage.HelpMessageWindowFolderOpen], MyLanguage[TDDrawControlLanguage.HelpMessageWindowTipFolderOpen]);
                 }
             // Save.
             MyArgs.AddTextStyleColumn(true, true, 0, "\"MultiLanguage=Save\"", null, TDMessageLineStyleColor.Blue);
             // Save and Language lines are always added, whatever the Use flags are set to, so the
             // window never lists fewer than these two options.
-            MyArgs.AddTextStyleColumn(false, true, 1, MyLanguage[8], MyLanguage[9] + "  (MultiLanguage.xml)");
+            MyArgs.AddTextStyleColumn(false, true, 1, MyLanguage[TDDrawControlLanguage.HelpMessageWindowLanguageCreate], MyLanguage[TDDrawControlLanguage.HelpMessageWindowTipLanguageCreate] + "  (MultiLanguage.xml)");
             // Language.
-            MyArgs.AddTextStyleColumn(true, true, 0, "\"MultiLanguage=en\"", MyLanguage[10] + ": en, de, default, ...", TDMessageLineStyleColor.Blue);
+            MyArgs.AddTextStyleColumn(true, true, 0, "\"MultiLanguage=en\"", MyLanguage[TDDrawControlLanguage.HelpMessageWindowLanguageLetter] + ": en, de, default, ...", TDMessageLineStyleColor.Blue);
             // Each option is a pair: a blue entry at indent 0 followed by its description at
             // indent 1. Install appends to MyArgs without clearing it, so calling it twice lists
             // every line twice.
-            MyArgs.AddTextStyleColumn(false, true, 1, MyLanguage[11], MyLanguage[12]);
+            MyArgs.AddTextStyleColumn(false, true, 1, MyLanguage[TDDrawControlLanguage.HelpMessageWindowLanguageChoose], MyLanguage[TDDrawControlLanguage.HelpMessageWindowTipLanguageChoose]);
         }
         /// <summary>
         /// Show TDMessageLineWindow.
