@@ -386,16 +386,16 @@ namespace TDDrawUser
                     return Item_Expanded;
             }
             //項目保留區
-            int MyRightBorder = (int)(Item.BorderPadding.Left * MyZoomFactor);
-            int MyBottomBorder = (int)(Item.BorderPadding.Right * MyZoomFactor);
+            int MyLeftBorder = (int)(Item.BorderPadding.Left * MyZoomFactor);
+            int MyRightBorder = (int)(Item.BorderPadding.Right * MyZoomFactor);
             int MyTopBorder = (int)(Item.BorderPadding.Top * MyZoomFactor);
-            int MyButtonBorder = (int)(Item.BorderPadding.Bottom * MyZoomFactor);
+            int MyBottomBorder = (int)(Item.BorderPadding.Bottom * MyZoomFactor);
             //項目初始座標
-            int MyItemPosX = MyPosX + MyRightBorder;
+            int MyItemPosX = MyPosX + MyLeftBorder;
             int MyItemPosY = MyPosY + MyTopBorder;
             //項目大小
-            int MyItemWidth = Item.DisplayWidth - MyRightBorder - MyBottomBorder;
-            int MyItemHeight = Item.DisplayHeight - MyTopBorder - MyButtonBorder;
+            int MyItemWidth = Item.DisplayWidth - MyLeftBorder - MyRightBorder;
+            int MyItemHeight = Item.DisplayHeight - MyTopBorder - MyBottomBorder;
             if (MyMouseX >= MyItemPosX && MyMouseX < MyItemPosX + MyItemWidth &&
                 MyMouseY >= MyItemPosY && MyMouseY < MyItemPosY + MyItemHeight)
             {
@@ -413,22 +413,22 @@ namespace TDDrawUser
         private void DrawItem(TDHelpDirectoryItem Item, int PosX, int PosY)
         {
             //項目 - 邊框
-            int MyRightBorder = (int)(Item.BorderPadding.Left * MyZoomFactor);
-            int MyBottomBorder = (int)(Item.BorderPadding.Right * MyZoomFactor);
+            int MyLeftBorder = (int)(Item.BorderPadding.Left * MyZoomFactor);
+            int MyRightBorder = (int)(Item.BorderPadding.Right * MyZoomFactor);
             int MyTopBorder = (int)(Item.BorderPadding.Top * MyZoomFactor);
-            int MyButtonBorder = (int)(Item.BorderPadding.Bottom * MyZoomFactor);
+            int MyBottomBorder = (int)(Item.BorderPadding.Bottom * MyZoomFactor);
             //項目 - 陰影
             int MyItemShadowPosX = (int)(Item.ShadowLocation.X * MyZoomFactor);
             int MyItemShadowPosY = (int)(Item.ShadowLocation.Y * MyZoomFactor);
             //項目 - 分項大小
-            int MyWidth = Item.DisplayWidth - MyRightBorder - MyBottomBorder;
-            int MyHeight = Item.DisplayHeight - MyTopBorder - MyButtonBorder;
+            int MyWidth = Item.DisplayWidth - MyLeftBorder - MyRightBorder;
+            int MyHeight = Item.DisplayHeight - MyTopBorder - MyBottomBorder;
             
             //項目 - 縮放圓角大小
             int MyRoundWidth = (int)(Item.RoundSize.Width * MyZoomFactor);
             int MyRoundHeight = (int)(Item.RoundSize.Height * MyZoomFactor);
             //項目 - 縮放分項座標
-            int MyItemPosX = PosX + MyRightBorder;
+            int MyItemPosX = PosX + MyLeftBorder;
             int MyItemPosY = PosY + MyTopBorder;
 
             /* 停止焦點動畫效用 */
@@ -663,7 +663,7 @@ namespace TDDrawUser
             /* 打開圖示 */
 
             //座標
-            MyItemPosX = PosX + MyRightBorder;
+            MyItemPosX = PosX + MyLeftBorder;
             MyItemPosY = PosY + MyTopBorder;
             //陰影座標
             MyItemPosShadowX = MyItemShadowPosX;
