@@ -174,8 +174,8 @@ namespace TDDrawUser {
 				// KeyNotFoundException. If the list is null, a single string is written even when
 				// the language flag is set.
 				if(this.UseTipTextLanguage && Main.LanguageLetterList != null) {
-					foreach(var Param1 in Main.LanguageLetterList) {
-						Writer.SetString(this.TipTextDictionary[Param1]);
+					foreach(var Letter in Main.LanguageLetterList) {
+						Writer.SetString(this.TipTextDictionary[Letter]);
 					}
 				}
 				else {
@@ -184,8 +184,8 @@ namespace TDDrawUser {
 			}
 			if(this.UseLinkPath) {
 				if(this.UseLinkPathLanguage && Main.LanguageLetterList != null) {
-					foreach(var Param1 in Main.LanguageLetterList) {
-						Writer.SetString(this.LinkPathDictionary[Param1]);
+					foreach(var Letter in Main.LanguageLetterList) {
+						Writer.SetString(this.LinkPathDictionary[Letter]);
 					}
 				}
 				else {
@@ -206,8 +206,8 @@ namespace TDDrawUser {
 			}
 			if(this.UseTipText) {
 				if(this.UseTipTextLanguage && Main.LanguageLetterList != null) {
-					foreach(var Param1 in Main.LanguageLetterList) {
-						Writer.SetString(this.TipTextDictionary[Param1]);
+					foreach(var Letter in Main.LanguageLetterList) {
+						Writer.SetString(this.TipTextDictionary[Letter]);
 					}
 				}
 				else {
@@ -216,8 +216,8 @@ namespace TDDrawUser {
 			}
 			if(this.UseLinkPath) {
 				if(this.UseLinkPathLanguage && Main.LanguageLetterList != null) {
-					foreach(var Param1 in Main.LanguageLetterList) {
-						Writer.SetString(this.LinkPathDictionary[Param1]);
+					foreach(var Letter in Main.LanguageLetterList) {
+						Writer.SetString(this.LinkPathDictionary[Letter]);
 					}
 				}
 				else {
@@ -238,8 +238,8 @@ namespace TDDrawUser {
 			}
 			if(this.UseTipText) {
 				if(this.UseTipTextLanguage && Main.LanguageLetterList != null) {
-					foreach(var Param1 in Main.LanguageLetterList) {
-						Writer.SetString(this.TipTextDictionary[Param1]);
+					foreach(var Letter in Main.LanguageLetterList) {
+						Writer.SetString(this.TipTextDictionary[Letter]);
 					}
 				}
 				else {
@@ -248,8 +248,8 @@ namespace TDDrawUser {
 			}
 			if(this.UseLinkPath) {
 				if(this.UseLinkPathLanguage && Main.LanguageLetterList != null) {
-					foreach(var Param1 in Main.LanguageLetterList) {
-						Writer.SetString(this.LinkPathDictionary[Param1]);
+					foreach(var Letter in Main.LanguageLetterList) {
+						Writer.SetString(this.LinkPathDictionary[Letter]);
 					}
 				}
 				else {
@@ -279,8 +279,8 @@ namespace TDDrawUser {
 				// and order. Otherwise every later string lands on the wrong language or field.
 				if(this.UseTipTextLanguage && Main.LanguageLetterList != null) {
 					this.TipTextDictionary = new Dictionary<string,string>();
-					foreach(var Param1 in Main.LanguageLetterList) {
-						this.TipTextDictionary[Param1] = Reader.GetString();
+					foreach(var Letter in Main.LanguageLetterList) {
+						this.TipTextDictionary[Letter] = Reader.GetString();
 					}
 				}
 				else {
@@ -290,8 +290,8 @@ namespace TDDrawUser {
 			if(this.UseLinkPath) {
 				if(this.UseLinkPathLanguage && Main.LanguageLetterList != null) {
 					this.LinkPathDictionary = new Dictionary<string,string>();
-					foreach(var Param1 in Main.LanguageLetterList) {
-						this.LinkPathDictionary[Param1] = Reader.GetString();
+					foreach(var Letter in Main.LanguageLetterList) {
+						this.LinkPathDictionary[Letter] = Reader.GetString();
 					}
 				}
 				else {
@@ -319,8 +319,8 @@ namespace TDDrawUser {
 			if(this.UseTipText) {
 				if(this.UseTipTextLanguage && Main.LanguageLetterList != null) {
 					this.TipTextDictionary = new Dictionary<string,string>();
-					foreach(var Param1 in Main.LanguageLetterList) {
-						this.TipTextDictionary[Param1] = Reader.GetString();
+					foreach(var Letter in Main.LanguageLetterList) {
+						this.TipTextDictionary[Letter] = Reader.GetString();
 					}
 				}
 				else {
@@ -330,8 +330,8 @@ namespace TDDrawUser {
 			if(this.UseLinkPath) {
 				if(this.UseLinkPathLanguage && Main.LanguageLetterList != null) {
 					this.LinkPathDictionary = new Dictionary<string,string>();
-					foreach(var Param1 in Main.LanguageLetterList) {
-						this.LinkPathDictionary[Param1] = Reader.GetString();
+					foreach(var Letter in Main.LanguageLetterList) {
+						this.LinkPathDictionary[Letter] = Reader.GetString();
 					}
 				}
 				else {
@@ -357,8 +357,8 @@ namespace TDDrawUser {
 			if(this.UseTipText) {
 				if(this.UseTipTextLanguage && Main.LanguageLetterList != null) {
 					this.TipTextDictionary = new Dictionary<string,string>();
-					foreach(var Param1 in Main.LanguageLetterList) {
-						this.TipTextDictionary[Param1] = Reader.GetString();
+					foreach(var Letter in Main.LanguageLetterList) {
+						this.TipTextDictionary[Letter] = Reader.GetString();
 					}
 				}
 				else {
@@ -368,8 +368,8 @@ namespace TDDrawUser {
 			if(this.UseLinkPath) {
 				if(this.UseLinkPathLanguage && Main.LanguageLetterList != null) {
 					this.LinkPathDictionary = new Dictionary<string,string>();
-					foreach(var Param1 in Main.LanguageLetterList) {
-						this.LinkPathDictionary[Param1] = Reader.GetString();
+					foreach(var Letter in Main.LanguageLetterList) {
+						this.LinkPathDictionary[Letter] = Reader.GetString();
 					}
 				}
 				else {
@@ -395,8 +395,8 @@ namespace TDDrawUser {
 			if(this.UseTipText) {
 				if(this.UseTipTextLanguage && Main.LanguageLetterList != null) {
 					this.TipTextDictionary = new Dictionary<string,string>();
-					foreach(var Param1 in Main.LanguageLetterList) {
-						this.TipTextDictionary[Param1] = Reader.GetString();
+					foreach(var Letter in Main.LanguageLetterList) {
+						this.TipTextDictionary[Letter] = Reader.GetString();
 					}
 				}
 				else {
@@ -406,8 +406,8 @@ namespace TDDrawUser {
 			if(this.UseLinkPath) {
 				if(this.UseLinkPathLanguage && Main.LanguageLetterList != null) {
 					this.LinkPathDictionary = new Dictionary<string,string>();
-					foreach(var Param1 in Main.LanguageLetterList) {
-						this.LinkPathDictionary[Param1] = Reader.GetString();
+					foreach(var Letter in Main.LanguageLetterList) {
+						this.LinkPathDictionary[Letter] = Reader.GetString();
 					}
 				}
 				else {
@@ -431,8 +431,8 @@ namespace TDDrawUser {
 					this.TipTextDictionary = new Dictionary<string,string>();
 					// Only the keys of LanguageDictionary are used here; their boolean values are
 					// ignored.
-					foreach(var Param1 in LanguageDictionary.Keys) {
-						this.TipTextDictionary[Param1] = this.TipText;
+					foreach(var Key in LanguageDictionary.Keys) {
+						this.TipTextDictionary[Key] = this.TipText;
 					}
 				}
 				else {
@@ -445,8 +445,8 @@ namespace TDDrawUser {
 			if(this.UseLinkPathLanguage && this.UseLinkPath) {
 				if(this.LinkPathDictionary == null) {
 					this.LinkPathDictionary = new Dictionary<string,string>();
-					foreach(var Param1 in LanguageDictionary.Keys) {
-						this.LinkPathDictionary[Param1] = this.LinkPath;
+					foreach(var Key in LanguageDictionary.Keys) {
+						this.LinkPathDictionary[Key] = this.LinkPath;
 					}
 				}
 				else {
