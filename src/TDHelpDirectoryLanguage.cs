@@ -59,7 +59,7 @@ namespace TDDrawUser
 
             try
             {
-                mName = (string)mStringArray[0];
+                mName = mStringArray[0];
                 mSize = float.Parse(mStringArray[1]);
                 // The style is stored as one byte, matching the cast in OnSerializingMethod.
                 mStyle = (FontStyle)(byte.Parse(mStringArray[2]));
@@ -288,8 +288,7 @@ namespace TDDrawUser
                 if (mIndex < 0 || mIndex >= mList.Count)
                     return null;
 
-                TDDrawLetterItem mItem = mList[mIndex];
-                LetterArray[i] = mItem;
+                LetterArray[i] = mList[mIndex];
             }
 
             if (Reader.HasError)
@@ -347,8 +346,7 @@ namespace TDDrawUser
                 if (mIndex < 0 || mIndex >= mList.Count)
                     return null;
 
-                TDDrawLetterItem mItem = mList[mIndex];
-                LetterArray[i] = mItem;
+                LetterArray[i] = mList[mIndex];
             }
 
             if (Reader.HasError)
