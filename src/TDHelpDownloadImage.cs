@@ -137,7 +137,7 @@ namespace TDDrawUser
     {
       if (this.MyItemList.Count == 0) return;
       if (base.StateRun) return;
-      TDHelpDownloadImage NextItem = (TDHelpDownloadImage)this.MyItemList[0];
+      TDHelpDownloadImage NextItem = this.MyItemList[0];
       this.MyItemList.RemoveAt(0);
       base.Run(NextItem);
     }
