@@ -499,7 +499,7 @@ namespace TDDrawUser
         {
             // Text may use the laid-out width minus both horizontal paddings, starting at the left
             // padding.
-            int nTextX = MyWidth - MyTextPadding.Horizontal;
+            int nTextWidth = MyWidth - MyTextPadding.Horizontal;
             int nTextY = (MyHeight - MyFont.Height) / 2;
             if (MyEnabled && !MyShowTipOnly)
             {
@@ -548,7 +548,7 @@ namespace TDDrawUser
             }
             if (MyEnabled && !MyShowTipOnly)
             {
-                DrawTextLine(MyFont, MyText, MyTextPadding.Left, nTextY, nTextX, MyTextColor);
+                DrawTextLine(MyFont, MyText, MyTextPadding.Left, nTextY, nTextWidth, MyTextColor);
                 if (MyChecked)
                 {
                     // The symbol image holds frames side by side, each as wide as the box: offset
@@ -565,7 +565,7 @@ namespace TDDrawUser
             }
             else
             {
-                DrawTextLine(MyFont, MyText, MyTextPadding.Left, nTextY, nTextX, MyTextDisableColor);
+                DrawTextLine(MyFont, MyText, MyTextPadding.Left, nTextY, nTextWidth, MyTextDisableColor);
                 if (MyChecked)
                 {
                     DrawImageAlpha(MySymbolRect.X, nTop, MySymbolRect.Width, nSize, MySymbolImage, MySymbolRect.Width * 2, 0);
