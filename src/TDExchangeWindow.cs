@@ -1386,7 +1386,7 @@ namespace TDDrawUser
 						break;
 					}
 
-					string Source = (string)Value;
+					string Destination = (string)Value;
 
 					switch(Item.Action)
 					{
@@ -1395,13 +1395,13 @@ namespace TDDrawUser
 						// the target's parent must exist.
 						case IOSystemAction.DestinationCopy:
 						{
-							if(Item.Source == Source)
+							if(Item.Source == Destination)
 							{
 								Error = true;
 								break;
 							}
 
-							if(Path.GetPathRoot(Item.Source) != Path.GetPathRoot(Source))
+							if(Path.GetPathRoot(Item.Source) != Path.GetPathRoot(Destination))
 							{
 								Error = true;
 								break;
@@ -1409,7 +1409,7 @@ namespace TDDrawUser
 
 							if(Item.IsFile == true)
 							{
-								if(IODirectory.Exists(Path.GetDirectoryName(Source)) == false)
+								if(IODirectory.Exists(Path.GetDirectoryName(Destination)) == false)
 								{
 									Error = true;
 								}
@@ -1417,13 +1417,13 @@ namespace TDDrawUser
 								break;
 							}
 
-							if(Source.TrimEnd(IODirectory.DirectorySeparatorChar).Equals(Item.Source.TrimEnd(IODirectory.DirectorySeparatorChar), StringComparison.OrdinalIgnoreCase) || Source.StartsWith(Item.Source.TrimEnd(IODirectory.DirectorySeparatorChar) + IODirectory.DirectorySeparator, StringComparison.OrdinalIgnoreCase))
+							if(Destination.TrimEnd(IODirectory.DirectorySeparatorChar).Equals(Item.Source.TrimEnd(IODirectory.DirectorySeparatorChar), StringComparison.OrdinalIgnoreCase) || Destination.StartsWith(Item.Source.TrimEnd(IODirectory.DirectorySeparatorChar) + IODirectory.DirectorySeparator, StringComparison.OrdinalIgnoreCase))
 							{
 								Error = true;
 								break;
 							}
 
-							if(IODirectory.Exists(Path.GetDirectoryName(Source)) == false)
+							if(IODirectory.Exists(Path.GetDirectoryName(Destination)) == false)
 							{
 								Error = true;
 							}
@@ -1432,7 +1432,7 @@ namespace TDDrawUser
 						}
 						case IOSystemAction.DestinationMove:
 						{
-							if(Item.Source == Source)
+							if(Item.Source == Destination)
 							{
 								Error = true;
 								break;
@@ -1440,9 +1440,9 @@ namespace TDDrawUser
 
 							// Unlike copy, a move may go to another drive as long as the target's
 							// parent directory exists.
-							if(Path.GetPathRoot(Item.Source) != Path.GetPathRoot(Source))
+							if(Path.GetPathRoot(Item.Source) != Path.GetPathRoot(Destination))
 							{
-								if(IODirectory.Exists(Path.GetDirectoryName(Source)) == false)
+								if(IODirectory.Exists(Path.GetDirectoryName(Destination)) == false)
 								{
 									Error = true;
 								}
@@ -1452,7 +1452,7 @@ namespace TDDrawUser
 
 							if(Item.IsFile == true)
 							{
-								if(IODirectory.Exists(Path.GetDirectoryName(Source)) == false)
+								if(IODirectory.Exists(Path.GetDirectoryName(Destination)) == false)
 								{
 									Error = true;
 								}
@@ -1460,13 +1460,13 @@ namespace TDDrawUser
 								break;
 							}
 
-							if(Source.TrimEnd(IODirectory.DirectorySeparatorChar).Equals(Item.Source.TrimEnd(IODirectory.DirectorySeparatorChar), StringComparison.OrdinalIgnoreCase) || Source.StartsWith(Item.Source.TrimEnd(IODirectory.DirectorySeparatorChar) + IODirectory.DirectorySeparator, StringComparison.OrdinalIgnoreCase))
+							if(Destination.TrimEnd(IODirectory.DirectorySeparatorChar).Equals(Item.Source.TrimEnd(IODirectory.DirectorySeparatorChar), StringComparison.OrdinalIgnoreCase) || Destination.StartsWith(Item.Source.TrimEnd(IODirectory.DirectorySeparatorChar) + IODirectory.DirectorySeparator, StringComparison.OrdinalIgnoreCase))
 							{
 								Error = true;
 								break;
 							}
 
-							if(IODirectory.Exists(Path.GetDirectoryName(Source)) == false)
+							if(IODirectory.Exists(Path.GetDirectoryName(Destination)) == false)
 							{
 								Error = true;
 							}
@@ -1476,19 +1476,19 @@ namespace TDDrawUser
 						// A rename must stay in the same parent directory.
 						case IOSystemAction.SetPhysicalFileName:
 						{
-							if(Path.GetPathRoot(Item.Source) != Path.GetPathRoot(Source))
+							if(Path.GetPathRoot(Item.Source) != Path.GetPathRoot(Destination))
 							{
 								Error = true;
 								break;
 							}
 
-							if(Path.GetDirectoryName(Item.Source) != Path.GetDirectoryName(Source))
+							if(Path.GetDirectoryName(Item.Source) != Path.GetDirectoryName(Destination))
 							{
 								Error = true;
 								break;
 							}
 
-							if(IODirectory.Exists(Path.GetDirectoryName(Source)) == false)
+							if(IODirectory.Exists(Path.GetDirectoryName(Destination)) == false)
 							{
 								Error = true;
 							}
