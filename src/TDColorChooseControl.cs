@@ -547,8 +547,8 @@ namespace TDDrawUser
 				DigitWidth = Math.Max(DigitWidth, MyFont.GetTextWidth(Digit.ToString()));
 			}
 			MyTextWidth = MyFont.GetTextWidth("0x") + DigitWidth * 8;
-			int Top = MySwatchSize * 3 / 2 + MyDistance + MyTextWidth + MyTextPadding.Horizontal;
-			MyWidth = MyBorderPadding.Horizontal + Math.Max(MyMinFieldWidth, Top);
+			int TopRowWidth = MySwatchSize * 3 / 2 + MyDistance + MyTextWidth + MyTextPadding.Horizontal;
+			MyWidth = MyBorderPadding.Horizontal + Math.Max(MyMinFieldWidth, TopRowWidth);
 			SetLayout();
 		}
 		/// <summary>
