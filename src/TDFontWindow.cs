@@ -222,12 +222,12 @@ namespace TDDrawUser
             // The row is made tall enough for the sample, five thirds of the font height, but
             // never lower than the default. For example a height of 30 gives 50, while 9 gives 15,
             // which is then raised to the default row height.
-            int n2 = 5 * MyFontHeight / 3;
-            if (n2 < MyDefaultRowHeight)
+            int RowHeight = 5 * MyFontHeight / 3;
+            if (RowHeight < MyDefaultRowHeight)
             {
-                n2 = MyDefaultRowHeight;
+                RowHeight = MyDefaultRowHeight;
             }
-            MyColumnFont.RowHeight = n2;
+            MyColumnFont.RowHeight = RowHeight;
             // Value Control
             MyValueFont = new TDValueControl(false, false, false, false, TypeCode.String, "", null, 1000, "", null);
             MyValueFont.UseStringEmpty = true;
@@ -983,12 +983,12 @@ namespace TDDrawUser
             }
             // The same row height rule as in InstallPanelFont: five thirds of the height, never
             // below the default.
-            int n = 5 * MyFontHeight / 3;
-            if (n < MyDefaultRowHeight)
+            int RowHeight = 5 * MyFontHeight / 3;
+            if (RowHeight < MyDefaultRowHeight)
             {
-                n = MyDefaultRowHeight;
+                RowHeight = MyDefaultRowHeight;
             }
-            MyColumnFont.RowHeight = n;
+            MyColumnFont.RowHeight = RowHeight;
             foreach (TDRowItem Row in MyColumnFont)
             {
                 TDDrawFont Font = new TDDrawFont(Row.ItemList[1].Font.Family, MyFontHeight, GraphicsUnit.Pixel);
