@@ -121,13 +121,12 @@ namespace TDDrawUser {
                 return;
             }
 
-            // This local shadows the DateTime type, so the type has to be written fully qualified.
-            long DateTime = System.DateTime.Now.Ticks;
+            long NowTicks = DateTime.Now.Ticks;
 
             // Progress is throttled, with at most one Update per 0.2 s span. A folder that
             // finishes within the first span never produces a progress update.
-            if (DateTime > MyUpdateTime) {
-                MyUpdateTime = DateTime + MyUpdateSpan;
+            if (NowTicks > MyUpdateTime) {
+                MyUpdateTime = NowTicks + MyUpdateSpan;
 
                 // Reported totals are the sums of earlier paths plus the partial counts for the
                 // current path.
@@ -153,12 +152,12 @@ namespace TDDrawUser {
                 return;
             }
 
-            long DateTime = System.DateTime.Now.Ticks;
+            long NowTicks = DateTime.Now.Ticks;
 
             // The same throttle as for directories. File and directory callbacks share
             // MyUpdateTime, so together they stay within one update per span.
-            if (DateTime > MyUpdateTime) {
-                MyUpdateTime = DateTime + MyUpdateSpan;
+            if (NowTicks > MyUpdateTime) {
+                MyUpdateTime = NowTicks + MyUpdateSpan;
 
                 Update(new TDFolderCount(
                     MyMessage.ValueDirectoryCount + MyDirCount,
