@@ -448,11 +448,11 @@ namespace TDDrawUser
             Factor = Math.Pow(2, MyImageArray.Length);
             for (int i = 0; i < MyImageArray.Length; i++)
             {
-                TDDrawImage LImageArray = MyImageArray[i];
+                TDDrawImage LImageCompress = MyImageArray[i];
                 // The first copy larger than the target in both directions is used. This keeps the
                 // copy just above the needed size, so drawing only ever shrinks it.
-                if ((LImageArray.Width > LWidth) && (LImageArray.Height > LHeight))
-                    return LImageArray;
+                if ((LImageCompress.Width > LWidth) && (LImageCompress.Height > LHeight))
+                    return LImageCompress;
                 Factor /= 2;
             }
             return MyImageOrginal;
@@ -2311,22 +2311,22 @@ namespace TDDrawUser
                 else
                 {
                     double LFactor;
-                    TDDrawImage LImageArray = GetImageCompress(out LFactor);
+                    TDDrawImage LImageCompress = GetImageCompress(out LFactor);
                     // Each buffer keeps its own scroll origin, because they hold content from
                     // different redraws. Sharing one origin would scroll the wrong pixels.
                     if (MyImage == LImage)
                     {
                         if (MyImageStartX == -1)
-                            UpdateImageCompressFull(LImage, ref MyImageStartX, ref MyImageStartY, LImageArray, LFactor);
+                            UpdateImageCompressFull(LImage, ref MyImageStartX, ref MyImageStartY, LImageCompress, LFactor);
                         else
-                            UpdateImageCompress(LImage, ref MyImageStartX, ref MyImageStartY, LImageArray, LFactor);
+                            UpdateImageCompress(LImage, ref MyImageStartX, ref MyImageStartY, LImageCompress, LFactor);
                     }
                     else
                     {
                         if (MyBackupStartX == -1)
-                            UpdateImageCompressFull(LImage, ref MyBackupStartX, ref MyBackupStartY, LImageArray, LFactor);
+                            UpdateImageCompressFull(LImage, ref MyBackupStartX, ref MyBackupStartY, LImageCompress, LFactor);
                         else
-                            UpdateImageCompress(LImage, ref MyBackupStartX, ref MyBackupStartY, LImageArray, LFactor);
+                            UpdateImageCompress(LImage, ref MyBackupStartX, ref MyBackupStartY, LImageCompress, LFactor);
                     }
                 }
                 UpdatePictureRun(LImage);
