@@ -954,7 +954,7 @@ namespace TDDrawUser
             //创建新图像
             this.MyImage = new TDDraw.TDDrawImage(NewDisplaySize.Width, NewDisplaySize.Height, false);
             //获取原图像
-            Bitmap MiddleLastImage = new Bitmap(Image.Width, Image.Height, Image.Width * 4, System.Drawing.Imaging.PixelFormat.Format32bppArgb, ((TDDraw.TDDrawMemory)Image).Memory);
+            Bitmap SourceImage = new Bitmap(Image.Width, Image.Height, Image.Width * 4, System.Drawing.Imaging.PixelFormat.Format32bppArgb, ((TDDraw.TDDrawMemory)Image).Memory);
             //获取现图像
             Bitmap NewImage = new Bitmap(NewDisplaySize.Width, NewDisplaySize.Height, NewDisplaySize.Width * 4, System.Drawing.Imaging.PixelFormat.Format32bppArgb, ((TDDraw.TDDrawMemory)this.MyImage).Memory);
             //创建绘图区
@@ -964,7 +964,7 @@ namespace TDDrawUser
             //采用高品质双线性插值
             MyGraphics.InterpolationMode = InterpolationMode.HighQualityBilinear;
             //拉伸贴入
-            MyGraphics.DrawImage(MiddleLastImage, new Rectangle(0, 0, NewDisplaySize.Width, NewDisplaySize.Height));
+            MyGraphics.DrawImage(SourceImage, new Rectangle(0, 0, NewDisplaySize.Width, NewDisplaySize.Height));
             MyGraphics.Dispose();
             //libgdiplus 在 LockBits 时才把绘图写入所包装的内存
             NewImage.UnlockBits(NewImage.LockBits(new Rectangle(0, 0, NewDisplaySize.Width, NewDisplaySize.Height), System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb));
