@@ -348,12 +348,12 @@ namespace TDDrawUser
 			{
 				return;
 			}
-			string[][] Objct = (string[][])System.Windows.Forms.Clipboard.GetData("TDFileOpenChangeItem");
-			if (Objct == null || Objct.Length == 0)
+			string[][] ItemArray = (string[][])System.Windows.Forms.Clipboard.GetData("TDFileOpenChangeItem");
+			if (ItemArray == null || ItemArray.Length == 0)
 			{
 				return;
 			}
-			foreach (string[] Items in Objct)
+			foreach (string[] Items in ItemArray)
 			{
 				foreach (string Text in Items)
 				{
