@@ -279,7 +279,7 @@ namespace TDDrawUser {
             long Size = 0;
 
             foreach (TDExchangeProtectedCopyItem Item in ParentItem.ItemList) {
-                IOFileProtectedItem ioItem = Item.Item as IOFileProtectedItem;
+                IOFileProtectedItem ioItem = Item.Item;
 
                 switch (ioItem.Type) {
 
@@ -559,7 +559,7 @@ namespace TDDrawUser {
 
 
                 // to check the memory size.
-                if (MyPosition + ReadSize > (long)(MyItem.Size)) {
+                if (MyPosition + ReadSize > MyItem.Size) {
                     // The last chunk is cut down to what is left. For example, 25,000,000 bytes in
                     // 10,000,000-byte chunks gives 10M, 10M and 5M.
                     ReadSize = (int)(MyItem.Size - MyPosition);

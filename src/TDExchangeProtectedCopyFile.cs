@@ -112,8 +112,7 @@ namespace TDDrawUser {
         public TDExchangeProtectedCopyFile(TDExchangeProtectedCopyItem CopyItem, IDataObject DataObject, short FileContentsFormatID) {
 
             MyCopyItem = CopyItem;
-            // The item is cast without a check and must be an IOFileProtectedItem.
-            MyItem = (IOFileProtectedItem)CopyItem.Item;
+            MyItem = CopyItem.Item;
             MyDataObject = DataObject;
 
             MyFileContentsFormatID = FileContentsFormatID;
@@ -481,7 +480,7 @@ namespace TDDrawUser {
 
 
 
-            MySourcePath = (string)Item.Source;
+            MySourcePath = Item.Source;
             MyDestPath = (string)Item.Destination;
 
 
@@ -558,7 +557,7 @@ namespace TDDrawUser {
 
 
                 // to check the memory size.
-                if (MyPosition + ReadSize > (long)(MyItem.Size)) {
+                if (MyPosition + ReadSize > MyItem.Size) {
                     ReadSize = (int)(MyItem.Size - MyPosition);
                 }
 
