@@ -387,7 +387,6 @@ namespace TDDrawUser {
         /// </summary>
         private static void SetThumbnailWindowText() {
             string[] myThumbnailWindowText;
-            string myTwoLetterISOLanguageName;
             myThumbnailWindowText = MyThumbnailWindowText;
             // The getter calls this only when the field is null, so in practice a new array is
             // made each time. The reuse branch matters only if this is called with an array
@@ -398,11 +397,10 @@ namespace TDDrawUser {
                 // switch below finishes, a reader that gets the field sees null entries.
                 MyThumbnailWindowText = myThumbnailWindowText;
             }
-            myTwoLetterISOLanguageName = MyTwoLetterISOLanguageName;
             // Only the exact string "de" selects German. Everything else, including null, goes to
             // the default branch. In C#, a switch on a null string goes to default and does not
             // throw.
-            switch( myTwoLetterISOLanguageName ) {
+            switch( MyTwoLetterISOLanguageName ) {
                 // Both branches must assign the same set of indices. An index set in only one
                 // branch stays null in the other language.
                 case "de": {
@@ -503,7 +501,6 @@ namespace TDDrawUser {
         /// </summary>
         private static void SetPlayerThreadText() {
             string[] myPlayerThreadText;
-            string myTwoLetterISOLanguageName;
             myPlayerThreadText = MyPlayerThreadText;
             if( myPlayerThreadText == null ) {
                 // Size 10 leaves room for two more indices, 8 and 9, before the array has to be
@@ -511,10 +508,9 @@ namespace TDDrawUser {
                 myPlayerThreadText = new string[10];
                 MyPlayerThreadText = myPlayerThreadText;
             }
-            myTwoLetterISOLanguageName = MyTwoLetterISOLanguageName;
             // Case-sensitive. A null language or any language other than "de" gets the English
             // labels.
-            switch( myTwoLetterISOLanguageName ) {
+            switch( MyTwoLetterISOLanguageName ) {
                 case "de": {
                         myPlayerThreadText[PlayerThreadAudioTitel] = "Titel";
                         myPlayerThreadText[PlayerThreadAudioArtist] = "Künstler";
@@ -546,7 +542,6 @@ namespace TDDrawUser {
         /// </summary>
         private static void SetThumbnailControlText() {
             string[] myThumbnailControlText;
-            string myTwoLetterISOLanguageName;
             myThumbnailControlText = MyThumbnailControlText;
             if( myThumbnailControlText == null ) {
                 // Size 65 allows indices up to 64. A new constant at 65 or above would throw
@@ -554,9 +549,8 @@ namespace TDDrawUser {
                 myThumbnailControlText = new string[65];
                 MyThumbnailControlText = myThumbnailControlText;
             }
-            myTwoLetterISOLanguageName = MyTwoLetterISOLanguageName;
             // Case-sensitive match on "de". All other values take the default branch.
-            switch( myTwoLetterISOLanguageName ) {
+            switch( MyTwoLetterISOLanguageName ) {
                 case "de": {
                         myThumbnailControlText[ThumbnailControlErrorNoRenamed] = "Die Datei konnte nicht umbenannt werden.";
                         myThumbnailControlText[ThumbnailControlErrorExists] = "Eine Datei mit diesem Namen ist schon vorhanden.";
@@ -695,7 +689,6 @@ namespace TDDrawUser {
         /// </summary>
         private static void SetThumbnailSaveWindowText() {
             string[] myThumbnailSaveWindowText;
-            string myTwoLetterISOLanguageName;
             myThumbnailSaveWindowText = MyThumbnailSaveWindowText;
             if( myThumbnailSaveWindowText == null ) {
                 // Size 30 leaves six spare slots, 24 to 29, for new constants before a resize is
@@ -703,9 +696,8 @@ namespace TDDrawUser {
                 myThumbnailSaveWindowText = new string[30];
                 MyThumbnailSaveWindowText = myThumbnailSaveWindowText;
             }
-            myTwoLetterISOLanguageName = MyTwoLetterISOLanguageName;
             // Case-sensitive match on "de". All other values take the default branch.
-            switch( myTwoLetterISOLanguageName ) {
+            switch( MyTwoLetterISOLanguageName ) {
                 case "de": {
                         myThumbnailSaveWindowText[ThumbnailSaveWindowGroupBackup] = "Sicherungskopie";
                         myThumbnailSaveWindowText[ThumbnailSaveWindowGroupFileSize] = "Dateigröße";
@@ -773,16 +765,14 @@ namespace TDDrawUser {
         /// </summary>
         private static void SetFileOpenWindowText() {
             string[] myFileOpenWindowText;
-            string myTwoLetterISOLanguageName;
             myFileOpenWindowText = MyFileOpenWindowText;
             if( myFileOpenWindowText == null ) {
                 // Size 15 allows indices up to 14.
                 myFileOpenWindowText = new string[15];
                 MyFileOpenWindowText = myFileOpenWindowText;
             }
-            myTwoLetterISOLanguageName = MyTwoLetterISOLanguageName;
             // Case-sensitive match on "de". All other values take the default branch.
-            switch( myTwoLetterISOLanguageName ) {
+            switch( MyTwoLetterISOLanguageName ) {
                 case "de": {
                         myFileOpenWindowText[FileOpenWindowButtonOpen] = "Öffnen";
                         myFileOpenWindowText[FileOpenWindowButtonCancel] = "Abbrechen";
@@ -818,7 +808,6 @@ namespace TDDrawUser {
         /// </summary>
         private static void SetFileOpenSettingWindowText() {
             string[] myFileOpenSettingWindowText;
-            string myTwoLetterISOLanguageName;
             myFileOpenSettingWindowText = MyFileOpenSettingWindowText;
             if( myFileOpenSettingWindowText == null ) {
                 // Sized from the last constant instead of a literal. Example: 14 + 1 gives 15
@@ -827,9 +816,8 @@ namespace TDDrawUser {
                 myFileOpenSettingWindowText = new string[FileOpenSettingWindowButtonTipExecute + 1];
                 MyFileOpenSettingWindowText = myFileOpenSettingWindowText;
             }
-            myTwoLetterISOLanguageName = MyTwoLetterISOLanguageName;
             // Case-sensitive match on "de". All other values take the default branch.
-            switch( myTwoLetterISOLanguageName ) {
+            switch( MyTwoLetterISOLanguageName ) {
                 case "de": {
                         myFileOpenSettingWindowText[FileOpenSettingWindowLabelDescription] = "Beschreibung";
                         // This text ends with a colon because the window shows a list of codes
@@ -881,16 +869,14 @@ namespace TDDrawUser {
         /// </summary>
         private static void SetFolderControlText() {
             string[] myFolderControlText;
-            string myTwoLetterISOLanguageName;
             myFolderControlText = MyFolderControlText;
             if( myFolderControlText == null ) {
                 // Size 45 leaves five spare slots, 40 to 44.
                 myFolderControlText = new string[45];
                 MyFolderControlText = myFolderControlText;
             }
-            myTwoLetterISOLanguageName = MyTwoLetterISOLanguageName;
             // Case-sensitive match on "de". All other values take the default branch.
-            switch( myTwoLetterISOLanguageName ) {
+            switch( MyTwoLetterISOLanguageName ) {
                 case "de": {
                         myFolderControlText[FolderControlErrorNoRenamed] = "Der Ordner konnte nicht umbenannt werden.";
                         myFolderControlText[FolderControlErrorExists] = "Ein Ordner mit diesem Namen ist schon vorhanden.";
