@@ -103,7 +103,7 @@ namespace TDDrawUser
             this.MyMainControl.ToolImageSize = TDGlobalSetting.ZoomSize(20, 20);
             // The Apply button starts disabled. UpdateApplyButton enables it only once a colour
             // differs from the arguments passed in.
-            this.MyToolApply = this.MyMainControl.AddToolImageTextButton(true, false, 5, 5, this.MyLanguage[Symbol_Apply], 0xFFD45714, null);
+            this.MyToolApply = this.MyMainControl.AddToolImageTextButton(true, false, Symbol_Apply, Symbol_Apply, this.MyLanguage[Symbol_Apply], 0xFFD45714, null);
             this.MyToolApply.Enabled = false;
             this.MyWindowMinimumSize = this.MyMainControl.MinimumSize;
             // MyWindowSize still holds the panel-based size from InstallPanel here. Adding the
