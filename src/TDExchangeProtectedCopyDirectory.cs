@@ -421,7 +421,7 @@ namespace TDDrawUser {
                 // Disk is full.
                 if (MemorySize >= DirSize) {
                     Item.Error = IOSystemErrorType.DiskFull;
-                    Item.Message = MyLanguage[14] + "(" + GetFileSize(MemorySize) + " -> " + GetFileSize(DirSize) + ")";
+                    Item.Message = MyLanguage[TDDrawControlLanguage.ExchangeThreadDestVolumeNoMemoryMax] + "(" + GetFileSize(MemorySize) + " -> " + GetFileSize(DirSize) + ")";
 
                     return false;
                 }
@@ -438,7 +438,7 @@ namespace TDDrawUser {
                 case IOSystemType.Unknown:
                     if (!IODirectory.Create(DestPath)) {
                         Item.Error = IOSystemErrorType.WriteError;
-                        Item.Message = MyLanguage[39];
+                        Item.Message = MyLanguage[TDDrawControlLanguage.ExchangeThreadDestDirectoryNoCreate];
 
                         return false;
                     }
@@ -448,7 +448,7 @@ namespace TDDrawUser {
                 // destination is file.
                 case IOSystemType.File:
                     Item.Error = IOSystemErrorType.WriteError;
-                    Item.Message = MyLanguage[39];
+                    Item.Message = MyLanguage[TDDrawControlLanguage.ExchangeThreadDestDirectoryNoCreate];
 
                     return false;
                 
@@ -459,7 +459,7 @@ namespace TDDrawUser {
                     // admit combine of the directory.
                     if (!CombineDirectory) {
                         Item.Error = IOSystemErrorType.DestDirectoryExists;
-                        Item.Message = MyLanguage[4];
+                        Item.Message = MyLanguage[TDDrawControlLanguage.ExchangeThreadDestDirectoryExitsCombine];
 
                         return false;
                     }
@@ -585,7 +585,7 @@ namespace TDDrawUser {
 
                         // A stream that fails to read is given an empty retry item, because this
                         // data object cannot be read again.
-                        Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, false, new IOSystemError(false, IOSystemErrorType.ReadError, IOSystemAction.ProtectedExchange, MyItem.Name, MyParentItem.SourcePath + IODirectory.DirectorySeparator + MyItem.Name, MyParentItem.DestPath + IODirectory.DirectorySeparator + MyItem.Name), MyLanguage[31], new TDExchangeProtectedEmptyItem()));
+                        Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, false, new IOSystemError(false, IOSystemErrorType.ReadError, IOSystemAction.ProtectedExchange, MyItem.Name, MyParentItem.SourcePath + IODirectory.DirectorySeparator + MyItem.Name, MyParentItem.DestPath + IODirectory.DirectorySeparator + MyItem.Name), MyLanguage[TDDrawControlLanguage.ExchangeThreadDestFileNoCopy], new TDExchangeProtectedEmptyItem()));
 
 
                         ReleaseMemoryFile(true);
@@ -603,7 +603,7 @@ namespace TDDrawUser {
                     // read memory
                     if (!MyReadFile.ReadData(MyMemory.Memory, ReadSize)) {
 
-                        Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, true, new IOSystemError(false, IOSystemErrorType.ReadError, IOSystemAction.ProtectedExchange, MyItem.Name, MyItem.Path, MyParentItem.DestPath + IODirectory.DirectorySeparator + MyItem.Name), MyLanguage[28], new TDExchangeProtectedCopyFile(MyCopyItem, MyDataObject, MyFileContentsFormatID)));
+                        Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, true, new IOSystemError(false, IOSystemErrorType.ReadError, IOSystemAction.ProtectedExchange, MyItem.Name, MyItem.Path, MyParentItem.DestPath + IODirectory.DirectorySeparator + MyItem.Name), MyLanguage[TDDrawControlLanguage.ExchangeThreadSourceFileNoRead], new TDExchangeProtectedCopyFile(MyCopyItem, MyDataObject, MyFileContentsFormatID)));
 
 
                         ReleaseMemoryFile(true);
@@ -631,14 +631,14 @@ namespace TDDrawUser {
 
                         // with source path information
                         if (MyReadFile == null) {
-                            Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, true, new IOSystemError(false, IOSystemErrorType.DiskFull, IOSystemAction.ProtectedExchange, MyItem.Name, MyParentItem.SourcePath + IODirectory.DirectorySeparator + MyItem.Name, MyParentItem.DestPath + IODirectory.DirectorySeparator + MyItem.Name), MyLanguage[29] + "(" + GetFileSize(MyItem.Size) + " -> " + GetFileSize(DirSize) + ")", new TDExchangeProtectedCopyFile(MyCopyItem, MyDataObject, MyFileContentsFormatID)));
+                            Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, true, new IOSystemError(false, IOSystemErrorType.DiskFull, IOSystemAction.ProtectedExchange, MyItem.Name, MyParentItem.SourcePath + IODirectory.DirectorySeparator + MyItem.Name, MyParentItem.DestPath + IODirectory.DirectorySeparator + MyItem.Name), MyLanguage[TDDrawControlLanguage.ExchangeThreadDestVolumeNoMemory] + "(" + GetFileSize(MyItem.Size) + " -> " + GetFileSize(DirSize) + ")", new TDExchangeProtectedCopyFile(MyCopyItem, MyDataObject, MyFileContentsFormatID)));
                         }
 
 
 
                         // with MyItem path information
                         else {
-                            Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, true, new IOSystemError(false, IOSystemErrorType.DiskFull, IOSystemAction.ProtectedExchange, MyItem.Name, MyItem.Path, MyParentItem.DestPath + IODirectory.DirectorySeparator + MyItem.Name), MyLanguage[29] + "(" + GetFileSize(MyItem.Size) + " -> " + GetFileSize(DirSize) + ")", new TDExchangeProtectedCopyFile(MyCopyItem, MyDataObject, MyFileContentsFormatID)));
+                            Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, true, new IOSystemError(false, IOSystemErrorType.DiskFull, IOSystemAction.ProtectedExchange, MyItem.Name, MyItem.Path, MyParentItem.DestPath + IODirectory.DirectorySeparator + MyItem.Name), MyLanguage[TDDrawControlLanguage.ExchangeThreadDestVolumeNoMemory] + "(" + GetFileSize(MyItem.Size) + " -> " + GetFileSize(DirSize) + ")", new TDExchangeProtectedCopyFile(MyCopyItem, MyDataObject, MyFileContentsFormatID)));
                         }
 
                         ReleaseMemoryFile(true);
@@ -652,14 +652,14 @@ namespace TDDrawUser {
 
                     // with source path information
                     if (MyReadFile == null) {
-                        Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, true, new IOSystemError(false, IOSystemErrorType.ReadError, IOSystemAction.ProtectedExchange, MyItem.Name, MyParentItem.SourcePath + IODirectory.DirectorySeparator + MyItem.Name, MyParentItem.DestPath + IODirectory.DirectorySeparator + MyItem.Name), MyLanguage[31], new TDExchangeProtectedCopyFile(MyCopyItem, MyDataObject, MyFileContentsFormatID)));
+                        Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, true, new IOSystemError(false, IOSystemErrorType.ReadError, IOSystemAction.ProtectedExchange, MyItem.Name, MyParentItem.SourcePath + IODirectory.DirectorySeparator + MyItem.Name, MyParentItem.DestPath + IODirectory.DirectorySeparator + MyItem.Name), MyLanguage[TDDrawControlLanguage.ExchangeThreadDestFileNoCopy], new TDExchangeProtectedCopyFile(MyCopyItem, MyDataObject, MyFileContentsFormatID)));
                     }
 
 
 
                     // with MyItem path information
                     else {
-                        Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, true, new IOSystemError(false, IOSystemErrorType.ReadError, IOSystemAction.ProtectedExchange, MyItem.Name, MyItem.Path, MyParentItem.DestPath + IODirectory.DirectorySeparator + MyItem.Name), MyLanguage[31], new TDExchangeProtectedCopyFile(MyCopyItem, MyDataObject, MyFileContentsFormatID)));
+                        Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, true, new IOSystemError(false, IOSystemErrorType.ReadError, IOSystemAction.ProtectedExchange, MyItem.Name, MyItem.Path, MyParentItem.DestPath + IODirectory.DirectorySeparator + MyItem.Name), MyLanguage[TDDrawControlLanguage.ExchangeThreadDestFileNoCopy], new TDExchangeProtectedCopyFile(MyCopyItem, MyDataObject, MyFileContentsFormatID)));
                     }
 
 
@@ -704,7 +704,7 @@ namespace TDDrawUser {
                     // copies its children later.
                     if (!IODirectory.Exists(DestPath)) {
                         if (!IODirectory.Create(DestPath)) {
-                            Message = new TDExchangeUpdateItem(new TDExchangeItem(false, false, true, new IOSystemError(true, IOSystemErrorType.WriteError, IOSystemAction.ProtectedExchange, ItemName, SourcePath, DestPath), MyLanguage[39], new TDExchangeProtectedCopyDirectory(MyCopyItem, MyDataObject, MyFileContentsFormatID)));
+                            Message = new TDExchangeUpdateItem(new TDExchangeItem(false, false, true, new IOSystemError(true, IOSystemErrorType.WriteError, IOSystemAction.ProtectedExchange, ItemName, SourcePath, DestPath), MyLanguage[TDDrawControlLanguage.ExchangeThreadDestDirectoryNoCreate], new TDExchangeProtectedCopyDirectory(MyCopyItem, MyDataObject, MyFileContentsFormatID)));
 
                             return false;
                         }
@@ -732,7 +732,7 @@ namespace TDDrawUser {
 
 
 
-                        Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, true, new IOSystemError(false, IOSystemErrorType.DiskFull, IOSystemAction.ProtectedExchange, ItemName, MyItem.Path, DestPath), MyLanguage[29] + "(" + GetFileSize(MyItem.Size) + " -> " + GetFileSize(FreeSize) + ")", new TDExchangeProtectedCopyFile(MyCopyItem, MyDataObject, MyFileContentsFormatID)));
+                        Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, true, new IOSystemError(false, IOSystemErrorType.DiskFull, IOSystemAction.ProtectedExchange, ItemName, MyItem.Path, DestPath), MyLanguage[TDDrawControlLanguage.ExchangeThreadDestVolumeNoMemory] + "(" + GetFileSize(MyItem.Size) + " -> " + GetFileSize(FreeSize) + ")", new TDExchangeProtectedCopyFile(MyCopyItem, MyDataObject, MyFileContentsFormatID)));
                     }
 
                     else {
@@ -745,7 +745,7 @@ namespace TDDrawUser {
                         if (!MyReadFile.OpenRead(MyItem.Path)) {
 
 
-                            Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, true, new IOSystemError(false, IOSystemErrorType.SourceNonExists, IOSystemAction.ProtectedExchange, ItemName, MyItem.Path, DestPath), MyLanguage[34], new TDExchangeProtectedCopyFile(MyCopyItem, MyDataObject, MyFileContentsFormatID)));
+                            Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, true, new IOSystemError(false, IOSystemErrorType.SourceNonExists, IOSystemAction.ProtectedExchange, ItemName, MyItem.Path, DestPath), MyLanguage[TDDrawControlLanguage.ExchangeThreadSourceFileNoOpen], new TDExchangeProtectedCopyFile(MyCopyItem, MyDataObject, MyFileContentsFormatID)));
 
                             ReleaseMemoryFile(false);
                         }
@@ -763,7 +763,7 @@ namespace TDDrawUser {
                                 // DestExists.
                                 if (!MyFile.CreateFileAlways(DestPath)) {
 
-                                    Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, true, new IOSystemError(false, IOSystemErrorType.WriteError, IOSystemAction.ProtectedExchange, ItemName, MyItem.Path, DestPath), MyLanguage[30], new TDExchangeProtectedCopyFile(MyCopyItem, MyDataObject, MyFileContentsFormatID)));
+                                    Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, true, new IOSystemError(false, IOSystemErrorType.WriteError, IOSystemAction.ProtectedExchange, ItemName, MyItem.Path, DestPath), MyLanguage[TDDrawControlLanguage.ExchangeThreadDestFileNoCreate], new TDExchangeProtectedCopyFile(MyCopyItem, MyDataObject, MyFileContentsFormatID)));
 
                                     ReleaseMemoryFile(false);
                                     break;
@@ -775,7 +775,7 @@ namespace TDDrawUser {
                             // never descend
                             else if (!MyFile.CreateFileNew(DestPath)) {
 
-                                Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, true, new IOSystemError(false, IOSystemErrorType.DestExists, IOSystemAction.ProtectedExchange, ItemName, MyItem.Path, DestPath), MyLanguage[25], new TDExchangeProtectedCopyFile(MyCopyItem, MyDataObject, MyFileContentsFormatID)));
+                                Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, true, new IOSystemError(false, IOSystemErrorType.DestExists, IOSystemAction.ProtectedExchange, ItemName, MyItem.Path, DestPath), MyLanguage[TDDrawControlLanguage.ExchangeThreadDestFileExitsOverride], new TDExchangeProtectedCopyFile(MyCopyItem, MyDataObject, MyFileContentsFormatID)));
 
 
                                 ReleaseMemoryFile(false);
@@ -818,7 +818,7 @@ namespace TDDrawUser {
 
                     if (MyItem.Size >= FreeSize) {
 
-                        Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, true, new IOSystemError(false, IOSystemErrorType.DiskFull, IOSystemAction.ProtectedExchange, ItemName, SourcePath, DestPath), MyLanguage[29] + "(" + GetFileSize(MyItem.Size) + " -> " + GetFileSize(FreeSize) + ")", new TDExchangeProtectedCopyFile(MyCopyItem, MyDataObject, MyFileContentsFormatID)));
+                        Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, true, new IOSystemError(false, IOSystemErrorType.DiskFull, IOSystemAction.ProtectedExchange, ItemName, SourcePath, DestPath), MyLanguage[TDDrawControlLanguage.ExchangeThreadDestVolumeNoMemory] + "(" + GetFileSize(MyItem.Size) + " -> " + GetFileSize(FreeSize) + ")", new TDExchangeProtectedCopyFile(MyCopyItem, MyDataObject, MyFileContentsFormatID)));
                     }
 
                     else {
@@ -832,7 +832,7 @@ namespace TDDrawUser {
                         if (MyOverrideFile) {
                             if (!MyFile.CreateFileAlways(DestPath)) {
 
-                                Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, true, new IOSystemError(false, IOSystemErrorType.WriteError, IOSystemAction.ProtectedExchange, ItemName, SourcePath, DestPath), MyLanguage[30], new TDExchangeProtectedCopyFile(MyCopyItem, MyDataObject, MyFileContentsFormatID)));
+                                Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, true, new IOSystemError(false, IOSystemErrorType.WriteError, IOSystemAction.ProtectedExchange, ItemName, SourcePath, DestPath), MyLanguage[TDDrawControlLanguage.ExchangeThreadDestFileNoCreate], new TDExchangeProtectedCopyFile(MyCopyItem, MyDataObject, MyFileContentsFormatID)));
 
                                 ReleaseMemoryFile(false);
                                 break;
@@ -844,7 +844,7 @@ namespace TDDrawUser {
                         // never descend
                         else if (!MyFile.CreateFileNew(DestPath)) {
 
-                            Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, true, new IOSystemError(false, IOSystemErrorType.DestExists, IOSystemAction.ProtectedExchange, ItemName, SourcePath, DestPath), MyLanguage[25], new TDExchangeProtectedCopyFile(MyCopyItem, MyDataObject, MyFileContentsFormatID)));
+                            Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, true, new IOSystemError(false, IOSystemErrorType.DestExists, IOSystemAction.ProtectedExchange, ItemName, SourcePath, DestPath), MyLanguage[TDDrawControlLanguage.ExchangeThreadDestFileExitsOverride], new TDExchangeProtectedCopyFile(MyCopyItem, MyDataObject, MyFileContentsFormatID)));
 
 
                             ReleaseMemoryFile(false);
@@ -874,7 +874,7 @@ namespace TDDrawUser {
 
 
                             // unable to initialize the stream
-                            Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, false, new IOSystemError(false, IOSystemErrorType.ReadError, IOSystemAction.ProtectedExchange, ItemName, SourcePath, DestPath), MyLanguage[31], new TDExchangeProtectedCopyFile(MyCopyItem, MyDataObject, MyFileContentsFormatID)));
+                            Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, false, new IOSystemError(false, IOSystemErrorType.ReadError, IOSystemAction.ProtectedExchange, ItemName, SourcePath, DestPath), MyLanguage[TDDrawControlLanguage.ExchangeThreadDestFileNoCopy], new TDExchangeProtectedCopyFile(MyCopyItem, MyDataObject, MyFileContentsFormatID)));
 
                             // The new empty target is deleted, because no data could be read into
                             // it.

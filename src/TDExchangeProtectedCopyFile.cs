@@ -333,7 +333,7 @@ namespace TDDrawUser {
             // Disk is full.
             if (MemorySize >= DirectorySize) {
                 Item.Error = IOSystemErrorType.DiskFull;
-                Item.Message = MyLanguage[29] + "(" + GetFileSize(MemorySize) + " -> " + GetFileSize(DirectorySize) + ")";
+                Item.Message = MyLanguage[TDDrawControlLanguage.ExchangeThreadDestVolumeNoMemory] + "(" + GetFileSize(MemorySize) + " -> " + GetFileSize(DirectorySize) + ")";
 
                 return false;
             }
@@ -359,7 +359,7 @@ namespace TDDrawUser {
 
 
                     Item.Error = IOSystemErrorType.SourceNonExists;
-                    Item.Message = MyLanguage[34];
+                    Item.Message = MyLanguage[TDDrawControlLanguage.ExchangeThreadSourceFileNoOpen];
 
                     ReleaseMemoryFile(false);
 
@@ -376,7 +376,7 @@ namespace TDDrawUser {
                     if (!MyFile.CreateFileAlways((string)Item.Destination)) {
 
                         Item.Error = IOSystemErrorType.WriteError;
-                        Item.Message = MyLanguage[30];
+                        Item.Message = MyLanguage[TDDrawControlLanguage.ExchangeThreadDestFileNoCreate];
 
                         ReleaseMemoryFile(false);
 
@@ -391,7 +391,7 @@ namespace TDDrawUser {
                 else if (!MyFile.CreateFileNew((string)Item.Destination)) {
 
                     Item.Error = IOSystemErrorType.DestExists;
-                    Item.Message = MyLanguage[25];
+                    Item.Message = MyLanguage[TDDrawControlLanguage.ExchangeThreadDestFileExitsOverride];
 
                     ReleaseMemoryFile(false);
 
@@ -447,7 +447,7 @@ namespace TDDrawUser {
                 if (!MyFile.CreateFileAlways((string)Item.Destination)) {
 
                     Item.Error = IOSystemErrorType.WriteError;
-                    Item.Message = MyLanguage[30];
+                    Item.Message = MyLanguage[TDDrawControlLanguage.ExchangeThreadDestFileNoCreate];
 
                     ReleaseMemoryFile(false);
 
@@ -461,7 +461,7 @@ namespace TDDrawUser {
             else if (!MyFile.CreateFileNew((string)Item.Destination)) {
 
                 Item.Error = IOSystemErrorType.DestExists;
-                Item.Message = MyLanguage[25];
+                Item.Message = MyLanguage[TDDrawControlLanguage.ExchangeThreadDestFileExitsOverride];
 
                 ReleaseMemoryFile(false);
 
@@ -493,7 +493,7 @@ namespace TDDrawUser {
 
             // unable to initialize the stream
             Item.Error = IOSystemErrorType.ReadError;
-            Item.Message = MyLanguage[31];
+            Item.Message = MyLanguage[TDDrawControlLanguage.ExchangeThreadDestFileNoCopy];
 
             // The empty target was already created, so it is deleted.
             ReleaseMemoryFile(true);
@@ -581,7 +581,7 @@ namespace TDDrawUser {
 
                         // A failed stream read gives an empty retry item, as there is no way to
                         // read it again.
-                        Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, false, new IOSystemError(false, IOSystemErrorType.ReadError, IOSystemAction.ProtectedExchange, MyItem.Name, MySourcePath, MyDestPath), MyLanguage[31], new TDExchangeProtectedEmptyItem()));
+                        Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, false, new IOSystemError(false, IOSystemErrorType.ReadError, IOSystemAction.ProtectedExchange, MyItem.Name, MySourcePath, MyDestPath), MyLanguage[TDDrawControlLanguage.ExchangeThreadDestFileNoCopy], new TDExchangeProtectedEmptyItem()));
 
 
                         ReleaseMemoryFile(true);
@@ -598,7 +598,7 @@ namespace TDDrawUser {
 
                     // read memory
                     if (!MyReadFile.ReadData(MyMemory.Memory, ReadSize)) {
-                        Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, true, new IOSystemError(false, IOSystemErrorType.ReadError, IOSystemAction.ProtectedExchange, MyItem.Name, MySourcePath, MyDestPath), MyLanguage[28], new TDExchangeProtectedCopyFile(MyCopyItem, MyDataObject, MyFileContentsFormatID)));
+                        Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, true, new IOSystemError(false, IOSystemErrorType.ReadError, IOSystemAction.ProtectedExchange, MyItem.Name, MySourcePath, MyDestPath), MyLanguage[TDDrawControlLanguage.ExchangeThreadSourceFileNoRead], new TDExchangeProtectedCopyFile(MyCopyItem, MyDataObject, MyFileContentsFormatID)));
 
                         ReleaseMemoryFile(true);
 
@@ -622,7 +622,7 @@ namespace TDDrawUser {
                         long DirSize = IOVolume.GetFreeAvailableSize(MyDestPath);
 
 
-                        Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, true, new IOSystemError(false, IOSystemErrorType.DiskFull, IOSystemAction.ProtectedExchange, MyItem.Name, MySourcePath, MyDestPath), MyLanguage[29] + "(" + GetFileSize(MyItem.Size) + " -> " + GetFileSize(DirSize) + ")", new TDExchangeProtectedCopyFile(MyCopyItem, MyDataObject, MyFileContentsFormatID)));
+                        Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, true, new IOSystemError(false, IOSystemErrorType.DiskFull, IOSystemAction.ProtectedExchange, MyItem.Name, MySourcePath, MyDestPath), MyLanguage[TDDrawControlLanguage.ExchangeThreadDestVolumeNoMemory] + "(" + GetFileSize(MyItem.Size) + " -> " + GetFileSize(DirSize) + ")", new TDExchangeProtectedCopyFile(MyCopyItem, MyDataObject, MyFileContentsFormatID)));
 
 
                         ReleaseMemoryFile(true);
@@ -633,7 +633,7 @@ namespace TDDrawUser {
 
 
                     // other issues
-                    Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, true, new IOSystemError(false, IOSystemErrorType.ReadError, IOSystemAction.ProtectedExchange, MyItem.Name, MySourcePath, MyDestPath), MyLanguage[31], new TDExchangeProtectedCopyFile(MyCopyItem, MyDataObject, MyFileContentsFormatID)));
+                    Message = new TDExchangeUpdateItem(new TDExchangeItem(true, false, true, new IOSystemError(false, IOSystemErrorType.ReadError, IOSystemAction.ProtectedExchange, MyItem.Name, MySourcePath, MyDestPath), MyLanguage[TDDrawControlLanguage.ExchangeThreadDestFileNoCopy], new TDExchangeProtectedCopyFile(MyCopyItem, MyDataObject, MyFileContentsFormatID)));
 
                     ReleaseMemoryFile(true);
 
