@@ -83,7 +83,7 @@ namespace TDDrawUser
 
 			this.MyLanguageText = TDDrawControlLanguage.ExchangeWindowText;
 			
-			this.MyWindow = new TDWindowUser(this.MyLanguageText[33]);
+			this.MyWindow = new TDWindowUser(this.MyLanguageText[TDDrawControlLanguage.ExchangeWindowTitel]);
 
 			this.MyFile = new IOSystem.IOFile();
 			// Both buffers are owned by this window and handed to every TDExchangeThread created
@@ -143,16 +143,16 @@ namespace TDDrawUser
 		{
 			this.MyPanel = new TDPanelControl();
 
-			this.MyButtonOK = new TDButtonControl(false, this.MyLanguageText[34], 30);
+			this.MyButtonOK = new TDButtonControl(false, this.MyLanguageText[TDDrawControlLanguage.ExchangeWindowButtonOK], 30);
 			this.MyButtonOK.ButtonClick += new TDButtonControl.ButtonClickHandler(this.ButtonOK_Click);
 
-			this.MyButtonCancel = new TDButtonControl(true, this.MyLanguageText[11], 15);
+			this.MyButtonCancel = new TDButtonControl(true, this.MyLanguageText[TDDrawControlLanguage.ExchangeWindowButtonCancel], 15);
 			this.MyButtonCancel.ButtonClick += new TDButtonControl.ButtonClickHandler(this.ButtonCancel_Click);
 
-			this.MyButtonRepeat = new TDButtonControl(false, this.MyLanguageText[12], 15);
+			this.MyButtonRepeat = new TDButtonControl(false, this.MyLanguageText[TDDrawControlLanguage.ExchangeWindowButtonRepeat], 15);
 			this.MyButtonRepeat.ButtonClick += new TDButtonControl.ButtonClickHandler(this.ButtonRepeat_Click);
 
-			this.MyButtonExtend = new TDButtonControl(false, this.MyLanguageText[13], 15);
+			this.MyButtonExtend = new TDButtonControl(false, this.MyLanguageText[TDDrawControlLanguage.ExchangeWindowButtonExtend], 15);
 			this.MyButtonExtend.ButtonClick += new TDButtonControl.ButtonClickHandler(this.ButtonExtend_Click);
 
 			// The long sample text sizes the control. The value is reset to empty at the end of
@@ -162,15 +162,15 @@ namespace TDDrawUser
 			this.MyValueExtend.FormatString = @"\/:*?""<>|.";
 			this.MyValueExtend.UseStringEmpty = true;
 
-			this.MyCheckedDirectoryOverride = new TDCheckedControl(false, false, TDControlStyle.Button, this.MyLanguageText[14], null);
+			this.MyCheckedDirectoryOverride = new TDCheckedControl(false, false, TDControlStyle.Button, this.MyLanguageText[TDDrawControlLanguage.ExchangeWindowCheckedDirectoryOverride], null);
 			this.MyCheckedDirectoryOverride.MinSize = new Size(0, this.MyCheckedDirectoryOverride.Height);
 			this.MyCheckedDirectoryOverride.CheckedChanged += new TDCheckedControl.CheckedChangedHandler(this.CheckedDirectoryOverride_Changed);
 
-			this.MyCheckedFileOverride = new TDCheckedControl(false, false, TDControlStyle.Button, this.MyLanguageText[15], null);
+			this.MyCheckedFileOverride = new TDCheckedControl(false, false, TDControlStyle.Button, this.MyLanguageText[TDDrawControlLanguage.ExchangeWindowCheckedFileOverride], null);
 			this.MyCheckedFileOverride.MinSize = new Size(0, this.MyCheckedFileOverride.Height);
 			this.MyCheckedFileOverride.CheckedChanged += new TDCheckedControl.CheckedChangedHandler(this.CheckedFileOverride_Changed);
 			
-			this.MyCheckedMaxFreeSize = new TDCheckedControl(false, false, TDControlStyle.Button, this.MyLanguageText[16], null);
+			this.MyCheckedMaxFreeSize = new TDCheckedControl(false, false, TDControlStyle.Button, this.MyLanguageText[TDDrawControlLanguage.ExchangeWindowCheckedMaxFreeSize], null);
 			this.MyCheckedMaxFreeSize.MinSize = new Size(0, this.MyCheckedMaxFreeSize.Height);
 			this.MyCheckedMaxFreeSize.CheckedChanged += new TDCheckedControl.CheckedChangedHandler(this.CheckedMaxFreeSize_Changed);
 
@@ -184,10 +184,10 @@ namespace TDDrawUser
 
 			// The sample strings only size the labels. They are replaced by real values before the
 			// window is shown.
-			this.MyTextInfo = new TDLabelControl(true, TDControlStyle.Button, @"D:\Downloads\Test\Neuer Ordner\image (25).jpg", this.MyLanguageText[17]);
-			this.MyTextCount = new TDLabelControl(true, TDControlStyle.Button, "1000000 / 1000000", this.MyLanguageText[18]);
-			this.MyTextSize = new TDLabelControl(true, TDControlStyle.Button, "10.000.000,0 MB", this.MyLanguageText[19]);
-			this.MyTextMaxSize = new TDLabelControl(true, TDControlStyle.Button, "10.000.000,0 MB", this.MyLanguageText[20]);
+			this.MyTextInfo = new TDLabelControl(true, TDControlStyle.Button, @"D:\Downloads\Test\Neuer Ordner\image (25).jpg", this.MyLanguageText[TDDrawControlLanguage.ExchangeWindowTextTipInfo]);
+			this.MyTextCount = new TDLabelControl(true, TDControlStyle.Button, "1000000 / 1000000", this.MyLanguageText[TDDrawControlLanguage.ExchangeWindowTextTipCount]);
+			this.MyTextSize = new TDLabelControl(true, TDControlStyle.Button, "10.000.000,0 MB", this.MyLanguageText[TDDrawControlLanguage.ExchangeWindowTextTipSize]);
+			this.MyTextMaxSize = new TDLabelControl(true, TDControlStyle.Button, "10.000.000,0 MB", this.MyLanguageText[TDDrawControlLanguage.ExchangeWindowTextTipMaxSize]);
 
 			this.MyColumn = new TDColumnControl();
 			this.MyColumn.Enabled = false;
@@ -201,11 +201,11 @@ namespace TDDrawUser
 
 			this.MyColumnSelect = new TDColumnItem(false, false, -TDGlobalSetting.ZoomInt32(10), null);
 			this.MyColumnSymbol = new TDColumnItem(TDGlobalSetting.ZoomInt32(8), null);
-			this.MyColumnName = new TDColumnItem(TDColumnStyleFlags.Sizable | TDColumnStyleFlags.AutoSize, this.MyLanguageText[21], null);
-			this.MyColumnAction = new TDColumnItem(TDColumnStyleFlags.Sizable | TDColumnStyleFlags.AutoSize, this.MyLanguageText[22], null);
-			this.MyColumnSource = new TDColumnItem(TDColumnStyleFlags.Sizable | TDColumnStyleFlags.AutoSize, this.MyLanguageText[23], null);
-			this.MyColumnDest = new TDColumnItem(TDColumnStyleFlags.Sizable | TDColumnStyleFlags.AutoSize, this.MyLanguageText[24], null);
-			this.MyColumnMessage = new TDColumnItem(TDColumnStyleFlags.Sizable | TDColumnStyleFlags.AutoSize, this.MyLanguageText[25], null);
+			this.MyColumnName = new TDColumnItem(TDColumnStyleFlags.Sizable | TDColumnStyleFlags.AutoSize, this.MyLanguageText[TDDrawControlLanguage.ExchangeWindowColumnName], null);
+			this.MyColumnAction = new TDColumnItem(TDColumnStyleFlags.Sizable | TDColumnStyleFlags.AutoSize, this.MyLanguageText[TDDrawControlLanguage.ExchangeWindowColumnAction], null);
+			this.MyColumnSource = new TDColumnItem(TDColumnStyleFlags.Sizable | TDColumnStyleFlags.AutoSize, this.MyLanguageText[TDDrawControlLanguage.ExchangeWindowColumnSource], null);
+			this.MyColumnDest = new TDColumnItem(TDColumnStyleFlags.Sizable | TDColumnStyleFlags.AutoSize, this.MyLanguageText[TDDrawControlLanguage.ExchangeWindowColumnDest], null);
+			this.MyColumnMessage = new TDColumnItem(TDColumnStyleFlags.Sizable | TDColumnStyleFlags.AutoSize, this.MyLanguageText[TDDrawControlLanguage.ExchangeWindowColumnMessage], null);
 
 			// The add order fixes the sub-item indices used elsewhere: 0 select, 1 symbol, 2 name,
 			// 3 action, 4 source, 5 destination, 6 message.
@@ -438,11 +438,11 @@ namespace TDDrawUser
 			{
 				this.MyPauseText = this.MyTextInfo.Text;
 				this.MyPauseImageIndex = this.MyAnimation.ImageIndex;
-				this.MyTextInfo.Text = this.MyLanguageText[26] + this.MyErrorList.Count + this.MyLanguageText[28];
+				this.MyTextInfo.Text = this.MyLanguageText[TDDrawControlLanguage.ExchangeWindowTextInfoPause] + this.MyErrorList.Count + this.MyLanguageText[TDDrawControlLanguage.ExchangeWindowTextInfoError];
 			}
 			else
 			{
-				this.MyTextInfo.Text = this.MyLanguageText[27] + this.MyErrorList.Count + this.MyLanguageText[28];
+				this.MyTextInfo.Text = this.MyLanguageText[TDDrawControlLanguage.ExchangeWindowTextInfoEnd] + this.MyErrorList.Count + this.MyLanguageText[TDDrawControlLanguage.ExchangeWindowTextInfoError];
 				this.MyTextSize.Text = string.Empty;
 				this.MyTextMaxSize.Text = string.Empty;
 
@@ -685,12 +685,12 @@ namespace TDDrawUser
 
 				if(IODirectory.Exists(Item.Source))
 				{
-					Item.Message = this.MyLanguageText[31];
+					Item.Message = this.MyLanguageText[TDDrawControlLanguage.ExchangeWindowRecycleDirectoryError];
 
 					return;
 				}
 
-				Item.Message = this.MyLanguageText[32];
+				Item.Message = this.MyLanguageText[TDDrawControlLanguage.ExchangeWindowRecycleDirectoryNoExits];
 
 				return;
 			}
@@ -700,7 +700,7 @@ namespace TDDrawUser
 			if(IODirectory.Exists(Item.Source))
 			{
 				Item.Error = IOSystemErrorType.AlreadyExists;
-				Item.Message = this.MyLanguageText[31];
+				Item.Message = this.MyLanguageText[TDDrawControlLanguage.ExchangeWindowRecycleDirectoryError];
 			}
 		}
 
@@ -729,11 +729,11 @@ namespace TDDrawUser
 
 				if(IOFile.Exists(Item.Source))
 				{
-					Item.Message = this.MyLanguageText[29];
+					Item.Message = this.MyLanguageText[TDDrawControlLanguage.ExchangeWindowRecycleFileError];
 					return;
 				}
 
-				Item.Message = this.MyLanguageText[30];
+				Item.Message = this.MyLanguageText[TDDrawControlLanguage.ExchangeWindowRecycleFileNoExits];
 				return;
 			}
 
@@ -742,7 +742,7 @@ namespace TDDrawUser
 			if(IOFile.Exists(Item.Source))
 			{
 				Item.Error = IOSystemErrorType.AlreadyExists;
-				Item.Message = this.MyLanguageText[29];
+				Item.Message = this.MyLanguageText[TDDrawControlLanguage.ExchangeWindowRecycleFileError];
 			}
 		}
 
