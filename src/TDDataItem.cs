@@ -139,9 +139,9 @@ namespace TDDrawUser
         {
             DisplayType = TDDataDisplayType.Text;
             ActionType = TDDataActionType.Clickable;
-            // When UseButton is true, 4 is ORed into the caller's flags. The caller's border bits
-            // are kept, and the cast through byte drops any flag bits above the low eight.
-            this.StyleFlags = UseButton ? (TDDataStyleFlags)((byte)4 | (byte)StyleFlags) : StyleFlags;
+            // When UseButton is true, the UseButton flag is ORed into the caller's flags. The caller's
+            // border bits are kept, and the cast through byte drops any flag bits above the low eight.
+            this.StyleFlags = UseButton ? (TDDataStyleFlags)((byte)TDDataStyleFlags.UseButton | (byte)StyleFlags) : StyleFlags;
             Data = Text;
             this.Width = Width;
             this.Tag = Tag;
@@ -152,7 +152,7 @@ namespace TDDrawUser
         {
             DisplayType = TDDataDisplayType.Text;
             ActionType = TDDataActionType.Clickable;
-            this.StyleFlags = UseButton ? (TDDataStyleFlags)((byte)4 | (byte)StyleFlags) : StyleFlags;
+            this.StyleFlags = UseButton ? (TDDataStyleFlags)((byte)TDDataStyleFlags.UseButton | (byte)StyleFlags) : StyleFlags;
             this.FontIndex = FontIndex;
             this.FrontColorIndex = FrontColorIndex;
             Data = Text;
@@ -165,7 +165,7 @@ namespace TDDrawUser
             // This overload does not force Clickable. The caller's ActionType is used as given.
             this.ActionType = ActionType;
             DisplayType = TDDataDisplayType.Text;
-            this.StyleFlags = UseButton ? (TDDataStyleFlags)((byte)4 | (byte)StyleFlags) : StyleFlags;
+            this.StyleFlags = UseButton ? (TDDataStyleFlags)((byte)TDDataStyleFlags.UseButton | (byte)StyleFlags) : StyleFlags;
             Data = Text;
             this.Width = Width;
             this.Tag = Tag;
@@ -176,7 +176,7 @@ namespace TDDrawUser
         {
             this.ActionType = ActionType;
             DisplayType = TDDataDisplayType.Text;
-            this.StyleFlags = UseButton ? (TDDataStyleFlags)((byte)4 | (byte)StyleFlags) : StyleFlags;
+            this.StyleFlags = UseButton ? (TDDataStyleFlags)((byte)TDDataStyleFlags.UseButton | (byte)StyleFlags) : StyleFlags;
             this.FontIndex = FontIndex;
             this.FrontColorIndex = FrontColorIndex;
             Data = Text;
@@ -188,7 +188,7 @@ namespace TDDrawUser
         {
             this.ActionType = ActionType;
             DisplayType = TDDataDisplayType.Text;
-            this.StyleFlags = UseButton ? (TDDataStyleFlags)((byte)4 | (byte)StyleFlags) : StyleFlags;
+            this.StyleFlags = UseButton ? (TDDataStyleFlags)((byte)TDDataStyleFlags.UseButton | (byte)StyleFlags) : StyleFlags;
             this.FontIndex = FontIndex;
             this.FrontColorIndex = FrontColorIndex;
             this.BackColorIndex = BackColorIndex;
@@ -213,7 +213,7 @@ namespace TDDrawUser
         public TDDataItem(Boolean UseButton, TDDataStyleFlags StyleFlags, Int32 ImageIndex, Int32 Width, object Tag)
         {
             DisplayType = TDDataDisplayType.ImageIndex;
-            this.StyleFlags = UseButton ? (TDDataStyleFlags)((byte)4 | (byte)StyleFlags) : StyleFlags;
+            this.StyleFlags = UseButton ? (TDDataStyleFlags)((byte)TDDataStyleFlags.UseButton | (byte)StyleFlags) : StyleFlags;
             Data = ImageIndex;
             this.Width = Width;
             this.Tag = Tag;
@@ -224,7 +224,7 @@ namespace TDDrawUser
         {
             DisplayType = TDDataDisplayType.ImageIndex;
             this.ActionType = ActionType;
-            this.StyleFlags = UseButton ? (TDDataStyleFlags)((byte)4 | (byte)StyleFlags) : StyleFlags;
+            this.StyleFlags = UseButton ? (TDDataStyleFlags)((byte)TDDataStyleFlags.UseButton | (byte)StyleFlags) : StyleFlags;
             Data = ImageIndex;
             this.Width = Width;
             this.Tag = Tag;
@@ -247,7 +247,7 @@ namespace TDDrawUser
         {
             this.DisplayType = DisplayType;
             this.ActionType = ActionType;
-            this.StyleFlags = UseButton ? (TDDataStyleFlags)((byte)4 | (byte)StyleFlags) : StyleFlags;
+            this.StyleFlags = UseButton ? (TDDataStyleFlags)((byte)TDDataStyleFlags.UseButton | (byte)StyleFlags) : StyleFlags;
             this.Data = Data;
             this.Width = Width;
             this.Tag = Tag;
