@@ -4120,31 +4120,30 @@ namespace TDDrawUser
                     // 버튼
                     MyDevice.Cursor = Cursors.Hand;
 
-                    // MyLanguage is indexed by button as follows: 0 max, 1 min, 2 down, 3 up, 4
-                    // select, 5 default. The array must hold at least six entries.
+                    // MyLanguage is indexed by the TDDrawControlLanguage.ValueControlButton* constants.
                     switch( Index ) {
                         case IndexButtonMax:
-                            ShowTipText( MyLanguage[0] );
+                            ShowTipText( MyLanguage[TDDrawControlLanguage.ValueControlButtonMax] );
                             break;
 
                         case IndexButtonMin:
-                            ShowTipText( MyLanguage[1] );
+                            ShowTipText( MyLanguage[TDDrawControlLanguage.ValueControlButtonMin] );
                             break;
 
                         case IndexButtonNegStep:
-                            ShowTipText( MyLanguage[2] );
+                            ShowTipText( MyLanguage[TDDrawControlLanguage.ValueControlButtonNegStep] );
                             break;
 
                         case IndexButtonPosStep:
-                            ShowTipText( MyLanguage[3] );
+                            ShowTipText( MyLanguage[TDDrawControlLanguage.ValueControlButtonPosStep] );
                             break;
 
                         case IndexButtonSelect:
-                            ShowTipText( MyLanguage[4] );
+                            ShowTipText( MyLanguage[TDDrawControlLanguage.ValueControlButtonSelect] );
                             break;
 
                         case IndexButtonValue:
-                            ShowTipText( MyLanguage[5] );
+                            ShowTipText( MyLanguage[TDDrawControlLanguage.ValueControlButtonDefault] );
                             break;
                     }
 
