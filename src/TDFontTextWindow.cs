@@ -124,15 +124,15 @@ namespace TDDrawUser
 
             // The third argument is the tool ID that MainControl_ToolClickEvent switches on: 0
             // apply, 1 colour, 2 font, 3 preview, 4 hide buttons.
-            this.MyToolApply = this.MyMainControl.AddToolImageTextButton(true, false, 0, 0, this.MyLanguage[6], 0xFFD45714, null);
+            this.MyToolApply = this.MyMainControl.AddToolImageTextButton(true, false, 0, ImageIndexApply, this.MyLanguage[6], 0xFFD45714, null);
 
             this.MyMainControl.AddToolEmpty();
 
-            this.MyToolColor = this.MyMainControl.AddToolImageButton(true, false, 1, 1, this.MyLanguage[0]);
-            this.MyToolFont = this.MyMainControl.AddToolImageButton(true, false, 2, 2, this.MyLanguage[1]);
+            this.MyToolColor = this.MyMainControl.AddToolImageButton(true, false, 1, ImageIndexColor, this.MyLanguage[0]);
+            this.MyToolFont = this.MyMainControl.AddToolImageButton(true, false, 2, ImageIndexFont, this.MyLanguage[1]);
             this.MyToolFontInfo = this.MyMainControl.AddToolTextButton(false, false, 0, "", 0xFFD45714, this.MyLanguage[2]);
-            this.MyToolPreview = this.MyMainControl.AddToolImageButton(true, true, 3, 3, this.MyLanguage[4]);
-            this.MyToolHideButton = this.MyMainControl.AddToolImageButton(true, true, 4, 4, this.MyLanguage[5]);
+            this.MyToolPreview = this.MyMainControl.AddToolImageButton(true, true, 3, ImageIndexPreview, this.MyLanguage[4]);
+            this.MyToolHideButton = this.MyMainControl.AddToolImageButton(true, true, 4, ImageIndexHideButton, this.MyLanguage[5]);
 
             // Preview and hide-button toggles are restored from the last close, where
             // MainControl_CloseEvent saves them.
@@ -140,9 +140,9 @@ namespace TDDrawUser
             this.MyToolHideButton.Select = this.MySetting.GetBoolean("UseHideButton", false);
 
             // The three alignment buttons share group 0, so the frame treats them as one choice.
-            this.MyToolLeftAlignment = this.MyMainControl.AddToolImageGroupButton(5, 5, 0, MyLanguage[8]);
-            this.MyToolCenterAlignment = this.MyMainControl.AddToolImageGroupButton(6, 6, 0, MyLanguage[9]);
-            this.MyToolRightAlignment = this.MyMainControl.AddToolImageGroupButton(7, 7, 0, MyLanguage[10]);
+            this.MyToolLeftAlignment = this.MyMainControl.AddToolImageGroupButton(5, ImageIndexLeftAlignment, 0, MyLanguage[8]);
+            this.MyToolCenterAlignment = this.MyMainControl.AddToolImageGroupButton(6, ImageIndexCenterAlignment, 0, MyLanguage[9]);
+            this.MyToolRightAlignment = this.MyMainControl.AddToolImageGroupButton(7, ImageIndexRightAlignment, 0, MyLanguage[10]);
 
 
             this.MyWindowMinimumSize = this.MyMainControl.MinimumSize;
