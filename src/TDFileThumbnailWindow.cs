@@ -927,15 +927,13 @@ namespace TDDrawUser
         switch (Action)
         {
         case TDFileThumbnailAction.CreateFile:
-          // These literal indexes equal SymbolImageStripFile, SymbolImageStripFolder and
-          // SymbolImageStripInfo used in the single branch.
-          MyImageStip.ImageStripIndex = 1;
+          MyImageStip.ImageStripIndex = SymbolImageStripFile;
           break;
         case TDFileThumbnailAction.CreateFolder:
-          MyImageStip.ImageStripIndex = 2;
+          MyImageStip.ImageStripIndex = SymbolImageStripFolder;
           break;
         default:
-          MyImageStip.ImageStripIndex = 0;
+          MyImageStip.ImageStripIndex = SymbolImageStripInfo;
           break;
         }//switch
         //更新
