@@ -45,7 +45,10 @@ namespace TDDrawUser
     private const Int32 ToolIndexSelect = 9;
     private const Int32 ToolIndexPlayer = 10;
     // Per group ID (TDFileGroup.IDImage .. IDVarious): title text and lines of the list view.
-    private static readonly Int32[] GroupTextIndexArray = { 49, 50, 51, 52, 53, 57, 54, 55, 56 };
+    private static readonly Int32[] GroupTextIndexArray = {
+      TDFileThumbnailLanguage.ThumbnailControlGroupImage, TDFileThumbnailLanguage.ThumbnailControlGroupSymbol, TDFileThumbnailLanguage.ThumbnailControlGroupAnimate,
+      TDFileThumbnailLanguage.ThumbnailControlGroupAudio, TDFileThumbnailLanguage.ThumbnailControlGroupVideo, TDFileThumbnailLanguage.ThumbnailControlGroupDocument,
+      TDFileThumbnailLanguage.ThumbnailControlGroupExecute, TDFileThumbnailLanguage.ThumbnailControlGroupLibrary, TDFileThumbnailLanguage.ThumbnailControlGroupVarious };
     private static readonly Int32[] ListTextCountArray = {
       TDFileGroupRow.TextCountGroupImage, TDFileGroupRow.TextCountGroupSymbol, TDFileGroupRow.TextCountGroupAnimate,
       TDFileGroupRow.TextCountGroupAudio, TDFileGroupRow.TextCountGroupVideo, TDFileGroupRow.TextCountGroupImage,
