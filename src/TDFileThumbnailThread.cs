@@ -760,12 +760,10 @@ namespace TDDrawUser
       {
         case TDHeaderType.MPEG:
         {
-          // GroupArray indices: 0 picture, 1 icon and cursor, 2 animation, 3 audio, 4 video, 5
-          // document, 6 animated cursor, 8 unknown. The array must be long enough for each index
-          // used.
-          SetGroupValue(4); //Video
+          // GroupArray is indexed by group ID. The array must be long enough for each index used.
+          SetGroupValue(TDFileGroup.IDVideo); //Video
           if (MakeVideo(RowItem)) return (true);
-          SetGroupValue(3); //CD_Audio
+          SetGroupValue(TDFileGroup.IDAudio); //CD_Audio
           // The video attempt failed, so the audio attempt starts with no known duration.
           if (MakeAudio(RowItem, 0L)) return (true);
           return (false);
@@ -773,25 +771,25 @@ namespace TDDrawUser
         ///////////////////////////
         case TDHeaderType.AVI:
         {
-          SetGroupValue(4); //Video
+          SetGroupValue(TDFileGroup.IDVideo); //Video
           if (MakeVideo(RowItem)) return (true);
-          SetGroupValue(3); //CD_Audio
+          SetGroupValue(TDFileGroup.IDAudio); //CD_Audio
           if (MakeAudio(RowItem, 0L)) return (true);
           return (false);
         } //AVI
         ////////////////
         case TDHeaderType.WMV:
         {
-          SetGroupValue(4); //Video
+          SetGroupValue(TDFileGroup.IDVideo); //Video
           if (MakeVideo(RowItem)) return (true);
-          SetGroupValue(3); //CD_Audio
+          SetGroupValue(TDFileGroup.IDAudio); //CD_Audio
           if (MakeAudio(RowItem, 0L)) return (true);
           return (false);
         } //WMV
         ////////////////
         case TDHeaderType.GIF89a:
         {
-          SetGroupValue(2); //Animate
+          SetGroupValue(TDFileGroup.IDAnimate); //Animate
           if (MakeAnimate(RowItem)) return (true);
           return (false);
         } //GIF89a
@@ -805,63 +803,63 @@ namespace TDDrawUser
         ////////////////
         case TDHeaderType.ICO:
         {
-          SetGroupValue(1); //CUR_ICO
+          SetGroupValue(TDFileGroup.IDSymbol); //CUR_ICO
           if (MakeSymbol(RowItem)) return (true);
           return(false);
         } //ICO
         //////////////////
         case TDHeaderType.ANI:
         {
-          SetGroupValue(1); //CUR_ICO
+          SetGroupValue(TDFileGroup.IDSymbol); //CUR_ICO
           if (MakeSymbol(RowItem)) return (true);
           return (false);
         } //ANI
         //////////////////
         case TDHeaderType.TDDP:
         {
-          SetGroupValue(0); //TDDraw
+          SetGroupValue(TDFileGroup.IDImage); //TDDraw
           if (MakeDrawImage(RowItem)) return (true);
           return (false);
         } //TDDP
         /////////////////////////
         case TDHeaderType.Ole:
         {
-          SetGroupValue(5); //Document
+          SetGroupValue(TDFileGroup.IDDocument); //Document
           if (MakeDocument(RowItem)) return (true);
           return (false);
         } //Ole
         ////////////////
         case TDHeaderType.PDF:
         {
-          SetGroupValue(5); //Document
+          SetGroupValue(TDFileGroup.IDDocument); //Document
           if (MakeDocument(RowItem)) return (true);
           return (false);
         } //PDF
         //////////////////
         case TDHeaderType.WP:
         {
-          SetGroupValue(5); //Document
+          SetGroupValue(TDFileGroup.IDDocument); //Document
           if (MakeDocument(RowItem)) return (true);
           return (false);
         } //WP
         /////////////////
         case TDHeaderType.RTF:
         {
-          SetGroupValue(5); //Document
+          SetGroupValue(TDFileGroup.IDDocument); //Document
           if (MakeDocument(RowItem)) return (true);
           return (false);
         } //RTF
         ///////////////
         case TDHeaderType.ZIP:
         {
-          SetGroupValue(5); //Document
+          SetGroupValue(TDFileGroup.IDDocument); //Document
           if (MakeDocument(RowItem)) return (true);
           return (false);
         } //ZIP
         ///////////////////
         case TDHeaderType.TDDV:
         {
-          SetGroupValue(2); //Animate
+          SetGroupValue(TDFileGroup.IDAnimate); //Animate
           if (MakePictureAnimation(RowItem)) return (true);
           return (false);
         } //TDDV
@@ -874,13 +872,13 @@ namespace TDDrawUser
     {
       if (MakeReader(RowItem)) return(true);
       if (!StateRun) return(false);
-      SetGroupValue(0); //Image
+      SetGroupValue(TDFileGroup.IDImage); //Image
       if (MakeImage(RowItem)) return (true);
       if (!StateRun) return(false);
-      SetGroupValue(4); //Video
+      SetGroupValue(TDFileGroup.IDVideo); //Video
       if (MakeVideo(RowItem)) return (true);
       if (!StateRun) return(false);
-      SetGroupValue(8); //Unknown
+      SetGroupValue(TDFileGroup.IDVarious); //Unknown
       MakeSymbol(RowItem);
       return (true);
     } //MakeUnknown
