@@ -209,7 +209,7 @@ namespace TDDrawUser
                         TDFileThumbnailControlFlags.MenuPanelDeactive |
                         TDFileThumbnailControlFlags.All ;
                     
-                    Titel = TDFileThumbnailLanguage.ThumbnailWindowText[0] ;
+                    Titel = TDFileThumbnailLanguage.ThumbnailWindowText[TDFileThumbnailLanguage.ThumbnailWindowTitelStandard] ;
                     
                     break ;
                 }
@@ -221,9 +221,9 @@ namespace TDDrawUser
                     FolderFlags = TDFolderThumbnailFlags.Nothing ;
                     FileFlags = TDFileThumbnailControlFlags.Selectable ;
                     
-                    Titel = TDFileThumbnailLanguage.ThumbnailWindowText[1] ;
-                    Info = TDFileThumbnailLanguage.ThumbnailWindowText[8] ;
-                    ButtonText = TDFileThumbnailLanguage.ThumbnailWindowText[16] ;
+                    Titel = TDFileThumbnailLanguage.ThumbnailWindowText[TDFileThumbnailLanguage.ThumbnailWindowTitelOpenSingleFile] ;
+                    Info = TDFileThumbnailLanguage.ThumbnailWindowText[TDFileThumbnailLanguage.ThumbnailWindowInfoOpenSingleFile] ;
+                    ButtonText = TDFileThumbnailLanguage.ThumbnailWindowText[TDFileThumbnailLanguage.ThumbnailWindowButtonOK] ;
                     
                     break ;
                 }
@@ -238,9 +238,9 @@ namespace TDDrawUser
                     FolderFlags = TDFolderThumbnailFlags.Nothing ;
                     FileFlags = TDFileThumbnailControlFlags.Selectable ;
                     
-                    Titel = TDFileThumbnailLanguage.ThumbnailWindowText[1] ;
-                    Info = TDFileThumbnailLanguage.ThumbnailWindowText[11] ;
-                    ButtonText = TDFileThumbnailLanguage.ThumbnailWindowText[16] ;
+                    Titel = TDFileThumbnailLanguage.ThumbnailWindowText[TDFileThumbnailLanguage.ThumbnailWindowTitelOpenSingleFile] ;
+                    Info = TDFileThumbnailLanguage.ThumbnailWindowText[TDFileThumbnailLanguage.ThumbnailWindowInfoOpenSingleUrl] ;
+                    ButtonText = TDFileThumbnailLanguage.ThumbnailWindowText[TDFileThumbnailLanguage.ThumbnailWindowButtonOK] ;
                     
                     break ;
                 }
@@ -252,9 +252,9 @@ namespace TDDrawUser
                     FolderFlags = TDFolderThumbnailFlags.Nothing ;
                     FileFlags = TDFileThumbnailControlFlags.Nothing ;
                     
-                    Titel = TDFileThumbnailLanguage.ThumbnailWindowText[3] ;
-                    Info = TDFileThumbnailLanguage.ThumbnailWindowText[10] ;
-                    ButtonText = TDFileThumbnailLanguage.ThumbnailWindowText[16] ;
+                    Titel = TDFileThumbnailLanguage.ThumbnailWindowText[TDFileThumbnailLanguage.ThumbnailWindowTitelOpenSingleFolder] ;
+                    Info = TDFileThumbnailLanguage.ThumbnailWindowText[TDFileThumbnailLanguage.ThumbnailWindowInfoOpenSingleFolder] ;
+                    ButtonText = TDFileThumbnailLanguage.ThumbnailWindowText[TDFileThumbnailLanguage.ThumbnailWindowButtonOK] ;
                     
                     break ;
                 }
@@ -266,12 +266,12 @@ namespace TDDrawUser
                     FolderFlags = TDFolderThumbnailFlags.Nothing ;
                     FileFlags = TDFileThumbnailControlFlags.Selectable | TDFileThumbnailControlFlags.DeleteEmpty | TDFileThumbnailControlFlags.NewFile ;
                     
-                    Titel = TDFileThumbnailLanguage.ThumbnailWindowText[6] ;
-                    Info = TDFileThumbnailLanguage.ThumbnailWindowText[14] ;
-                    ButtonText = TDFileThumbnailLanguage.ThumbnailWindowText[16] ;
+                    Titel = TDFileThumbnailLanguage.ThumbnailWindowText[TDFileThumbnailLanguage.ThumbnailWindowTitelCreateFile] ;
+                    Info = TDFileThumbnailLanguage.ThumbnailWindowText[TDFileThumbnailLanguage.ThumbnailWindowInfoCreateFile] ;
+                    ButtonText = TDFileThumbnailLanguage.ThumbnailWindowText[TDFileThumbnailLanguage.ThumbnailWindowButtonOK] ;
                     
                     // Only CreateFile sets a default file name.
-                    FileName = TDFileThumbnailLanguage.ThumbnailControlText[37] ;
+                    FileName = TDFileThumbnailLanguage.ThumbnailControlText[TDFileThumbnailLanguage.ThumbnailControlNewFileName] ;
                     
                     break ;
                 }
@@ -283,9 +283,9 @@ namespace TDDrawUser
                     FolderFlags = TDFolderThumbnailFlags.DeleteEmpty | TDFolderThumbnailFlags.NewFolder ;
                     FileFlags = TDFileThumbnailControlFlags.Nothing ;
                     
-                    Titel = TDFileThumbnailLanguage.ThumbnailWindowText[7] ;
-                    Info = TDFileThumbnailLanguage.ThumbnailWindowText[15] ;
-                    ButtonText = TDFileThumbnailLanguage.ThumbnailWindowText[16] ;
+                    Titel = TDFileThumbnailLanguage.ThumbnailWindowText[TDFileThumbnailLanguage.ThumbnailWindowTitelCreateFolder] ;
+                    Info = TDFileThumbnailLanguage.ThumbnailWindowText[TDFileThumbnailLanguage.ThumbnailWindowInfoCreateFolder] ;
+                    ButtonText = TDFileThumbnailLanguage.ThumbnailWindowText[TDFileThumbnailLanguage.ThumbnailWindowButtonOK] ;
                     
                     break ;
                 }
@@ -297,9 +297,9 @@ namespace TDDrawUser
                     FolderFlags = TDFolderThumbnailFlags.MultiSelectable ;
                     FileFlags = TDFileThumbnailControlFlags.MultiSelectable ;
                     
-                    Titel = TDFileThumbnailLanguage.ThumbnailWindowText[2] ;
-                    Info = TDFileThumbnailLanguage.ThumbnailWindowText[9] ;
-                    ButtonText = TDFileThumbnailLanguage.ThumbnailWindowText[16] ;
+                    Titel = TDFileThumbnailLanguage.ThumbnailWindowText[TDFileThumbnailLanguage.ThumbnailWindowTitelOpenMultiFile] ;
+                    Info = TDFileThumbnailLanguage.ThumbnailWindowText[TDFileThumbnailLanguage.ThumbnailWindowInfoOpenMultiFile] ;
+                    ButtonText = TDFileThumbnailLanguage.ThumbnailWindowText[TDFileThumbnailLanguage.ThumbnailWindowButtonOK] ;
                     
                     break ;
                 }
@@ -311,9 +311,9 @@ namespace TDDrawUser
                     FolderFlags = TDFolderThumbnailFlags.MultiSelectable ;
                     FileFlags = TDFileThumbnailControlFlags.Nothing ;
                     
-                    Titel = TDFileThumbnailLanguage.ThumbnailWindowText[4] ;
-                    Info = TDFileThumbnailLanguage.ThumbnailWindowText[12] ;
-                    ButtonText = TDFileThumbnailLanguage.ThumbnailWindowText[16] ;
+                    Titel = TDFileThumbnailLanguage.ThumbnailWindowText[TDFileThumbnailLanguage.ThumbnailWindowTitelOpenMultiFolder] ;
+                    Info = TDFileThumbnailLanguage.ThumbnailWindowText[TDFileThumbnailLanguage.ThumbnailWindowInfoOpenMultiFolder] ;
+                    ButtonText = TDFileThumbnailLanguage.ThumbnailWindowText[TDFileThumbnailLanguage.ThumbnailWindowButtonOK] ;
                     
                     break ;
                 }
@@ -325,9 +325,9 @@ namespace TDDrawUser
                     FolderFlags = TDFolderThumbnailFlags.MultiSelectable ;
                     FileFlags = TDFileThumbnailControlFlags.MultiSelectable ;
                     
-                    Titel = TDFileThumbnailLanguage.ThumbnailWindowText[5] ;
-                    Info = TDFileThumbnailLanguage.ThumbnailWindowText[13] ;
-                    ButtonText = TDFileThumbnailLanguage.ThumbnailWindowText[16] ;
+                    Titel = TDFileThumbnailLanguage.ThumbnailWindowText[TDFileThumbnailLanguage.ThumbnailWindowTitelOpenMultiBoth] ;
+                    Info = TDFileThumbnailLanguage.ThumbnailWindowText[TDFileThumbnailLanguage.ThumbnailWindowInfoOpenMultiBoth] ;
+                    ButtonText = TDFileThumbnailLanguage.ThumbnailWindowText[TDFileThumbnailLanguage.ThumbnailWindowButtonOK] ;
                     
                     break ;
                 }
