@@ -131,7 +131,7 @@ namespace TDDrawUser
       {
         MySetting = TDSetting.GetModuleAlways("TDFileThumbnailWindow");
       }
-      MyFileTitleText = " " + MyLanguage[30];
+      MyFileTitleText = " " + MyLanguage[TDFileThumbnailLanguage.ThumbnailWindowToolTipFileTitle];
       MyThumbnailType = Type;
       //スプリット設定
       Double Factor     = MySetting.GetDouble("SplitFactor", 0.0, 1.0, 0.28);
@@ -281,28 +281,28 @@ namespace TDDrawUser
       // The first argument tells title buttons (false) from clickable image buttons (true). The
       // second marks the panel and player buttons as toggles, whose Select state is passed to the
       // handlers.
-      MyToolFolderTitle   = MyMainControl.AddToolTextButton(false, false, ToolIndex_FolderTitle, MyLanguage[23], 0xFFD45714, null);
-      MyToolFolderCopy    = MyMainControl.AddToolImageButton(true, false, ToolIndex_FolderCopy, SymbolCopy, MyLanguage[24]);
-      MyToolFolderInsert  = MyMainControl.AddToolImageButton(true, false, ToolIndex_FolderInsert, SymbolInsert, MyLanguage[25]);
-      MyToolFolderPanel   = MyMainControl.AddToolImageButton(true, true, ToolIndex_FolderPanel, SymbolPanel, MyLanguage[26]);
-      MyToolFolderNew     = MyMainControl.AddToolImageButton(true, false, ToolIndex_FolderNew, SymbolFolderNew, MyLanguage[27]);
+      MyToolFolderTitle   = MyMainControl.AddToolTextButton(false, false, ToolIndex_FolderTitle, MyLanguage[TDFileThumbnailLanguage.ThumbnailWindowToolTipFolderTitle], 0xFFD45714, null);
+      MyToolFolderCopy    = MyMainControl.AddToolImageButton(true, false, ToolIndex_FolderCopy, SymbolCopy, MyLanguage[TDFileThumbnailLanguage.ThumbnailWindowToolTipFolderCopy]);
+      MyToolFolderInsert  = MyMainControl.AddToolImageButton(true, false, ToolIndex_FolderInsert, SymbolInsert, MyLanguage[TDFileThumbnailLanguage.ThumbnailWindowToolTipFolderInsert]);
+      MyToolFolderPanel   = MyMainControl.AddToolImageButton(true, true, ToolIndex_FolderPanel, SymbolPanel, MyLanguage[TDFileThumbnailLanguage.ThumbnailWindowToolTipFolderPanel]);
+      MyToolFolderNew     = MyMainControl.AddToolImageButton(true, false, ToolIndex_FolderNew, SymbolFolderNew, MyLanguage[TDFileThumbnailLanguage.ThumbnailWindowToolTipFolderNew]);
       MyToolFolderEmpty   = MyMainControl.AddToolEmpty();
-      MyToolFolderDestroy = MyMainControl.AddToolImageButton(true, false, ToolIndex_FolderDestroy, SymbolFolderDestroy, MyLanguage[28]);
-      MyToolFolderDelete  = MyMainControl.AddToolImageButton(true, false, ToolIndex_FolderDelete, SymbolDelete, MyLanguage[29]);
+      MyToolFolderDestroy = MyMainControl.AddToolImageButton(true, false, ToolIndex_FolderDestroy, SymbolFolderDestroy, MyLanguage[TDFileThumbnailLanguage.ThumbnailWindowToolTipFolderDestroy]);
+      MyToolFolderDelete  = MyMainControl.AddToolImageButton(true, false, ToolIndex_FolderDelete, SymbolDelete, MyLanguage[TDFileThumbnailLanguage.ThumbnailWindowToolTipFolderDelete]);
       MyToolFileEmpty     = MyMainControl.AddToolEmpty();
       MyToolFileTitle     = MyMainControl.AddToolTextButton(false, false, ToolIndex_FileTitle, "0" + MyFileTitleText, 0xFFD45714, null);
-      MyToolFileCopy      = MyMainControl.AddToolImageButton(true, false, ToolIndex_FileCopy, SymbolCopy, MyLanguage[31]);
-      MyToolFileInsert    = MyMainControl.AddToolImageButton(true, false, ToolIndex_FileInsert, SymbolInsert, MyLanguage[32]);
-      MyToolFilePanel     = MyMainControl.AddToolImageButton(true, true, ToolIndex_FilePanel, SymbolPanel, MyLanguage[33]);
-      MyToolFilePlayer    = MyMainControl.AddToolImageButton(true, true, ToolIndex_FilePlayer, SymbolFilePlayer, MyLanguage[34]);
-      MyToolFileNew       = MyMainControl.AddToolImageButton(true, false, ToolIndex_FileNew, SymbolFileNew, MyLanguage[35]);
-      MyToolFileOpen      = MyMainControl.AddToolImageButton(true, false, ToolIndex_FileOpen, SymbolFileOpen, MyLanguage[36]);
-      MyToolFileSelect    = MyMainControl.AddToolImageButton(true, false, ToolIndex_FileSelect, SymbolFileSelect, MyLanguage[37]);
+      MyToolFileCopy      = MyMainControl.AddToolImageButton(true, false, ToolIndex_FileCopy, SymbolCopy, MyLanguage[TDFileThumbnailLanguage.ThumbnailWindowToolTipFileCopy]);
+      MyToolFileInsert    = MyMainControl.AddToolImageButton(true, false, ToolIndex_FileInsert, SymbolInsert, MyLanguage[TDFileThumbnailLanguage.ThumbnailWindowToolTipFileInsert]);
+      MyToolFilePanel     = MyMainControl.AddToolImageButton(true, true, ToolIndex_FilePanel, SymbolPanel, MyLanguage[TDFileThumbnailLanguage.ThumbnailWindowToolTipFilePanel]);
+      MyToolFilePlayer    = MyMainControl.AddToolImageButton(true, true, ToolIndex_FilePlayer, SymbolFilePlayer, MyLanguage[TDFileThumbnailLanguage.ThumbnailWindowToolTipFilePlayer]);
+      MyToolFileNew       = MyMainControl.AddToolImageButton(true, false, ToolIndex_FileNew, SymbolFileNew, MyLanguage[TDFileThumbnailLanguage.ThumbnailWindowToolTipFileNew]);
+      MyToolFileOpen      = MyMainControl.AddToolImageButton(true, false, ToolIndex_FileOpen, SymbolFileOpen, MyLanguage[TDFileThumbnailLanguage.ThumbnailWindowToolTipFileOpen]);
+      MyToolFileSelect    = MyMainControl.AddToolImageButton(true, false, ToolIndex_FileSelect, SymbolFileSelect, MyLanguage[TDFileThumbnailLanguage.ThumbnailWindowToolTipFileSelect]);
       // This spacer is not stored because InstallTool never hides it, unlike the folder and file
       // spacers.
       MyMainControl.AddToolEmpty();
-      MyToolFileDestroy   = MyMainControl.AddToolImageButton(true, false, ToolIndex_FileDestroy, SymbolFileDestroy, MyLanguage[38]);
-      MyToolFileDelete    = MyMainControl.AddToolImageButton(true, false, ToolIndex_FileDelete, SymbolDelete, MyLanguage[39]);
+      MyToolFileDestroy   = MyMainControl.AddToolImageButton(true, false, ToolIndex_FileDestroy, SymbolFileDestroy, MyLanguage[TDFileThumbnailLanguage.ThumbnailWindowToolTipFileDestroy]);
+      MyToolFileDelete    = MyMainControl.AddToolImageButton(true, false, ToolIndex_FileDelete, SymbolDelete, MyLanguage[TDFileThumbnailLanguage.ThumbnailWindowToolTipFileDelete]);
       //
       MyMainControl.MainControl = ClientControl;
     }//InstallMainControl()
@@ -435,7 +435,7 @@ namespace TDDrawUser
       // A directory argument takes precedence over a file argument.
       String Path = Command.DirectoryPath == null ? Command.FilePath : Command.DirectoryPath;
       Type = TDFileThumbnailType.Standard;
-      MyWindow.Text = MyLanguage[0];
+      MyWindow.Text = MyLanguage[TDFileThumbnailLanguage.ThumbnailWindowTitelStandard];
       MyFolder.Install(TDFolderThumbnailFlags.MenuPanelDeactive | TDFolderThumbnailFlags.All);
       MyFolder.LoadSetting();
       MyFileThumbnail.Install(TDFileThumbnailControlFlags.MenuPanelDeactive | TDFileThumbnailControlFlags.All);
@@ -535,11 +535,11 @@ namespace TDDrawUser
       Int32 ButtonPadding = TDGlobalSetting.ZoomInt32(10);
       MyButtonOK     = new TDButtonControl(false, "", ButtonPadding);
       MyButtonOK.ButtonClick += ButtonOK_Click;
-      MyButtonCancel = new TDButtonControl(true, MyLanguage[17], ButtonPadding);
+      MyButtonCancel = new TDButtonControl(true, MyLanguage[TDFileThumbnailLanguage.ThumbnailWindowButtonCancel], ButtonPadding);
       MyButtonCancel.ButtonClick += ButtonCancel_Click;
-      MyButtonInsert = new TDButtonControl(false, MyLanguage[18], ButtonPadding);
+      MyButtonInsert = new TDButtonControl(false, MyLanguage[TDFileThumbnailLanguage.ThumbnailWindowButtonInsert], ButtonPadding);
       MyButtonInsert.ButtonClick += ButtonInsert_Click;
-      MyButtonRemove = new TDButtonControl(false, MyLanguage[19], ButtonPadding);
+      MyButtonRemove = new TDButtonControl(false, MyLanguage[TDFileThumbnailLanguage.ThumbnailWindowButtonRemove], ButtonPadding);
       MyButtonRemove.ButtonClick += ButtonRemove_Click;
       //
       MyLabel = new TDLabelControl(true, TDControlStyle.Button, "", null);
@@ -564,8 +564,8 @@ namespace TDDrawUser
       //アイテム
       MyColumnItemMulti = new TDColumnItem(0, null);
       MyColumnItemImage = new TDColumnItem(TDGlobalSetting.ZoomInt32(8), null);
-      MyColumnItemName  = new TDColumnItem(TDColumnStyleFlags.Resize|TDColumnStyleFlags.ByteSeparator, MyLanguage[20], null);
-      MyColumnItemPath  = new TDColumnItem(TDColumnStyleFlags.Resize|TDColumnStyleFlags.ByteSeparator, MyLanguage[21], null);
+      MyColumnItemName  = new TDColumnItem(TDColumnStyleFlags.Resize|TDColumnStyleFlags.ByteSeparator, MyLanguage[TDFileThumbnailLanguage.ThumbnailWindowColumnName], null);
+      MyColumnItemPath  = new TDColumnItem(TDColumnStyleFlags.Resize|TDColumnStyleFlags.ByteSeparator, MyLanguage[TDFileThumbnailLanguage.ThumbnailWindowColumnPath], null);
       MyColumnItemImage.ImageHorizontalAlignment = TDHorizontalAlignment.Center;
       MyColumnItemImage.ImageVerticalAlignment = TDVerticalAlignment.Center;
       MyColumn.AddColumnItem(MyColumnItemMulti);
@@ -612,7 +612,7 @@ namespace TDDrawUser
       //コントロール
       MyButtonOK     = new TDButtonControl(false, "", TDGlobalSetting.ZoomInt32(10));
       MyButtonOK.ButtonClick += ButtonOK_Click;
-      MyButtonCancel = new TDButtonControl(true, MyLanguage[17], TDGlobalSetting.ZoomInt32(10));
+      MyButtonCancel = new TDButtonControl(true, MyLanguage[TDFileThumbnailLanguage.ThumbnailWindowButtonCancel], TDGlobalSetting.ZoomInt32(10));
       MyButtonCancel.ButtonClick += ButtonCancel_Click;
       MyLabel = new TDLabelControl(true, TDControlStyle.Button, "", null);
       MyLabel.BorderLeft = 0;
@@ -760,7 +760,7 @@ namespace TDDrawUser
         {
           //見つからなかったパス一覧と、Paths の行を削除する か 中止 の確認
           if (TDMessageLineWindow.ShowMessage(TDMessageLineStyleColor.Yellow,
-              MyLanguage[22],
+              MyLanguage[TDFileThumbnailLanguage.ThumbnailWindowErrorPathNoExist],
               Path.TrimEnd('\\'), TDMessageButtons.OKCancel, TDMessageIcon.Nothing) == DialogResult.Cancel)
           {
             // Cancel stops the scan, but paths already collected are still returned below and the
@@ -1035,31 +1035,31 @@ namespace TDDrawUser
         switch (Action)
         {
         case TDFileThumbnailAction.Nothing:
-          TDHelpReaderWindow.ShowDialog(MyLanguage[0], "FileThumbnail.tdhr", null);
+          TDHelpReaderWindow.ShowDialog(MyLanguage[TDFileThumbnailLanguage.ThumbnailWindowTitelStandard], "FileThumbnail.tdhr", null);
           break;
         case TDFileThumbnailAction.OpenSingleFile:
-          TDHelpReaderWindow.ShowDialog(MyLanguage[0], "ControlDialog.tdhr", "SingleFile");
+          TDHelpReaderWindow.ShowDialog(MyLanguage[TDFileThumbnailLanguage.ThumbnailWindowTitelStandard], "ControlDialog.tdhr", "SingleFile");
           break;
         case TDFileThumbnailAction.OpenSingleUrl: 
-          TDHelpReaderWindow.ShowDialog(MyLanguage[0], "ControlDialog.tdhr", "SingleUrl");
+          TDHelpReaderWindow.ShowDialog(MyLanguage[TDFileThumbnailLanguage.ThumbnailWindowTitelStandard], "ControlDialog.tdhr", "SingleUrl");
           break;
         case TDFileThumbnailAction.CreateFile:
-          TDHelpReaderWindow.ShowDialog(MyLanguage[0], "ControlDialog.tdhr", "CreateFile");
+          TDHelpReaderWindow.ShowDialog(MyLanguage[TDFileThumbnailLanguage.ThumbnailWindowTitelStandard], "ControlDialog.tdhr", "CreateFile");
           break;
         case TDFileThumbnailAction.OpenMultiFile:
-          TDHelpReaderWindow.ShowDialog(MyLanguage[0], "ControlDialog.tdhr", "MultiFile");
+          TDHelpReaderWindow.ShowDialog(MyLanguage[TDFileThumbnailLanguage.ThumbnailWindowTitelStandard], "ControlDialog.tdhr", "MultiFile");
           break;
         case TDFileThumbnailAction.OpenMultiBoth:
-          TDHelpReaderWindow.ShowDialog(MyLanguage[0], "ControlDialog.tdhr", "MultiBoth");
+          TDHelpReaderWindow.ShowDialog(MyLanguage[TDFileThumbnailLanguage.ThumbnailWindowTitelStandard], "ControlDialog.tdhr", "MultiBoth");
           break;
         case TDFileThumbnailAction.OpenSingleFolder:
-          TDHelpReaderWindow.ShowDialog(MyLanguage[0], "ControlDialog.tdhr", "SingleFolder");
+          TDHelpReaderWindow.ShowDialog(MyLanguage[TDFileThumbnailLanguage.ThumbnailWindowTitelStandard], "ControlDialog.tdhr", "SingleFolder");
           break;
         case TDFileThumbnailAction.CreateFolder:
-          TDHelpReaderWindow.ShowDialog(MyLanguage[0], "ControlDialog.tdhr", "CreateFolder");
+          TDHelpReaderWindow.ShowDialog(MyLanguage[TDFileThumbnailLanguage.ThumbnailWindowTitelStandard], "ControlDialog.tdhr", "CreateFolder");
           break;
         case TDFileThumbnailAction.OpenMultiFolder:
-          TDHelpReaderWindow.ShowDialog(MyLanguage[0], "ControlDialog.tdhr", "MultiFolder");
+          TDHelpReaderWindow.ShowDialog(MyLanguage[TDFileThumbnailLanguage.ThumbnailWindowTitelStandard], "ControlDialog.tdhr", "MultiFolder");
           break;
         }//switch
         break;
