@@ -109,14 +109,14 @@ namespace TDDrawUser
             FontStyle.Bold,
             FontStyle.Bold | FontStyle.Italic
         };
-            // Indices 6 and 5 are swapped on purpose so that each name lines up with Italic and
+            // Italic comes before Bold on purpose so that each name lines up with Italic and
             // Bold in MyFontStyleArray, the same way columns 3 and 4 of the font list are ordered.
             MyFontStyleNameArray = new String[4]
             {
-                MyLanguage[4],
-                MyLanguage[6],
-                MyLanguage[5],
-                MyLanguage[7],
+                MyLanguage[TDDrawControlLanguage.FontWindowStyleRegular],
+                MyLanguage[TDDrawControlLanguage.FontWindowStyleItalic],
+                MyLanguage[TDDrawControlLanguage.FontWindowStyleBold],
+                MyLanguage[TDDrawControlLanguage.FontWindowStyleBoldItalic],
             };
 
             MyImageStrip = TDGlobalSetting.ZoomImage(Resources.ImageFontWindowSmall, Resources.ImageFontWindowMiddle, Resources.ImageFontWindowLarge, 20, 20);
@@ -166,7 +166,7 @@ namespace TDDrawUser
             MyMainControl.ToolImageSize = MyImageStripSize;
             // Tool ID 0 is the one MainControl_ToolClickEvent treats as apply. It stays disabled
             // until UpdatePreview finds a choice that differs from the current font.
-            MyToolApply = MyMainControl.AddToolImageTextButton(true, false, 0, 3, MyLanguage[10], 0xFFD45714u, null);
+            MyToolApply = MyMainControl.AddToolImageTextButton(true, false, 0, 3, MyLanguage[TDDrawControlLanguage.FontWindowButtonApply], 0xFFD45714u, null);
             MyToolApply.Enabled = false;
             MyWindowMinimumSize = MyMainControl.MinimumSize;
 
@@ -191,12 +191,12 @@ namespace TDDrawUser
             MyColumnFont = new TDColumnControl();
             MyColumnFont.UseNoUnselected = true;
             MyColumnFont.SelectEvent += new TDColumnControl.ClickHandler(ColumnFont_SelectEvent);
-            MyColumnFont.AddColumnItem(new TDColumnItem(TDColumnStyleFlags.FixedSelect | TDColumnStyleFlags.SizeHeight, MyLanguage[0], null));
-            MyColumnFont.AddColumnItem(new TDColumnItem(TDColumnStyleFlags.FixedView, MyLanguage[2], null));
-            MyColumnFont.AddColumnItem(new TDColumnItem(TDColumnStyleFlags.None, MyLanguage[4], null));
-            MyColumnFont.AddColumnItem(new TDColumnItem(TDColumnStyleFlags.None, MyLanguage[6], null));
-            MyColumnFont.AddColumnItem(new TDColumnItem(TDColumnStyleFlags.None, MyLanguage[5], null));
-            MyColumnFont.AddColumnItem(new TDColumnItem(TDColumnStyleFlags.None, MyLanguage[7], null));
+            MyColumnFont.AddColumnItem(new TDColumnItem(TDColumnStyleFlags.FixedSelect | TDColumnStyleFlags.SizeHeight, MyLanguage[TDDrawControlLanguage.FontWindowColumnName], null));
+            MyColumnFont.AddColumnItem(new TDColumnItem(TDColumnStyleFlags.FixedView, MyLanguage[TDDrawControlLanguage.FontWindowColumnFontTest], null));
+            MyColumnFont.AddColumnItem(new TDColumnItem(TDColumnStyleFlags.None, MyLanguage[TDDrawControlLanguage.FontWindowStyleRegular], null));
+            MyColumnFont.AddColumnItem(new TDColumnItem(TDColumnStyleFlags.None, MyLanguage[TDDrawControlLanguage.FontWindowStyleItalic], null));
+            MyColumnFont.AddColumnItem(new TDColumnItem(TDColumnStyleFlags.None, MyLanguage[TDDrawControlLanguage.FontWindowStyleBold], null));
+            MyColumnFont.AddColumnItem(new TDColumnItem(TDColumnStyleFlags.None, MyLanguage[TDDrawControlLanguage.FontWindowStyleBoldItalic], null));
             MyColumnFont.ImageStrip = MyImageStrip;
             MyColumnFont.ImageStripMode = TDDrawMode.Tile;
             MyColumnFont.ImageStripRect = TDGlobalSetting.ZoomRectangle(0, 0, 20, 20);
@@ -283,14 +283,14 @@ namespace TDDrawUser
             MyColumnStyle = new TDColumnControl();
             MyColumnStyle.UseNoUnselected = true;
             MyColumnStyle.SelectEvent += new TDColumnControl.ClickHandler(ColumnStyle_SelectEvent);
-            MyColumnStyle.AddColumnItem(new TDColumnItem(TDColumnStyleFlags.FixedView, MyLanguage[3], null));
-            MyColumnStyle.AddColumnItem(new TDColumnItem(TDColumnStyleFlags.None, MyLanguage[2], null));
+            MyColumnStyle.AddColumnItem(new TDColumnItem(TDColumnStyleFlags.FixedView, MyLanguage[TDDrawControlLanguage.FontWindowColumnStyle], null));
+            MyColumnStyle.AddColumnItem(new TDColumnItem(TDColumnStyleFlags.None, MyLanguage[TDDrawControlLanguage.FontWindowColumnFontTest], null));
             MyColumnStyle.GetColumnItem(1).CenterTextHeight = true;
             // Size Control
             MyColumnSize = new TDColumnControl();
             MyColumnSize.UseNoUnselected = true;
             MyColumnSize.SelectEvent += new TDColumnControl.ClickHandler(ColumnSize_SelectEvent);
-            MyColumnSize.AddColumnItem(new TDColumnItem(TDColumnStyleFlags.None, MyLanguage[1], null));
+            MyColumnSize.AddColumnItem(new TDColumnItem(TDColumnStyleFlags.None, MyLanguage[TDDrawControlLanguage.FontWindowColumnSize], null));
             // Rows for sizes 5 to 70. Each row's tag is its size and its index is size minus 5;
             // UpdateColumnSize and the size handlers depend on this mapping.
             for (int n = 5; n < 71; n++)
@@ -303,10 +303,10 @@ namespace TDDrawUser
             MyColumnSize.UpdateAutoSize();
             MyColumnSize.UpdateList();
             // CheckBox Underline
-            MyCheckedUnderline = new TDCheckedControl(true, false, TDControlStyle.Button, MyLanguage[8], null);
+            MyCheckedUnderline = new TDCheckedControl(true, false, TDControlStyle.Button, MyLanguage[TDDrawControlLanguage.FontWindowStyleUnderline], null);
             MyCheckedUnderline.CheckedChanged += new TDCheckedControl.CheckedChangedHandler(CheckedUnderline_CheckedChanged);
             // CheckBox StrikeOut
-            MyCheckedStrikeout = new TDCheckedControl(true, false, TDControlStyle.Button, MyLanguage[9], null);
+            MyCheckedStrikeout = new TDCheckedControl(true, false, TDControlStyle.Button, MyLanguage[TDDrawControlLanguage.FontWindowStyleStrikeout], null);
             MyCheckedStrikeout.CheckedChanged += new TDCheckedControl.CheckedChangedHandler(CheckedStrikeout_CheckedChanged);
             // ValueControl
             MyValueSize = new TDValueControl(true, false, false, false, TypeCode.Int32, 10, 5, 1000, null, null);
@@ -343,10 +343,10 @@ namespace TDDrawUser
             MyColumnFontOld = new TDColumnControl();
             MyColumnFontOld.UseNoUnselected = true;
             MyColumnFontOld.SelectEvent += new TDColumnControl.ClickHandler(ColumnFontOld_SelectEvent);
-            MyColumnFontOld.AddColumnItem(new TDColumnItem(TDColumnStyleFlags.FixedSelect | TDColumnStyleFlags.SizeHeight, MyLanguage[0], null));
-            MyColumnFontOld.AddColumnItem(new TDColumnItem(TDColumnStyleFlags.FixedSelect | TDColumnStyleFlags.SizeHeight, MyLanguage[1], null));
-            MyColumnFontOld.AddColumnItem(new TDColumnItem(TDColumnStyleFlags.FixedView, MyLanguage[3], null));
-            MyColumnFontOld.AddColumnItem(new TDColumnItem(TDColumnStyleFlags.None, MyLanguage[2], null));
+            MyColumnFontOld.AddColumnItem(new TDColumnItem(TDColumnStyleFlags.FixedSelect | TDColumnStyleFlags.SizeHeight, MyLanguage[TDDrawControlLanguage.FontWindowColumnName], null));
+            MyColumnFontOld.AddColumnItem(new TDColumnItem(TDColumnStyleFlags.FixedSelect | TDColumnStyleFlags.SizeHeight, MyLanguage[TDDrawControlLanguage.FontWindowColumnSize], null));
+            MyColumnFontOld.AddColumnItem(new TDColumnItem(TDColumnStyleFlags.FixedView, MyLanguage[TDDrawControlLanguage.FontWindowColumnStyle], null));
+            MyColumnFontOld.AddColumnItem(new TDColumnItem(TDColumnStyleFlags.None, MyLanguage[TDDrawControlLanguage.FontWindowColumnFontTest], null));
             MyColumnFontOld.GetColumnItem(3).CenterTextHeight = true;
         }
         /************************************/
@@ -370,7 +370,7 @@ namespace TDDrawUser
 
             // The info text shows the caller's zoom as a percent, for example 1.5 gives "150%".
             // The cast truncates, so 1.255 gives 125.
-            MyFontPreview.InfoText = MyLanguage[11] + ": " + (int)(Args.ZoomFactor * 100) + "%";
+            MyFontPreview.InfoText = MyLanguage[TDDrawControlLanguage.FontWindowZoomFactor] + ": " + (int)(Args.ZoomFactor * 100) + "%";
 
             // MyStart stays true until the background font thread has delivered its result. While
             // it is true the selection is not restored here, because the font list is still empty;
