@@ -132,17 +132,17 @@ namespace TDDrawUser
 			MyMainControl.ToolImage = MyListControl.Image;
 			MyMainControl.ToolImageSize = TDGlobalSetting.ZoomSize(20, 20);
 
-			MyToolApply = MyMainControl.AddToolImageTextButton(true, false, Symbol_Apply, Symbol_Apply, MyLanguage[7], 0xFFD45714u);
+			MyToolApply = MyMainControl.AddToolImageTextButton(true, false, Symbol_Apply, Symbol_Apply, MyLanguage[TDFileThumbnailLanguage.FileOpenWindowButtonTipApply], 0xFFD45714u);
 			MyMainControl.AddToolEmpty();
 
-			MyToolCopy = MyMainControl.AddToolImageButton(true, false, Symbol_Copy, Symbol_Copy, MyLanguage[5]);
-			MyToolInsert = MyMainControl.AddToolImageButton(true, false, Symbol_Insert, Symbol_Insert, MyLanguage[6]);
+			MyToolCopy = MyMainControl.AddToolImageButton(true, false, Symbol_Copy, Symbol_Copy, MyLanguage[TDFileThumbnailLanguage.FileOpenWindowButtonTipCopy]);
+			MyToolInsert = MyMainControl.AddToolImageButton(true, false, Symbol_Insert, Symbol_Insert, MyLanguage[TDFileThumbnailLanguage.FileOpenWindowButtonTipInsert]);
 			MyMainControl.AddToolEmpty();
 			MyToolSetting = MyMainControl.AddToolImageButton(true, true, Symbol_Setting, Symbol_Setting, MyLanguage[5]);
 			MyMainControl.AddToolEmpty();
-			MyToolNew = MyMainControl.AddToolImageButton(true, false, Symbol_New, Symbol_New, MyLanguage[2]);
-			MyToolChange = MyMainControl.AddToolImageButton(true, false, Symbol_Change, Symbol_Change, MyLanguage[3]);
-			MyToolRemove = MyMainControl.AddToolImageButton(true, false, Symbol_Remove, Symbol_Remove, MyLanguage[4]);
+			MyToolNew = MyMainControl.AddToolImageButton(true, false, Symbol_New, Symbol_New, MyLanguage[TDFileThumbnailLanguage.FileOpenWindowButtonTipNew]);
+			MyToolChange = MyMainControl.AddToolImageButton(true, false, Symbol_Change, Symbol_Change, MyLanguage[TDFileThumbnailLanguage.FileOpenWindowButtonTipChange]);
+			MyToolRemove = MyMainControl.AddToolImageButton(true, false, Symbol_Remove, Symbol_Remove, MyLanguage[TDFileThumbnailLanguage.FileOpenWindowButtonTipRemove]);
 
 			MyWindowMinimumSize = MyMainControl.MinimumSize;
 
@@ -205,7 +205,7 @@ namespace TDDrawUser
 			MyItemArray = null;
 			MyItemIndex = -1;
 			MyListControl.ClearList();
-			MyListControl.AddTextImageIndex(MyLanguage[8], Symbol_ItemOK, 0);
+			MyListControl.AddTextImageIndex(MyLanguage[TDFileThumbnailLanguage.FileOpenWindowListItemDefault], Symbol_ItemOK, 0);
 			MyItemList.Clear();
 			// Placeholder that keeps MyItemList aligned with row 0, the default entry.
 			MyItemList.Add(null);
@@ -476,7 +476,7 @@ namespace TDDrawUser
 			switch (Type)
 			{
 				case TDWindowFieldType.ButtonHelp:
-					TDHelpReaderWindow.ShowDialog(TDFileThumbnailLanguage.ThumbnailWindowText[0], "FileThumbnail.tdhr", "FileOpen");
+					TDHelpReaderWindow.ShowDialog(TDFileThumbnailLanguage.ThumbnailWindowText[TDFileThumbnailLanguage.ThumbnailWindowTitelStandard], "FileThumbnail.tdhr", "FileOpen");
 					break;
 
 				case TDWindowFieldType.ButtonClose:
@@ -484,7 +484,7 @@ namespace TDDrawUser
 					// whether to save them before closing.
 					if (MyToolApply.Enabled)
 					{
-						if (TDMessageLineWindow.ShowQuestion(MyLanguage[9]) == System.Windows.Forms.DialogResult.Yes)
+						if (TDMessageLineWindow.ShowQuestion(MyLanguage[TDFileThumbnailLanguage.FileOpenWindowMessageQuestionApply]) == System.Windows.Forms.DialogResult.Yes)
 						{
 							SetSetting();
 						}
@@ -560,7 +560,7 @@ namespace TDDrawUser
 				// Asks about saving unsaved edits before the dialog closes on the choice.
 				if (MyToolApply.Enabled)
 				{
-					if (TDMessageLineWindow.ShowQuestion(MyLanguage[9]) == System.Windows.Forms.DialogResult.Yes)
+					if (TDMessageLineWindow.ShowQuestion(MyLanguage[TDFileThumbnailLanguage.FileOpenWindowMessageQuestionApply]) == System.Windows.Forms.DialogResult.Yes)
 					{
 						SetSetting();
 					}
