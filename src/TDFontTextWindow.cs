@@ -140,9 +140,9 @@ namespace TDDrawUser
             this.MyToolHideButton.Select = this.MySetting.GetBoolean("UseHideButton", false);
 
             // The three alignment buttons share group 0, so the frame treats them as one choice.
-            this.MyToolLeftAlignment = this.MyMainControl.AddToolImageGroupButton(5, ImageIndexLeftAlignment, 0, MyLanguage[8]);
-            this.MyToolCenterAlignment = this.MyMainControl.AddToolImageGroupButton(6, ImageIndexCenterAlignment, 0, MyLanguage[9]);
-            this.MyToolRightAlignment = this.MyMainControl.AddToolImageGroupButton(7, ImageIndexRightAlignment, 0, MyLanguage[10]);
+            this.MyToolLeftAlignment = this.MyMainControl.AddToolImageGroupButton(5, ImageIndexLeftAlignment, 0, MyLanguage[TDDrawControlLanguage.FontTextWindowToolTipLeftAlignment]);
+            this.MyToolCenterAlignment = this.MyMainControl.AddToolImageGroupButton(6, ImageIndexCenterAlignment, 0, MyLanguage[TDDrawControlLanguage.FontTextWindowToolTipCenterAlignment]);
+            this.MyToolRightAlignment = this.MyMainControl.AddToolImageGroupButton(7, ImageIndexRightAlignment, 0, MyLanguage[TDDrawControlLanguage.FontTextWindowToolTipRightAlignment]);
 
 
             this.MyWindowMinimumSize = this.MyMainControl.MinimumSize;
@@ -198,10 +198,10 @@ namespace TDDrawUser
 
                 this.MyToolColor.Visible = true;
                 if (MyValueColorArgs.UseBackground) {
-                    this.MyToolColor.TipText = MyLanguage[7];
+                    this.MyToolColor.TipText = MyLanguage[TDDrawControlLanguage.FontTextWindowToolTipBackColor];
                 }
                 else {
-                    this.MyToolColor.TipText = MyLanguage[0];
+                    this.MyToolColor.TipText = MyLanguage[TDDrawControlLanguage.FontTextWindowToolTipColor];
                 }
             }
             else {
