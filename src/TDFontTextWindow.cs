@@ -124,15 +124,15 @@ namespace TDDrawUser
 
             // The third argument is the tool ID that MainControl_ToolClickEvent switches on: 0
             // apply, 1 colour, 2 font, 3 preview, 4 hide buttons.
-            this.MyToolApply = this.MyMainControl.AddToolImageTextButton(true, false, 0, ImageIndexApply, this.MyLanguage[6], 0xFFD45714, null);
+            this.MyToolApply = this.MyMainControl.AddToolImageTextButton(true, false, 0, ImageIndexApply, this.MyLanguage[TDDrawControlLanguage.FontTextWindowButtonApply], 0xFFD45714, null);
 
             this.MyMainControl.AddToolEmpty();
 
-            this.MyToolColor = this.MyMainControl.AddToolImageButton(true, false, 1, ImageIndexColor, this.MyLanguage[0]);
-            this.MyToolFont = this.MyMainControl.AddToolImageButton(true, false, 2, ImageIndexFont, this.MyLanguage[1]);
-            this.MyToolFontInfo = this.MyMainControl.AddToolTextButton(false, false, 0, "", 0xFFD45714, this.MyLanguage[2]);
-            this.MyToolPreview = this.MyMainControl.AddToolImageButton(true, true, 3, ImageIndexPreview, this.MyLanguage[4]);
-            this.MyToolHideButton = this.MyMainControl.AddToolImageButton(true, true, 4, ImageIndexHideButton, this.MyLanguage[5]);
+            this.MyToolColor = this.MyMainControl.AddToolImageButton(true, false, 1, ImageIndexColor, this.MyLanguage[TDDrawControlLanguage.FontTextWindowToolTipColor]);
+            this.MyToolFont = this.MyMainControl.AddToolImageButton(true, false, 2, ImageIndexFont, this.MyLanguage[TDDrawControlLanguage.FontTextWindowToolTipFont]);
+            this.MyToolFontInfo = this.MyMainControl.AddToolTextButton(false, false, 0, "", 0xFFD45714, this.MyLanguage[TDDrawControlLanguage.FontTextWindowToolTipFontInfo]);
+            this.MyToolPreview = this.MyMainControl.AddToolImageButton(true, true, 3, ImageIndexPreview, this.MyLanguage[TDDrawControlLanguage.FontTextWindowToolTipPreview]);
+            this.MyToolHideButton = this.MyMainControl.AddToolImageButton(true, true, 4, ImageIndexHideButton, this.MyLanguage[TDDrawControlLanguage.FontTextWindowToolTipHideTextButton]);
 
             // Preview and hide-button toggles are restored from the last close, where
             // MainControl_CloseEvent saves them.
