@@ -99,19 +99,19 @@ namespace TDDrawUser
 			TDMessageLineArgs Lines = new TDMessageLineArgs(TDMessageLineStyleColor.Gray, 3);
 			Padding PanelPaddingLeft = TDGlobalSetting.ZoomPadding(5, 3, 5, 3);
 			Padding PanelPaddingRight = TDGlobalSetting.ZoomPadding(5, 3, 5, 3);
-			Lines.AddTextStyleColumn(true, true, 0, MyLanguage[7], null, TDMessageLineStyleColor.Default, PanelPaddingLeft);
+			Lines.AddTextStyleColumn(true, true, 0, MyLanguage[TDFileThumbnailLanguage.FileOpenSettingWindowLabelHelpB], null, TDMessageLineStyleColor.Default, PanelPaddingLeft);
 			Lines.AddTextStyleColumn(false, true, 1, "%f", null, TDMessageLineStyleColor.Green);
 			Lines.AddTextStyleColumn(false, true, 2, "C:\\Programm Files\\Info.txt", null, TDMessageLineStyleColor.Default, PanelPaddingRight);
-			Lines.AddTextStyleColumn(true, true, 0, MyLanguage[8], null, TDMessageLineStyleColor.Default, PanelPaddingLeft);
+			Lines.AddTextStyleColumn(true, true, 0, MyLanguage[TDFileThumbnailLanguage.FileOpenSettingWindowLabelHelpC], null, TDMessageLineStyleColor.Default, PanelPaddingLeft);
 			Lines.AddTextStyleColumn(false, true, 1, "%d", null, TDMessageLineStyleColor.Green);
 			Lines.AddTextStyleColumn(false, true, 2, "C:\\Programm Files\\", null, TDMessageLineStyleColor.Default, PanelPaddingRight);
-			Lines.AddTextStyleColumn(true, true, 0, MyLanguage[9], null, TDMessageLineStyleColor.Default, PanelPaddingLeft);
+			Lines.AddTextStyleColumn(true, true, 0, MyLanguage[TDFileThumbnailLanguage.FileOpenSettingWindowLabelHelpD], null, TDMessageLineStyleColor.Default, PanelPaddingLeft);
 			Lines.AddTextStyleColumn(false, true, 1, "%n", null, TDMessageLineStyleColor.Green);
 			Lines.AddTextStyleColumn(false, true, 2, "Info", null, TDMessageLineStyleColor.Default, PanelPaddingRight);
-			Lines.AddTextStyleColumn(true, true, 0, MyLanguage[10], null, TDMessageLineStyleColor.Default, PanelPaddingLeft);
+			Lines.AddTextStyleColumn(true, true, 0, MyLanguage[TDFileThumbnailLanguage.FileOpenSettingWindowLabelHelpE], null, TDMessageLineStyleColor.Default, PanelPaddingLeft);
 			Lines.AddTextStyleColumn(false, true, 1, "%e", null, TDMessageLineStyleColor.Green);
 			Lines.AddTextStyleColumn(false, true, 2, ".txt", null, TDMessageLineStyleColor.Default, PanelPaddingRight);
-			Lines.AddTextStyleColumn(true, true, 0, MyLanguage[11], null, TDMessageLineStyleColor.Default, PanelPaddingLeft);
+			Lines.AddTextStyleColumn(true, true, 0, MyLanguage[TDFileThumbnailLanguage.FileOpenSettingWindowLabelHelpF], null, TDMessageLineStyleColor.Default, PanelPaddingLeft);
 			Lines.AddTextStyleColumn(false, true, 1, "-x \"%d%n%e\"", null, TDMessageLineStyleColor.Green);
 			Lines.AddTextStyleColumn(false, true, 2, "-x \"C:\\Programm Files\\Info.txt\"", null, TDMessageLineStyleColor.Default, PanelPaddingRight);
 
@@ -130,14 +130,14 @@ namespace TDDrawUser
 			MyValueCommand.UseStringEmpty = true;
 			MyValueCommand.LostFocusEvent += new TDValueControl.LostFocusHandler(ValueCommand_LostFocusEvent);
 
-			MyButtonApply = new TDButtonControl(true, MyLanguage[12], TDGlobalSetting.ZoomInt32(10));
+			MyButtonApply = new TDButtonControl(true, MyLanguage[TDFileThumbnailLanguage.FileOpenSettingWindowButtonApply], TDGlobalSetting.ZoomInt32(10));
 			MyButtonApply.ButtonClick += new TDButtonControl.ButtonClickHandler(ButtonApply_ButtonClick);
-			MyButtonCancel = new TDButtonControl(true, MyLanguage[13], TDGlobalSetting.ZoomInt32(10));
+			MyButtonCancel = new TDButtonControl(true, MyLanguage[TDFileThumbnailLanguage.FileOpenSettingWindowButtonCancel], TDGlobalSetting.ZoomInt32(10));
 			MyButtonCancel.ButtonClick += new TDButtonControl.ButtonClickHandler(ButtonCancel_ButtonClick);
 			int ButtonHeight = MyButtonApply.Height;
 
 			MyButtonExecute = new TDButtonControl(true, TDSymbolImages.OpenFileLeftMedium, TDGlobalSetting.ZoomSize(20, 20), 0);
-			MyButtonExecute.TipText = MyLanguage[14];
+			MyButtonExecute.TipText = MyLanguage[TDFileThumbnailLanguage.FileOpenSettingWindowButtonTipExecute];
 			MyButtonExecute.ButtonClick += new TDButtonControl.ButtonClickHandler(ButtonExecute_ButtonClick);
 
 			int SmallPadding = TDGlobalSetting.ZoomInt32(10);
@@ -146,7 +146,7 @@ namespace TDDrawUser
 			int LargeSpace = TDGlobalSetting.ZoomInt32(5);
 
 			int PosY = 0;
-			TDGroupControl Group = CreateGroup(0, 1, " %f, %d, %n, %e.");
+			TDGroupControl Group = CreateGroup(TDFileThumbnailLanguage.FileOpenSettingWindowLabelDescription, TDFileThumbnailLanguage.FileOpenSettingWindowTipDescription, " %f, %d, %n, %e.");
 			int Y = PosY;
 			PosY += Group.BorderPadding.Top;
 			MyPanel.AddControl(true, SmallSpace, MyValueDescription, new Point(Group.Width, PosY), MyValueDescription.Height);
@@ -154,7 +154,7 @@ namespace TDDrawUser
 			PosY += Group.Height + LargeSpace;
 
 
-			Group = CreateGroup(2, 3);
+			Group = CreateGroup(TDFileThumbnailLanguage.FileOpenSettingWindowLabelExecute, TDFileThumbnailLanguage.FileOpenSettingWindowTipExecute);
 			Y = PosY;
 			PosY += Group.BorderPadding.Top;
 			MyPanel.AddControl(true, MyButtonExecute.Width + SmallSpace, MyValueExecute, new Point(Group.Width, PosY), MyValueExecute.Height);
@@ -162,7 +162,7 @@ namespace TDDrawUser
 			MyPanel.AddControl(true, 0, Group, new Point(0, Y), Group.Height + SmallPadding);
 			PosY += Group.Height + LargeSpace;
 
-			Group = CreateGroup(4, 5, " %f, %d, %n, %e.");
+			Group = CreateGroup(TDFileThumbnailLanguage.FileOpenSettingWindowLabelCommand, TDFileThumbnailLanguage.FileOpenSettingWindowTipCommand, " %f, %d, %n, %e.");
 			Y = PosY;
 			PosY += Group.BorderPadding.Top;
 			MyPanel.AddControl(true, SmallSpace, MyValueCommand, new Point(Group.Width, PosY), MyValueCommand.Height);
@@ -170,7 +170,7 @@ namespace TDDrawUser
 			PosY += Group.Height + SmallPadding;
 
 
-			Group = CreateGroup(6);
+			Group = CreateGroup(TDFileThumbnailLanguage.FileOpenSettingWindowLabelHelpA);
 			Y = PosY;
 			PosY += Group.Height - Group.BorderPadding.Bottom + LargeSpace;
 			// Bottom reserve leaves room for the button row under the help box.
@@ -267,7 +267,7 @@ namespace TDDrawUser
 			}
 			if (Type == TDWindowFieldType.ButtonHelp)
 			{
-				TDHelpReaderWindow.ShowDialog(TDFileThumbnailLanguage.ThumbnailWindowText[0], "FileThumbnail.tdhr", "ProgramEdit");
+				TDHelpReaderWindow.ShowDialog(TDFileThumbnailLanguage.ThumbnailWindowText[TDFileThumbnailLanguage.ThumbnailWindowTitelStandard], "FileThumbnail.tdhr", "ProgramEdit");
 			}
 		}
 		#endregion
