@@ -2435,33 +2435,33 @@ namespace TDDrawUser
                 int LIndex = 0;
                 if (MyAudioMaker.Title != string.Empty)
                 {
-                    LAudioTextArray[LIndex] = MyLanguage[0] + "  -  " + MyAudioMaker.Title;
+                    LAudioTextArray[LIndex] = MyLanguage[TDFileThumbnailLanguage.PlayerThreadAudioTitel] + "  -  " + MyAudioMaker.Title;
                     LIndex++;
                 }
                 if (MyAudioMaker.Artist != string.Empty)
                 {
-                    LAudioTextArray[LIndex] = MyLanguage[1] + "  -  " + MyAudioMaker.Artist;
+                    LAudioTextArray[LIndex] = MyLanguage[TDFileThumbnailLanguage.PlayerThreadAudioArtist] + "  -  " + MyAudioMaker.Artist;
                     LIndex++;
                 }
                 if (MyAudioMaker.Album != string.Empty)
                 {
-                    LAudioTextArray[LIndex] = MyLanguage[2] + "  -  " + MyAudioMaker.Album;
+                    LAudioTextArray[LIndex] = MyLanguage[TDFileThumbnailLanguage.PlayerThreadAudioAlbum] + "  -  " + MyAudioMaker.Album;
                     LIndex++;
                 }
                 if (MyAudioMaker.Band != string.Empty)
                 {
-                    LAudioTextArray[LIndex] = MyLanguage[3] + "  -  " + MyAudioMaker.Band;
+                    LAudioTextArray[LIndex] = MyLanguage[TDFileThumbnailLanguage.PlayerThreadAudioBand] + "  -  " + MyAudioMaker.Band;
                     LIndex++;
                 }
                 if (MyAudioMaker.Genre != string.Empty)
                 {
-                    LAudioTextArray[LIndex] = MyLanguage[4] + "  -  " + MyAudioMaker.Genre;
+                    LAudioTextArray[LIndex] = MyLanguage[TDFileThumbnailLanguage.PlayerThreadAudioGenre] + "  -  " + MyAudioMaker.Genre;
                     LIndex++;
                 }
                 // A year of three characters or fewer is not shown.
                 if (MyAudioMaker.Year != string.Empty && MyAudioMaker.Year.Length > 3)
                 {
-                    LAudioTextArray[LIndex] = MyLanguage[5] + "  -  " + MyAudioMaker.Year;
+                    LAudioTextArray[LIndex] = MyLanguage[TDFileThumbnailLanguage.PlayerThreadAudioYear] + "  -  " + MyAudioMaker.Year;
                     LIndex++;
                 }
                 Array.Resize<string>(ref LAudioTextArray, LIndex);
