@@ -223,24 +223,24 @@ namespace TDDrawUser
             {
                 // Fett
                 if ((Style & FontStyle.Italic) == FontStyle.Italic)
-                    Text += MyLanguage[7]; // Fett + Kursiv
+                    Text += MyLanguage[TDDrawControlLanguage.FontWindowStyleBoldItalic]; // Fett + Kursiv
                 else
-                    Text += MyLanguage[5]; // Fett
+                    Text += MyLanguage[TDDrawControlLanguage.FontWindowStyleBold]; // Fett
             }
             else
             {
                 // Normal
                 if ((Style & FontStyle.Italic) == FontStyle.Italic)
-                    Text += MyLanguage[6]; // Kursiv
+                    Text += MyLanguage[TDDrawControlLanguage.FontWindowStyleItalic]; // Kursiv
                 else
-                    Text += MyLanguage[4]; // Normal
+                    Text += MyLanguage[TDDrawControlLanguage.FontWindowStyleRegular]; // Normal
             }
 
             if ((Style & FontStyle.Underline) == FontStyle.Underline)
-                Text += ", " + MyLanguage[8];
+                Text += ", " + MyLanguage[TDDrawControlLanguage.FontWindowStyleUnderline];
 
             if ((Style & FontStyle.Strikeout) == FontStyle.Strikeout)
-                Text += ", " + MyLanguage[9];
+                Text += ", " + MyLanguage[TDDrawControlLanguage.FontWindowStyleStrikeout];
 
             return Text;
         }
