@@ -214,13 +214,13 @@ namespace TDDrawUser
             MyCursors = new System.Windows.Forms.Cursor[Symbol.Length];
             // The per-cursor hotspot X values in 32-pixel units before zooming, in index order;
             // both arrays need one entry per cursor image, or the loop reads past their end.
-            ushort[] Width = new ushort[11] { 03, 09, 06, 09, 03, 09, 06, 09, 09, 09, 09 };
-            ushort[] Height = new ushort[11] { 09, 09, 09, 09, 09, 09, 06, 09, 09, 09, 09 };
+            ushort[] HotSpotX = new ushort[11] { 03, 09, 06, 09, 03, 09, 06, 09, 09, 09, 09 };
+            ushort[] HotSpotY = new ushort[11] { 09, 09, 09, 09, 09, 09, 06, 09, 09, 09, 09 };
             for (int i = 0; i < Symbol.Length; i++)
             {
                 // The hotspot is zoomed like the image, so it stays on the same pixel at each
                 // scale.
-                MyCursors[i] = Symbol[i].MakeCursor(0, (ushort)TDGlobalSetting.ZoomInt32(Width[i]), (ushort)TDGlobalSetting.ZoomInt32(Height[i]));
+                MyCursors[i] = Symbol[i].MakeCursor(0, (ushort)TDGlobalSetting.ZoomInt32(HotSpotX[i]), (ushort)TDGlobalSetting.ZoomInt32(HotSpotY[i]));
             }
             // A blank, fully transparent 32x32 image gives an invisible cursor.
             MyCursorHide = new TDDrawImage(32, 32, true).MakeCursor(255, 0, 0);
