@@ -1310,30 +1310,30 @@ namespace TDDrawUser {
             // over it.
             Surface.FillRectangleRound(0, 0, Width, Height,
               RoundX, RoundY, 0x00000001);
-            uint[] PositionX = CreateRoundColor(Height, 1.0, 0.5,
+            uint[] RoundColors = CreateRoundColor(Height, 1.0, 0.5,
               GetColorS(Colors[0x00]),
               GetColorS(Colors[0x01]),
               GetColorS(Colors[0x02]),
               GetColorS(Colors[0x03])
               );
             Surface.DrawLineXColorArray(
-              0, 0, Width, Image, PositionX);
-            PositionX = CreateRoundColor(Height, 1.0, 0.5,
+              0, 0, Width, Image, RoundColors);
+            RoundColors = CreateRoundColor(Height, 1.0, 0.5,
               GetColorS(Colors[0x04]),
               GetColorS(Colors[0x05]),
               GetColorS(Colors[0x06]),
               GetColorS(Colors[0x07])
               );
             Surface.DrawLineXColorArray(
-              Width, 0, Width, Image, PositionX);
-            PositionX = CreateRoundColor(Height, 1.0, 0.5,
+              Width, 0, Width, Image, RoundColors);
+            RoundColors = CreateRoundColor(Height, 1.0, 0.5,
               GetColorS(Colors[0x08]),
               GetColorS(Colors[0x09]),
               GetColorS(Colors[0x0a]),
               GetColorS(Colors[0x0b])
               );
             Surface.DrawLineXColorArray(
-              Width * 2, 0, Width, Image, PositionX);
+              Width * 2, 0, Width, Image, RoundColors);
             return Image;
         }
         /// <summary>
