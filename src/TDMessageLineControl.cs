@@ -667,7 +667,7 @@ namespace TDDrawUser
             int nNowX = 0;
             int nNowY = 0;
 
-            int nNowHeight = 0;
+            int nNowMaxWidth = 0;
             int nNowMax = 0;
             
             // Column widths are the widest item seen in each column over all rows, and column X
@@ -690,12 +690,12 @@ namespace TDDrawUser
 
                 if (MyItem.ColumnIndex == -1)
                 {
-                    // Despite the name, nNowHeight holds the widest item that has no column
+                    // nNowMaxWidth holds the widest item that has no column
                     // (ColumnIndex -1). These items do not join the column grid; they only raise
                     // the minimum control width.
-                    if (nNowHeight < MyItem.Width)
+                    if (nNowMaxWidth < MyItem.Width)
                     {
-                        nNowHeight = MyItem.Width;
+                        nNowMaxWidth = MyItem.Width;
                     }
                 }
                 else
@@ -726,9 +726,9 @@ namespace TDDrawUser
 
             // The control is as wide as the column grid or the widest column-less item, whichever
             // is larger.
-            if (nNowX < nNowHeight)
+            if (nNowX < nNowMaxWidth)
             {
-                nNowX = nNowHeight;
+                nNowX = nNowMaxWidth;
             }
 
             MyWidth = nNowX;
