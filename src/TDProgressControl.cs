@@ -778,19 +778,19 @@ namespace TDDrawUser
             MyButtonOK.ButtonClick += new TDButtonControl.ButtonClickHandler(ButtonOK_Click);
             MyButtonCancel = new TDButtonControl(true, "Abbrechen", TDGlobalSetting.ZoomInt32(15));
             MyButtonCancel.ButtonClick += new TDButtonControl.ButtonClickHandler(ButtonCancel_Click);
-            Padding Left = TDGlobalSetting.ZoomPadding(10, 5, 10, 5);
-            int Top = Left.Top;
-            MyPanel.AddControl(true, MyProgressControl, new Point(Left.Left, Top), MyProgressControl.Size);
+            Padding Margin = TDGlobalSetting.ZoomPadding(10, 5, 10, 5);
+            int Top = Margin.Top;
+            MyPanel.AddControl(true, MyProgressControl, new Point(Margin.Left, Top), MyProgressControl.Size);
             // The buttons' row starts 10 zoomed units below the bar.
             Top += MyProgressControl.Height + TDGlobalSetting.ZoomInt32(10);
             // OK is placed one button width left of centre and Cancel at centre, so the two sit
             // side by side at the bottom.
             MyPanel.AddControl(true, TDHorizontalAlignment.Center, TDVerticalAlignment.Bottom, -MyButtonOK.Width, MyButtonOK.Height, MyButtonOK, MyButtonOK.Size);
             MyPanel.AddControl(true, TDHorizontalAlignment.Center, TDVerticalAlignment.Bottom, 0, MyButtonCancel.Height, MyButtonCancel, MyButtonCancel.Size);
-            Top += MyButtonOK.Height + Left.Bottom;
+            Top += MyButtonOK.Height + Margin.Bottom;
             // The minimum size and starting size are the same, so the content fits as laid out.
-            MyWindowMinimumSize = new Size(Width + Left.Horizontal, Top);
-            MyWindowSize = new Size(Width + Left.Horizontal, Top);
+            MyWindowMinimumSize = new Size(Width + Margin.Horizontal, Top);
+            MyWindowSize = new Size(Width + Margin.Horizontal, Top);
         }
 
         /// <summary>
