@@ -2217,25 +2217,25 @@ namespace TDDrawUser
                         // Two overlapping squares, each 2/3 of the swatch, with the back one
                         // offset by 1/3. Example: a swatch 21 wide gives squares 14 wide, the back
                         // one starting 7 px to the right.
-                        int SW = PosX + Item.ImagePosX;
-                        int SH = Item.ImagePosY;
-                        int STW = SW + CPW / 3;
-                        int STH = SH + CPH / 3;
+                        int FrontX = PosX + Item.ImagePosX;
+                        int FrontY = Item.ImagePosY;
+                        int BackX = FrontX + CPW / 3;
+                        int BackY = FrontY + CPH / 3;
                         CPW = 2 * CPW / 3;
                         CPH = 2 * CPH / 3 + 1;
                         if (Item.Enabled && MyEnabled)
                         {
-                            FillRectangle(STW, STH, CPW, CPH, Item.BackColor);
-                            DrawRectangle(STW, STH, CPW, CPH, MyBorderColor);
-                            FillRectangle(SW, SH, CPW, CPH, Item.TextColor);
-                            DrawRectangle(SW, SH, CPW, CPH, MyBorderColor);
+                            FillRectangle(BackX, BackY, CPW, CPH, Item.BackColor);
+                            DrawRectangle(BackX, BackY, CPW, CPH, MyBorderColor);
+                            FillRectangle(FrontX, FrontY, CPW, CPH, Item.TextColor);
+                            DrawRectangle(FrontX, FrontY, CPW, CPH, MyBorderColor);
                         }
                         else
                         {
-                            FillRectangle(STW, STH, CPW, CPH, MyBackColorArray[0]);
-                            DrawRectangle(STW, STH, CPW, CPH, MyBackColorArray[MyBackColorArray.Length - 1]);
-                            FillRectangle(SW, SH, CPW, CPH, MyBackColorArray[0]);
-                            DrawRectangle(SW, SH, CPW, CPH, MyBackColorArray[MyBackColorArray.Length - 1]);
+                            FillRectangle(BackX, BackY, CPW, CPH, MyBackColorArray[0]);
+                            DrawRectangle(BackX, BackY, CPW, CPH, MyBackColorArray[MyBackColorArray.Length - 1]);
+                            FillRectangle(FrontX, FrontY, CPW, CPH, MyBackColorArray[0]);
+                            DrawRectangle(FrontX, FrontY, CPW, CPH, MyBackColorArray[MyBackColorArray.Length - 1]);
                         }
                     }
                     break;
