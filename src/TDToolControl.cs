@@ -855,7 +855,7 @@ namespace TDDrawUser
                     // double.MinValue would be infinity, but MaxValue / w - MinValue / w stays
                     // finite for widths above 1. The position is then (value - min) / range,
                     // computed as two separate divisions for the same reason.
-                    double dRangeV = dMax / (Item.SliderWidth + 0) - dMin / (Item.SliderWidth + 0);
+                    double dRangeV = dMax / Item.SliderWidth - dMin / Item.SliderWidth;
                     Item.SliderPosX = Convert.ToInt32(dSelect / dRangeV - dMin / dRangeV);
                     break;
                 case TypeCode.Decimal:
@@ -1625,7 +1625,7 @@ namespace TDDrawUser
                         dMax = Convert.ToDouble(Item.Value.ValueMax);
                     }
                     double dSelect = Convert.ToDouble(ItemValue);
-                    double dRangeV = dMax / (Item.SliderWidth + 0) - dMin / (Item.SliderWidth + 0);
+                    double dRangeV = dMax / Item.SliderWidth - dMin / Item.SliderWidth;
                     return Convert.ToInt32(dSelect / dRangeV - dMin / dRangeV);
                 case TypeCode.Decimal:
                     decimal dcMin;
