@@ -10,10 +10,9 @@ namespace TDDrawUser {
 	public class TDTextControl : TDScrollControl {
 
 		/// <summary>
-		/// Character 8 is backspace, so this key removes the character before the caret (or merges
-		/// rows) in KeyDelete, not the one after it.
+		/// Backspace removes the character before the caret (or merges rows) in KeyDelete, not the one after it.
 		/// </summary>
-		private const char KeyDel = '\u0008';
+		private const char KeyBackspace = '\u0008';
 		private const char KeyEnter = '\u000D';
 
 		/// <summary>
@@ -2376,7 +2375,7 @@ namespace TDDrawUser {
 			char Value = Args.KeyChar;
 			switch (Value) {
 				// 지움
-				case KeyDel:
+				case KeyBackspace:
 					KeyDelete();
 					break;
 				// 엔터
