@@ -742,17 +742,17 @@ namespace TDDrawUser {
 					break;
 				// 라인 추가
 				case TDTextRestoreType.NewLine:
-					string TextArray1 = (string)Item.Object;
-					MyTextList[Item.BeginRow] = TextArray1;
-					MyWidthList[Item.BeginRow] = GetTextWidth(MyFont, TextArray1);
+					string NewLineText = (string)Item.Object;
+					MyTextList[Item.BeginRow] = NewLineText;
+					MyWidthList[Item.BeginRow] = GetTextWidth(MyFont, NewLineText);
 					MyTextList.RemoveAt(Item.EndRow);
 					MyWidthList.RemoveAt(Item.EndRow);
 					break;
 				// 선택 텍스트 한 줄 제거
 				case TDTextRestoreType.SelectRemoveSingle:
-					string TextArray2 = (string)Item.Object;
-					MyTextList[Item.BeginRow] = TextArray2;
-					MyWidthList[Item.BeginRow] = GetTextWidth(MyFont, TextArray2);
+					string SelectRemoveText = (string)Item.Object;
+					MyTextList[Item.BeginRow] = SelectRemoveText;
+					MyWidthList[Item.BeginRow] = GetTextWidth(MyFont, SelectRemoveText);
 					break;
 				// 선택 텍스트 여러 줄 제거
 				case TDTextRestoreType.SelectRemoveMulti:
@@ -775,9 +775,9 @@ namespace TDDrawUser {
 				case TDTextRestoreType.Insert:
 					MyTextList.RemoveRange(Item.BeginRow, Item.EndRow - Item.BeginRow + 1);
 					MyWidthList.RemoveRange(Item.BeginRow, Item.EndRow - Item.BeginRow + 1);
-					string TextArray4 = (string)Item.Object;
-					MyTextList.Insert(Item.BeginRow, TextArray4);
-					MyWidthList.Insert(Item.BeginRow, GetTextWidth(MyFont, TextArray4));
+					string InsertText = (string)Item.Object;
+					MyTextList.Insert(Item.BeginRow, InsertText);
+					MyWidthList.Insert(Item.BeginRow, GetTextWidth(MyFont, InsertText));
 					break;
 			}
 
