@@ -1219,8 +1219,7 @@ namespace TDDrawUser {
 
 			// 캐럿 이동
 			MyCaretIndex--;
-			int NewPos = GetTextWidth(MyFont, MyTextList[MyCaretRowIndex], MyCaretIndex);
-			MyCaretPosX = NewPos + MyBorderPadding.Left;
+			MyCaretPosX = GetTextWidth(MyFont, MyTextList[MyCaretRowIndex], MyCaretIndex) + MyBorderPadding.Left;
 			MyCaretShow = true;
 
 			// 캐럿 보이기
@@ -1254,8 +1253,7 @@ namespace TDDrawUser {
 
 			// 캐럿 이동
 			MyCaretIndex++;
-			int NewPos = GetTextWidth(MyFont, MyTextList[MyCaretRowIndex], MyCaretIndex);
-			MyCaretPosX = NewPos + MyBorderPadding.Left;
+			MyCaretPosX = GetTextWidth(MyFont, MyTextList[MyCaretRowIndex], MyCaretIndex) + MyBorderPadding.Left;
 			MyCaretShow = true;
 
 			// 캐럿 보이기
