@@ -2065,19 +2065,17 @@ namespace TDDrawUser {
 					break;
 				case TDTextHoverType.Copy:
 					MyDevice.Cursor = Cursors.Hand;
-					// The indices 11 to 13 pick the paste, copy and undo tip texts from the
-					// language table.
-					ShowTipText(12);
+					ShowTipText(TDDrawControlLanguage.FontTextWindowButtonTipCopy);
 
 					break;
 				case TDTextHoverType.Insert:
 					MyDevice.Cursor = Cursors.Hand;
-					ShowTipText(11);
+					ShowTipText(TDDrawControlLanguage.FontTextWindowButtonTipInsert);
 
 					break;
 				case TDTextHoverType.Restore:
 					MyDevice.Cursor = Cursors.Hand;
-					ShowTipText(13);
+					ShowTipText(TDDrawControlLanguage.FontTextWindowButtonTipRestore);
 
 					break;
 			}
