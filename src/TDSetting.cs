@@ -597,15 +597,15 @@ namespace TDDrawUser
             {
                 return DefaultValue;
             }
-            String tInt32String = null;
-            if (this.MyStringDictionary.TryGetValue(Name, out tInt32String))
+            String tCharString = null;
+            if (this.MyStringDictionary.TryGetValue(Name, out tCharString))
             {
-                if (tInt32String == null)
+                if (tCharString == null)
                 {
                     return DefaultValue;
                 }
                 char tValue;
-                if (Char.TryParse(tInt32String, out tValue))
+                if (Char.TryParse(tCharString, out tValue))
                 {
                     return tValue;
                 }
@@ -621,15 +621,15 @@ namespace TDDrawUser
             {
                 return DefaultValue;
             }
-            String tInt32String = null;
-            if (this.MyStringDictionary.TryGetValue(Name, out tInt32String))
+            String tByteString = null;
+            if (this.MyStringDictionary.TryGetValue(Name, out tByteString))
             {
-                if (tInt32String == null)
+                if (tByteString == null)
                 {
                     return DefaultValue;
                 }
                 Byte tValue = 0;
-                if (Byte.TryParse(tInt32String, out tValue))
+                if (Byte.TryParse(tByteString, out tValue))
                 {
                     // Out-of-range stored values are clamped, written back and marked for saving.
                     // Unparsable text returns the default without any range check.
