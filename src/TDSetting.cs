@@ -432,7 +432,7 @@ namespace TDDrawUser
                 return;
             }
             String tExists = null;
-            String tValue = Value.ToString();
+            String tValue = Value;
             if (this.MyStringDictionary.TryGetValue(Name, out tExists))
             {
                 if (tValue == tExists)
