@@ -459,11 +459,11 @@ namespace TDDrawUser {
         //更新
         private void UpdateOverlapped() {
             //总是被滚动区域完整显示，多余范围使用滚动条
-            int L = MySliderMinSize.Width;
-            int T = MySliderMinSize.Height;
+            int MinBarWidth = MySliderMinSize.Width;
+            int MinBarHeight = MySliderMinSize.Height;
             if (UseButton) {
-                L += ButtonSize.Width * 2;
-                T += ButtonSize.Height * 2;
+                MinBarWidth += ButtonSize.Width * 2;
+                MinBarHeight += ButtonSize.Height * 2;
             }
             MyVisibleHBar = true;
             MyVisibleVBar = true;
@@ -472,10 +472,10 @@ namespace TDDrawUser {
             // First pass assumes both bars are shown and drops a bar when the area is too small
             // for a minimum slider, when content fits even with the other bar's space taken, or
             // when there is no room across for the bar itself.
-            if (w <= L || w - BarSize.Width >= MyWidth || h <= BarSize.Height) {
+            if (w <= MinBarWidth || w - BarSize.Width >= MyWidth || h <= BarSize.Height) {
                 MyVisibleHBar = false;
             }
-            if (h <= T || h - BarSize.Height >= MyHeight || w <= BarSize.Width) {
+            if (h <= MinBarHeight || h - BarSize.Height >= MyHeight || w <= BarSize.Width) {
                 MyVisibleVBar = false;
             }
             if (MyVisibleHBar) {
@@ -487,20 +487,20 @@ namespace TDDrawUser {
             // Second pass rechecks each bar against the space left after the other bar took its
             // share; the width is given back when a bar turns out to be unneeded.
             if (MyVisibleHBar) {
-                if (w <= L || w >= MyWidth) {
+                if (w <= MinBarWidth || w >= MyWidth) {
                     MyVisibleHBar = false;
                     h += BarSize.Height;
                 }
             }
             if (MyVisibleVBar) {
-                if (h <= T || h >= MyHeight) {
+                if (h <= MinBarHeight || h >= MyHeight) {
                     MyVisibleVBar = false;
                     w += BarSize.Width;
                     // Dropping the vertical bar widens the area, which can make the horizontal bar
                     // unnecessary again, so it is tested once more; this completes the cascade in
                     // one fixed order.
                     if (MyVisibleHBar) {
-                        if (w <= L || w >= MyWidth) {
+                        if (w <= MinBarWidth || w >= MyWidth) {
                             MyVisibleHBar = false;
                         }
                     }
