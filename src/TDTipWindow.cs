@@ -29,7 +29,7 @@ namespace TDDrawUser
         /// <summary>
         /// 鼠标滚轮移动的消息常量
         /// </summary>
-        private const int WM_MOUSEWHEELX = 0x20E;
+        private const int WM_MOUSEHWHEEL = 0x20E;
 
         /// <summary>
         /// 窗口激活消息常量
