@@ -336,10 +336,7 @@ namespace TDDrawUser
         /// </summary>
         public void Run()
         {
-            Thread MyThread;
-
-            MyThread = new Thread(ThreadWork);
-            MyThread.Start();
+            new Thread(ThreadWork).Start();
         }
     }
 

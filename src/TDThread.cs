@@ -292,8 +292,7 @@ namespace TDDrawUser
                     MyThreadCloseEvent.Reset();
                     // The thread is a foreground thread, so it keeps the process alive until Close
                     // or CloseWait is called.
-                    Thread mtThread = new Thread(ThreadWork);
-                    mtThread.Start();
+                    new Thread(ThreadWork).Start();
                     MyThreadObject = Object;
                     MyThreadState = TDThreadState.Run;
                     MyThreadRunEvent.Set();

@@ -227,8 +227,7 @@ namespace TDDrawUser
             if (MyClose)
             {
                 // The thread is created lazily and kept for later jobs until Close.
-                Thread ThreadImage = new Thread(ThreadWork);
-                ThreadImage.Start();
+                new Thread(ThreadWork).Start();
                 MyClose = false;
             }
             MyRun = true;
