@@ -795,9 +795,9 @@ namespace TDDrawUser
 							break;
 						case TDToolBarItemType.Move:
 							{
-								// 1 is MoveField_Down, which makes the hover draw use the pressed
-								// symbol at SymbolArray[2].
-								this.MyHoverItem.MoveIndex = 1;
+								// MoveField_Down makes the hover draw use the pressed symbol at
+								// SymbolArray[2].
+								this.MyHoverItem.MoveIndex = TDToolBar.MoveField_Down;
 								if (this.ButtonPressEvent != null)
 								{
 									this.ButtonPressEvent(true, this.MyHoverItem);
@@ -858,8 +858,9 @@ namespace TDDrawUser
 						break;
 					case TDToolBarItemType.Move:
 						{
-							// Resetting to 0 brings back the plain hover symbol at SymbolArray[1].
-							this.MyHoverItem.MoveIndex = 0;
+							// Resetting to MoveField_Nothing brings back the plain hover symbol at
+							// SymbolArray[1].
+							this.MyHoverItem.MoveIndex = TDToolBar.MoveField_Nothing;
 							if (this.ButtonPressEvent != null)
 							{
 								this.ButtonPressEvent(false, this.MyHoverItem);
