@@ -56,7 +56,7 @@ namespace TDDrawUser
             
             // The stop text is measured once here, so the placeholder box in OnPaint is sized from
             // this cached width and font.
-            MyStopText = TDDrawControlLanguage.PictureViewerWindowText[6] ;
+            MyStopText = TDDrawControlLanguage.PictureViewerWindowText[TDDrawControlLanguage.PictureViewerWindowInfoNoImage] ;
             MyStopTextWidth = GetTextWidth(MyFont, MyStopText) ;
             
             MyTextBorderSize = TDGlobalSetting.ZoomInt32Min(1) ;

@@ -63,7 +63,7 @@ namespace TDDrawUser
             InstallMain(UseDialog) ;
             
             // 初始化窗口
-            MyWindow = new TDWindowUser(MyLanguage[0]) ;
+            MyWindow = new TDWindowUser(MyLanguage[TDDrawControlLanguage.PictureViewerWindowTitle]) ;
             // A dialog has no icon and no taskbar entry; the standalone program has both.
             MyWindow.ShowIcon = !UseDialog ;
             MyWindow.ShowInTaskbar = !UseDialog ;
@@ -111,15 +111,15 @@ namespace TDDrawUser
             }
             
             // 创建工具
-            MyToolQuality = MyMainControl.AddToolImageButton(true, true, Symbol_Quality, Symbol_Quality, MyLanguage[1]) ;
+            MyToolQuality = MyMainControl.AddToolImageButton(true, true, Symbol_Quality, Symbol_Quality, MyLanguage[TDDrawControlLanguage.PictureViewerWindowToolTipQuality]) ;
             MyMainControl.AddToolEmpty() ;
             
-            MyToolZoomPos = MyMainControl.AddToolImageButton(true, false, Symbol_ZoomPos, Symbol_ZoomPos, MyLanguage[2]) ;
-            MyToolZoomNeg = MyMainControl.AddToolImageButton(true, false, Symbol_ZoomNeg, Symbol_ZoomNeg, MyLanguage[3]) ;
+            MyToolZoomPos = MyMainControl.AddToolImageButton(true, false, Symbol_ZoomPos, Symbol_ZoomPos, MyLanguage[TDDrawControlLanguage.PictureViewerWindowToolTipZoomPos]) ;
+            MyToolZoomNeg = MyMainControl.AddToolImageButton(true, false, Symbol_ZoomNeg, Symbol_ZoomNeg, MyLanguage[TDDrawControlLanguage.PictureViewerWindowToolTipZoomNeg]) ;
             MyMainControl.AddToolEmpty() ;
             
-            MyToolRotationLeft = MyMainControl.AddToolImageButton(true, false, Symbol_RotationLeft, Symbol_RotationLeft, MyLanguage[4]) ;
-            MyToolRotationRight = MyMainControl.AddToolImageButton(true, false, Symbol_RotationRight, Symbol_RotationRight, MyLanguage[5]) ;
+            MyToolRotationLeft = MyMainControl.AddToolImageButton(true, false, Symbol_RotationLeft, Symbol_RotationLeft, MyLanguage[TDDrawControlLanguage.PictureViewerWindowToolTipRotationLeft]) ;
+            MyToolRotationRight = MyMainControl.AddToolImageButton(true, false, Symbol_RotationRight, Symbol_RotationRight, MyLanguage[TDDrawControlLanguage.PictureViewerWindowToolTipRotationRight]) ;
             
             // 创建大小
             MyWindowMinimumSize = MyMainControl.MinimumSize ;
