@@ -29,7 +29,7 @@ namespace TDDrawUser
 
       InstallMain();
 
-      MyWindow = new TDWindowUser(MyLanguage[0]);
+      MyWindow = new TDWindowUser(MyLanguage[TDDrawControlLanguage.HelpReaderWindowTitle]);
       MyWindow.Icon = Properties.Resources.IconHelpReaderWindow;
       MyWindow.ShowIcon = true;
       MyWindow.ShowInTaskbar = true;
