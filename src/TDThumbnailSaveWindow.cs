@@ -220,12 +220,12 @@ namespace TDDrawUser
     private Size SetFilePath()
     {
       this.MyFolderButton = new TDButtonControl(true, this.MyImage, TDGlobalSetting.ZoomSize(20, 20), 0);
-      this.MyFolderButton.TipText = this.MyLanguage[4];
+      this.MyFolderButton.TipText = this.MyLanguage[TDFileThumbnailLanguage.ThumbnailSaveWindowTipButtonFolder];
       this.MyFolderButton.ButtonClick += new TDButtonControl.ButtonClickHandler(FolderButton_ButtonClick);
       this.MyPanel.AddControl(true, this.MyFolderButton, new Point(this.MyLineX, this.MyLineY), this.MyFolderButton.Size);
 
       this.MyFileButton = new TDButtonControl(true, this.MyImage, TDGlobalSetting.ZoomSize(20, 20), 1);
-      this.MyFileButton.TipText = this.MyLanguage[5];
+      this.MyFileButton.TipText = this.MyLanguage[TDFileThumbnailLanguage.ThumbnailSaveWindowTipButtonFile];
       this.MyFileButton.ButtonClick += new TDButtonControl.ButtonClickHandler(FileButton_ButtonClick);
       this.MyPanel.AddControl(true, this.MyFileButton, new Point(this.MyLineX + this.MyFolderButton.Width, this.MyLineY), this.MyFileButton.Size);
 
@@ -280,9 +280,9 @@ namespace TDDrawUser
       this.MyColumn = new TDColumnControl();
       this.MyColumn.UseNoUnselected = true;
       this.MyColumn.SelectEvent += new TDColumnControl.ClickHandler(Column_SelectEvent);
-      this.MyColumn.AddColumnItem(new TDColumnItem(TDColumnStyleFlags.Text, this.MyLanguage[7], null));
+      this.MyColumn.AddColumnItem(new TDColumnItem(TDColumnStyleFlags.Text, this.MyLanguage[TDFileThumbnailLanguage.ThumbnailSaveWindowColumnName], null));
       this.MyColumn.AddColumnItem(new TDColumnItem(TDColumnStyleFlags.Text, " ", null));
-      this.MyColumn.AddColumnItem(new TDColumnItem(TDColumnStyleFlags.Number, this.MyLanguage[8], null));
+      this.MyColumn.AddColumnItem(new TDColumnItem(TDColumnStyleFlags.Number, this.MyLanguage[TDFileThumbnailLanguage.ThumbnailSaveWindowColumnDescription], null));
       this.MyColumn.ColumnAutoSize();
       this.MyColumn.UpdateList();
       this.MyPanel.AddControl(true, this.MyLineX, this.MyLineY, this.MyPadding.Right, Bottom, this.MyColumn);
@@ -297,12 +297,12 @@ namespace TDDrawUser
 
     private void SetBackup(int Bottom)
     {
-      this.MyBackupChecked = new TDCheckedControl(true, true, TDControlStyle.Button, this.MyLanguage[10], this.MyLanguage[11]);
+      this.MyBackupChecked = new TDCheckedControl(true, true, TDControlStyle.Button, this.MyLanguage[TDFileThumbnailLanguage.ThumbnailSaveWindowCheckedBackup], this.MyLanguage[TDFileThumbnailLanguage.ThumbnailSaveWindowTipCheckedBackup]);
       this.MyBackupChecked.CheckedChanged += new TDCheckedControl.CheckedChangedHandler(BackupChecked_CheckedChanged);
       this.MyPanel.AddControl(true, TDHorizontalAlignment.Left, TDVerticalAlignment.Bottom, this.MyLineX, this.MyBackupChecked.Height + Bottom, this.MyBackupChecked, this.MyBackupChecked.Size);
       this.MyLineX += this.MyBackupChecked.Width + TDGlobalSetting.ZoomInt32(5);
 
-      this.MyBackupLabel = new TDLabelControl(true, TDControlStyle.Button, this.MyLanguage[12], this.MyLanguage[13]);
+      this.MyBackupLabel = new TDLabelControl(true, TDControlStyle.Button, this.MyLanguage[TDFileThumbnailLanguage.ThumbnailSaveWindowLabelBackup], this.MyLanguage[TDFileThumbnailLanguage.ThumbnailSaveWindowTipLabelBackup]);
       this.MyPanel.AddControl(true, TDHorizontalAlignment.Left, TDVerticalAlignment.Bottom, this.MyLineX, this.MyBackupLabel.Height + Bottom, this.MyBackupLabel, this.MyBackupLabel.Size);
       this.MyLineX += this.MyBackupLabel.Width;
 
@@ -324,17 +324,17 @@ namespace TDDrawUser
 
     private void SetFileSize(int Bottom)
     {
-      this.MySizeLabel = new TDLabelControl(true, TDControlStyle.Button, this.MyLanguage[14].PadLeft(10), this.MyLanguage[15]);
+      this.MySizeLabel = new TDLabelControl(true, TDControlStyle.Button, this.MyLanguage[TDFileThumbnailLanguage.ThumbnailSaveWindowLabelSizeUnknown].PadLeft(10), this.MyLanguage[TDFileThumbnailLanguage.ThumbnailSaveWindowTipLabelSize]);
       this.MyPanel.AddControl(true, TDHorizontalAlignment.Left, TDVerticalAlignment.Bottom, this.MyLineX, this.MySizeLabel.Height + Bottom, this.MySizeLabel, this.MySizeLabel.Size);
       this.MyLineX += this.MySizeLabel.Width;
 
       this.MyRefreshButton = new TDButtonControl(true, this.MyImage, TDGlobalSetting.ZoomSize(20, 20), 2);
-      this.MyRefreshButton.TipText = this.MyLanguage[6];
+      this.MyRefreshButton.TipText = this.MyLanguage[TDFileThumbnailLanguage.ThumbnailSaveWindowTipButtonRefresh];
       this.MyRefreshButton.ButtonClick += new TDButtonControl.ButtonClickHandler(RefreshButton_ButtonClick);
       this.MyPanel.AddControl(true, TDHorizontalAlignment.Left, TDVerticalAlignment.Bottom, this.MyLineX, this.MyRefreshButton.Height + Bottom, this.MyRefreshButton, this.MyRefreshButton.Size);
       this.MyLineX += this.MyRefreshButton.Width + TDGlobalSetting.ZoomInt32(10);
 
-      this.MySplitChecked = new TDCheckedControl(true, true, TDControlStyle.Button, this.MyLanguage[16], this.MyLanguage[17]);
+      this.MySplitChecked = new TDCheckedControl(true, true, TDControlStyle.Button, this.MyLanguage[TDFileThumbnailLanguage.ThumbnailSaveWindowCheckedSplit], this.MyLanguage[TDFileThumbnailLanguage.ThumbnailSaveWindowTipCheckedSplit]);
       this.MySplitChecked.CheckedChanged += new TDCheckedControl.CheckedChangedHandler(SplitChecked_CheckedChanged);
       this.MyPanel.AddControl(true, TDHorizontalAlignment.Left, TDVerticalAlignment.Bottom, this.MyLineX, this.MySplitChecked.Height + Bottom, this.MySplitChecked, this.MySplitChecked.Size);
       this.MyLineX += this.MySplitChecked.Width;
@@ -479,14 +479,14 @@ namespace TDDrawUser
         if (Update.FileSize > 0)
           this.MySizeLabel.Text = this.GetByteString(Update.FileSize);
         else
-          this.MySizeLabel.Text = this.MyLanguage[14];
+          this.MySizeLabel.Text = this.MyLanguage[TDFileThumbnailLanguage.ThumbnailSaveWindowLabelSizeUnknown];
       }
       else
       {
         this.MyRefreshButton.Enabled = false;
 
         this.MySizeLabel.Enabled = false;
-        this.MySizeLabel.Text = this.MyLanguage[14];
+        this.MySizeLabel.Text = this.MyLanguage[TDFileThumbnailLanguage.ThumbnailSaveWindowLabelSizeUnknown];
       }
 
       if (Update.UseSplitSize == true)
@@ -565,7 +565,7 @@ namespace TDDrawUser
       this.MyMainControl.ToolImage = this.MyImage;
       this.MyMainControl.ToolImageSize = TDGlobalSetting.ZoomSize(20, 20);
 
-      this.MySaveItem = this.MyMainControl.AddToolImageTextButton(true, false, 0, 3, this.MyLanguage[9], 0xFFD45714, null);
+      this.MySaveItem = this.MyMainControl.AddToolImageTextButton(true, false, 0, 3, this.MyLanguage[TDFileThumbnailLanguage.ThumbnailSaveWindowButtonSave], 0xFFD45714, null);
 
       // The frame border is added to the panel-based minimum. This sum is the lower bound, and the
       // default, for the saved window size that is read next.
@@ -602,7 +602,7 @@ namespace TDDrawUser
       this.MyLineY = 0;
       // For bottom groups MyLineY is relative to the group and not to the panel, so it restarts at
       // 0.
-      this.MyLineY = this.SetGroupBottom(0);
+      this.MyLineY = this.SetGroupBottom(TDFileThumbnailLanguage.ThumbnailSaveWindowGroupBackup);
       this.MyLineY += AddBottom;
       this.SetBackup(Bottom + AddBottom);
       // The size panel will use the returned height. AddY leaves a gap before the next group is
@@ -612,7 +612,7 @@ namespace TDDrawUser
       // FileSize
       this.MyLineX = this.MyPadding.Left;
       this.MyLineY = 0;
-      this.MyLineY = this.SetGroupBottom(1);
+      this.MyLineY = this.SetGroupBottom(TDFileThumbnailLanguage.ThumbnailSaveWindowGroupFileSize);
       this.MyLineY += AddBottom;
       this.SetFileSize(Bottom + AddBottom);
       Bottom = this.SetGroupEnd(Bottom) + AddY;
@@ -620,7 +620,7 @@ namespace TDDrawUser
       // FilePath
       this.MyLineX = this.MyPadding.Left;
       this.MyLineY = this.MyPadding.Top;
-      this.MyLineY = this.SetGroupTop(2);
+      this.MyLineY = this.SetGroupTop(TDFileThumbnailLanguage.ThumbnailSaveWindowGroupFilePath);
       this.MyLineY += this.SetFilePath().Height + AddBottom;
       this.MyLineY = this.SetGroupEnd() + AddY;
 
@@ -628,7 +628,7 @@ namespace TDDrawUser
       this.MyLineX = this.MyPadding.Left;
       // This group has no closing SetGroupEnd here. The file name field and the format column
       // share it, and SetGroupEndSize closes it after the column.
-      this.MyLineY = this.SetGroupTop(3);
+      this.MyLineY = this.SetGroupTop(TDFileThumbnailLanguage.ThumbnailSaveWindowGroupFileName);
       this.MyLineY += this.SetFileName().Height + AddBottom;
 
       // Extention
@@ -712,19 +712,19 @@ namespace TDDrawUser
           switch (Args.DefaultType)
           {
             case TDThumbnailSaveDefault.Documents:
-              FileName = this.MyLanguage[18];
+              FileName = this.MyLanguage[TDFileThumbnailLanguage.ThumbnailSaveWindowNewDocument];
               break;
 
             case TDThumbnailSaveDefault.Music:
-              FileName = this.MyLanguage[19];
+              FileName = this.MyLanguage[TDFileThumbnailLanguage.ThumbnailSaveWindowNewMusic];
               break;
 
             case TDThumbnailSaveDefault.Pictures:
-              FileName = this.MyLanguage[20];
+              FileName = this.MyLanguage[TDFileThumbnailLanguage.ThumbnailSaveWindowNewPictures];
               break;
 
             case TDThumbnailSaveDefault.File:
-              FileName = this.MyLanguage[21];
+              FileName = this.MyLanguage[TDFileThumbnailLanguage.ThumbnailSaveWindowNewFile];
               break;
           }
         }
@@ -765,7 +765,7 @@ namespace TDDrawUser
       // An empty or missing backup suffix falls back to the localized default, so the rename never
       // uses a bare suffix.
       if ((Args.BackupText == null) || (Args.BackupText == string.Empty))
-        Args.BackupText = this.MyLanguage[22];
+        Args.BackupText = this.MyLanguage[TDFileThumbnailLanguage.ThumbnailSaveWindowBackupName];
       this.MyBackupValue.Value = Args.BackupText;
       this.EnabledBackup(false);
 
@@ -822,7 +822,7 @@ namespace TDDrawUser
             {
               if (this.SetFileRename() == false)
               {
-                TDMessageLineWindow.ShowError(this.MyLanguage[23], this.Arguments.FilePath);
+                TDMessageLineWindow.ShowError(this.MyLanguage[TDFileThumbnailLanguage.ThumbnailSaveWindowBackupError], this.Arguments.FilePath);
                 return;
               }
             }
