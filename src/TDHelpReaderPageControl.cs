@@ -511,7 +511,7 @@ namespace TDDrawUser
 
 		private void InstallPlayer(double DisplayFactor)
 		{
-			MyPlayerFieldArray = new TDField[11];
+			MyPlayerFieldArray = new TDField[Index_Count];
 			MyPlayerVolume = 1.0;
 			MyPlayerState = TDPlayerState.Close;
 			MyPlayerErrorImage = TDSymbolImages.StopLarge;
@@ -528,11 +528,11 @@ namespace TDDrawUser
 			MyPlayerPositionHeight = TDGlobalSetting.ZoomInt32(DisplayFactor, 20);
 			MyPlayerPositionDistance = TDGlobalSetting.ZoomInt32(DisplayFactor, 5);
 			MyPlayerPositionPadding = TDGlobalSetting.ZoomPadding(DisplayFactor, 2);
-			PlayerMakeFieldButton(4, 0);
-			PlayerMakeFieldButton(5, 8);
-			PlayerMakeFieldButton(6, 10);
-			PlayerMakeFieldButton(7, 6);
-			PlayerMakeFieldButton(8, 11);
+			PlayerMakeFieldButton(Index_Close, Symbol_Close);
+			PlayerMakeFieldButton(Index_Play, Symbol_Play);
+			PlayerMakeFieldButton(Index_Stop, Symbol_Stop);
+			PlayerMakeFieldButton(Index_FullScreen, Symbol_FullScreen);
+			PlayerMakeFieldButton(Index_Sound, Symbol_Sound);
 		}
 
 		private void InstallInternet()
@@ -769,7 +769,7 @@ namespace TDDrawUser
 			case TDHelpPageType.Player:
 				MyPlayerRectBackup = MyPlayerRect;
 				MyPlayerFieldRectBackup = MyPlayerFieldRect;
-				PlayerChangedSymbol(7, 13);
+				PlayerChangedSymbol(Index_FullScreen, Symbol_PageScreen);
 				break;
 			}
 			MyFullScreenItem = Item;
@@ -794,12 +794,12 @@ namespace TDDrawUser
 				switch (MyFullScreenPageItem.Type)
 				{
 				case TDHelpPageType.Image:
-					PlayerVisibleField(4, Visible: false);
+					PlayerVisibleField(Index_Close, Visible: false);
 					break;
 				case TDHelpPageType.Player:
 					MyPlayerRect = MyPlayerRectBackup;
 					MyPlayerFieldRect = MyPlayerFieldRectBackup;
-					PlayerChangedSymbol(7, 6);
+					PlayerChangedSymbol(Index_FullScreen, Symbol_FullScreen);
 					PlayerMakeStrip();
 					PlayerResize();
 					break;
@@ -823,7 +823,7 @@ namespace TDDrawUser
 			{
 				num = MyPlayerButtonDistanceX;
 			}
-			PlayerVisibleField(4, Visible: true, num, MyPlayerButtonLocation.Y);
+			PlayerVisibleField(Index_Close, Visible: true, num, MyPlayerButtonLocation.Y);
 			int num2 = MyWidth - MyFullScreenPadding.Horizontal;
 			int num3 = MyHeight - MyFullScreenPadding.Vertical;
 			int width = MyFullScreenImage.Width;
@@ -958,7 +958,7 @@ namespace TDDrawUser
 
 		private long GetPlayerPosition()
 		{
-			TDField tDField = MyPlayerFieldArray[9];
+			TDField tDField = MyPlayerFieldArray[Index_Position];
 			int num = tDField.PosX + 2;
 			int num2 = tDField.Width - 4;
 			long num3 = MyMouseLocation.X - num;
@@ -1044,32 +1044,32 @@ namespace TDDrawUser
 			int num2 = MyPlayerButtonLocation.Y;
 			int val = MyWidth;
 			int num3 = MyButtonSize.Width + MyPlayerButtonDistanceX;
-			PlayerVisibleField(5, Visible: true, num, num2);
+			PlayerVisibleField(Index_Play, Visible: true, num, num2);
 			num += num3;
-			PlayerVisibleField(6, Visible: true, num, num2);
+			PlayerVisibleField(Index_Stop, Visible: true, num, num2);
 			num += num3;
 			if (MyPlayerItem.UseFullscreen)
 			{
-				PlayerVisibleField(7, Visible: true, num, num2);
+				PlayerVisibleField(Index_FullScreen, Visible: true, num, num2);
 				num += num3;
 			}
 			else
 			{
-				PlayerVisibleField(7, Visible: false);
+				PlayerVisibleField(Index_FullScreen, Visible: false);
 			}
 			if (MyPlayerItem.UseVolume)
 			{
 				num += MyPlayerButtonDistanceX * 2;
-				PlayerVisibleField(8, Visible: true, num, num2);
+				PlayerVisibleField(Index_Sound, Visible: true, num, num2);
 				num += num3;
 				int num4 = MyPlayerVolumeItemWidth * 5 + MyPlayerVolumePadding.Horizontal - MyBorderSize;
-				PlayerVisibleField(10, Visible: true, num, num2, num4, MyButtonSize.Height);
+				PlayerVisibleField(Index_Volume, Visible: true, num, num2, num4, MyButtonSize.Height);
 				num += num4;
 			}
 			else
 			{
-				PlayerVisibleField(8, Visible: false);
-				PlayerVisibleField(10, Visible: false);
+				PlayerVisibleField(Index_Sound, Visible: false);
+				PlayerVisibleField(Index_Volume, Visible: false);
 			}
 			num += MyPlayerButtonDistanceX * 2;
 			MyPlayerStripEndX = num;
@@ -1079,11 +1079,11 @@ namespace TDDrawUser
 			}
 			if (MyPlayerItem.UsePosition)
 			{
-				PlayerVisibleField(9, Visible: true, 0, MyHeight - MyPlayerPositionY, val, MyPlayerPositionHeight);
+				PlayerVisibleField(Index_Position, Visible: true, 0, MyHeight - MyPlayerPositionY, val, MyPlayerPositionHeight);
 			}
 			else
 			{
-				PlayerVisibleField(9, Visible: false);
+				PlayerVisibleField(Index_Position, Visible: false);
 			}
 		}
 
@@ -1093,8 +1093,8 @@ namespace TDDrawUser
 			MyPlayerPageItem = MyHoverPageItem;
 			MyPlayerItem = ((TDHelpPlayer)MyHoverPageItem.Item).Item;
 			MyPlayerItem.Error = false;
-			PlayerChangedSymbol(8, 12);
-			PlayerChangedSymbol(5, 9);
+			PlayerChangedSymbol(Index_Sound, Symbol_SoundLess);
+			PlayerChangedSymbol(Index_Play, Symbol_Pause);
 			if (MyPlayerItem.UseDownload && MyPlayerItem.FilePath == null)
 			{
 				if (MyPlayerInternetDictionary.ContainsKey(MyPlayerItem.Url))
@@ -1254,7 +1254,7 @@ namespace TDDrawUser
 		private void PlayerPlay()
 		{
 			MyPlayerState = TDPlayerState.Play;
-			PlayerChangedSymbol(5, 9);
+			PlayerChangedSymbol(Index_Play, Symbol_Pause);
 			switch (MyPlayerItem.PlayerMemory.Type)
 			{
 			case TDHelpPlayerType.Sound:
@@ -1281,7 +1281,7 @@ namespace TDDrawUser
 		private void PlayerPause()
 		{
 			MyPlayerState = TDPlayerState.Pause;
-			PlayerChangedSymbol(5, 8);
+			PlayerChangedSymbol(Index_Play, Symbol_Play);
 			switch (MyPlayerItem.PlayerMemory.Type)
 			{
 			case TDHelpPlayerType.Sound:
@@ -1335,7 +1335,7 @@ namespace TDDrawUser
 		{
 			MyPlayerState = TDPlayerState.Close;
 			MyPlayerPosition = 0L;
-			PlayerChangedSymbol(5, 8);
+			PlayerChangedSymbol(Index_Play, Symbol_Play);
 			DrawControl();
 		}
 
@@ -1441,7 +1441,7 @@ namespace TDDrawUser
 
 		private void PlayerVolume()
 		{
-			TDField tDField = MyPlayerFieldArray[10];
+			TDField tDField = MyPlayerFieldArray[Index_Volume];
 			int num = tDField.PosX + MyPlayerVolumePadding.Left;
 			int num2 = (MyMouseLocation.X - num) / MyPlayerVolumeItemWidth + 1;
 			if (num2 < 1)
@@ -1453,7 +1453,7 @@ namespace TDDrawUser
 				num2 = 5;
 			}
 			MyPlayerVolume = num2 / 5.0;
-			PlayerChangedSymbol(8, 12);
+			PlayerChangedSymbol(Index_Sound, Symbol_SoundLess);
 			switch (MyPlayerItem.PlayerMemory.Type)
 			{
 			case TDHelpPlayerType.Sound:
@@ -1478,7 +1478,7 @@ namespace TDDrawUser
 
 		private void PlayerSound()
 		{
-			PlayerChangedSymbol(8, 12);
+			PlayerChangedSymbol(Index_Sound, Symbol_SoundLess);
 			switch (MyPlayerItem.PlayerMemory.Type)
 			{
 			case TDHelpPlayerType.Sound:
@@ -1503,7 +1503,7 @@ namespace TDDrawUser
 
 		private void PlayerSoundless()
 		{
-			PlayerChangedSymbol(8, 11);
+			PlayerChangedSymbol(Index_Sound, Symbol_Sound);
 			switch (MyPlayerItem.PlayerMemory.Type)
 			{
 			case TDHelpPlayerType.Sound:
@@ -2858,7 +2858,7 @@ namespace TDDrawUser
 			case 2:
 				return;
 			case 5:
-				if (GetPlayerSymbol(5) == 8)
+				if (GetPlayerSymbol(Index_Play) == Symbol_Play)
 				{
 					PlayerPlay();
 				}
@@ -2871,7 +2871,7 @@ namespace TDDrawUser
 				PlayerStop();
 				break;
 			case 7:
-				MyPlayerFieldArray[7].Symbol = 13;
+				MyPlayerFieldArray[Index_FullScreen].Symbol = Symbol_PageScreen;
 				FullScreenBegin(MyPlayerPageItem);
 				break;
 			case 9:
@@ -2881,7 +2881,7 @@ namespace TDDrawUser
 				}
 				break;
 			case 8:
-				if (GetPlayerSymbol(8) == 11)
+				if (GetPlayerSymbol(Index_Sound) == Symbol_Sound)
 				{
 					PlayerSound();
 				}
@@ -3013,7 +3013,7 @@ namespace TDDrawUser
 			{
 				int num = MyMouseLocation.X;
 				int num2 = MyMouseLocation.Y;
-				TDField tDField = MyPlayerFieldArray[4];
+				TDField tDField = MyPlayerFieldArray[Index_Close];
 				if (tDField.Visible && num >= tDField.PosX && num < tDField.Right && num2 >= tDField.PosY && num2 < tDField.Bottom)
 				{
 					return tDField.ID;
@@ -3145,7 +3145,7 @@ namespace TDDrawUser
 			case 2:
 				return;
 			case 5:
-				if (GetPlayerSymbol(5) == 8)
+				if (GetPlayerSymbol(Index_Play) == Symbol_Play)
 				{
 					PlayerPlay();
 				}
@@ -3168,7 +3168,7 @@ namespace TDDrawUser
 				}
 				break;
 			case 8:
-				if (GetPlayerSymbol(8) == 11)
+				if (GetPlayerSymbol(Index_Sound) == Symbol_Sound)
 				{
 					PlayerSound();
 				}
@@ -3778,10 +3778,10 @@ namespace TDDrawUser
 
 		private void DrawFullScreenClose()
 		{
-			TDField tDField = MyPlayerFieldArray[4];
+			TDField tDField = MyPlayerFieldArray[Index_Close];
 			if (tDField.Visible)
 			{
-				DrawPlayerButton(4, tDField.PosX, tDField.PosY, tDField.Symbol);
+				DrawPlayerButton(Index_Close, tDField.PosX, tDField.PosY, tDField.Symbol);
 			}
 		}
 
@@ -3908,7 +3908,7 @@ namespace TDDrawUser
 
 		private void DrawPlayerPosition()
 		{
-			TDField tDField = MyPlayerFieldArray[9];
+			TDField tDField = MyPlayerFieldArray[Index_Position];
 			if (tDField.Visible)
 			{
 				int num = tDField.PosX + MyPlayerPositionDistance;
@@ -3971,7 +3971,7 @@ namespace TDDrawUser
 
 		private void DrawPlayerVolume()
 		{
-			TDField tDField = MyPlayerFieldArray[10];
+			TDField tDField = MyPlayerFieldArray[Index_Volume];
 			if (tDField.Visible)
 			{
 				int num = tDField.PosX;
@@ -3983,7 +3983,7 @@ namespace TDDrawUser
 				int num5 = height - MyPlayerVolumePadding.Vertical;
 				int num6 = Convert.ToInt32(MyPlayerVolume * 5.0);
 				int num7 = 0;
-				if (MyPlayerFieldArray[8].Symbol == 11)
+				if (MyPlayerFieldArray[Index_Sound].Symbol == Symbol_Sound)
 				{
 					num6 = 0;
 				}
