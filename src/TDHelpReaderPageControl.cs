@@ -779,7 +779,7 @@ namespace TDDrawUser
 			MyDevice.Cursor = Cursors.Default;
 			MyHoverPageItem = null;
 			MyHoverVarious = null;
-			MyHoverPageIndex = 0;
+			MyHoverPageIndex = Index_Nothing;
 			MyScroll.MaxX = 0;
 			MyScroll.MaxY = 0;
 			OnResize();
@@ -809,7 +809,7 @@ namespace TDDrawUser
 				MyFullScreenImage = null;
 				MyFullScreenPageItem = null;
 				MyFullScreenItem = null;
-				MyFullScreenIndex = 0;
+				MyFullScreenIndex = Index_Nothing;
 				UpdateList();
 				MyScroll.PosX = MyFullScreenScroll.X;
 				MyScroll.PosY = MyFullScreenScroll.Y;
@@ -2631,14 +2631,14 @@ namespace TDDrawUser
 			if (MyPlayerItem != null)
 			{
 				int hoverPlayerField = GetHoverPlayerField();
-				if (hoverPlayerField != 2)
+				if (hoverPlayerField != Index_Field)
 				{
 					return hoverPlayerField;
 				}
 			}
 			if (Item == null)
 			{
-				return 0;
+				return Index_Nothing;
 			}
 			TDHelpPageType type = Item.Item.Type;
 			switch (type)
@@ -2646,29 +2646,29 @@ namespace TDDrawUser
 			case TDHelpPageType.Empty:
 				if (Item.UseAction)
 				{
-					return 1;
+					return Index_Various;
 				}
 				break;
 			case TDHelpPageType.Image:
 				if (Item.UseAction)
 				{
-					return 1;
+					return Index_Various;
 				}
 				break;
 			case TDHelpPageType.Player:
 				if (MyPlayerPageItem == Item)
 				{
-					return 2;
+					return Index_Field;
 				}
-				return 1;
+				return Index_Various;
 			case TDHelpPageType.Text:
 				if (Item.UseAction)
 				{
-					return 1;
+					return Index_Various;
 				}
 				break;
 			}
-			return 0;
+			return Index_Nothing;
 		}
 
 		private int GetHoverPlayerField()
@@ -2683,7 +2683,7 @@ namespace TDDrawUser
 					return tDField.ID;
 				}
 			}
-			return 2;
+			return Index_Field;
 		}
 
 		private void MouseMove(bool Activated)
@@ -2709,36 +2709,36 @@ namespace TDDrawUser
 			int num2 = num;
 			switch (num2)
 			{
-			case 0:
+			case Index_Nothing:
 				ShowCursor(Cursors.Default);
 				break;
-			case 1:
+			case Index_Various:
 				ShowCursor(Cursors.Hand);
 				if (MyHoverVarious != null && MyHoverVarious.UseTipText)
 				{
 					ShowTip(MyHoverVarious.TipText, 1000);
 				}
 				break;
-			case 2:
+			case Index_Field:
 				ShowCursor(Cursors.Default);
 				break;
-			case 5:
-				ShowCursorTipPlayerField(Cursors.Hand, 5, MyLanguage[1]);
+			case Index_Play:
+				ShowCursorTipPlayerField(Cursors.Hand, Index_Play, MyLanguage[1]);
 				break;
-			case 6:
-				ShowCursorTipPlayerField(Cursors.Hand, 6, MyLanguage[2]);
+			case Index_Stop:
+				ShowCursorTipPlayerField(Cursors.Hand, Index_Stop, MyLanguage[2]);
 				break;
-			case 7:
-				ShowCursorTipPlayerField(Cursors.Hand, 7, MyLanguage[3]);
+			case Index_FullScreen:
+				ShowCursorTipPlayerField(Cursors.Hand, Index_FullScreen, MyLanguage[3]);
 				break;
-			case 8:
-				ShowCursorTipPlayerField(Cursors.Hand, 8, MyLanguage[4]);
+			case Index_Sound:
+				ShowCursorTipPlayerField(Cursors.Hand, Index_Sound, MyLanguage[4]);
 				break;
-			case 9:
+			case Index_Position:
 				ShowCursor(Cursors.VSplit);
 				break;
-			case 10:
-				ShowCursorTipPlayerField(Cursors.Hand, 10, MyLanguage[5]);
+			case Index_Volume:
+				ShowCursorTipPlayerField(Cursors.Hand, Index_Volume, MyLanguage[5]);
 				break;
 			}
 			UpdatePaint();
@@ -2751,14 +2751,14 @@ namespace TDDrawUser
 				TDTipWindow.HideTip();
 				MyHoverPageItem = null;
 				MyHoverVarious = null;
-				MyHoverPageIndex = 0;
+				MyHoverPageIndex = Index_Nothing;
 				UpdatePaint();
 			}
 		}
 
 		private void MouseMoveDown()
 		{
-			if (MyHoverPageIndex == 9)
+			if (MyHoverPageIndex == Index_Position)
 			{
 				PlayerPosition();
 				UpdatePaint();
@@ -2770,9 +2770,9 @@ namespace TDDrawUser
 			TDTipWindow.HideTip();
 			switch (MyHoverPageIndex)
 			{
-			case 0:
+			case Index_Nothing:
 				return;
-			case 9:
+			case Index_Position:
 				if (MyPlayerState == TDPlayerState.Pause)
 				{
 					PlayerPosition();
@@ -2782,7 +2782,7 @@ namespace TDDrawUser
 					PlayerPositionPause();
 				}
 				break;
-			case 10:
+			case Index_Volume:
 				return;
 			}
 			UpdatePaint();
@@ -2850,14 +2850,14 @@ namespace TDDrawUser
 		{
 			switch (MyHoverPageIndex)
 			{
-			case 0:
+			case Index_Nothing:
 				return;
-			case 1:
+			case Index_Various:
 				MouseUpVarious();
 				break;
-			case 2:
+			case Index_Field:
 				return;
-			case 5:
+			case Index_Play:
 				if (GetPlayerSymbol(Index_Play) == Symbol_Play)
 				{
 					PlayerPlay();
@@ -2867,20 +2867,20 @@ namespace TDDrawUser
 					PlayerPause();
 				}
 				break;
-			case 6:
+			case Index_Stop:
 				PlayerStop();
 				break;
-			case 7:
+			case Index_FullScreen:
 				MyPlayerFieldArray[Index_FullScreen].Symbol = Symbol_PageScreen;
 				FullScreenBegin(MyPlayerPageItem);
 				break;
-			case 9:
+			case Index_Position:
 				if (MyPlayerState == TDPlayerState.Play)
 				{
 					PlayerPositionPlay();
 				}
 				break;
-			case 8:
+			case Index_Sound:
 				if (GetPlayerSymbol(Index_Sound) == Symbol_Sound)
 				{
 					PlayerSound();
@@ -2890,7 +2890,7 @@ namespace TDDrawUser
 					PlayerSoundless();
 				}
 				break;
-			case 10:
+			case Index_Volume:
 				PlayerVolume();
 				break;
 			}
@@ -3018,12 +3018,12 @@ namespace TDDrawUser
 				{
 					return tDField.ID;
 				}
-				return 3;
+				return Index_Zoom;
 			}
 			case TDHelpPageType.Player:
 				return GetHoverPlayerField();
 			default:
-				return 0;
+				return Index_Nothing;
 			}
 		}
 
@@ -3043,34 +3043,34 @@ namespace TDDrawUser
 			int num = hoverFullScreenIndex;
 			switch (num)
 			{
-			case 0:
+			case Index_Nothing:
 				ShowCursor(Cursors.Default);
 				break;
-			case 4:
-				ShowCursorTipPlayerField(Cursors.Hand, 4, MyLanguage[6]);
+			case Index_Close:
+				ShowCursorTipPlayerField(Cursors.Hand, Index_Close, MyLanguage[6]);
 				break;
-			case 2:
+			case Index_Field:
 				ShowCursor(Cursors.Default);
 				break;
-			case 5:
-				ShowCursorTipPlayerField(Cursors.Hand, 5, MyLanguage[7]);
+			case Index_Play:
+				ShowCursorTipPlayerField(Cursors.Hand, Index_Play, MyLanguage[7]);
 				break;
-			case 6:
-				ShowCursorTipPlayerField(Cursors.Hand, 6, MyLanguage[8]);
+			case Index_Stop:
+				ShowCursorTipPlayerField(Cursors.Hand, Index_Stop, MyLanguage[8]);
 				break;
-			case 7:
-				ShowCursorTipPlayerField(Cursors.Hand, 7, MyLanguage[9]);
+			case Index_FullScreen:
+				ShowCursorTipPlayerField(Cursors.Hand, Index_FullScreen, MyLanguage[9]);
 				break;
-			case 8:
-				ShowCursorTipPlayerField(Cursors.Hand, 8, MyLanguage[10]);
+			case Index_Sound:
+				ShowCursorTipPlayerField(Cursors.Hand, Index_Sound, MyLanguage[10]);
 				break;
-			case 9:
+			case Index_Position:
 				ShowCursor(Cursors.VSplit);
 				break;
-			case 10:
-				ShowCursorTipPlayerField(Cursors.Hand, 10, MyLanguage[11]);
+			case Index_Volume:
+				ShowCursorTipPlayerField(Cursors.Hand, Index_Volume, MyLanguage[11]);
 				break;
-			case 3:
+			case Index_Zoom:
 				ShowCursor(TDSymbolCursors.Zoom);
 				break;
 			}
@@ -3079,14 +3079,14 @@ namespace TDDrawUser
 
 		private void MouseLeaveFullScreen()
 		{
-			MyFullScreenIndex = 0;
+			MyFullScreenIndex = Index_Nothing;
 			TDTipWindow.HideTip();
 			UpdatePaint();
 		}
 
 		private void MouseMoveDownFullScreen()
 		{
-			if (MyFullScreenIndex == 9)
+			if (MyFullScreenIndex == Index_Position)
 			{
 				PlayerPosition();
 				UpdatePaint();
@@ -3098,12 +3098,12 @@ namespace TDDrawUser
 			TDTipWindow.HideTip();
 			switch (MyFullScreenIndex)
 			{
-			case 0:
-			case 2:
-			case 3:
-			case 10:
+			case Index_Nothing:
+			case Index_Field:
+			case Index_Zoom:
+			case Index_Volume:
 				return;
-			case 9:
+			case Index_Position:
 				if (MyPlayerState == TDPlayerState.Pause)
 				{
 					PlayerPosition();
@@ -3137,14 +3137,14 @@ namespace TDDrawUser
 		{
 			switch (MyFullScreenIndex)
 			{
-			case 0:
+			case Index_Nothing:
 				return;
-			case 4:
+			case Index_Close:
 				FullScreenEnd();
 				break;
-			case 2:
+			case Index_Field:
 				return;
-			case 5:
+			case Index_Play:
 				if (GetPlayerSymbol(Index_Play) == Symbol_Play)
 				{
 					PlayerPlay();
@@ -3154,20 +3154,20 @@ namespace TDDrawUser
 					PlayerPause();
 				}
 				break;
-			case 6:
+			case Index_Stop:
 				FullScreenEnd();
 				PlayerStop();
 				break;
-			case 7:
+			case Index_FullScreen:
 				FullScreenEnd();
 				break;
-			case 9:
+			case Index_Position:
 				if (MyPlayerState == TDPlayerState.Play)
 				{
 					PlayerPositionPlay();
 				}
 				break;
-			case 8:
+			case Index_Sound:
 				if (GetPlayerSymbol(Index_Sound) == Symbol_Sound)
 				{
 					PlayerSound();
@@ -3177,10 +3177,10 @@ namespace TDDrawUser
 					PlayerSoundless();
 				}
 				break;
-			case 10:
+			case Index_Volume:
 				PlayerVolume();
 				break;
-			case 3:
+			case Index_Zoom:
 				MouseUpFullScreenZoom();
 				break;
 			}
@@ -3926,7 +3926,7 @@ namespace TDDrawUser
 				{
 					num9 = (int)(MyPlayerPosition * num7 / MyPlayerDuration);
 					num10 = (int)(MyPlayerDownloadPosition * num7 / MyPlayerDuration);
-					if (MyHoverPageIndex == 9 || MyFullScreenIndex == 9)
+					if (MyHoverPageIndex == Index_Position || MyFullScreenIndex == Index_Position)
 					{
 						num11 = MyMouseLocation.X - num5;
 						if (num11 < 0)
@@ -3987,7 +3987,7 @@ namespace TDDrawUser
 				{
 					num6 = 0;
 				}
-				if (MyHoverPageIndex == 10 || MyFullScreenIndex == 10)
+				if (MyHoverPageIndex == Index_Volume || MyFullScreenIndex == Index_Volume)
 				{
 					num7 = (MyMouseLocation.X - num3) / MyPlayerVolumeItemWidth + 1;
 					if (num7 < 1)
