@@ -3568,7 +3568,7 @@ namespace TDDrawUser
 			}
 			if (Item.UseAction)
 			{
-				DrawImageAlpha(num9 - MyActionSymbolLocation.X, num10 - MyActionSymbolLocation.Y, MyImageItemSize.Width, MyImageItemSize.Height, MyImageStrip, MyImageItemSize.Width * 2, 0);
+				DrawImageAlpha(num9 - MyActionSymbolLocation.X, num10 - MyActionSymbolLocation.Y, MyImageItemSize.Width, MyImageItemSize.Height, MyImageStrip, MyImageItemSize.Width * Symbol_Action, 0);
 			}
 		}
 
@@ -3642,28 +3642,28 @@ namespace TDDrawUser
 				{
 					if (MyHoverVarious.UseTipText)
 					{
-						DrawVariousSymbol(num5, num6, 3);
+						DrawVariousSymbol(num5, num6, Symbol_Tip);
 						num5 += num2;
 					}
 					if (MyHoverVarious.UseLinkPath)
 					{
-						DrawVariousSymbol(num5, num6, 4);
+						DrawVariousSymbol(num5, num6, Symbol_Link);
 						num5 += num2;
 					}
 					if (MyHoverVarious.ShowField)
 					{
-						DrawVariousSymbol(num5, num6, 7);
+						DrawVariousSymbol(num5, num6, Symbol_ShowField);
 						num5 += num2;
 					}
 				}
 				if (MyHoverPageItem.UseFullscreen)
 				{
-					DrawVariousSymbol(num5, num6, 6);
+					DrawVariousSymbol(num5, num6, Symbol_FullScreen);
 					num5 += num2;
 				}
 				if (MyHoverPageItem.Item.Type == TDHelpPageType.Player)
 				{
-					DrawVariousSymbol(num5, num6, 5);
+					DrawVariousSymbol(num5, num6, Symbol_Player);
 					num5 += num2;
 				}
 			}
@@ -3708,7 +3708,7 @@ namespace TDDrawUser
 			DrawTextLine(MyFont, Item.Name, PosX + MyLanguageTextPadding.Left, PosY + MyLanguageTextPadding.Top, MyLanguageTextColor);
 			if (MyLanguageDefaultItem == Item)
 			{
-				DrawImageAlpha(PosX + Item.NameWidth, PosY + MyLanguageSymbolLocation.Y, MyImageItemSize.Width, MyImageItemSize.Height, MyImageStrip, MyImageItemSize.Width * 15, 0);
+				DrawImageAlpha(PosX + Item.NameWidth, PosY + MyLanguageSymbolLocation.Y, MyImageItemSize.Width, MyImageItemSize.Height, MyImageStrip, MyImageItemSize.Width * Symbol_Default, 0);
 			}
 			if (MyLanguageHoverItem == Item)
 			{
