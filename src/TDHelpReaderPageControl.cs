@@ -3437,19 +3437,19 @@ namespace TDDrawUser
 			int num12 = height + num7 + num8;
 			switch (Item.AlignmentHorizontal)
 			{
-			case 1:
+			case TDHelpPageItem.AlignmentHorizontal_Center:
 				num9 = PosX + num + (Width - num - num2 - num11) / 2;
 				break;
-			case 2:
+			case TDHelpPageItem.AlignmentHorizontal_Right:
 				num9 = PosX + Width - num2 - num11;
 				break;
 			}
 			switch (Item.AlignmentVertical)
 			{
-			case 16:
+			case TDHelpPageItem.AlignmentVertical_Center:
 				num10 = PosY + num3 + (Height - num3 - num4 - num12) / 2;
 				break;
-			case 32:
+			case TDHelpPageItem.AlignmentVertical_Bottom:
 				num10 = PosY + Height - num4 - num12;
 				break;
 			}
