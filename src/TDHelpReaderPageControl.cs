@@ -1372,32 +1372,32 @@ namespace TDDrawUser
 				break;
 			}
 			case TDHelpPlayerType.SoundImage:
-				if (!MySoundThread.HasSend(15))
+				if (!MySoundThread.HasSend(TDSoundThread.Message_Paint))
 				{
 					MySoundThread.SendPaint(PlayerCreateImage(), MyPlayerSourceRect);
 				}
 				break;
 			case TDHelpPlayerType.Video:
-				if (MyPlayerState != TDPlayerState.Play && !MyVideoThread.HasSend(15))
+				if (MyPlayerState != TDPlayerState.Play && !MyVideoThread.HasSend(TDVideoThread.Message_Paint))
 				{
 					MyVideoThread.SendPaint(PlayerCreateImage(), MyPlayerSourceRect);
 				}
 				break;
 			case TDHelpPlayerType.VideoAudio:
-				if (MyPlayerState != TDPlayerState.Play && !MyVideoThread.HasSend(15))
+				if (MyPlayerState != TDPlayerState.Play && !MyVideoThread.HasSend(TDVideoThread.Message_Paint))
 				{
 					MyVideoThread.SendPaint(PlayerCreateImage(), MyPlayerSourceRect);
 				}
 				break;
 			case TDHelpPlayerType.Gif:
-				if (!MyGifThread.HasSend(15))
+				if (!MyGifThread.HasSend(TDGifThread.Message_Paint))
 				{
 					MyGifThread.SendImage(PlayerCreateImage(), MyPlayerSourceRect);
 					MyGifThread.SendPaint();
 				}
 				break;
 			case TDHelpPlayerType.PictureAnimation:
-				if (!MyPictureAnimationThread.HasSend(16))
+				if (!MyPictureAnimationThread.HasSend(TDPictureAnimationThread.Message_Paint))
 				{
 					MyPictureAnimationThread.SendImage(PlayerCreateImage(), MyPlayerSourceRect);
 					MyPictureAnimationThread.SendPaint();
@@ -1686,7 +1686,7 @@ namespace TDDrawUser
 
 		private void VideoMessageError(int Error)
 		{
-			if (Error == 5)
+			if (Error == TDVideoThread.ThreadMessage_ErrorImage)
 			{
 				MyPlayerError = true;
 				DrawControl();
@@ -1712,8 +1712,8 @@ namespace TDDrawUser
 			default:
 				PlayerError();
 				break;
-			case 2:
-			case 4:
+			case TDVideoThread.Open_Video:
+			case TDVideoThread.Open_VideoAudio:
 				MyVideoThread.SendImage(PlayerCreateImage(), MyPlayerSourceRect);
 				MyVideoThread.SendVolume(MyPlayerVolume);
 				MyVideoThread.SendPlay();
@@ -1820,11 +1820,11 @@ namespace TDDrawUser
 			MyPlayerInternetWait = false;
 			switch (State)
 			{
-			case 1:
+			case TDSoundThread.Open_Error:
 				PlayerError();
 				return;
-			case 2:
-			case 4:
+			case TDSoundThread.Open_Image:
+			case TDSoundThread.Open_ImageText:
 				MySoundThread.SendPaint(PlayerCreateImage(), MyPlayerSourceRect);
 				break;
 			}
@@ -1944,8 +1944,8 @@ namespace TDDrawUser
 				PlayerMakeStrip();
 				DrawControl();
 				break;
-			case 0:
-			case 1:
+			case TDGifThread.Open_Error:
+			case TDGifThread.Open_Image:
 				PlayerError();
 				break;
 			}
@@ -2039,7 +2039,7 @@ namespace TDDrawUser
 
 		private void PictureAnimationResultOpen(int State)
 		{
-			if (State == 0)
+			if (State == TDPictureAnimationThread.Open_Error)
 			{
 				PlayerError();
 				return;
@@ -4290,22 +4290,22 @@ namespace TDDrawUser
 			}
 			switch (Index)
 			{
-			case 0:
+			case TDPlayerThread.Message_Close:
 				VideoResultClose();
 				break;
-			case 1:
+			case TDVideoThread.Message_OpenFile:
 				VideoResultOpen((int)Message.Value);
 				break;
-			case 2:
+			case TDVideoThread.Message_OpenMemory:
 				VideoResultOpen((int)Message.Value);
 				break;
-			case 3:
+			case TDVideoThread.Message_OpenPointer:
 				VideoResultOpen((int)Message.Value);
 				break;
-			case 10:
+			case TDVideoThread.Message_Position:
 				VideoResultPosition(Message);
 				break;
-			case 15:
+			case TDVideoThread.Message_Paint:
 				VideoResultPaint(Message);
 				break;
 			}
@@ -4319,19 +4319,19 @@ namespace TDDrawUser
 			}
 			switch (Index)
 			{
-			case 0:
+			case TDPlayerThread.ThreadMessage_Run:
 				VideoMessageRun();
 				return true;
-			case 1:
+			case TDVideoThread.ThreadMessage_Image:
 				VideoMessageImage(Message);
 				return false;
-			case 2:
+			case TDVideoThread.ThreadMessage_Ended:
 				VideoMessageEnded();
 				return true;
-			case 5:
+			case TDVideoThread.ThreadMessage_ErrorImage:
 				VideoMessageError(Index);
 				return true;
-			case 4:
+			case TDVideoThread.ThreadMessage_ErrorRelease:
 				VideoMessageError(Index);
 				return true;
 			default:
@@ -4345,22 +4345,22 @@ namespace TDDrawUser
 			{
 				switch (Index)
 				{
-				case 0:
+				case TDPlayerThread.Message_Close:
 					SoundResultClose();
 					break;
-				case 1:
+				case TDSoundThread.Message_OpenFile:
 					SoundResultOpen((int)Message.Value);
 					break;
-				case 2:
+				case TDSoundThread.Message_OpenMemory:
 					SoundResultOpen((int)Message.Value);
 					break;
-				case 3:
+				case TDSoundThread.Message_OpenPointer:
 					SoundResultOpen((int)Message.Value);
 					break;
-				case 10:
+				case TDSoundThread.Message_Position:
 					SoundResultPosition(Message);
 					break;
-				case 15:
+				case TDSoundThread.Message_Paint:
 					SoundResultPaint(Message);
 					break;
 				}
@@ -4375,16 +4375,16 @@ namespace TDDrawUser
 			}
 			switch (Index)
 			{
-			case 0:
+			case TDPlayerThread.ThreadMessage_Run:
 				SoundMessageRun();
 				return true;
-			case 2:
+			case TDSoundThread.ThreadMessage_Trigger:
 				SoundMessageTrigger((long)Message.Value);
 				return true;
-			case 1:
+			case TDSoundThread.ThreadMessage_Ended:
 				SoundMessageEnded();
 				return true;
-			case 3:
+			case TDSoundThread.ThreadMessage_ErrorAudio:
 				SoundMessageErrorAudio();
 				return true;
 			default:
@@ -4398,22 +4398,22 @@ namespace TDDrawUser
 			{
 				switch (Index)
 				{
-				case 0:
+				case TDPlayerThread.Message_Close:
 					GifResultClose();
 					break;
-				case 1:
+				case TDGifThread.Message_OpenFile:
 					GifResultOpen((int)Message.Value);
 					break;
-				case 2:
+				case TDGifThread.Message_OpenMemory:
 					GifResultOpen((int)Message.Value);
 					break;
-				case 3:
+				case TDGifThread.Message_OpenPointer:
 					GifResultOpen((int)Message.Value);
 					break;
-				case 10:
+				case TDGifThread.Message_Position:
 					GifResultPosition(Message);
 					break;
-				case 15:
+				case TDGifThread.Message_Paint:
 					GifResultPaint(Message);
 					break;
 				}
@@ -4428,19 +4428,19 @@ namespace TDDrawUser
 			}
 			switch (Index)
 			{
-			case 0:
+			case TDPlayerThread.ThreadMessage_Run:
 				GifMessageRun();
 				return true;
-			case 1:
+			case TDGifThread.ThreadMessage_Image:
 				GifMessageImage(Message);
 				return true;
-			case 2:
+			case TDGifThread.ThreadMessage_Ended:
 				GifMessageEnded();
 				return true;
-			case 3:
+			case TDGifThread.ThreadMessage_Trigger:
 				GifMessageTrigger((long)Message.Value);
 				return true;
-			case 4:
+			case TDGifThread.ThreadMessage_ErrorRelease:
 				GifMessageErrorRelease();
 				return true;
 			default:
@@ -4454,22 +4454,22 @@ namespace TDDrawUser
 			{
 				switch (Index)
 				{
-				case 0:
+				case TDPlayerThread.Message_Close:
 					PictureAnimationResultClose();
 					break;
-				case 1:
+				case TDPictureAnimationThread.Message_OpenFile:
 					PictureAnimationResultOpen((int)Message.Value);
 					break;
-				case 2:
+				case TDPictureAnimationThread.Message_OpenMemory:
 					PictureAnimationResultOpen((int)Message.Value);
 					break;
-				case 3:
+				case TDPictureAnimationThread.Message_OpenPointer:
 					PictureAnimationResultOpen((int)Message.Value);
 					break;
-				case 10:
+				case TDPictureAnimationThread.Message_Position:
 					PictureAnimationResultPosition(Message);
 					break;
-				case 16:
+				case TDPictureAnimationThread.Message_Paint:
 					PictureAnimationResultPaint(Message);
 					break;
 				}
@@ -4484,19 +4484,19 @@ namespace TDDrawUser
 			}
 			switch (Index)
 			{
-			case 0:
+			case TDPlayerThread.ThreadMessage_Run:
 				PictureAnimationMessageRun();
 				return true;
-			case 1:
+			case TDPictureAnimationThread.ThreadMessage_Image:
 				PictureAnimationMessageImage(Message);
 				return false;
-			case 2:
+			case TDPictureAnimationThread.ThreadMessage_Ended:
 				PictureAnimationMessageEnded();
 				return true;
-			case 3:
+			case TDPictureAnimationThread.ThreadMessage_Trigger:
 				PictureAnimationMessageTrigger((long)Message.Value);
 				return true;
-			case 4:
+			case TDPictureAnimationThread.ThreadMessage_ErrorRelease:
 				PictureAnimationMessageErrorRelease((int)Message.Value);
 				return true;
 			default:
