@@ -2321,7 +2321,7 @@ namespace TDDrawUser
 			default:
 				EndedImageDownload(Error: true, Message);
 				break;
-			case 1:
+			case TDInternetThread.Open_OK:
 				MyDownloadImage.Memory = (TDDownloadMemory)Message.Extra;
 				break;
 			}
@@ -2382,7 +2382,7 @@ namespace TDDrawUser
 			default:
 				PlayerError();
 				break;
-			case 1:
+			case TDInternetThread.Open_OK:
 				MyPlayerDownload = (TDDownloadMemory)Message.Extra;
 				MyPlayerInternetTime = IOTime.MilliTicks;
 				switch (MyPlayerItem.PlayerMemory.Type)
@@ -4561,13 +4561,13 @@ namespace TDDrawUser
 			{
 				switch (Index)
 				{
-				case 0:
+				case TDPlayerThread.Message_Close:
 					ImageInternetResultClose();
 					break;
-				case 2:
+				case TDInternetThread.Message_OpenHttp:
 					ImageInternetResultOpenHttp((int)Message.Value, Message);
 					break;
-				case 1:
+				case TDInternetThread.Message_Agent:
 					break;
 				}
 			}
@@ -4581,14 +4581,14 @@ namespace TDDrawUser
 			}
 			switch (Index)
 			{
-			case 0:
+			case TDPlayerThread.ThreadMessage_Run:
 				ImageInternetMessageRun();
 				return true;
-			case 1:
+			case TDInternetThread.ThreadMessage_Ended:
 				Message.Send = false;
 				ImageInternetMessageEnded();
 				return false;
-			case 3:
+			case TDInternetThread.ThreadMessage_ErrorRelease:
 				Message.Send = false;
 				ImageInternetMessageErrorRelease();
 				return false;
@@ -4603,13 +4603,13 @@ namespace TDDrawUser
 			{
 				switch (Index)
 				{
-				case 0:
+				case TDPlayerThread.Message_Close:
 					PlayerInternetResultClose();
 					break;
-				case 2:
+				case TDInternetThread.Message_OpenHttp:
 					PlayerInternetResultOpenHttp((int)Message.Value, Message);
 					break;
-				case 1:
+				case TDInternetThread.Message_Agent:
 					break;
 				}
 			}
@@ -4623,17 +4623,17 @@ namespace TDDrawUser
 			}
 			switch (Index)
 			{
-			case 0:
+			case TDPlayerThread.ThreadMessage_Run:
 				PlayerInternetMessageRun();
 				return true;
-			case 1:
+			case TDInternetThread.ThreadMessage_Ended:
 				Message.Send = false;
 				PlayerInternetMessageEnded();
 				return false;
-			case 2:
+			case TDInternetThread.ThreadMessage_Trigger:
 				PlayerInternetMessageTrigger((long)Message.Value);
 				return true;
-			case 3:
+			case TDInternetThread.ThreadMessage_ErrorRelease:
 				Message.Send = false;
 				PlayerInternetMessageErrorRelease();
 				return false;
