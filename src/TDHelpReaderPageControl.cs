@@ -480,7 +480,7 @@ namespace TDDrawUser
 			MyLanguageColumnHeight = MyFont.Height + MyLanguageColumnPadding.Vertical;
 			MyLanguageSymbolLocation = new Point(5, (MyLanguageRowHeight - MyImageItemSize.Height) / 2);
 			MyLanguageListPadding = new Padding(35, MyLanguageColumnHeight + 20, 40, 60);
-			MyLanguageColumnText = MyLanguage[0];
+			MyLanguageColumnText = MyLanguage[TDDrawControlLanguage.HelpReaderPageControlLanguageTitle];
 			num2 = GetTextWidth(MyFont, MyLanguageColumnText) + MyLanguageTextPadding.Horizontal;
 			if (num > num2)
 			{
@@ -2723,22 +2723,22 @@ namespace TDDrawUser
 				ShowCursor(Cursors.Default);
 				break;
 			case Index_Play:
-				ShowCursorTipPlayerField(Cursors.Hand, Index_Play, MyLanguage[1]);
+				ShowCursorTipPlayerField(Cursors.Hand, Index_Play, MyLanguage[TDDrawControlLanguage.HelpReaderPageControlPlayerButtonTipPlay]);
 				break;
 			case Index_Stop:
-				ShowCursorTipPlayerField(Cursors.Hand, Index_Stop, MyLanguage[2]);
+				ShowCursorTipPlayerField(Cursors.Hand, Index_Stop, MyLanguage[TDDrawControlLanguage.HelpReaderPageControlPlayerButtonTipStop]);
 				break;
 			case Index_FullScreen:
-				ShowCursorTipPlayerField(Cursors.Hand, Index_FullScreen, MyLanguage[3]);
+				ShowCursorTipPlayerField(Cursors.Hand, Index_FullScreen, MyLanguage[TDDrawControlLanguage.HelpReaderPageControlPlayerButtonTipFullscreen]);
 				break;
 			case Index_Sound:
-				ShowCursorTipPlayerField(Cursors.Hand, Index_Sound, MyLanguage[4]);
+				ShowCursorTipPlayerField(Cursors.Hand, Index_Sound, MyLanguage[TDDrawControlLanguage.HelpReaderPageControlPlayerButtonTipSound]);
 				break;
 			case Index_Position:
 				ShowCursor(Cursors.VSplit);
 				break;
 			case Index_Volume:
-				ShowCursorTipPlayerField(Cursors.Hand, Index_Volume, MyLanguage[5]);
+				ShowCursorTipPlayerField(Cursors.Hand, Index_Volume, MyLanguage[TDDrawControlLanguage.HelpReaderPageControlPlayerButtonTipVolume]);
 				break;
 			}
 			UpdatePaint();
@@ -3047,28 +3047,28 @@ namespace TDDrawUser
 				ShowCursor(Cursors.Default);
 				break;
 			case Index_Close:
-				ShowCursorTipPlayerField(Cursors.Hand, Index_Close, MyLanguage[6]);
+				ShowCursorTipPlayerField(Cursors.Hand, Index_Close, MyLanguage[TDDrawControlLanguage.HelpReaderPageControlFullscreenButtonTipClose]);
 				break;
 			case Index_Field:
 				ShowCursor(Cursors.Default);
 				break;
 			case Index_Play:
-				ShowCursorTipPlayerField(Cursors.Hand, Index_Play, MyLanguage[7]);
+				ShowCursorTipPlayerField(Cursors.Hand, Index_Play, MyLanguage[TDDrawControlLanguage.HelpReaderPageControlFullscreenButtonTipPlay]);
 				break;
 			case Index_Stop:
-				ShowCursorTipPlayerField(Cursors.Hand, Index_Stop, MyLanguage[8]);
+				ShowCursorTipPlayerField(Cursors.Hand, Index_Stop, MyLanguage[TDDrawControlLanguage.HelpReaderPageControlFullscreenButtonTipStop]);
 				break;
 			case Index_FullScreen:
-				ShowCursorTipPlayerField(Cursors.Hand, Index_FullScreen, MyLanguage[9]);
+				ShowCursorTipPlayerField(Cursors.Hand, Index_FullScreen, MyLanguage[TDDrawControlLanguage.HelpReaderPageControlFullscreenButtonTipBack]);
 				break;
 			case Index_Sound:
-				ShowCursorTipPlayerField(Cursors.Hand, Index_Sound, MyLanguage[10]);
+				ShowCursorTipPlayerField(Cursors.Hand, Index_Sound, MyLanguage[TDDrawControlLanguage.HelpReaderPageControlFullscreenButtonTipSound]);
 				break;
 			case Index_Position:
 				ShowCursor(Cursors.VSplit);
 				break;
 			case Index_Volume:
-				ShowCursorTipPlayerField(Cursors.Hand, Index_Volume, MyLanguage[11]);
+				ShowCursorTipPlayerField(Cursors.Hand, Index_Volume, MyLanguage[TDDrawControlLanguage.HelpReaderPageControlFullscreenButtonTipVolume]);
 				break;
 			case Index_Zoom:
 				ShowCursor(TDSymbolCursors.Zoom);
