@@ -461,34 +461,34 @@ namespace TDDrawUser
 			MyLanguageTextPadding = new Padding(MyImageItemSize.Width + 10, 5, 20, 5);
 			MyLanguageRowHeight = MyFont.Height + MyLanguageTextPadding.Vertical;
 			MyLanguageDictionary = new Dictionary<string, TDDrawControlLanguageItem>();
-			int num = 0;
-			int num2;
-			foreach (CultureInfo item in CultureInfo.GetCultures(CultureTypes.NeutralCultures))
+			int MaxTextWidth = 0;
+			int TextWidth;
+			foreach (CultureInfo Culture in CultureInfo.GetCultures(CultureTypes.NeutralCultures))
 			{
-				if (item.IsNeutralCulture && !item.IsReadOnly && item.TwoLetterISOLanguageName.Length == 2 && !MyLanguageDictionary.ContainsKey(item.TwoLetterISOLanguageName))
+				if (Culture.IsNeutralCulture && !Culture.IsReadOnly && Culture.TwoLetterISOLanguageName.Length == 2 && !MyLanguageDictionary.ContainsKey(Culture.TwoLetterISOLanguageName))
 				{
-					num2 = GetTextWidth(MyFont, item.DisplayName);
-					if (num2 > num)
+					TextWidth = GetTextWidth(MyFont, Culture.DisplayName);
+					if (TextWidth > MaxTextWidth)
 					{
-						num = num2;
+						MaxTextWidth = TextWidth;
 					}
-					MyLanguageDictionary[item.TwoLetterISOLanguageName] = new TDDrawControlLanguageItem(item.TwoLetterISOLanguageName, item.DisplayName, num2 + MyLanguageTextPadding.Horizontal);
+					MyLanguageDictionary[Culture.TwoLetterISOLanguageName] = new TDDrawControlLanguageItem(Culture.TwoLetterISOLanguageName, Culture.DisplayName, TextWidth + MyLanguageTextPadding.Horizontal);
 				}
 			}
-			num += MyLanguageTextPadding.Horizontal;
+			MaxTextWidth += MyLanguageTextPadding.Horizontal;
 			MyLanguageColumnPadding = new Padding(20, 10, 20, 10);
 			MyLanguageColumnHeight = MyFont.Height + MyLanguageColumnPadding.Vertical;
 			MyLanguageSymbolLocation = new Point(5, (MyLanguageRowHeight - MyImageItemSize.Height) / 2);
 			MyLanguageListPadding = new Padding(35, MyLanguageColumnHeight + 20, 40, 60);
 			MyLanguageColumnText = MyLanguage[TDDrawControlLanguage.HelpReaderPageControlLanguageTitle];
-			num2 = GetTextWidth(MyFont, MyLanguageColumnText) + MyLanguageTextPadding.Horizontal;
-			if (num > num2)
+			TextWidth = GetTextWidth(MyFont, MyLanguageColumnText) + MyLanguageTextPadding.Horizontal;
+			if (MaxTextWidth > TextWidth)
 			{
-				MyLanguageListWidth = num;
+				MyLanguageListWidth = MaxTextWidth;
 			}
 			else
 			{
-				MyLanguageListWidth = num2;
+				MyLanguageListWidth = TextWidth;
 			}
 			MyLanguageListWidth += MyImageItemSize.Width + MyLanguageTextPadding.Right;
 		}
@@ -554,31 +554,31 @@ namespace TDDrawUser
 		{
 			if (Width < Height)
 			{
-				long num = (long)Width * (long)NewHeight / Height;
-				if (num == 0L)
+				long ResizeWidth = (long)Width * (long)NewHeight / Height;
+				if (ResizeWidth == 0L)
 				{
-					num = 1L;
+					ResizeWidth = 1L;
 				}
-				if (num <= NewWidth)
+				if (ResizeWidth <= NewWidth)
 				{
-					return new Size((int)num, NewHeight);
+					return new Size((int)ResizeWidth, NewHeight);
 				}
 			}
-			long num2 = (long)Height * (long)NewWidth / Width;
-			if (num2 == 0L)
+			long ResizeHeight = (long)Height * (long)NewWidth / Width;
+			if (ResizeHeight == 0L)
 			{
-				num2 = 1L;
+				ResizeHeight = 1L;
 			}
-			if (num2 <= NewHeight)
+			if (ResizeHeight <= NewHeight)
 			{
-				return new Size(NewWidth, (int)num2);
+				return new Size(NewWidth, (int)ResizeHeight);
 			}
-			long num3 = (long)Width * (long)NewHeight / Height;
-			if (num3 == 0L)
+			long FallbackWidth = (long)Width * (long)NewHeight / Height;
+			if (FallbackWidth == 0L)
 			{
-				num3 = 1L;
+				FallbackWidth = 1L;
 			}
-			return new Size((int)num3, NewHeight);
+			return new Size((int)FallbackWidth, NewHeight);
 		}
 
 		private void ShowTip(string Text, int Time)
@@ -605,9 +605,9 @@ namespace TDDrawUser
 			{
 				MyTipItem = new TDTipItem();
 			}
-			TDField tDField = MyPlayerFieldArray[Index];
-			MyTipItem.ScreenPoint = MyDevice.PointToScreen(MyDisplayRect.X + tDField.PosX, MyDisplayRect.Y + tDField.PosY);
-			MyTipItem.ScreenSize = tDField.Size;
+			TDField Field = MyPlayerFieldArray[Index];
+			MyTipItem.ScreenPoint = MyDevice.PointToScreen(MyDisplayRect.X + Field.PosX, MyDisplayRect.Y + Field.PosY);
+			MyTipItem.ScreenSize = Field.Size;
 			MyTipItem.Text = Text;
 			TDTipWindow.ShowTip(MyTipItem, 1000);
 			MyDevice.Cursor = Cursor;
@@ -645,10 +645,10 @@ namespace TDDrawUser
 
 		private void RunFieldImageThread(bool UseUpdate, TDHelpPageItem Item)
 		{
-			TDHelpImage tDHelpImage = Item.GetImageItem();
-			if (tDHelpImage != null)
+			TDHelpImage ImageItem = Item.GetImageItem();
+			if (ImageItem != null)
 			{
-				MyFieldImageThread.AddItem(UseUpdate, MyZoomFactor, tDHelpImage);
+				MyFieldImageThread.AddItem(UseUpdate, MyZoomFactor, ImageItem);
 				MyFieldImageThread.RunNext();
 				MyTimer.Enabled = true;
 			}
@@ -663,9 +663,9 @@ namespace TDDrawUser
 
 		private void RunFieldImageThread(bool UseUpdate, TDHelpPageLine LineItem)
 		{
-			List<TDHelpImage> list = new List<TDHelpImage>();
-			LineItem.AddImageItem(list);
-			MyFieldImageThread.AddItemList(UseUpdate, MyZoomFactor, list);
+			List<TDHelpImage> ImageList = new List<TDHelpImage>();
+			LineItem.AddImageItem(ImageList);
+			MyFieldImageThread.AddItemList(UseUpdate, MyZoomFactor, ImageList);
 			MyFieldImageThread.RunNext();
 			MyTimer.Enabled = true;
 		}
@@ -711,25 +711,25 @@ namespace TDDrawUser
 			}
 			else
 			{
-				foreach (string key in MyMainItem.LanguageDictionary.Keys)
+				foreach (string Letter in MyMainItem.LanguageDictionary.Keys)
 				{
-					if (MyLanguageDictionary.TryGetValue(key, out TDDrawControlLanguageItem value))
+					if (MyLanguageDictionary.TryGetValue(Letter, out TDDrawControlLanguageItem LanguageItem))
 					{
-						MyLanguageList.Add(value);
+						MyLanguageList.Add(LanguageItem);
 					}
 				}
 				MyLanguageSize = new Size(MyLanguageListPadding.Horizontal + MyLanguageListWidth, MyLanguageListPadding.Vertical + MyLanguageList.Count * MyLanguageRowHeight);
-				if (MyLanguageDictionary.TryGetValue(MyMainItem.LanguageLetter, out TDDrawControlLanguageItem value2))
+				if (MyLanguageDictionary.TryGetValue(MyMainItem.LanguageLetter, out TDDrawControlLanguageItem SelectItem))
 				{
-					MyLanguageSelectItem = value2;
+					MyLanguageSelectItem = SelectItem;
 					if (LanguageDisplayEvent != null)
 					{
-						LanguageDisplayEvent(value2);
+						LanguageDisplayEvent(SelectItem);
 					}
 				}
-				if (MyLanguageDictionary.TryGetValue(MyMainItem.LanguageDefaultLetter, out TDDrawControlLanguageItem value3))
+				if (MyLanguageDictionary.TryGetValue(MyMainItem.LanguageDefaultLetter, out TDDrawControlLanguageItem DefaultItem))
 				{
-					MyLanguageDefaultItem = value3;
+					MyLanguageDefaultItem = DefaultItem;
 				}
 			}
 		}
@@ -740,30 +740,30 @@ namespace TDDrawUser
 			{
 			case TDHelpPageType.Image:
 			{
-				TDHelpImage tDHelpImage = (TDHelpImage)Item.Item;
-				if (tDHelpImage.UseDownload && tDHelpImage.Image == null)
+				TDHelpImage ImageItem = (TDHelpImage)Item.Item;
+				if (ImageItem.UseDownload && ImageItem.Image == null)
 				{
 					return;
 				}
 				MyDevice.Cursor = Cursors.WaitCursor;
 				MyFullScreenImage = null;
-				if (tDHelpImage.UseDownload && tDHelpImage.ImageMemory.ImageByteArray == null)
+				if (ImageItem.UseDownload && ImageItem.ImageMemory.ImageByteArray == null)
 				{
-					if (MyPlayerInternetDictionary.ContainsKey(tDHelpImage.ImageMemory.Url))
+					if (MyPlayerInternetDictionary.ContainsKey(ImageItem.ImageMemory.Url))
 					{
-						MyFullScreenImage = TDDrawImage.FromFile(MyPlayerInternetDictionary[tDHelpImage.ImageMemory.Url]);
+						MyFullScreenImage = TDDrawImage.FromFile(MyPlayerInternetDictionary[ImageItem.ImageMemory.Url]);
 					}
 				}
 				else
 				{
-					MyFullScreenImage = TDDrawImage.FromStream(new MemoryStream(tDHelpImage.ImageMemory.ImageByteArray, writable: false));
+					MyFullScreenImage = TDDrawImage.FromStream(new MemoryStream(ImageItem.ImageMemory.ImageByteArray, writable: false));
 				}
 				if (MyFullScreenImage == null)
 				{
 					MyDevice.Cursor = Cursors.Hand;
 					return;
 				}
-				MyFullScreenMode = tDHelpImage.ImageMemory.ImageMode;
+				MyFullScreenMode = ImageItem.ImageMemory.ImageMode;
 				break;
 			}
 			case TDHelpPageType.Player:
@@ -818,123 +818,123 @@ namespace TDDrawUser
 
 		private void FullScreenResizeImage()
 		{
-			int num = MyWidth - MyButtonSize.Width - MyPlayerButtonDistanceX;
-			if (num < MyPlayerButtonDistanceX)
+			int ButtonPosX = MyWidth - MyButtonSize.Width - MyPlayerButtonDistanceX;
+			if (ButtonPosX < MyPlayerButtonDistanceX)
 			{
-				num = MyPlayerButtonDistanceX;
+				ButtonPosX = MyPlayerButtonDistanceX;
 			}
-			PlayerVisibleField(Index_Close, Visible: true, num, MyPlayerButtonLocation.Y);
-			int num2 = MyWidth - MyFullScreenPadding.Horizontal;
-			int num3 = MyHeight - MyFullScreenPadding.Vertical;
-			int width = MyFullScreenImage.Width;
-			int height = MyFullScreenImage.Height;
+			PlayerVisibleField(Index_Close, Visible: true, ButtonPosX, MyPlayerButtonLocation.Y);
+			int AreaWidth = MyWidth - MyFullScreenPadding.Horizontal;
+			int AreaHeight = MyHeight - MyFullScreenPadding.Vertical;
+			int ImageWidth = MyFullScreenImage.Width;
+			int ImageHeight = MyFullScreenImage.Height;
 			if (MyFullScreenZoom)
 			{
-				if (width >= num2)
+				if (ImageWidth >= AreaWidth)
 				{
 					MyFullScreenRect.X = MyFullScreenPadding.Left;
 				}
 				else
 				{
-					MyFullScreenRect.X = (MyWidth - width) / 2;
+					MyFullScreenRect.X = (MyWidth - ImageWidth) / 2;
 				}
-				if (height >= num3)
+				if (ImageHeight >= AreaHeight)
 				{
 					MyFullScreenRect.Y = MyFullScreenPadding.Top;
 				}
 				else
 				{
-					MyFullScreenRect.Y = (MyHeight - height) / 2;
+					MyFullScreenRect.Y = (MyHeight - ImageHeight) / 2;
 				}
 			}
 			else
 			{
-				if (num2 < MyPlayerMinSize.Width)
+				if (AreaWidth < MyPlayerMinSize.Width)
 				{
-					num2 = MyPlayerMinSize.Width;
+					AreaWidth = MyPlayerMinSize.Width;
 				}
-				if (num3 < MyPlayerMinSize.Height)
+				if (AreaHeight < MyPlayerMinSize.Height)
 				{
-					num3 = MyPlayerMinSize.Height;
+					AreaHeight = MyPlayerMinSize.Height;
 				}
-				Size imageSize = GetImageSize(width, height, num2, num3);
-				if (!((TDHelpImage)MyFullScreenPageItem).UseExpanded && (imageSize.Width > width || imageSize.Height > height))
+				Size DisplaySize = GetImageSize(ImageWidth, ImageHeight, AreaWidth, AreaHeight);
+				if (!((TDHelpImage)MyFullScreenPageItem).UseExpanded && (DisplaySize.Width > ImageWidth || DisplaySize.Height > ImageHeight))
 				{
-					imageSize.Width = width;
-					imageSize.Height = height;
+					DisplaySize.Width = ImageWidth;
+					DisplaySize.Height = ImageHeight;
 				}
-				if (imageSize.Width >= num2)
+				if (DisplaySize.Width >= AreaWidth)
 				{
 					MyFullScreenRect.X = MyFullScreenPadding.Left;
 				}
 				else
 				{
-					MyFullScreenRect.X = (MyWidth - imageSize.Width) / 2;
+					MyFullScreenRect.X = (MyWidth - DisplaySize.Width) / 2;
 				}
-				if (imageSize.Height >= num3)
+				if (DisplaySize.Height >= AreaHeight)
 				{
 					MyFullScreenRect.Y = MyFullScreenPadding.Top;
 				}
 				else
 				{
-					MyFullScreenRect.Y = (MyHeight - imageSize.Height) / 2;
+					MyFullScreenRect.Y = (MyHeight - DisplaySize.Height) / 2;
 				}
-				MyFullScreenRect.Size = imageSize;
+				MyFullScreenRect.Size = DisplaySize;
 			}
 		}
 
 		private void FullScreenResizePlayer()
 		{
-			int val = MyWidth - MyFullScreenPadding.Horizontal;
-			int val2 = MyHeight - MyFullScreenPadding.Vertical;
-			int width = MyPlayerItem.PlayerMemory.Size.Width;
-			int height = MyPlayerItem.PlayerMemory.Size.Height;
-			int num = (MyButtonSize.Width + MyPlayerButtonDistanceX) * 3 + MyPlayerButtonDistanceX;
-			int num2 = (MyButtonSize.Height + MyPlayerButtonDistanceX) * 3 + MyPlayerButtonDistanceX;
-			if (val < num)
+			int FieldWidth = MyWidth - MyFullScreenPadding.Horizontal;
+			int FieldHeight = MyHeight - MyFullScreenPadding.Vertical;
+			int PlayerWidth = MyPlayerItem.PlayerMemory.Size.Width;
+			int PlayerHeight = MyPlayerItem.PlayerMemory.Size.Height;
+			int MinWidth = (MyButtonSize.Width + MyPlayerButtonDistanceX) * 3 + MyPlayerButtonDistanceX;
+			int MinHeight = (MyButtonSize.Height + MyPlayerButtonDistanceX) * 3 + MyPlayerButtonDistanceX;
+			if (FieldWidth < MinWidth)
 			{
-				val = num;
+				FieldWidth = MinWidth;
 			}
-			if (val2 < num2)
+			if (FieldHeight < MinHeight)
 			{
-				val2 = num2;
+				FieldHeight = MinHeight;
 			}
-			if (width == 0 || height == 0)
+			if (PlayerWidth == 0 || PlayerHeight == 0)
 			{
-				width = val;
-				height = val2;
-				TDHelpImage image = ((TDHelpPlayer)MyPlayerPageItem.Item).Image;
-				if (image != null)
+				PlayerWidth = FieldWidth;
+				PlayerHeight = FieldHeight;
+				TDHelpImage HelpImage = ((TDHelpPlayer)MyPlayerPageItem.Item).Image;
+				if (HelpImage != null)
 				{
-					width = image.ImageMemory.ImageSize.Width;
-					height = image.ImageMemory.ImageSize.Height;
+					PlayerWidth = HelpImage.ImageMemory.ImageSize.Width;
+					PlayerHeight = HelpImage.ImageMemory.ImageSize.Height;
 				}
 			}
-			MyPlayerFieldRect = new Rectangle(MyFullScreenPadding.Left, MyFullScreenPadding.Top, val, val2);
+			MyPlayerFieldRect = new Rectangle(MyFullScreenPadding.Left, MyFullScreenPadding.Top, FieldWidth, FieldHeight);
 			PlayerMakeStrip();
-			Size imageSize = GetImageSize(width, height, val, val2);
-			if (!((TDHelpPlayer)MyFullScreenPageItem).Item.UseExpanded && (imageSize.Width > width || imageSize.Height > height))
+			Size DisplaySize = GetImageSize(PlayerWidth, PlayerHeight, FieldWidth, FieldHeight);
+			if (!((TDHelpPlayer)MyFullScreenPageItem).Item.UseExpanded && (DisplaySize.Width > PlayerWidth || DisplaySize.Height > PlayerHeight))
 			{
-				imageSize.Width = width;
-				imageSize.Height = height;
+				DisplaySize.Width = PlayerWidth;
+				DisplaySize.Height = PlayerHeight;
 			}
-			if (imageSize.Width >= val)
+			if (DisplaySize.Width >= FieldWidth)
 			{
 				MyPlayerRect.X = MyFullScreenPadding.Left;
 			}
 			else
 			{
-				MyPlayerRect.X = (MyWidth - imageSize.Width) / 2;
+				MyPlayerRect.X = (MyWidth - DisplaySize.Width) / 2;
 			}
-			if (imageSize.Height >= val2)
+			if (DisplaySize.Height >= FieldHeight)
 			{
 				MyPlayerRect.Y = MyFullScreenPadding.Top;
 			}
 			else
 			{
-				MyPlayerRect.Y = (MyHeight - imageSize.Height) / 2;
+				MyPlayerRect.Y = (MyHeight - DisplaySize.Height) / 2;
 			}
-			MyPlayerRect.Size = imageSize;
+			MyPlayerRect.Size = DisplaySize;
 			PlayerResize();
 		}
 
@@ -958,52 +958,52 @@ namespace TDDrawUser
 
 		private long GetPlayerPosition()
 		{
-			TDField tDField = MyPlayerFieldArray[Index_Position];
-			int num = tDField.PosX + 2;
-			int num2 = tDField.Width - 4;
-			long num3 = MyMouseLocation.X - num;
-			if (num3 < 0)
+			TDField Field = MyPlayerFieldArray[Index_Position];
+			int StripPosX = Field.PosX + 2;
+			int StripWidth = Field.Width - 4;
+			long OffsetX = MyMouseLocation.X - StripPosX;
+			if (OffsetX < 0)
 			{
-				num3 = 0L;
+				OffsetX = 0L;
 			}
-			if (num3 >= num2)
+			if (OffsetX >= StripWidth)
 			{
-				num3 = num2 - 1;
+				OffsetX = StripWidth - 1;
 			}
-			long num4 = num3 * MyPlayerDuration / num2;
-			if (MyPlayerInternet != null && num4 + 50000000 > MyPlayerDownloadPosition)
+			long Position = OffsetX * MyPlayerDuration / StripWidth;
+			if (MyPlayerInternet != null && Position + 50000000 > MyPlayerDownloadPosition)
 			{
-				num4 = MyPlayerDownloadPosition - 50000000;
+				Position = MyPlayerDownloadPosition - 50000000;
 			}
-			if (num4 + 320000 > MyPlayerDuration)
+			if (Position + 320000 > MyPlayerDuration)
 			{
-				num4 = MyPlayerDuration - 320000;
+				Position = MyPlayerDuration - 320000;
 			}
-			if (num4 < 0)
+			if (Position < 0)
 			{
-				num4 = 0L;
+				Position = 0L;
 			}
-			return num4;
+			return Position;
 		}
 
 		private string GetPlayerFileName()
 		{
-			string text = string.Empty;
+			string FileName = string.Empty;
 			for (int i = 0; i < 10; i++)
 			{
-				text = text + MyPlayerInternetLetter[MyPlayerInternetRandom.Next(0, MyPlayerInternetLetter.Length)];
+				FileName = FileName + MyPlayerInternetLetter[MyPlayerInternetRandom.Next(0, MyPlayerInternetLetter.Length)];
 			}
-			return text + ".dat";
+			return FileName + ".dat";
 		}
 
 		private string GetPlayerFolder()
 		{
-			string text = string.Empty;
+			string Folder = string.Empty;
 			for (int i = 0; i < 10; i++)
 			{
-				text += MyPlayerInternetLetter[MyPlayerInternetRandom.Next(0, MyPlayerInternetLetter.Length)];
+				Folder += MyPlayerInternetLetter[MyPlayerInternetRandom.Next(0, MyPlayerInternetLetter.Length)];
 			}
-			return text;
+			return Folder;
 		}
 
 		private void PlayerChangedSymbol(int Index, int Symbol)
@@ -1040,18 +1040,18 @@ namespace TDDrawUser
 
 		private void PlayerMakeStrip()
 		{
-			int num = MyPlayerButtonLocation.X;
-			int num2 = MyPlayerButtonLocation.Y;
-			int val = MyWidth;
-			int num3 = MyButtonSize.Width + MyPlayerButtonDistanceX;
-			PlayerVisibleField(Index_Play, Visible: true, num, num2);
-			num += num3;
-			PlayerVisibleField(Index_Stop, Visible: true, num, num2);
-			num += num3;
+			int PosX = MyPlayerButtonLocation.X;
+			int PosY = MyPlayerButtonLocation.Y;
+			int PositionWidth = MyWidth;
+			int ButtonStep = MyButtonSize.Width + MyPlayerButtonDistanceX;
+			PlayerVisibleField(Index_Play, Visible: true, PosX, PosY);
+			PosX += ButtonStep;
+			PlayerVisibleField(Index_Stop, Visible: true, PosX, PosY);
+			PosX += ButtonStep;
 			if (MyPlayerItem.UseFullscreen)
 			{
-				PlayerVisibleField(Index_FullScreen, Visible: true, num, num2);
-				num += num3;
+				PlayerVisibleField(Index_FullScreen, Visible: true, PosX, PosY);
+				PosX += ButtonStep;
 			}
 			else
 			{
@@ -1059,27 +1059,27 @@ namespace TDDrawUser
 			}
 			if (MyPlayerItem.UseVolume)
 			{
-				num += MyPlayerButtonDistanceX * 2;
-				PlayerVisibleField(Index_Sound, Visible: true, num, num2);
-				num += num3;
-				int num4 = MyPlayerVolumeItemWidth * 5 + MyPlayerVolumePadding.Horizontal - MyBorderSize;
-				PlayerVisibleField(Index_Volume, Visible: true, num, num2, num4, MyButtonSize.Height);
-				num += num4;
+				PosX += MyPlayerButtonDistanceX * 2;
+				PlayerVisibleField(Index_Sound, Visible: true, PosX, PosY);
+				PosX += ButtonStep;
+				int VolumeWidth = MyPlayerVolumeItemWidth * 5 + MyPlayerVolumePadding.Horizontal - MyBorderSize;
+				PlayerVisibleField(Index_Volume, Visible: true, PosX, PosY, VolumeWidth, MyButtonSize.Height);
+				PosX += VolumeWidth;
 			}
 			else
 			{
 				PlayerVisibleField(Index_Sound, Visible: false);
 				PlayerVisibleField(Index_Volume, Visible: false);
 			}
-			num += MyPlayerButtonDistanceX * 2;
-			MyPlayerStripEndX = num;
-			if (val < MyPlayerPositionMin)
+			PosX += MyPlayerButtonDistanceX * 2;
+			MyPlayerStripEndX = PosX;
+			if (PositionWidth < MyPlayerPositionMin)
 			{
-				val = MyPlayerPositionMin;
+				PositionWidth = MyPlayerPositionMin;
 			}
 			if (MyPlayerItem.UsePosition)
 			{
-				PlayerVisibleField(Index_Position, Visible: true, 0, MyHeight - MyPlayerPositionY, val, MyPlayerPositionHeight);
+				PlayerVisibleField(Index_Position, Visible: true, 0, MyHeight - MyPlayerPositionY, PositionWidth, MyPlayerPositionHeight);
 			}
 			else
 			{
