@@ -1183,41 +1183,41 @@ namespace TDDrawUser
 
 		private void PlayerStart()
 		{
-			int num = MyHoverRect.X + MyScroll.PosX + (int)(MyPlayerPageItem.ItemLeft * MyZoomFactor);
-			int num2 = MyHoverRect.Y + MyScroll.PosY + (int)(MyPlayerPageItem.ItemTop * MyZoomFactor);
-			int num3 = (int)(MyPlayerPageItem.Item.ItemWidth * MyZoomFactor);
-			int num4 = (int)(MyPlayerPageItem.Item.ItemHeight * MyZoomFactor);
+			int FieldX = MyHoverRect.X + MyScroll.PosX + (int)(MyPlayerPageItem.ItemLeft * MyZoomFactor);
+			int FieldY = MyHoverRect.Y + MyScroll.PosY + (int)(MyPlayerPageItem.ItemTop * MyZoomFactor);
+			int FieldWidth = (int)(MyPlayerPageItem.Item.ItemWidth * MyZoomFactor);
+			int FieldHeight = (int)(MyPlayerPageItem.Item.ItemHeight * MyZoomFactor);
 			MyPlayerMode = TDDrawMode.Speed;
-			MyPlayerFieldRect = new Rectangle(num, num2, num3, num4);
-			int num5 = MyPlayerItem.PlayerMemory.Size.Width;
-			int num6 = MyPlayerItem.PlayerMemory.Size.Height;
-			if (num5 == 0 || num6 == 0)
+			MyPlayerFieldRect = new Rectangle(FieldX, FieldY, FieldWidth, FieldHeight);
+			int SourceWidth = MyPlayerItem.PlayerMemory.Size.Width;
+			int SourceHeight = MyPlayerItem.PlayerMemory.Size.Height;
+			if (SourceWidth == 0 || SourceHeight == 0)
 			{
-				num5 = num3;
-				num6 = num4;
-				TDHelpImage image = ((TDHelpPlayer)MyPlayerPageItem.Item).Image;
-				if (image != null)
+				SourceWidth = FieldWidth;
+				SourceHeight = FieldHeight;
+				TDHelpImage HelpImage = ((TDHelpPlayer)MyPlayerPageItem.Item).Image;
+				if (HelpImage != null)
 				{
-					num5 = image.ImageMemory.ImageSize.Width;
-					num6 = image.ImageMemory.ImageSize.Height;
-					MyPlayerMode = image.ImageMode;
-					MyPlayerImage = image.Image;
+					SourceWidth = HelpImage.ImageMemory.ImageSize.Width;
+					SourceHeight = HelpImage.ImageMemory.ImageSize.Height;
+					MyPlayerMode = HelpImage.ImageMode;
+					MyPlayerImage = HelpImage.Image;
 				}
 			}
-			Size imageSize = GetImageSize(num5, num6, num3, num4);
-			if (num3 > imageSize.Width)
+			Size DisplaySize = GetImageSize(SourceWidth, SourceHeight, FieldWidth, FieldHeight);
+			if (FieldWidth > DisplaySize.Width)
 			{
-				num += (num3 - imageSize.Width) / 2;
+				FieldX += (FieldWidth - DisplaySize.Width) / 2;
 			}
-			if (num4 > imageSize.Height)
+			if (FieldHeight > DisplaySize.Height)
 			{
-				num2 += (num4 - imageSize.Height) / 2;
+				FieldY += (FieldHeight - DisplaySize.Height) / 2;
 			}
 			MyPlayerThreadRun = false;
 			MyPlayerInternetWait = false;
 			MyPlayerError = false;
-			MyPlayerRect = new Rectangle(num, num2, imageSize.Width, imageSize.Height);
-			MyPlayerSourceRect = new RectangleF(0f, 0f, num5, num6);
+			MyPlayerRect = new Rectangle(FieldX, FieldY, DisplaySize.Width, DisplaySize.Height);
+			MyPlayerSourceRect = new RectangleF(0f, 0f, SourceWidth, SourceHeight);
 			MyPlayerBackColor = MyPlayerItem.Color;
 			MyPlayerRepeat = MyPlayerItem.UseRepeat;
 			MyPlayerPosition = 0L;
@@ -1354,20 +1354,20 @@ namespace TDDrawUser
 			{
 			case TDHelpPlayerType.Sound:
 			{
-				TDHelpImage image = ((TDHelpPlayer)MyPlayerPageItem.Item).Image;
-				if (image == null || (image.Image == null && image.ImageMemory.ImageByteArray == null))
+				TDHelpImage HelpImage = ((TDHelpPlayer)MyPlayerPageItem.Item).Image;
+				if (HelpImage == null || (HelpImage.Image == null && HelpImage.ImageMemory.ImageByteArray == null))
 				{
 					break;
 				}
 				MyPlayerImage = PlayerCreateImage();
-				TDDrawSurface tDDrawSurface = new TDDrawSurface(MyPlayerImage);
-				if (image.Image != null)
+				TDDrawSurface Surface = new TDDrawSurface(MyPlayerImage);
+				if (HelpImage.Image != null)
 				{
-					tDDrawSurface.DrawImageQuality(TDDrawMode.QualityAlpha, image.Image);
+					Surface.DrawImageQuality(TDDrawMode.QualityAlpha, HelpImage.Image);
 				}
-				else if (image.ImageMemory.ImageByteArray != null)
+				else if (HelpImage.ImageMemory.ImageByteArray != null)
 				{
-					tDDrawSurface.DrawImageQuality(TDDrawMode.QualityAlpha, TDDrawImage.FromStream(new MemoryStream(image.ImageMemory.ImageByteArray, writable: false)));
+					Surface.DrawImageQuality(TDDrawMode.QualityAlpha, TDDrawImage.FromStream(new MemoryStream(HelpImage.ImageMemory.ImageByteArray, writable: false)));
 				}
 				break;
 			}
@@ -1410,11 +1410,11 @@ namespace TDDrawUser
 		{
 			if (MyPlayerDownload != null && MyPlayerDownload.Complete)
 			{
-				string text = MyPlayerInternetFolder + "\\" + GetPlayerFileName();
-				if (MyPlayerDownload.SaveToFile(text))
+				string SavePath = MyPlayerInternetFolder + "\\" + GetPlayerFileName();
+				if (MyPlayerDownload.SaveToFile(SavePath))
 				{
-					MyPlayerItem.FilePath = text;
-					MyPlayerInternetDictionary[MyPlayerItem.Url] = text;
+					MyPlayerItem.FilePath = SavePath;
+					MyPlayerInternetDictionary[MyPlayerItem.Url] = SavePath;
 				}
 			}
 		}
@@ -1441,18 +1441,18 @@ namespace TDDrawUser
 
 		private void PlayerVolume()
 		{
-			TDField tDField = MyPlayerFieldArray[Index_Volume];
-			int num = tDField.PosX + MyPlayerVolumePadding.Left;
-			int num2 = (MyMouseLocation.X - num) / MyPlayerVolumeItemWidth + 1;
-			if (num2 < 1)
+			TDField Field = MyPlayerFieldArray[Index_Volume];
+			int ItemsLeft = Field.PosX + MyPlayerVolumePadding.Left;
+			int Level = (MyMouseLocation.X - ItemsLeft) / MyPlayerVolumeItemWidth + 1;
+			if (Level < 1)
 			{
-				num2 = 1;
+				Level = 1;
 			}
-			else if (num2 > 5)
+			else if (Level > 5)
 			{
-				num2 = 5;
+				Level = 5;
 			}
-			MyPlayerVolume = num2 / 5.0;
+			MyPlayerVolume = Level / 5.0;
 			PlayerChangedSymbol(Index_Sound, Symbol_SoundLess);
 			switch (MyPlayerItem.PlayerMemory.Type)
 			{
@@ -1528,89 +1528,89 @@ namespace TDDrawUser
 
 		private void PlayerPosition()
 		{
-			long playerPosition = GetPlayerPosition();
+			long Position = GetPlayerPosition();
 			switch (MyPlayerItem.PlayerMemory.Type)
 			{
 			case TDHelpPlayerType.Sound:
-				MySoundThread.SendPosition(playerPosition);
+				MySoundThread.SendPosition(Position);
 				break;
 			case TDHelpPlayerType.SoundImage:
-				MySoundThread.SendPosition(playerPosition);
+				MySoundThread.SendPosition(Position);
 				break;
 			case TDHelpPlayerType.Video:
-				MyVideoThread.SendPosition(playerPosition);
+				MyVideoThread.SendPosition(Position);
 				break;
 			case TDHelpPlayerType.VideoAudio:
-				MyVideoThread.SendPosition(playerPosition);
+				MyVideoThread.SendPosition(Position);
 				break;
 			case TDHelpPlayerType.Gif:
-				MyGifThread.SendPosition(playerPosition);
+				MyGifThread.SendPosition(Position);
 				break;
 			case TDHelpPlayerType.PictureAnimation:
-				MyPictureAnimationThread.SendPosition(playerPosition);
+				MyPictureAnimationThread.SendPosition(Position);
 				break;
 			}
 		}
 
 		private void PlayerPositionPause()
 		{
-			long playerPosition = GetPlayerPosition();
+			long Position = GetPlayerPosition();
 			switch (MyPlayerItem.PlayerMemory.Type)
 			{
 			case TDHelpPlayerType.Sound:
 				MySoundThread.SendPause();
-				MySoundThread.SendPosition(playerPosition);
+				MySoundThread.SendPosition(Position);
 				break;
 			case TDHelpPlayerType.SoundImage:
 				MySoundThread.SendPause();
-				MySoundThread.SendPosition(playerPosition);
+				MySoundThread.SendPosition(Position);
 				break;
 			case TDHelpPlayerType.Video:
 				MyVideoThread.SendPause();
-				MyVideoThread.SendPosition(playerPosition);
+				MyVideoThread.SendPosition(Position);
 				break;
 			case TDHelpPlayerType.VideoAudio:
 				MyVideoThread.SendPause();
-				MyVideoThread.SendPosition(playerPosition);
+				MyVideoThread.SendPosition(Position);
 				break;
 			case TDHelpPlayerType.Gif:
 				MyGifThread.SendPause();
-				MyGifThread.SendPosition(playerPosition);
+				MyGifThread.SendPosition(Position);
 				break;
 			case TDHelpPlayerType.PictureAnimation:
 				MyPictureAnimationThread.SendPause();
-				MyPictureAnimationThread.SendPosition(playerPosition);
+				MyPictureAnimationThread.SendPosition(Position);
 				break;
 			}
 		}
 
 		private void PlayerPositionPlay()
 		{
-			long playerPosition = GetPlayerPosition();
+			long Position = GetPlayerPosition();
 			switch (MyPlayerItem.PlayerMemory.Type)
 			{
 			case TDHelpPlayerType.Sound:
-				MySoundThread.SendPosition(playerPosition);
+				MySoundThread.SendPosition(Position);
 				MySoundThread.SendPlay();
 				break;
 			case TDHelpPlayerType.SoundImage:
-				MySoundThread.SendPosition(playerPosition);
+				MySoundThread.SendPosition(Position);
 				MySoundThread.SendPlay();
 				break;
 			case TDHelpPlayerType.Video:
-				MyVideoThread.SendPosition(playerPosition);
+				MyVideoThread.SendPosition(Position);
 				MyVideoThread.SendPlay();
 				break;
 			case TDHelpPlayerType.VideoAudio:
-				MyVideoThread.SendPosition(playerPosition);
+				MyVideoThread.SendPosition(Position);
 				MyVideoThread.SendPlay();
 				break;
 			case TDHelpPlayerType.Gif:
-				MyGifThread.SendPosition(playerPosition);
+				MyGifThread.SendPosition(Position);
 				MyGifThread.SendPlay();
 				break;
 			case TDHelpPlayerType.PictureAnimation:
-				MyPictureAnimationThread.SendPosition(playerPosition);
+				MyPictureAnimationThread.SendPosition(Position);
 				MyPictureAnimationThread.SendPlay();
 				break;
 			}
@@ -1623,14 +1623,14 @@ namespace TDDrawUser
 
 		private TDDrawImage PlayerUpdateImage(TDDrawImage Image)
 		{
-			TDDrawImage result = MyPlayerImage;
+			TDDrawImage OldImage = MyPlayerImage;
 			MyPlayerImage = Image;
 			MyPlayerError = false;
-			if (result == null || result.Size != MyPlayerRect.Size)
+			if (OldImage == null || OldImage.Size != MyPlayerRect.Size)
 			{
 				return new TDDrawImage(MyPlayerRect.Width, MyPlayerRect.Height, MyPlayerBackColor);
 			}
-			return result;
+			return OldImage;
 		}
 
 		private void StartVideoThread()
@@ -1671,11 +1671,11 @@ namespace TDDrawUser
 
 		private void VideoMessageImage(TDPlayerThreadMessage Message)
 		{
-			long num = (long)Message.Extra;
+			long NewPosition = (long)Message.Extra;
 			Message.Value = PlayerUpdateImage((TDDrawImage)Message.Value);
 			Message.Extra = MyPlayerSourceRect;
 			Message.Send = false;
-			MyPlayerPosition = num;
+			MyPlayerPosition = NewPosition;
 			DrawControl();
 		}
 
@@ -1726,14 +1726,14 @@ namespace TDDrawUser
 
 		private void VideoResultPosition(TDPlayerThreadMessage Message)
 		{
-			long num = (long)Message.Value;
-			if (Message.Repeat && MyVideoThread.Position != num)
+			long NewPosition = (long)Message.Value;
+			if (Message.Repeat && MyVideoThread.Position != NewPosition)
 			{
 				Message.Send = true;
 				Message.Value = MyVideoThread.Position;
 			}
 			Message.Repeat = false;
-			MyPlayerPosition = num;
+			MyPlayerPosition = NewPosition;
 			DrawControl();
 		}
 
@@ -1838,14 +1838,14 @@ namespace TDDrawUser
 
 		private void SoundResultPosition(TDPlayerThreadMessage Message)
 		{
-			long num = (long)Message.Value;
-			if (Message.Repeat && MySoundThread.Position != num)
+			long NewPosition = (long)Message.Value;
+			if (Message.Repeat && MySoundThread.Position != NewPosition)
 			{
 				Message.Send = true;
 				Message.Value = MySoundThread.Position;
 			}
 			Message.Repeat = false;
-			MyPlayerPosition = num;
+			MyPlayerPosition = NewPosition;
 			DrawControl();
 		}
 
@@ -1902,10 +1902,10 @@ namespace TDDrawUser
 
 		private void GifMessageImage(TDPlayerThreadMessage Message)
 		{
-			long num = (long)Message.Extra;
+			long NewPosition = (long)Message.Extra;
 			Message.Value = PlayerUpdateImage((TDDrawImage)Message.Value);
 			Message.Extra = MyPlayerSourceRect;
-			MyPlayerPosition = num;
+			MyPlayerPosition = NewPosition;
 			DrawControl();
 		}
 
@@ -1953,14 +1953,14 @@ namespace TDDrawUser
 
 		private void GifResultPosition(TDPlayerThreadMessage Message)
 		{
-			long num = (long)Message.Value;
-			if (Message.Repeat && MyGifThread.Position != num)
+			long NewPosition = (long)Message.Value;
+			if (Message.Repeat && MyGifThread.Position != NewPosition)
 			{
 				Message.Send = true;
 				Message.Value = MyGifThread.Position;
 			}
 			Message.Repeat = false;
-			MyPlayerPosition = num;
+			MyPlayerPosition = NewPosition;
 			DrawControl();
 		}
 
@@ -2006,11 +2006,11 @@ namespace TDDrawUser
 
 		private void PictureAnimationMessageImage(TDPlayerThreadMessage Message)
 		{
-			long num = (long)Message.Extra;
+			long NewPosition = (long)Message.Extra;
 			Message.Value = PlayerUpdateImage((TDDrawImage)Message.Value);
 			Message.Extra = MyPlayerSourceRect;
 			Message.Send = false;
-			MyPlayerPosition = num;
+			MyPlayerPosition = NewPosition;
 			DrawControl();
 		}
 
@@ -2057,14 +2057,14 @@ namespace TDDrawUser
 
 		private void PictureAnimationResultPosition(TDPlayerThreadMessage Message)
 		{
-			long num = (long)Message.Value;
-			if (Message.Repeat && MyPictureAnimationThread.Position != num)
+			long NewPosition = (long)Message.Value;
+			if (Message.Repeat && MyPictureAnimationThread.Position != NewPosition)
 			{
 				Message.Send = true;
 				Message.Value = MyPictureAnimationThread.Position;
 			}
 			Message.Repeat = false;
-			MyPlayerPosition = num;
+			MyPlayerPosition = NewPosition;
 			DrawControl();
 		}
 
@@ -2112,28 +2112,28 @@ namespace TDDrawUser
 				MyDownloadImageList.Clear();
 				CloseImageInternet();
 				CloseDownloadImageThread();
-				long milliTicks = IOTime.MilliTicks;
-				foreach (TDHelpPageLine item in MyPage.ItemList)
+				long Now = IOTime.MilliTicks;
+				foreach (TDHelpPageLine PageLine in MyPage.ItemList)
 				{
-					foreach (TDHelpPageItem item2 in item.ItemList)
+					foreach (TDHelpPageItem PageItem in PageLine.ItemList)
 					{
-						if (item2.UseImageAnimate)
+						if (PageItem.UseImageAnimate)
 						{
-							item2.ImageIndex = 0;
-							item2.ImageTime = milliTicks + item2.ImageStartTime;
-							MyTimerList.Add(item2);
+							PageItem.ImageIndex = 0;
+							PageItem.ImageTime = Now + PageItem.ImageStartTime;
+							MyTimerList.Add(PageItem);
 						}
-						if (item2.ImageMemory != null)
+						if (PageItem.ImageMemory != null)
 						{
-							MyPageImageThread.AddItem(UseUpdate: true, MyZoomFactor, item2.ImageMemory);
+							MyPageImageThread.AddItem(UseUpdate: true, MyZoomFactor, PageItem.ImageMemory);
 						}
-						switch (item2.Item.Type)
+						switch (PageItem.Item.Type)
 						{
 						case TDHelpPageType.Image:
-							MakeImageDownload((TDHelpImage)item2.Item);
+							MakeImageDownload((TDHelpImage)PageItem.Item);
 							break;
 						case TDHelpPageType.Player:
-							MakeImageDownload(((TDHelpPlayer)item2.Item).Image);
+							MakeImageDownload(((TDHelpPlayer)PageItem.Item).Image);
 							break;
 						}
 					}
@@ -2166,34 +2166,34 @@ namespace TDDrawUser
 				{
 					MyTimerList.Clear();
 				}
-				foreach (TDHelpPageLine item in MyPage.ItemList)
+				foreach (TDHelpPageLine PageLine in MyPage.ItemList)
 				{
-					foreach (TDHelpPageItem item2 in item.ItemList)
+					foreach (TDHelpPageItem PageItem in PageLine.ItemList)
 					{
-						if (item2.UseImageAnimate)
+						if (PageItem.UseImageAnimate)
 						{
-							item2.ImageIndex = 0;
+							PageItem.ImageIndex = 0;
 						}
-						switch (item2.Item.Type)
+						switch (PageItem.Item.Type)
 						{
 						case TDHelpPageType.Image:
 						{
-							TDHelpImage tDHelpImage = (TDHelpImage)item2.Item;
-							tDHelpImage.ImageMemory.Error = false;
-							tDHelpImage.ImageMemory.FilePath = null;
+							TDHelpImage ImageItem = (TDHelpImage)PageItem.Item;
+							ImageItem.ImageMemory.Error = false;
+							ImageItem.ImageMemory.FilePath = null;
 							break;
 						}
 						case TDHelpPageType.Player:
 						{
-							TDHelpPlayer tDHelpPlayer = (TDHelpPlayer)item2.Item;
-							TDHelpImage image = tDHelpPlayer.Image;
-							if (image != null)
+							TDHelpPlayer HelpPlayer = (TDHelpPlayer)PageItem.Item;
+							TDHelpImage HelpImage = HelpPlayer.Image;
+							if (HelpImage != null)
 							{
-								image.ImageMemory.Error = false;
-								image.ImageMemory.FilePath = null;
+								HelpImage.ImageMemory.Error = false;
+								HelpImage.ImageMemory.FilePath = null;
 							}
-							tDHelpPlayer.Item.Error = false;
-							tDHelpPlayer.Item.FilePath = null;
+							HelpPlayer.Item.Error = false;
+							HelpPlayer.Item.FilePath = null;
 							break;
 						}
 						}
