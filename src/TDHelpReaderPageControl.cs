@@ -2486,9 +2486,9 @@ namespace TDDrawUser
 				{
 					if (!MyPlayerThreadRun)
 					{
-						long num7 = MyPlayerDownload.Size - Position;
-						num7 = (num7 + 500000) * (IOTime.MilliTicks - MyPlayerInternetTime) / Position;
-						if (MyPlayerDuration / 10000 > num7)
+						long Remaining = MyPlayerDownload.Size - Position;
+						Remaining = (Remaining + 500000) * (IOTime.MilliTicks - MyPlayerInternetTime) / Position;
+						if (MyPlayerDuration / 10000 > Remaining)
 						{
 							MyPlayerThreadRun = true;
 							StartSoundThread();
@@ -2506,9 +2506,9 @@ namespace TDDrawUser
 				{
 					if (!MyPlayerThreadRun)
 					{
-						long num4 = MyPlayerDownload.Size - Position;
-						num4 = (num4 + 1000000) * (IOTime.MilliTicks - MyPlayerInternetTime) / Position;
-						if (MyPlayerDuration / 10000 > num4)
+						long Remaining = MyPlayerDownload.Size - Position;
+						Remaining = (Remaining + 1000000) * (IOTime.MilliTicks - MyPlayerInternetTime) / Position;
+						if (MyPlayerDuration / 10000 > Remaining)
 						{
 							MyPlayerThreadRun = true;
 							StartSoundThread();
@@ -2526,9 +2526,9 @@ namespace TDDrawUser
 				{
 					if (!MyPlayerThreadRun)
 					{
-						long num = MyPlayerDownload.Size - Position;
-						num = (num + 2000000) * (IOTime.MilliTicks - MyPlayerInternetTime) / Position;
-						if (MyPlayerDuration / 10000 > num)
+						long Remaining = MyPlayerDownload.Size - Position;
+						Remaining = (Remaining + 2000000) * (IOTime.MilliTicks - MyPlayerInternetTime) / Position;
+						if (MyPlayerDuration / 10000 > Remaining)
 						{
 							MyPlayerThreadRun = true;
 							StartVideoThread();
@@ -2546,9 +2546,9 @@ namespace TDDrawUser
 				{
 					if (!MyPlayerThreadRun)
 					{
-						long num2 = MyPlayerDownload.Size - Position;
-						num2 = (num2 + 2000000) * (IOTime.MilliTicks - MyPlayerInternetTime) / Position;
-						if (MyPlayerDuration / 10000 > num2)
+						long Remaining = MyPlayerDownload.Size - Position;
+						Remaining = (Remaining + 2000000) * (IOTime.MilliTicks - MyPlayerInternetTime) / Position;
+						if (MyPlayerDuration / 10000 > Remaining)
 						{
 							MyPlayerThreadRun = true;
 							StartVideoThread();
@@ -2575,50 +2575,50 @@ namespace TDDrawUser
 			{
 				return null;
 			}
-			int num = MyMouseLocation.Y;
-			int num2 = MyPagePadding.Top - MyScroll.PosY;
-			int num3 = MyHeight;
-			List<TDHelpPageLine> itemList = MyPage.ItemList;
-			TDHelpPageLine tDHelpPageLine = null;
-			for (int i = 0; i < itemList.Count; i++)
+			int MouseY = MyMouseLocation.Y;
+			int LineY = MyPagePadding.Top - MyScroll.PosY;
+			int MaxY = MyHeight;
+			List<TDHelpPageLine> LineList = MyPage.ItemList;
+			TDHelpPageLine HoverLine = null;
+			for (int i = 0; i < LineList.Count; i++)
 			{
-				TDHelpPageLine tDHelpPageLine2 = itemList[i];
-				int num4 = (int)(tDHelpPageLine2.Height * MyZoomFactor);
-				if (num >= num2 && num < num2 + num4)
+				TDHelpPageLine PageLine = LineList[i];
+				int LineHeight = (int)(PageLine.Height * MyZoomFactor);
+				if (MouseY >= LineY && MouseY < LineY + LineHeight)
 				{
-					tDHelpPageLine = tDHelpPageLine2;
+					HoverLine = PageLine;
 					break;
 				}
-				num2 += num4;
-				if (num2 >= num3)
+				LineY += LineHeight;
+				if (LineY >= MaxY)
 				{
 					return null;
 				}
 			}
-			if (tDHelpPageLine == null)
+			if (HoverLine == null)
 			{
 				return null;
 			}
-			int num5 = MyMouseLocation.X;
-			int num6 = MyPagePadding.Left - MyScroll.PosX;
-			int num7 = MyWidth;
-			List<TDHelpPageItem> itemList2 = tDHelpPageLine.ItemList;
-			for (int j = 0; j < itemList2.Count; j++)
+			int MouseX = MyMouseLocation.X;
+			int ItemX = MyPagePadding.Left - MyScroll.PosX;
+			int MaxX = MyWidth;
+			List<TDHelpPageItem> PageItemList = HoverLine.ItemList;
+			for (int j = 0; j < PageItemList.Count; j++)
 			{
-				TDHelpPageItem item = itemList2[j];
-				int num8 = (int)(item.Width * MyZoomFactor);
-				if (num5 >= num6 && num5 < num6 + num8)
+				TDHelpPageItem PageItem = PageItemList[j];
+				int ItemWidth = (int)(PageItem.Width * MyZoomFactor);
+				if (MouseX >= ItemX && MouseX < ItemX + ItemWidth)
 				{
-					Rectangle itemRectangle = item.GetItemRectangle(MyZoomFactor, num6, num2, tDHelpPageLine.Height);
-					if (num5 >= itemRectangle.X && num5 < itemRectangle.Right && num >= itemRectangle.Y && num < itemRectangle.Bottom)
+					Rectangle ItemRect = PageItem.GetItemRectangle(MyZoomFactor, ItemX, LineY, HoverLine.Height);
+					if (MouseX >= ItemRect.X && MouseX < ItemRect.Right && MouseY >= ItemRect.Y && MouseY < ItemRect.Bottom)
 					{
-						MyHoverRect = itemRectangle;
-						return item;
+						MyHoverRect = ItemRect;
+						return PageItem;
 					}
 					return null;
 				}
-				num6 += num8;
-				if (num6 >= num7)
+				ItemX += ItemWidth;
+				if (ItemX >= MaxX)
 				{
 					return null;
 				}
@@ -2630,10 +2630,10 @@ namespace TDDrawUser
 		{
 			if (MyPlayerItem != null)
 			{
-				int hoverPlayerField = GetHoverPlayerField();
-				if (hoverPlayerField != Index_Field)
+				int FieldIndex = GetHoverPlayerField();
+				if (FieldIndex != Index_Field)
 				{
-					return hoverPlayerField;
+					return FieldIndex;
 				}
 			}
 			if (Item == null)
@@ -2673,14 +2673,14 @@ namespace TDDrawUser
 
 		private int GetHoverPlayerField()
 		{
-			int num = MyMouseLocation.X;
-			int num2 = MyMouseLocation.Y;
+			int MouseX = MyMouseLocation.X;
+			int MouseY = MyMouseLocation.Y;
 			for (int i = 5; i < MyPlayerFieldArray.Length; i++)
 			{
-				TDField tDField = MyPlayerFieldArray[i];
-				if (tDField.Visible && num >= tDField.PosX && num < tDField.Right && num2 >= tDField.PosY && num2 < tDField.Bottom)
+				TDField Field = MyPlayerFieldArray[i];
+				if (Field.Visible && MouseX >= Field.PosX && MouseX < Field.Right && MouseY >= Field.PosY && MouseY < Field.Bottom)
 				{
-					return tDField.ID;
+					return Field.ID;
 				}
 			}
 			return Index_Field;
@@ -2688,9 +2688,9 @@ namespace TDDrawUser
 
 		private void MouseMove(bool Activated)
 		{
-			TDHelpPageItem hoverItem = GetHoverItem();
-			int hoverIndex = GetHoverIndex(hoverItem);
-			if (MyHoverPageItem == hoverItem && MyHoverPageIndex == hoverIndex)
+			TDHelpPageItem HoverItem = GetHoverItem();
+			int HoverIndex = GetHoverIndex(HoverItem);
+			if (MyHoverPageItem == HoverItem && MyHoverPageIndex == HoverIndex)
 			{
 				if (Activated)
 				{
@@ -2699,13 +2699,13 @@ namespace TDDrawUser
 				}
 				return;
 			}
-			MyHoverPageItem = hoverItem;
-			MyHoverPageIndex = hoverIndex;
-			if (hoverItem != null)
+			MyHoverPageItem = HoverItem;
+			MyHoverPageIndex = HoverIndex;
+			if (HoverItem != null)
 			{
-				MyHoverVarious = hoverItem.Various;
+				MyHoverVarious = HoverItem.Various;
 			}
-			int num = hoverIndex;
+			int num = HoverIndex;
 			int num2 = num;
 			switch (num2)
 			{
@@ -2792,26 +2792,26 @@ namespace TDDrawUser
 		{
 			if (MyHoverVarious != null)
 			{
-				TDHelpPageItem tDHelpPageItem = MyHoverPageItem;
-				TDHelpPageVarious tDHelpPageVarious = MyHoverVarious;
+				TDHelpPageItem SavedPageItem = MyHoverPageItem;
+				TDHelpPageVarious SavedVarious = MyHoverVarious;
 				if (MyHoverVarious.UseLinkPath)
 				{
-					string text = MyHoverVarious.LinkPath;
-					string directoryName = IOFile.GetDirectoryName(MyFilePath);
-					text = text.Replace("...", directoryName);
-					if (LinkEvent != null && !LinkEvent(text))
+					string Link = MyHoverVarious.LinkPath;
+					string FileFolder = IOFile.GetDirectoryName(MyFilePath);
+					Link = Link.Replace("...", FileFolder);
+					if (LinkEvent != null && !LinkEvent(Link))
 					{
 						return;
 					}
 					try
 					{
-						System.Diagnostics.Process.Start(text);
+						System.Diagnostics.Process.Start(Link);
 					}
 					catch (Exception)
 					{
 					}
-					MyHoverPageItem = tDHelpPageItem;
-					MyHoverVarious = tDHelpPageVarious;
+					MyHoverPageItem = SavedPageItem;
+					MyHoverVarious = SavedVarious;
 				}
 				if (MyHoverPageItem.Item.Type == TDHelpPageType.Player)
 				{
@@ -2903,39 +2903,39 @@ namespace TDDrawUser
 			{
 				return null;
 			}
-			int num = MyMouseLocation.Y;
-			if (num < MyLanguageListPadding.Top)
+			int MouseY = MyMouseLocation.Y;
+			if (MouseY < MyLanguageListPadding.Top)
 			{
 				return null;
 			}
-			int num2 = MyMouseLocation.X;
-			int posX = MyScroll.PosX;
-			if (num2 < MyLanguageListPadding.Left - posX)
+			int MouseX = MyMouseLocation.X;
+			int ScrollX = MyScroll.PosX;
+			if (MouseX < MyLanguageListPadding.Left - ScrollX)
 			{
 				return null;
 			}
-			int num3 = MyWidth - MyLanguageListPadding.Horizontal;
-			if (num3 < MyLanguageListWidth)
+			int ListWidth = MyWidth - MyLanguageListPadding.Horizontal;
+			if (ListWidth < MyLanguageListWidth)
 			{
-				num3 = MyLanguageListWidth;
+				ListWidth = MyLanguageListWidth;
 			}
-			if (num2 > num3 - posX)
-			{
-				return null;
-			}
-			int posY = MyScroll.PosY;
-			int num4 = (num - MyLanguageListPadding.Top + posY) / MyLanguageRowHeight;
-			if (num4 >= MyLanguageList.Count)
+			if (MouseX > ListWidth - ScrollX)
 			{
 				return null;
 			}
-			return MyLanguageList[num4];
+			int ScrollY = MyScroll.PosY;
+			int Row = (MouseY - MyLanguageListPadding.Top + ScrollY) / MyLanguageRowHeight;
+			if (Row >= MyLanguageList.Count)
+			{
+				return null;
+			}
+			return MyLanguageList[Row];
 		}
 
 		private void MouseMoveLanguage(bool Activated)
 		{
-			TDDrawControlLanguageItem hoverLanguage = GetHoverLanguage();
-			if (MyLanguageHoverItem == hoverLanguage)
+			TDDrawControlLanguageItem HoverItem = GetHoverLanguage();
+			if (MyLanguageHoverItem == HoverItem)
 			{
 				if (Activated)
 				{
@@ -2945,8 +2945,8 @@ namespace TDDrawUser
 			}
 			else
 			{
-				MyLanguageHoverItem = hoverLanguage;
-				if (hoverLanguage == null)
+				MyLanguageHoverItem = HoverItem;
+				if (HoverItem == null)
 				{
 					ShowCursor(Cursors.Default);
 				}
@@ -3011,12 +3011,12 @@ namespace TDDrawUser
 			{
 			case TDHelpPageType.Image:
 			{
-				int num = MyMouseLocation.X;
-				int num2 = MyMouseLocation.Y;
-				TDField tDField = MyPlayerFieldArray[Index_Close];
-				if (tDField.Visible && num >= tDField.PosX && num < tDField.Right && num2 >= tDField.PosY && num2 < tDField.Bottom)
+				int MouseX = MyMouseLocation.X;
+				int MouseY = MyMouseLocation.Y;
+				TDField Field = MyPlayerFieldArray[Index_Close];
+				if (Field.Visible && MouseX >= Field.PosX && MouseX < Field.Right && MouseY >= Field.PosY && MouseY < Field.Bottom)
 				{
-					return tDField.ID;
+					return Field.ID;
 				}
 				return Index_Zoom;
 			}
@@ -3029,8 +3029,8 @@ namespace TDDrawUser
 
 		private void MouseMoveFullScreen(bool Activated)
 		{
-			int hoverFullScreenIndex = GetHoverFullScreenIndex();
-			if (MyFullScreenIndex == hoverFullScreenIndex)
+			int HoverIndex = GetHoverFullScreenIndex();
+			if (MyFullScreenIndex == HoverIndex)
 			{
 				if (Activated)
 				{
@@ -3039,8 +3039,8 @@ namespace TDDrawUser
 				}
 				return;
 			}
-			MyFullScreenIndex = hoverFullScreenIndex;
-			int num = hoverFullScreenIndex;
+			MyFullScreenIndex = HoverIndex;
+			int num = HoverIndex;
 			switch (num)
 			{
 			case Index_Nothing:
