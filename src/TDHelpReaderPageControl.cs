@@ -3189,8 +3189,8 @@ namespace TDDrawUser
 
 		private void DrawPageItemImage(TDHelpPageItem PageItem, TDHelpImage Item, int PosX, int PosY, int Width, int Height)
 		{
-			TDDrawImage image = Item.Image;
-			if (image == null)
+			TDDrawImage ItemImage = Item.Image;
+			if (ItemImage == null)
 			{
 				if (Item.ImageMemory.Error)
 				{
@@ -3208,40 +3208,40 @@ namespace TDDrawUser
 				}
 				return;
 			}
-			int num = (int)(PageItem.ShadowLocation.X * MyZoomFactor);
-			int num2 = (int)(PageItem.ShadowLocation.Y * MyZoomFactor);
-			bool flag = PageItem.UseShadow && !PageItem.UseBackground;
-			if (flag && MyHoverPageItem == PageItem && MyPlayerPageItem != PageItem && !MyMouseDown && PageItem.Various != null && PageItem.Various.UseHover)
+			int ShadowX = (int)(PageItem.ShadowLocation.X * MyZoomFactor);
+			int ShadowY = (int)(PageItem.ShadowLocation.Y * MyZoomFactor);
+			bool ShowShadow = PageItem.UseShadow && !PageItem.UseBackground;
+			if (ShowShadow && MyHoverPageItem == PageItem && MyPlayerPageItem != PageItem && !MyMouseDown && PageItem.Various != null && PageItem.Various.UseHover)
 			{
-				int num3 = (int)(PageItem.Various.HoverX * MyZoomFactor);
-				int num4 = (int)(PageItem.Various.HoverY * MyZoomFactor);
-				num += num3 * 2;
-				num2 += num4 * 2;
+				int HoverOffsetX = (int)(PageItem.Various.HoverX * MyZoomFactor);
+				int HoverOffsetY = (int)(PageItem.Various.HoverY * MyZoomFactor);
+				ShadowX += HoverOffsetX * 2;
+				ShadowY += HoverOffsetY * 2;
 			}
-			if (image.Width != Width || image.Height != Height)
+			if (ItemImage.Width != Width || ItemImage.Height != Height)
 			{
 				switch (Item.ImageMode)
 				{
 				case TDDrawMode.Speed:
-					if (flag)
+					if (ShowShadow)
 					{
-						FillRectangle(PosX + num, PosY + num2, Width, Height, PageItem.ShadowColor);
+						FillRectangle(PosX + ShadowX, PosY + ShadowY, Width, Height, PageItem.ShadowColor);
 					}
-					DrawImageFast(image, PosX, PosY, Width, Height);
+					DrawImageFast(ItemImage, PosX, PosY, Width, Height);
 					break;
 				case TDDrawMode.Quality:
-					if (flag)
+					if (ShowShadow)
 					{
-						DrawImageFastShadowTransparent(image, PosX + num, PosY + num2, Width, Height, PageItem.ShadowColor);
+						DrawImageFastShadowTransparent(ItemImage, PosX + ShadowX, PosY + ShadowY, Width, Height, PageItem.ShadowColor);
 					}
-					DrawImageFastTransparent(image, PosX, PosY, Width, Height);
+					DrawImageFastTransparent(ItemImage, PosX, PosY, Width, Height);
 					break;
 				case TDDrawMode.QualityAlpha:
-					if (flag)
+					if (ShowShadow)
 					{
-						DrawImageFastShadowAlpha(image, PosX + num, PosY + num2, Width, Height, PageItem.ShadowColor);
+						DrawImageFastShadowAlpha(ItemImage, PosX + ShadowX, PosY + ShadowY, Width, Height, PageItem.ShadowColor);
 					}
-					DrawImageFastAlpha(image, PosX, PosY, Width, Height);
+					DrawImageFastAlpha(ItemImage, PosX, PosY, Width, Height);
 					break;
 				}
 				PosX += (Width - MyWaitImageSize.Width) / 2;
@@ -3253,33 +3253,33 @@ namespace TDDrawUser
 			switch (Item.ImageMode)
 			{
 			case TDDrawMode.Speed:
-				if (flag)
+				if (ShowShadow)
 				{
-					FillRectangle(PosX + num, PosY + num2, image.Width, image.Height, PageItem.ShadowColor);
+					FillRectangle(PosX + ShadowX, PosY + ShadowY, ItemImage.Width, ItemImage.Height, PageItem.ShadowColor);
 				}
-				DrawImage(image, PosX, PosY);
+				DrawImage(ItemImage, PosX, PosY);
 				break;
 			case TDDrawMode.Quality:
-				if (flag)
+				if (ShowShadow)
 				{
-					DrawImageShadowTransparent(image, PosX + num, PosY + num2, PageItem.ShadowColor);
+					DrawImageShadowTransparent(ItemImage, PosX + ShadowX, PosY + ShadowY, PageItem.ShadowColor);
 				}
-				DrawImageTransparent(image, PosX, PosY);
+				DrawImageTransparent(ItemImage, PosX, PosY);
 				break;
 			case TDDrawMode.QualityAlpha:
-				if (flag)
+				if (ShowShadow)
 				{
-					DrawImageShadowAlpha(image, PosX + num, PosY + num2, PageItem.ShadowColor);
+					DrawImageShadowAlpha(ItemImage, PosX + ShadowX, PosY + ShadowY, PageItem.ShadowColor);
 				}
-				DrawImageAlpha(image, PosX, PosY);
+				DrawImageAlpha(ItemImage, PosX, PosY);
 				break;
 			}
 		}
 
 		private void DrawPageItemPlayer(TDHelpPageItem PageItem, TDHelpPlayer Item, int PosX, int PosY, int Width, int Height)
 		{
-			TDHelpPlayerItem item = Item.Item;
-			if (MyPlayerItem == item)
+			TDHelpPlayerItem PlayerItem = Item.Item;
+			if (MyPlayerItem == PlayerItem)
 			{
 				DrawPlayerImage(PageItem.UseShadow && !PageItem.UseBackground, (int)(PageItem.ShadowLocation.X * MyZoomFactor), (int)(PageItem.ShadowLocation.Y * MyZoomFactor));
 			}
@@ -3293,20 +3293,20 @@ namespace TDDrawUser
 				{
 					if (PageItem.UseShadow && !PageItem.UseBackground)
 					{
-						int num = (int)(PageItem.ShadowLocation.X * MyZoomFactor);
-						int num2 = (int)(PageItem.ShadowLocation.Y * MyZoomFactor);
+						int ShadowX = (int)(PageItem.ShadowLocation.X * MyZoomFactor);
+						int ShadowY = (int)(PageItem.ShadowLocation.Y * MyZoomFactor);
 						if (MyHoverPageItem == PageItem && MyPlayerPageItem != PageItem && !MyMouseDown && PageItem.Various != null && PageItem.Various.UseHover)
 						{
-							int num3 = (int)(PageItem.Various.HoverX * MyZoomFactor);
-							int num4 = (int)(PageItem.Various.HoverY * MyZoomFactor);
-							num += num3 * 2;
-							num2 += num4 * 2;
+							int HoverOffsetX = (int)(PageItem.Various.HoverX * MyZoomFactor);
+							int HoverOffsetY = (int)(PageItem.Various.HoverY * MyZoomFactor);
+							ShadowX += HoverOffsetX * 2;
+							ShadowY += HoverOffsetY * 2;
 						}
-						FillRectangle(PosX + num, PosY + num2, Width, Height, PageItem.ShadowColor);
+						FillRectangle(PosX + ShadowX, PosY + ShadowY, Width, Height, PageItem.ShadowColor);
 					}
-					FillRectangle(PosX, PosY, Width, Height, item.Color);
+					FillRectangle(PosX, PosY, Width, Height, PlayerItem.Color);
 				}
-				if (item.Error)
+				if (PlayerItem.Error)
 				{
 					PosX += (Width - MyPlayerErrorImage.Width) / 2;
 					PosY += (Height - MyPlayerErrorImage.Height) / 2;
@@ -3318,50 +3318,50 @@ namespace TDDrawUser
 
 		private void DrawPageItemText(TDHelpPageItem PageItem, int Left, int Top, int PosX, int PosY, int Width, int Height)
 		{
-			TDHelpText tDHelpText = (TDHelpText)PageItem.Item;
+			TDHelpText HelpText = (TDHelpText)PageItem.Item;
 			if (PageItem.UseShadow && !PageItem.UseBackground)
 			{
-				int num = (int)(PageItem.ShadowLocation.X * MyZoomFactor);
-				int num2 = (int)(PageItem.ShadowLocation.Y * MyZoomFactor);
+				int ShadowX = (int)(PageItem.ShadowLocation.X * MyZoomFactor);
+				int ShadowY = (int)(PageItem.ShadowLocation.Y * MyZoomFactor);
 				if (MyHoverPageItem == PageItem && MyPlayerPageItem != PageItem && !MyMouseDown && PageItem.Various != null && PageItem.Various.UseHover)
 				{
-					int num3 = (int)(PageItem.Various.HoverX * MyZoomFactor);
-					int num4 = (int)(PageItem.Various.HoverY * MyZoomFactor);
-					num += num3 * 2;
-					num2 += num4 * 2;
+					int HoverOffsetX = (int)(PageItem.Various.HoverX * MyZoomFactor);
+					int HoverOffsetY = (int)(PageItem.Various.HoverY * MyZoomFactor);
+					ShadowX += HoverOffsetX * 2;
+					ShadowY += HoverOffsetY * 2;
 				}
-				DrawImageLetterShadow(tDHelpText.DrawImageLetter, PosX + Left + num, PosY + Top + num2, PosX, PosY, Width, Height, PageItem.ShadowColor);
+				DrawImageLetterShadow(HelpText.DrawImageLetter, PosX + Left + ShadowX, PosY + Top + ShadowY, PosX, PosY, Width, Height, PageItem.ShadowColor);
 			}
-			DrawImageLetter(tDHelpText.DrawImageLetter, PosX + Left, PosY + Top, PosX, PosY, Width, Height);
+			DrawImageLetter(HelpText.DrawImageLetter, PosX + Left, PosY + Top, PosX, PosY, Width, Height);
 		}
 
 		private void DrawPageImage(TDHelpPageItem Item, int PosX, int PosY, int Width, int Height)
 		{
-			TDDrawImage displayImage = Item.ImageMemory.DisplayImage;
-			if (displayImage != null)
+			TDDrawImage PageImage = Item.ImageMemory.DisplayImage;
+			if (PageImage != null)
 			{
-				int num = (int)(Item.ImageShadowLocation.X * MyZoomFactor);
-				int num2 = (int)(Item.ImageShadowLocation.Y * MyZoomFactor);
-				int num3 = (int)(Item.ImagePosX * MyZoomFactor);
-				int num4 = (int)(Item.ImagePosY * MyZoomFactor);
-				int displayItemWidth = Item.ImageMemory.DisplayItemWidth;
-				PosX += num3;
-				PosY += num4;
-				if (Width > num3 + displayItemWidth)
+				int ShadowX = (int)(Item.ImageShadowLocation.X * MyZoomFactor);
+				int ShadowY = (int)(Item.ImageShadowLocation.Y * MyZoomFactor);
+				int ImageX = (int)(Item.ImagePosX * MyZoomFactor);
+				int ImageY = (int)(Item.ImagePosY * MyZoomFactor);
+				int FrameWidth = Item.ImageMemory.DisplayItemWidth;
+				PosX += ImageX;
+				PosY += ImageY;
+				if (Width > ImageX + FrameWidth)
 				{
-					Width = displayItemWidth;
+					Width = FrameWidth;
 				}
 				else
 				{
-					Width -= num3;
+					Width -= ImageX;
 				}
-				if (Height > num4 + displayImage.Height)
+				if (Height > ImageY + PageImage.Height)
 				{
-					Height = displayImage.Height;
+					Height = PageImage.Height;
 				}
 				else
 				{
-					Height -= num4;
+					Height -= ImageY;
 				}
 				switch (Item.ImageMemory.DisplayImageMode)
 				{
@@ -3370,42 +3370,42 @@ namespace TDDrawUser
 					{
 						if (Item.ImageShadowColor >= 4278190080u)
 						{
-							FillRectangle(PosX + num, PosY + num2, Width, Height, Item.ImageShadowColor);
+							FillRectangle(PosX + ShadowX, PosY + ShadowY, Width, Height, Item.ImageShadowColor);
 						}
 						else
 						{
-							FillRectangleAlpha(PosX + num, PosY + num2, Width, Height, Item.ImageShadowColor);
+							FillRectangleAlpha(PosX + ShadowX, PosY + ShadowY, Width, Height, Item.ImageShadowColor);
 						}
 					}
-					DrawImage(PosX, PosY, Width, Height, displayImage, Item.ImageIndex * displayItemWidth, 0);
+					DrawImage(PosX, PosY, Width, Height, PageImage, Item.ImageIndex * FrameWidth, 0);
 					break;
 				case TDDrawMode.Quality:
 					if (Item.UseImageShadow)
 					{
 						if (Item.ImageShadowColor >= 4278190080u)
 						{
-							DrawImageShadowTransparent(PosX + num, PosY + num2, Width, Height, displayImage, Item.ImageIndex * displayItemWidth, 0, Item.ImageShadowColor);
+							DrawImageShadowTransparent(PosX + ShadowX, PosY + ShadowY, Width, Height, PageImage, Item.ImageIndex * FrameWidth, 0, Item.ImageShadowColor);
 						}
 						else
 						{
-							DrawImageShadowTransparentColorAlpha(PosX + num, PosY + num2, Width, Height, displayImage, Item.ImageIndex * displayItemWidth, 0, Item.ImageShadowColor);
+							DrawImageShadowTransparentColorAlpha(PosX + ShadowX, PosY + ShadowY, Width, Height, PageImage, Item.ImageIndex * FrameWidth, 0, Item.ImageShadowColor);
 						}
 					}
-					DrawImageTransparent(PosX, PosY, Width, Height, displayImage, Item.ImageIndex * displayItemWidth, 0);
+					DrawImageTransparent(PosX, PosY, Width, Height, PageImage, Item.ImageIndex * FrameWidth, 0);
 					break;
 				case TDDrawMode.QualityAlpha:
 					if (Item.UseImageShadow)
 					{
 						if (Item.ImageShadowColor >= 4278190080u)
 						{
-							DrawImageShadowAlpha(PosX + num, PosY + num2, Width, Height, displayImage, Item.ImageIndex * displayItemWidth, 0, Item.ImageShadowColor);
+							DrawImageShadowAlpha(PosX + ShadowX, PosY + ShadowY, Width, Height, PageImage, Item.ImageIndex * FrameWidth, 0, Item.ImageShadowColor);
 						}
 						else
 						{
-							DrawImageShadowAlphaColorAlpha(PosX + num, PosY + num2, Width, Height, displayImage, Item.ImageIndex * displayItemWidth, 0, Item.ImageShadowColor);
+							DrawImageShadowAlphaColorAlpha(PosX + ShadowX, PosY + ShadowY, Width, Height, PageImage, Item.ImageIndex * FrameWidth, 0, Item.ImageShadowColor);
 						}
 					}
-					DrawImageAlpha(PosX, PosY, Width, Height, displayImage, Item.ImageIndex * displayItemWidth, 0);
+					DrawImageAlpha(PosX, PosY, Width, Height, PageImage, Item.ImageIndex * FrameWidth, 0);
 					break;
 				}
 			}
@@ -3413,66 +3413,66 @@ namespace TDDrawUser
 
 		private void DrawPageItem(TDHelpPageItem Item, int PosX, int PosY, int Width, int Height)
 		{
-			int num = (int)(Item.BorderPadding.Left * MyZoomFactor);
-			int num2 = (int)(Item.BorderPadding.Right * MyZoomFactor);
-			int num3 = (int)(Item.BorderPadding.Top * MyZoomFactor);
-			int num4 = (int)(Item.BorderPadding.Bottom * MyZoomFactor);
-			int num5 = (int)(Item.ItemLeft * MyZoomFactor);
-			int num6 = (int)(Item.ItemRight * MyZoomFactor);
-			int num7 = (int)(Item.ItemTop * MyZoomFactor);
-			int num8 = (int)(Item.ItemBottom * MyZoomFactor);
-			int num9 = PosX + num;
-			int num10 = PosY + num3;
-			int width = (int)(Item.Item.ItemWidth * MyZoomFactor);
-			int height = (int)(Item.Item.ItemHeight * MyZoomFactor);
-			if (width < 1)
+			int PaddingLeft = (int)(Item.BorderPadding.Left * MyZoomFactor);
+			int PaddingRight = (int)(Item.BorderPadding.Right * MyZoomFactor);
+			int PaddingTop = (int)(Item.BorderPadding.Top * MyZoomFactor);
+			int PaddingBottom = (int)(Item.BorderPadding.Bottom * MyZoomFactor);
+			int InnerLeft = (int)(Item.ItemLeft * MyZoomFactor);
+			int InnerRight = (int)(Item.ItemRight * MyZoomFactor);
+			int InnerTop = (int)(Item.ItemTop * MyZoomFactor);
+			int InnerBottom = (int)(Item.ItemBottom * MyZoomFactor);
+			int BoxX = PosX + PaddingLeft;
+			int BoxY = PosY + PaddingTop;
+			int ContentWidth = (int)(Item.Item.ItemWidth * MyZoomFactor);
+			int ContentHeight = (int)(Item.Item.ItemHeight * MyZoomFactor);
+			if (ContentWidth < 1)
 			{
-				width = 1;
+				ContentWidth = 1;
 			}
-			if (height < 1)
+			if (ContentHeight < 1)
 			{
-				height = 1;
+				ContentHeight = 1;
 			}
-			int num11 = width + num5 + num6;
-			int num12 = height + num7 + num8;
+			int BoxWidth = ContentWidth + InnerLeft + InnerRight;
+			int BoxHeight = ContentHeight + InnerTop + InnerBottom;
 			switch (Item.AlignmentHorizontal)
 			{
 			case TDHelpPageItem.AlignmentHorizontal_Center:
-				num9 = PosX + num + (Width - num - num2 - num11) / 2;
+				BoxX = PosX + PaddingLeft + (Width - PaddingLeft - PaddingRight - BoxWidth) / 2;
 				break;
 			case TDHelpPageItem.AlignmentHorizontal_Right:
-				num9 = PosX + Width - num2 - num11;
+				BoxX = PosX + Width - PaddingRight - BoxWidth;
 				break;
 			}
 			switch (Item.AlignmentVertical)
 			{
 			case TDHelpPageItem.AlignmentVertical_Center:
-				num10 = PosY + num3 + (Height - num3 - num4 - num12) / 2;
+				BoxY = PosY + PaddingTop + (Height - PaddingTop - PaddingBottom - BoxHeight) / 2;
 				break;
 			case TDHelpPageItem.AlignmentVertical_Bottom:
-				num10 = PosY + Height - num4 - num12;
+				BoxY = PosY + Height - PaddingBottom - BoxHeight;
 				break;
 			}
-			int num13 = (int)(Item.ShadowLocation.X * MyZoomFactor);
-			int num14 = (int)(Item.ShadowLocation.Y * MyZoomFactor);
-			int num15 = (int)(Item.RoundSize.Width * MyZoomFactor);
-			int num16 = (int)(Item.RoundSize.Height * MyZoomFactor);
-			if (num15 < 1)
+			int ShadowX = (int)(Item.ShadowLocation.X * MyZoomFactor);
+			int ShadowY = (int)(Item.ShadowLocation.Y * MyZoomFactor);
+			int RoundWidth = (int)(Item.RoundSize.Width * MyZoomFactor);
+			int RoundHeight = (int)(Item.RoundSize.Height * MyZoomFactor);
+			if (RoundWidth < 1)
 			{
-				num15 = 1;
+				RoundWidth = 1;
 			}
-			if (num16 < 1)
+			if (RoundHeight < 1)
 			{
-				num16 = 1;
+				RoundHeight = 1;
 			}
 			if (MyHoverPageItem == Item && MyPlayerPageItem != Item && !MyMouseDown && Item.Various != null && Item.Various.UseHover)
 			{
-				int hoverX = (int)(Item.Various.HoverX * MyZoomFactor);
-				int hoverY = (int)(Item.Various.HoverY * MyZoomFactor);
-				num13 += hoverX * 2;
-				num14 += hoverY * 2;
-				num9 -= hoverX;
-				num10 -= hoverY;
+				int HoverOffsetX = (int)(Item.Various.HoverX * MyZoomFactor);
+				int HoverOffsetY = (int)(Item.Various.HoverY * MyZoomFactor);
+				ShadowX += HoverOffsetX * 2;
+				ShadowY += HoverOffsetY * 2;
+				BoxX -= HoverOffsetX;
+				BoxY -= HoverOffsetY;
 			}
 			if (Item.UseShadow)
 			{
@@ -3480,11 +3480,11 @@ namespace TDDrawUser
 				{
 					if (Item.UseRound)
 					{
-						FillRectangleRound(num9 + num13, num10 + num14, num11, num12, num15, num16, Item.ShadowColor);
+						FillRectangleRound(BoxX + ShadowX, BoxY + ShadowY, BoxWidth, BoxHeight, RoundWidth, RoundHeight, Item.ShadowColor);
 					}
 					else
 					{
-						FillRectangle(num9 + num13, num10 + num14, num11, num12, Item.ShadowColor);
+						FillRectangle(BoxX + ShadowX, BoxY + ShadowY, BoxWidth, BoxHeight, Item.ShadowColor);
 					}
 				}
 				else if (Item.UseBorder)
@@ -3493,20 +3493,20 @@ namespace TDDrawUser
 					{
 						if (MyBorderSize == 1)
 						{
-							DrawRectangleRound(num9 + num13, num10 + num14, num11, num12, num15, num16, Item.ShadowColor);
+							DrawRectangleRound(BoxX + ShadowX, BoxY + ShadowY, BoxWidth, BoxHeight, RoundWidth, RoundHeight, Item.ShadowColor);
 						}
 						else
 						{
-							DrawRectangleRoundSize(num9 + num13, num10 + num14, num11, num12, num15, num16, MyBorderSize, Item.ShadowColor);
+							DrawRectangleRoundSize(BoxX + ShadowX, BoxY + ShadowY, BoxWidth, BoxHeight, RoundWidth, RoundHeight, MyBorderSize, Item.ShadowColor);
 						}
 					}
 					else if (MyBorderSize == 1)
 					{
-						DrawRectangle(num9 + num13, num10 + num14, num11, num12, Item.ShadowColor);
+						DrawRectangle(BoxX + ShadowX, BoxY + ShadowY, BoxWidth, BoxHeight, Item.ShadowColor);
 					}
 					else
 					{
-						DrawBorderLine(num9 + num13, num10 + num14, num11, num12, MyBorderSize, MyBorderSize, MyBorderSize, MyBorderSize, Item.ShadowColor);
+						DrawBorderLine(BoxX + ShadowX, BoxY + ShadowY, BoxWidth, BoxHeight, MyBorderSize, MyBorderSize, MyBorderSize, MyBorderSize, Item.ShadowColor);
 					}
 				}
 			}
@@ -3514,17 +3514,17 @@ namespace TDDrawUser
 			{
 				if (Item.UseBackground)
 				{
-					FillRectangleRound(num9, num10, num11, num12, num15, num16, Item.BackColor);
+					FillRectangleRound(BoxX, BoxY, BoxWidth, BoxHeight, RoundWidth, RoundHeight, Item.BackColor);
 				}
 				if (Item.UseBorder)
 				{
 					if (MyBorderSize == 1)
 					{
-						DrawRectangleRound(num9, num10, num11, num12, num15, num16, Item.BorderColor);
+						DrawRectangleRound(BoxX, BoxY, BoxWidth, BoxHeight, RoundWidth, RoundHeight, Item.BorderColor);
 					}
 					else
 					{
-						DrawRectangleRoundSize(num9, num10, num11, num12, num15, num16, MyBorderSize, Item.BorderColor);
+						DrawRectangleRoundSize(BoxX, BoxY, BoxWidth, BoxHeight, RoundWidth, RoundHeight, MyBorderSize, Item.BorderColor);
 					}
 				}
 			}
@@ -3532,58 +3532,58 @@ namespace TDDrawUser
 			{
 				if (Item.UseBackground)
 				{
-					FillRectangle(num9, num10, num11, num12, Item.BackColor);
+					FillRectangle(BoxX, BoxY, BoxWidth, BoxHeight, Item.BackColor);
 				}
 				if (Item.UseBorder)
 				{
 					if (MyBorderSize == 1)
 					{
-						DrawRectangle(num9, num10, num11, num12, Item.BorderColor);
+						DrawRectangle(BoxX, BoxY, BoxWidth, BoxHeight, Item.BorderColor);
 					}
 					else
 					{
-						DrawBorderLine(num9, num10, num11, num12, MyBorderSize, MyBorderSize, MyBorderSize, MyBorderSize, Item.BorderColor);
+						DrawBorderLine(BoxX, BoxY, BoxWidth, BoxHeight, MyBorderSize, MyBorderSize, MyBorderSize, MyBorderSize, Item.BorderColor);
 					}
 				}
 			}
 			if (Item.UseImage && !Item.UseImageForeground)
 			{
-				DrawPageImage(Item, num9, num10, num11, num12);
+				DrawPageImage(Item, BoxX, BoxY, BoxWidth, BoxHeight);
 			}
 			switch (Item.Item.Type)
 			{
 			case TDHelpPageType.Image:
-				DrawPageItemImage(Item, (TDHelpImage)Item.Item, num9 + num5, num10 + num7, width, height);
+				DrawPageItemImage(Item, (TDHelpImage)Item.Item, BoxX + InnerLeft, BoxY + InnerTop, ContentWidth, ContentHeight);
 				break;
 			case TDHelpPageType.Player:
-				DrawPageItemPlayer(Item, (TDHelpPlayer)Item.Item, num9 + num5, num10 + num7, width, height);
+				DrawPageItemPlayer(Item, (TDHelpPlayer)Item.Item, BoxX + InnerLeft, BoxY + InnerTop, ContentWidth, ContentHeight);
 				break;
 			case TDHelpPageType.Text:
-				DrawPageItemText(Item, num5, num7, num9, num10, num11, num12);
+				DrawPageItemText(Item, InnerLeft, InnerTop, BoxX, BoxY, BoxWidth, BoxHeight);
 				break;
 			}
 			if (Item.UseImage && Item.UseImageForeground)
 			{
-				DrawPageImage(Item, num9, num10, num11, num12);
+				DrawPageImage(Item, BoxX, BoxY, BoxWidth, BoxHeight);
 			}
 			if (Item.UseAction)
 			{
-				DrawImageAlpha(num9 - MyActionSymbolLocation.X, num10 - MyActionSymbolLocation.Y, MyImageItemSize.Width, MyImageItemSize.Height, MyImageStrip, MyImageItemSize.Width * Symbol_Action, 0);
+				DrawImageAlpha(BoxX - MyActionSymbolLocation.X, BoxY - MyActionSymbolLocation.Y, MyImageItemSize.Width, MyImageItemSize.Height, MyImageStrip, MyImageItemSize.Width * Symbol_Action, 0);
 			}
 		}
 
 		private void DrawPageLine(TDHelpPageLine Item, int PosX, int PosY, int Width, int Height)
 		{
-			List<TDHelpPageItem> itemList = Item.ItemList;
-			for (int i = 0; i < itemList.Count; i++)
+			List<TDHelpPageItem> PageItemList = Item.ItemList;
+			for (int i = 0; i < PageItemList.Count; i++)
 			{
-				TDHelpPageItem tDHelpPageItem = itemList[i];
-				int num = (int)(tDHelpPageItem.Width * MyZoomFactor);
-				if (PosX + num > 0)
+				TDHelpPageItem PageItem = PageItemList[i];
+				int ItemWidth = (int)(PageItem.Width * MyZoomFactor);
+				if (PosX + ItemWidth > 0)
 				{
-					DrawPageItem(tDHelpPageItem, PosX, PosY, num, Height);
+					DrawPageItem(PageItem, PosX, PosY, ItemWidth, Height);
 				}
-				PosX += num;
+				PosX += ItemWidth;
 				if (PosX >= Width)
 				{
 					break;
@@ -3598,73 +3598,73 @@ namespace TDDrawUser
 
 		private void DrawVariousStrip()
 		{
-			int num = 0;
+			int SymbolCount = 0;
 			if (MyHoverVarious != null)
 			{
 				if (MyHoverVarious.UseTipText)
 				{
-					num++;
+					SymbolCount++;
 				}
 				if (MyHoverVarious.UseLinkPath)
 				{
-					num++;
+					SymbolCount++;
 				}
 				if (MyHoverVarious.ShowField)
 				{
-					num++;
+					SymbolCount++;
 				}
 			}
 			if (MyHoverPageItem.UseFullscreen)
 			{
-				num++;
+				SymbolCount++;
 			}
 			if (MyHoverPageItem.Item.Type == TDHelpPageType.Player)
 			{
-				num++;
+				SymbolCount++;
 			}
-			if (num != 0)
+			if (SymbolCount != 0)
 			{
-				int num2 = MyImageItemSize.Width;
-				int num3 = num * num2 + MyButtonBorderDistance * 2;
-				int num4 = MyButtonSize.Height;
-				int num5 = MyWidth - MyButtonBorderDistance - num3;
-				int num6 = MyButtonBorderDistance;
-				if (num5 < MyPlayerStripEndX)
+				int SymbolWidth = MyImageItemSize.Width;
+				int StripWidth = SymbolCount * SymbolWidth + MyButtonBorderDistance * 2;
+				int StripHeight = MyButtonSize.Height;
+				int PosX = MyWidth - MyButtonBorderDistance - StripWidth;
+				int PosY = MyButtonBorderDistance;
+				if (PosX < MyPlayerStripEndX)
 				{
-					num5 = MyPlayerStripEndX;
+					PosX = MyPlayerStripEndX;
 				}
-				FillRectangleRoundAlpha(num5 + MyButtonShadowLocation.X, num6 + MyButtonShadowLocation.Y, num3, num4, MyButtonRundLocation.X, MyButtonRundLocation.Y, 545292416u);
-				FillRectangleRoundXColorArray(num5, num6, num3, num4, MyButtonRundLocation.X, MyButtonRundLocation.Y, MyButtonDrawColor.ColorArray);
-				DrawRectangleRoundSize(num5, num6, num3, num4, MyButtonRundLocation.X, MyButtonRundLocation.Y, MyBorderSize, MyButtonDrawColor.End);
-				num5 += MyButtonBorderDistance;
-				num6 += (num4 - MyImageItemSize.Height) / 2;
+				FillRectangleRoundAlpha(PosX + MyButtonShadowLocation.X, PosY + MyButtonShadowLocation.Y, StripWidth, StripHeight, MyButtonRundLocation.X, MyButtonRundLocation.Y, 545292416u);
+				FillRectangleRoundXColorArray(PosX, PosY, StripWidth, StripHeight, MyButtonRundLocation.X, MyButtonRundLocation.Y, MyButtonDrawColor.ColorArray);
+				DrawRectangleRoundSize(PosX, PosY, StripWidth, StripHeight, MyButtonRundLocation.X, MyButtonRundLocation.Y, MyBorderSize, MyButtonDrawColor.End);
+				PosX += MyButtonBorderDistance;
+				PosY += (StripHeight - MyImageItemSize.Height) / 2;
 				if (MyHoverVarious != null)
 				{
 					if (MyHoverVarious.UseTipText)
 					{
-						DrawVariousSymbol(num5, num6, Symbol_Tip);
-						num5 += num2;
+						DrawVariousSymbol(PosX, PosY, Symbol_Tip);
+						PosX += SymbolWidth;
 					}
 					if (MyHoverVarious.UseLinkPath)
 					{
-						DrawVariousSymbol(num5, num6, Symbol_Link);
-						num5 += num2;
+						DrawVariousSymbol(PosX, PosY, Symbol_Link);
+						PosX += SymbolWidth;
 					}
 					if (MyHoverVarious.ShowField)
 					{
-						DrawVariousSymbol(num5, num6, Symbol_ShowField);
-						num5 += num2;
+						DrawVariousSymbol(PosX, PosY, Symbol_ShowField);
+						PosX += SymbolWidth;
 					}
 				}
 				if (MyHoverPageItem.UseFullscreen)
 				{
-					DrawVariousSymbol(num5, num6, Symbol_FullScreen);
-					num5 += num2;
+					DrawVariousSymbol(PosX, PosY, Symbol_FullScreen);
+					PosX += SymbolWidth;
 				}
 				if (MyHoverPageItem.Item.Type == TDHelpPageType.Player)
 				{
-					DrawVariousSymbol(num5, num6, Symbol_Player);
-					num5 += num2;
+					DrawVariousSymbol(PosX, PosY, Symbol_Player);
+					PosX += SymbolWidth;
 				}
 			}
 		}
@@ -3673,21 +3673,21 @@ namespace TDDrawUser
 		{
 			if (MyPage != null)
 			{
-				int width = MyWidth;
-				int height = MyHeight;
-				int num = MyPagePadding.Left - MyScroll.PosX;
-				int num2 = MyPagePadding.Top - MyScroll.PosY;
-				List<TDHelpPageLine> itemList = MyPage.ItemList;
-				for (int i = 0; i < itemList.Count; i++)
+				int AreaWidth = MyWidth;
+				int AreaHeight = MyHeight;
+				int LineX = MyPagePadding.Left - MyScroll.PosX;
+				int LineY = MyPagePadding.Top - MyScroll.PosY;
+				List<TDHelpPageLine> LineList = MyPage.ItemList;
+				for (int i = 0; i < LineList.Count; i++)
 				{
-					TDHelpPageLine tDHelpPageLine = itemList[i];
-					int num3 = (int)(tDHelpPageLine.Height * MyZoomFactor);
-					if (num2 + num3 > 0)
+					TDHelpPageLine PageLine = LineList[i];
+					int LineHeight = (int)(PageLine.Height * MyZoomFactor);
+					if (LineY + LineHeight > 0)
 					{
-						DrawPageLine(tDHelpPageLine, num, num2, width, num3);
+						DrawPageLine(PageLine, LineX, LineY, AreaWidth, LineHeight);
 					}
-					num2 += num3;
-					if (num2 >= height)
+					LineY += LineHeight;
+					if (LineY >= AreaHeight)
 					{
 						break;
 					}
@@ -3732,56 +3732,56 @@ namespace TDDrawUser
 
 		private void DrawLanguage()
 		{
-			int posX = MyScroll.PosX;
-			int posY = MyScroll.PosY;
-			int width = MyWidth;
-			int height = MyHeight;
-			int num = MyLanguageListPadding.Left - posX;
-			int num2 = MyLanguageListPadding.Top - posY;
-			int num3 = MyLanguageList.Count * MyLanguageRowHeight;
-			int num4 = width - MyLanguageListPadding.Horizontal;
-			if (num4 < MyLanguageListWidth)
+			int ScrollX = MyScroll.PosX;
+			int ScrollY = MyScroll.PosY;
+			int AreaWidth = MyWidth;
+			int AreaHeight = MyHeight;
+			int ListX = MyLanguageListPadding.Left - ScrollX;
+			int RowY = MyLanguageListPadding.Top - ScrollY;
+			int ListHeight = MyLanguageList.Count * MyLanguageRowHeight;
+			int ListWidth = AreaWidth - MyLanguageListPadding.Horizontal;
+			if (ListWidth < MyLanguageListWidth)
 			{
-				num4 = MyLanguageListWidth;
+				ListWidth = MyLanguageListWidth;
 			}
-			FillRectangle(num, num2, num4, num3, MyLanguageBackColor);
-			int num5 = num2;
-			if (num5 < MyLanguageListPadding.Top - num3)
+			FillRectangle(ListX, RowY, ListWidth, ListHeight, MyLanguageBackColor);
+			int ShadowTop = RowY;
+			if (ShadowTop < MyLanguageListPadding.Top - ListHeight)
 			{
-				num5 = MyLanguageListPadding.Top - num3;
+				ShadowTop = MyLanguageListPadding.Top - ListHeight;
 			}
-			FillRectangle(num + num4, num5 + MyLanguageShadowLocation.Y - MyLanguageColumnHeight, MyLanguageShadowLocation.X, num3 + MyLanguageColumnHeight, MyLanguageShadowColor);
-			FillRectangle(num + MyLanguageShadowLocation.X, num5 + num3, num4, MyLanguageShadowLocation.Y, MyLanguageShadowColor);
-			DrawLineY(num, num2, num3, MyLanguageBorderColor);
-			DrawLineY(num + num4 - 1, num2, num3, MyLanguageBorderColor);
-			int num6 = posY / MyLanguageRowHeight;
-			if (num6 < 0)
+			FillRectangle(ListX + ListWidth, ShadowTop + MyLanguageShadowLocation.Y - MyLanguageColumnHeight, MyLanguageShadowLocation.X, ListHeight + MyLanguageColumnHeight, MyLanguageShadowColor);
+			FillRectangle(ListX + MyLanguageShadowLocation.X, ShadowTop + ListHeight, ListWidth, MyLanguageShadowLocation.Y, MyLanguageShadowColor);
+			DrawLineY(ListX, RowY, ListHeight, MyLanguageBorderColor);
+			DrawLineY(ListX + ListWidth - 1, RowY, ListHeight, MyLanguageBorderColor);
+			int FirstRow = ScrollY / MyLanguageRowHeight;
+			if (FirstRow < 0)
 			{
-				num6 = 0;
+				FirstRow = 0;
 			}
-			num2 += num6 * MyLanguageRowHeight;
-			int num7 = num6 + (height - MyLanguageListPadding.Top) / MyLanguageRowHeight + 1;
-			if (num7 > MyLanguageList.Count)
+			RowY += FirstRow * MyLanguageRowHeight;
+			int EndRow = FirstRow + (AreaHeight - MyLanguageListPadding.Top) / MyLanguageRowHeight + 1;
+			if (EndRow > MyLanguageList.Count)
 			{
-				num7 = MyLanguageList.Count;
+				EndRow = MyLanguageList.Count;
 			}
-			for (int i = num6; i < num7; i++)
+			for (int i = FirstRow; i < EndRow; i++)
 			{
-				TDDrawControlLanguageItem item = MyLanguageList[i];
-				DrawLanguageRow(item, num, num2, num4);
-				num2 += MyLanguageRowHeight;
+				TDDrawControlLanguageItem LanguageItem = MyLanguageList[i];
+				DrawLanguageRow(LanguageItem, ListX, RowY, ListWidth);
+				RowY += MyLanguageRowHeight;
 			}
-			FillRectangle(num, 0, num4 + MyLanguageShadowLocation.X, MyLanguageListPadding.Top - MyLanguageColumnHeight + MyLanguageShadowLocation.Y, MyBackColor);
-			int posY2 = MyLanguageListPadding.Top - MyLanguageColumnHeight;
-			DrawLanguageColumn(num, posY2, num4);
+			FillRectangle(ListX, 0, ListWidth + MyLanguageShadowLocation.X, MyLanguageListPadding.Top - MyLanguageColumnHeight + MyLanguageShadowLocation.Y, MyBackColor);
+			int ColumnY = MyLanguageListPadding.Top - MyLanguageColumnHeight;
+			DrawLanguageColumn(ListX, ColumnY, ListWidth);
 		}
 
 		private void DrawFullScreenClose()
 		{
-			TDField tDField = MyPlayerFieldArray[Index_Close];
-			if (tDField.Visible)
+			TDField Field = MyPlayerFieldArray[Index_Close];
+			if (Field.Visible)
 			{
-				DrawPlayerButton(Index_Close, tDField.PosX, tDField.PosY, tDField.Symbol);
+				DrawPlayerButton(Index_Close, Field.PosX, Field.PosY, Field.Symbol);
 			}
 		}
 
@@ -3789,18 +3789,18 @@ namespace TDDrawUser
 		{
 			if (MyFullScreenZoom)
 			{
-				int num = MyFullScreenRect.X - MyScroll.PosX;
-				int num2 = MyFullScreenRect.Y - MyScroll.PosY;
+				int ImageX = MyFullScreenRect.X - MyScroll.PosX;
+				int ImageY = MyFullScreenRect.Y - MyScroll.PosY;
 				switch (MyFullScreenMode)
 				{
 				case TDDrawMode.Speed:
-					DrawImage(MyFullScreenImage, num, num2);
+					DrawImage(MyFullScreenImage, ImageX, ImageY);
 					break;
 				case TDDrawMode.Quality:
-					DrawImageTransparent(MyFullScreenImage, num, num2);
+					DrawImageTransparent(MyFullScreenImage, ImageX, ImageY);
 					break;
 				case TDDrawMode.QualityAlpha:
-					DrawImageAlpha(MyFullScreenImage, num, num2);
+					DrawImageAlpha(MyFullScreenImage, ImageX, ImageY);
 					break;
 				}
 			}
