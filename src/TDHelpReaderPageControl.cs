@@ -3854,169 +3854,169 @@ namespace TDDrawUser
 
 		private void DrawPlayerButton(int ID, int PosX, int PosY, int Symbol)
 		{
-			int width = MyButtonSize.Width;
-			int height = MyButtonSize.Height;
-			int x = MyPlayerButtonShadow.X;
-			int y = MyPlayerButtonShadow.Y;
+			int ButtonWidth = MyButtonSize.Width;
+			int ButtonHeight = MyButtonSize.Height;
+			int ShadowX = MyPlayerButtonShadow.X;
+			int ShadowY = MyPlayerButtonShadow.Y;
 			if (MyHoverPageIndex == ID || MyFullScreenIndex == ID)
 			{
 				if (MyMouseDown)
 				{
 					PosX += MyPlayerButtonHover;
 					PosY += MyPlayerButtonHover;
-					x -= MyPlayerButtonHover;
-					y -= MyPlayerButtonHover;
-					FillRectangleRoundAlpha(PosX + x, PosY + y, width, height, MyButtonRundLocation.X, MyButtonRundLocation.Y, 545292416u);
-					FillRectangleRoundXColorArray(PosX, PosY, width, MyButtonRundLocation.X, MyButtonRundLocation.Y, MyButtonDrawColorPress.ColorArray);
-					DrawRectangleRoundSize(PosX, PosY, width, height, MyButtonRundLocation.X, MyButtonRundLocation.Y, MyBorderSize, MyButtonDrawColorPress.End);
+					ShadowX -= MyPlayerButtonHover;
+					ShadowY -= MyPlayerButtonHover;
+					FillRectangleRoundAlpha(PosX + ShadowX, PosY + ShadowY, ButtonWidth, ButtonHeight, MyButtonRundLocation.X, MyButtonRundLocation.Y, 545292416u);
+					FillRectangleRoundXColorArray(PosX, PosY, ButtonWidth, MyButtonRundLocation.X, MyButtonRundLocation.Y, MyButtonDrawColorPress.ColorArray);
+					DrawRectangleRoundSize(PosX, PosY, ButtonWidth, ButtonHeight, MyButtonRundLocation.X, MyButtonRundLocation.Y, MyBorderSize, MyButtonDrawColorPress.End);
 				}
 				else
 				{
 					PosX -= MyPlayerButtonHover;
 					PosY -= MyPlayerButtonHover;
-					x += MyPlayerButtonHover;
-					y += MyPlayerButtonHover;
-					FillRectangleRoundAlpha(PosX + x, PosY + y, width, height, MyButtonRundLocation.X, MyButtonRundLocation.Y, 545292416u);
-					FillRectangleRoundXColorArray(PosX, PosY, width, MyButtonRundLocation.X, MyButtonRundLocation.Y, MyButtonDrawColorHover.ColorArray);
-					DrawRectangleRoundSize(PosX, PosY, width, height, MyButtonRundLocation.X, MyButtonRundLocation.Y, MyBorderSize, MyButtonDrawColorHover.End);
+					ShadowX += MyPlayerButtonHover;
+					ShadowY += MyPlayerButtonHover;
+					FillRectangleRoundAlpha(PosX + ShadowX, PosY + ShadowY, ButtonWidth, ButtonHeight, MyButtonRundLocation.X, MyButtonRundLocation.Y, 545292416u);
+					FillRectangleRoundXColorArray(PosX, PosY, ButtonWidth, MyButtonRundLocation.X, MyButtonRundLocation.Y, MyButtonDrawColorHover.ColorArray);
+					DrawRectangleRoundSize(PosX, PosY, ButtonWidth, ButtonHeight, MyButtonRundLocation.X, MyButtonRundLocation.Y, MyBorderSize, MyButtonDrawColorHover.End);
 				}
 			}
 			else
 			{
-				FillRectangleRoundAlpha(PosX + x, PosY + y, width, height, MyButtonRundLocation.X, MyButtonRundLocation.Y, 545292416u);
-				FillRectangleRoundXColorArray(PosX, PosY, width, MyButtonRundLocation.X, MyButtonRundLocation.Y, MyButtonDrawColor.ColorArray);
-				DrawRectangleRoundSize(PosX, PosY, width, height, MyButtonRundLocation.X, MyButtonRundLocation.Y, MyBorderSize, MyButtonDrawColor.End);
+				FillRectangleRoundAlpha(PosX + ShadowX, PosY + ShadowY, ButtonWidth, ButtonHeight, MyButtonRundLocation.X, MyButtonRundLocation.Y, 545292416u);
+				FillRectangleRoundXColorArray(PosX, PosY, ButtonWidth, MyButtonRundLocation.X, MyButtonRundLocation.Y, MyButtonDrawColor.ColorArray);
+				DrawRectangleRoundSize(PosX, PosY, ButtonWidth, ButtonHeight, MyButtonRundLocation.X, MyButtonRundLocation.Y, MyBorderSize, MyButtonDrawColor.End);
 			}
-			int width2 = MyImageItemSize.Width;
-			int height2 = MyImageItemSize.Height;
-			PosX += (width - width2) / 2;
-			PosY += (height - height2) / 2;
-			DrawImageAlpha(PosX, PosY, width2, height2, MyImageStrip, width2 * Symbol, 0);
+			int SymbolWidth = MyImageItemSize.Width;
+			int SymbolHeight = MyImageItemSize.Height;
+			PosX += (ButtonWidth - SymbolWidth) / 2;
+			PosY += (ButtonHeight - SymbolHeight) / 2;
+			DrawImageAlpha(PosX, PosY, SymbolWidth, SymbolHeight, MyImageStrip, SymbolWidth * Symbol, 0);
 		}
 
 		private void DrawPlayerButtonStrip()
 		{
-			for (int num = 8; num >= 5; num--)
+			for (int Index = 8; Index >= 5; Index--)
 			{
-				TDField tDField = MyPlayerFieldArray[num];
-				if (tDField.Visible)
+				TDField Field = MyPlayerFieldArray[Index];
+				if (Field.Visible)
 				{
-					DrawPlayerButton(tDField.ID, tDField.PosX, tDField.PosY, tDField.Symbol);
+					DrawPlayerButton(Field.ID, Field.PosX, Field.PosY, Field.Symbol);
 				}
 			}
 		}
 
 		private void DrawPlayerPosition()
 		{
-			TDField tDField = MyPlayerFieldArray[Index_Position];
-			if (tDField.Visible)
+			TDField Field = MyPlayerFieldArray[Index_Position];
+			if (Field.Visible)
 			{
-				int num = tDField.PosX + MyPlayerPositionDistance;
-				int num2 = tDField.PosY;
-				int num3 = tDField.Width - MyPlayerPositionDistance * 2;
-				int num4 = tDField.Height;
-				int num5 = num + MyPlayerPositionPadding.Left;
-				int num6 = num2 + MyPlayerPositionPadding.Top;
-				int num7 = num3 - MyPlayerPositionPadding.Horizontal;
-				int num8 = num4 - MyPlayerPositionPadding.Vertical;
-				int num9 = 0;
-				int num10 = 0;
-				int num11 = 0;
+				int BarX = Field.PosX + MyPlayerPositionDistance;
+				int BarY = Field.PosY;
+				int BarWidth = Field.Width - MyPlayerPositionDistance * 2;
+				int BarHeight = Field.Height;
+				int InnerX = BarX + MyPlayerPositionPadding.Left;
+				int InnerY = BarY + MyPlayerPositionPadding.Top;
+				int InnerWidth = BarWidth - MyPlayerPositionPadding.Horizontal;
+				int InnerHeight = BarHeight - MyPlayerPositionPadding.Vertical;
+				int PlayedWidth = 0;
+				int LoadedWidth = 0;
+				int MarkerX = 0;
 				if (MyPlayerDuration > 0)
 				{
-					num9 = (int)(MyPlayerPosition * num7 / MyPlayerDuration);
-					num10 = (int)(MyPlayerDownloadPosition * num7 / MyPlayerDuration);
+					PlayedWidth = (int)(MyPlayerPosition * InnerWidth / MyPlayerDuration);
+					LoadedWidth = (int)(MyPlayerDownloadPosition * InnerWidth / MyPlayerDuration);
 					if (MyHoverPageIndex == Index_Position || MyFullScreenIndex == Index_Position)
 					{
-						num11 = MyMouseLocation.X - num5;
-						if (num11 < 0)
+						MarkerX = MyMouseLocation.X - InnerX;
+						if (MarkerX < 0)
 						{
-							num11 = 0;
+							MarkerX = 0;
 						}
-						if (num11 >= num7)
+						if (MarkerX >= InnerWidth)
 						{
-							num11 = num7 - MyBorderSize;
+							MarkerX = InnerWidth - MyBorderSize;
 						}
 					}
 					else
 					{
-						num11 = num9;
+						MarkerX = PlayedWidth;
 					}
 				}
-				FillRectangleAlpha(num + MyPlayerButtonShadow.X, num2 + MyPlayerButtonShadow.Y, num3, num4, 545292416u);
-				DrawBorderLine(num, num2, num3, num4, MyBorderSize, MyBorderSize, MyBorderSize, MyBorderSize, 4288737448u);
-				if (num9 > 0)
+				FillRectangleAlpha(BarX + MyPlayerButtonShadow.X, BarY + MyPlayerButtonShadow.Y, BarWidth, BarHeight, 545292416u);
+				DrawBorderLine(BarX, BarY, BarWidth, BarHeight, MyBorderSize, MyBorderSize, MyBorderSize, MyBorderSize, 4288737448u);
+				if (PlayedWidth > 0)
 				{
-					FillRectangle(num5, num6, num9, num8, 4290838472u);
+					FillRectangle(InnerX, InnerY, PlayedWidth, InnerHeight, 4290838472u);
 				}
-				if (num10 > num9)
+				if (LoadedWidth > PlayedWidth)
 				{
-					FillRectangle(num5 + num9, num6, num10 - num9, num8, 4289788088u);
+					FillRectangle(InnerX + PlayedWidth, InnerY, LoadedWidth - PlayedWidth, InnerHeight, 4289788088u);
 				}
 				else
 				{
-					num10 = num9;
+					LoadedWidth = PlayedWidth;
 				}
-				FillRectangle(num5 + num10, num6, num7 - num10, num8, 4288737448u);
+				FillRectangle(InnerX + LoadedWidth, InnerY, InnerWidth - LoadedWidth, InnerHeight, 4288737448u);
 				if (MyBorderSize == 1)
 				{
-					DrawLineY(num5 + num11, num6, num8, 4291877119u);
+					DrawLineY(InnerX + MarkerX, InnerY, InnerHeight, 4291877119u);
 				}
 				else
 				{
-					FillRectangle(num5 + num11, num6, MyBorderSize, num8, 4291877119u);
+					FillRectangle(InnerX + MarkerX, InnerY, MyBorderSize, InnerHeight, 4291877119u);
 				}
 			}
 		}
 
 		private void DrawPlayerVolume()
 		{
-			TDField tDField = MyPlayerFieldArray[Index_Volume];
-			if (tDField.Visible)
+			TDField Field = MyPlayerFieldArray[Index_Volume];
+			if (Field.Visible)
 			{
-				int num = tDField.PosX;
-				int num2 = tDField.PosY;
-				int width = tDField.Width;
-				int height = tDField.Height;
-				int num3 = num + MyPlayerVolumePadding.Left;
-				int num4 = num2 + MyPlayerVolumePadding.Top;
-				int num5 = height - MyPlayerVolumePadding.Vertical;
-				int num6 = Convert.ToInt32(MyPlayerVolume * 5.0);
-				int num7 = 0;
+				int BoxX = Field.PosX;
+				int BoxY = Field.PosY;
+				int BoxWidth = Field.Width;
+				int BoxHeight = Field.Height;
+				int ItemX = BoxX + MyPlayerVolumePadding.Left;
+				int ItemY = BoxY + MyPlayerVolumePadding.Top;
+				int ItemHeight = BoxHeight - MyPlayerVolumePadding.Vertical;
+				int Level = Convert.ToInt32(MyPlayerVolume * 5.0);
+				int ShownLevel = 0;
 				if (MyPlayerFieldArray[Index_Sound].Symbol == Symbol_Sound)
 				{
-					num6 = 0;
+					Level = 0;
 				}
 				if (MyHoverPageIndex == Index_Volume || MyFullScreenIndex == Index_Volume)
 				{
-					num7 = (MyMouseLocation.X - num3) / MyPlayerVolumeItemWidth + 1;
-					if (num7 < 1)
+					ShownLevel = (MyMouseLocation.X - ItemX) / MyPlayerVolumeItemWidth + 1;
+					if (ShownLevel < 1)
 					{
-						num7 = 1;
+						ShownLevel = 1;
 					}
-					if (num7 > 5)
+					if (ShownLevel > 5)
 					{
-						num7 = 5;
+						ShownLevel = 5;
 					}
 				}
 				else
 				{
-					num7 = num6;
+					ShownLevel = Level;
 				}
-				FillRectangleAlpha(num + MyPlayerButtonShadow.X, num2 + MyPlayerButtonShadow.Y, width, height, 545292416u);
-				DrawBorderLine(num, num2, width, height, MyBorderSize, MyBorderSize, MyBorderSize, MyBorderSize, 4288737448u);
-				int val = MyPlayerVolumeItemWidth - MyBorderSize;
+				FillRectangleAlpha(BoxX + MyPlayerButtonShadow.X, BoxY + MyPlayerButtonShadow.Y, BoxWidth, BoxHeight, 545292416u);
+				DrawBorderLine(BoxX, BoxY, BoxWidth, BoxHeight, MyBorderSize, MyBorderSize, MyBorderSize, MyBorderSize, 4288737448u);
+				int ItemWidth = MyPlayerVolumeItemWidth - MyBorderSize;
 				for (int i = 0; i < 5; i++)
 				{
-					if (num7 > i)
+					if (ShownLevel > i)
 					{
-						FillRectangle(num3, num4, val, num5, 4289788088u);
+						FillRectangle(ItemX, ItemY, ItemWidth, ItemHeight, 4289788088u);
 					}
 					else
 					{
-						FillRectangle(num3, num4, val, num5, 4288737448u);
+						FillRectangle(ItemX, ItemY, ItemWidth, ItemHeight, 4288737448u);
 					}
-					num3 += val + MyBorderSize;
+					ItemX += ItemWidth + MyBorderSize;
 				}
 			}
 		}
@@ -4033,94 +4033,94 @@ namespace TDDrawUser
 
 		private void DrawPlayerImage(bool UseShadow, int ShadowX, int ShadowY)
 		{
-			int x = MyPlayerRect.X - MyScroll.PosX;
-			int y = MyPlayerRect.Y - MyScroll.PosY;
+			int ImageX = MyPlayerRect.X - MyScroll.PosX;
+			int ImageY = MyPlayerRect.Y - MyScroll.PosY;
 			if (MyPlayerError)
 			{
 				if (UseShadow)
 				{
-					FillRectangle(x + ShadowX, y + ShadowY, MyPlayerRect.Width, MyPlayerRect.Height, MyPlayerPageItem.ShadowColor);
+					FillRectangle(ImageX + ShadowX, ImageY + ShadowY, MyPlayerRect.Width, MyPlayerRect.Height, MyPlayerPageItem.ShadowColor);
 				}
-				FillRectangle(x, y, MyPlayerRect.Width, MyPlayerRect.Height, MyPlayerBackColor);
-				x += (MyPlayerRect.Width - MyPlayerErrorImage.Width) / 2;
-				y += (MyPlayerRect.Height - MyPlayerErrorImage.Height) / 2;
-				DrawImageShadowAlphaColorAlpha(MyPlayerErrorImage, x + MyPlayerErrorImageShadow.X, y + MyPlayerErrorImageShadow.Y, 1082163328u);
-				DrawImageAlpha(MyPlayerErrorImage, x, y);
+				FillRectangle(ImageX, ImageY, MyPlayerRect.Width, MyPlayerRect.Height, MyPlayerBackColor);
+				ImageX += (MyPlayerRect.Width - MyPlayerErrorImage.Width) / 2;
+				ImageY += (MyPlayerRect.Height - MyPlayerErrorImage.Height) / 2;
+				DrawImageShadowAlphaColorAlpha(MyPlayerErrorImage, ImageX + MyPlayerErrorImageShadow.X, ImageY + MyPlayerErrorImageShadow.Y, 1082163328u);
+				DrawImageAlpha(MyPlayerErrorImage, ImageX, ImageY);
 			}
 			else
 			{
 				if (MyPlayerImage == null)
 				{
-					TDHelpImage image = ((TDHelpPlayer)MyPlayerPageItem.Item).Image;
-					if (image != null && image.Image != null)
+					TDHelpImage HelpImage = ((TDHelpPlayer)MyPlayerPageItem.Item).Image;
+					if (HelpImage != null && HelpImage.Image != null)
 					{
-						TDDrawImage image2 = image.Image;
-						int num = MyPlayerRect.Width;
-						int num2 = MyPlayerRect.Height;
-						Size imageSize = GetImageSize(image2.Width, image2.Height, num, num2);
-						if (num > imageSize.Width)
+						TDDrawImage ItemImage = HelpImage.Image;
+						int DrawWidth = MyPlayerRect.Width;
+						int DrawHeight = MyPlayerRect.Height;
+						Size DisplaySize = GetImageSize(ItemImage.Width, ItemImage.Height, DrawWidth, DrawHeight);
+						if (DrawWidth > DisplaySize.Width)
 						{
-							x += (num - imageSize.Width) / 2;
-							num = imageSize.Width;
+							ImageX += (DrawWidth - DisplaySize.Width) / 2;
+							DrawWidth = DisplaySize.Width;
 						}
-						if (num2 > imageSize.Height)
+						if (DrawHeight > DisplaySize.Height)
 						{
-							y += (num2 - imageSize.Height) / 2;
-							num2 = imageSize.Height;
+							ImageY += (DrawHeight - DisplaySize.Height) / 2;
+							DrawHeight = DisplaySize.Height;
 						}
-						if (image2.Size == imageSize)
+						if (ItemImage.Size == DisplaySize)
 						{
-							switch (image.ImageMode)
+							switch (HelpImage.ImageMode)
 							{
 							case TDDrawMode.Speed:
 								if (UseShadow)
 								{
-									FillRectangle(x + num, y + ShadowY, ShadowX, num2, MyPlayerPageItem.ShadowColor);
-									FillRectangle(x + ShadowX, y + num2, num, ShadowY, MyPlayerPageItem.ShadowColor);
+									FillRectangle(ImageX + DrawWidth, ImageY + ShadowY, ShadowX, DrawHeight, MyPlayerPageItem.ShadowColor);
+									FillRectangle(ImageX + ShadowX, ImageY + DrawHeight, DrawWidth, ShadowY, MyPlayerPageItem.ShadowColor);
 								}
-								DrawImage(image2, x, y);
+								DrawImage(ItemImage, ImageX, ImageY);
 								break;
 							case TDDrawMode.Quality:
 								if (UseShadow)
 								{
-									DrawImageShadowTransparent(image2, x + ShadowX, y + ShadowY, MyPlayerPageItem.ShadowColor);
+									DrawImageShadowTransparent(ItemImage, ImageX + ShadowX, ImageY + ShadowY, MyPlayerPageItem.ShadowColor);
 								}
-								DrawImageTransparent(image2, x, y);
+								DrawImageTransparent(ItemImage, ImageX, ImageY);
 								break;
 							case TDDrawMode.QualityAlpha:
 								if (UseShadow)
 								{
-									DrawImageShadowAlpha(image2, x + ShadowX, y + ShadowY, MyPlayerPageItem.ShadowColor);
+									DrawImageShadowAlpha(ItemImage, ImageX + ShadowX, ImageY + ShadowY, MyPlayerPageItem.ShadowColor);
 								}
-								DrawImageAlpha(image2, x, y);
+								DrawImageAlpha(ItemImage, ImageX, ImageY);
 								break;
 							}
 						}
 						else
 						{
-							switch (image.ImageMode)
+							switch (HelpImage.ImageMode)
 							{
 							case TDDrawMode.Speed:
 								if (UseShadow)
 								{
-									FillRectangle(x + num, y + ShadowY, ShadowX, num2, MyPlayerPageItem.ShadowColor);
-									FillRectangle(x + ShadowX, y + num2, num, ShadowY, MyPlayerPageItem.ShadowColor);
+									FillRectangle(ImageX + DrawWidth, ImageY + ShadowY, ShadowX, DrawHeight, MyPlayerPageItem.ShadowColor);
+									FillRectangle(ImageX + ShadowX, ImageY + DrawHeight, DrawWidth, ShadowY, MyPlayerPageItem.ShadowColor);
 								}
-								DrawImageFast(image2, x, y, num, num2);
+								DrawImageFast(ItemImage, ImageX, ImageY, DrawWidth, DrawHeight);
 								break;
 							case TDDrawMode.Quality:
 								if (UseShadow)
 								{
-									DrawImageFastShadowTransparent(image2, x + ShadowX, y + ShadowY, num, num2, MyPlayerPageItem.ShadowColor);
+									DrawImageFastShadowTransparent(ItemImage, ImageX + ShadowX, ImageY + ShadowY, DrawWidth, DrawHeight, MyPlayerPageItem.ShadowColor);
 								}
-								DrawImageFastTransparent(image2, x, y, num, num2);
+								DrawImageFastTransparent(ItemImage, ImageX, ImageY, DrawWidth, DrawHeight);
 								break;
 							case TDDrawMode.QualityAlpha:
 								if (UseShadow)
 								{
-									DrawImageFastShadowAlpha(image2, x + ShadowX, y + ShadowY, num, num2, MyPlayerPageItem.ShadowColor);
+									DrawImageFastShadowAlpha(ItemImage, ImageX + ShadowX, ImageY + ShadowY, DrawWidth, DrawHeight, MyPlayerPageItem.ShadowColor);
 								}
-								DrawImageFastAlpha(image2, x, y, num, num2);
+								DrawImageFastAlpha(ItemImage, ImageX, ImageY, DrawWidth, DrawHeight);
 								break;
 							}
 						}
@@ -4129,9 +4129,9 @@ namespace TDDrawUser
 					{
 						if (UseShadow)
 						{
-							FillRectangle(x + ShadowX, y + ShadowY, MyPlayerRect.Width, MyPlayerRect.Height, MyPlayerPageItem.ShadowColor);
+							FillRectangle(ImageX + ShadowX, ImageY + ShadowY, MyPlayerRect.Width, MyPlayerRect.Height, MyPlayerPageItem.ShadowColor);
 						}
-						FillRectangle(x, y, MyPlayerRect.Width, MyPlayerRect.Height, MyPlayerBackColor);
+						FillRectangle(ImageX, ImageY, MyPlayerRect.Width, MyPlayerRect.Height, MyPlayerBackColor);
 					}
 				}
 				else if (MyPlayerImage.Size == MyPlayerRect.Size)
@@ -4141,24 +4141,24 @@ namespace TDDrawUser
 					case TDDrawMode.Speed:
 						if (UseShadow)
 						{
-							FillRectangle(x + MyPlayerRect.Width, y + ShadowY, ShadowX, MyPlayerRect.Height, MyPlayerPageItem.ShadowColor);
-							FillRectangle(x + ShadowX, y + MyPlayerRect.Height, MyPlayerRect.Width, ShadowY, MyPlayerPageItem.ShadowColor);
+							FillRectangle(ImageX + MyPlayerRect.Width, ImageY + ShadowY, ShadowX, MyPlayerRect.Height, MyPlayerPageItem.ShadowColor);
+							FillRectangle(ImageX + ShadowX, ImageY + MyPlayerRect.Height, MyPlayerRect.Width, ShadowY, MyPlayerPageItem.ShadowColor);
 						}
-						DrawImage(MyPlayerImage, x, y);
+						DrawImage(MyPlayerImage, ImageX, ImageY);
 						break;
 					case TDDrawMode.Quality:
 						if (UseShadow)
 						{
-							DrawImageShadowTransparent(MyPlayerImage, x + ShadowX, y + ShadowY, MyPlayerPageItem.ShadowColor);
+							DrawImageShadowTransparent(MyPlayerImage, ImageX + ShadowX, ImageY + ShadowY, MyPlayerPageItem.ShadowColor);
 						}
-						DrawImageTransparent(MyPlayerImage, x, y);
+						DrawImageTransparent(MyPlayerImage, ImageX, ImageY);
 						break;
 					case TDDrawMode.QualityAlpha:
 						if (UseShadow)
 						{
-							DrawImageShadowAlpha(MyPlayerImage, x + ShadowX, y + ShadowY, MyPlayerPageItem.ShadowColor);
+							DrawImageShadowAlpha(MyPlayerImage, ImageX + ShadowX, ImageY + ShadowY, MyPlayerPageItem.ShadowColor);
 						}
-						DrawImageAlpha(MyPlayerImage, x, y);
+						DrawImageAlpha(MyPlayerImage, ImageX, ImageY);
 						break;
 					}
 				}
@@ -4169,24 +4169,24 @@ namespace TDDrawUser
 					case TDDrawMode.Speed:
 						if (UseShadow)
 						{
-							FillRectangle(x + MyPlayerRect.Width, y + ShadowY, ShadowX, MyPlayerRect.Height, MyPlayerPageItem.ShadowColor);
-							FillRectangle(x + ShadowX, y + MyPlayerRect.Height, MyPlayerRect.Width, ShadowY, MyPlayerPageItem.ShadowColor);
+							FillRectangle(ImageX + MyPlayerRect.Width, ImageY + ShadowY, ShadowX, MyPlayerRect.Height, MyPlayerPageItem.ShadowColor);
+							FillRectangle(ImageX + ShadowX, ImageY + MyPlayerRect.Height, MyPlayerRect.Width, ShadowY, MyPlayerPageItem.ShadowColor);
 						}
-						DrawImageFast(MyPlayerImage, x, y, MyPlayerRect.Width, MyPlayerRect.Height);
+						DrawImageFast(MyPlayerImage, ImageX, ImageY, MyPlayerRect.Width, MyPlayerRect.Height);
 						break;
 					case TDDrawMode.Quality:
 						if (UseShadow)
 						{
-							DrawImageFastShadowTransparent(MyPlayerImage, x + ShadowX, y + ShadowY, MyPlayerRect.Width, MyPlayerRect.Height, MyPlayerPageItem.ShadowColor);
+							DrawImageFastShadowTransparent(MyPlayerImage, ImageX + ShadowX, ImageY + ShadowY, MyPlayerRect.Width, MyPlayerRect.Height, MyPlayerPageItem.ShadowColor);
 						}
-						DrawImageFastTransparent(MyPlayerImage, x, y, MyPlayerRect.Width, MyPlayerRect.Height);
+						DrawImageFastTransparent(MyPlayerImage, ImageX, ImageY, MyPlayerRect.Width, MyPlayerRect.Height);
 						break;
 					case TDDrawMode.QualityAlpha:
 						if (UseShadow)
 						{
-							DrawImageFastShadowAlpha(MyPlayerImage, x + ShadowX, y + ShadowY, MyPlayerRect.Width, MyPlayerRect.Height, MyPlayerPageItem.ShadowColor);
+							DrawImageFastShadowAlpha(MyPlayerImage, ImageX + ShadowX, ImageY + ShadowY, MyPlayerRect.Width, MyPlayerRect.Height, MyPlayerPageItem.ShadowColor);
 						}
-						DrawImageFastAlpha(MyPlayerImage, x, y, MyPlayerRect.Width, MyPlayerRect.Height);
+						DrawImageFastAlpha(MyPlayerImage, ImageX, ImageY, MyPlayerRect.Width, MyPlayerRect.Height);
 						break;
 					}
 				}
@@ -4194,22 +4194,22 @@ namespace TDDrawUser
 				{
 					if (MyPlayerDownload != null)
 					{
-						int width = MyPlayerRect.Width;
-						int num3 = MyPlayerRect.Height;
-						if (width >= 10 && num3 >= MyPlayerPositionHeight)
+						int BarWidth = MyPlayerRect.Width;
+						int BarHeight = MyPlayerRect.Height;
+						if (BarWidth >= 10 && BarHeight >= MyPlayerPositionHeight)
 						{
-							num3 = MyPlayerPositionHeight;
-							DrawBorderLine(x, y + MyPlayerRect.Height - num3, width, num3, MyBorderSize, MyBorderSize, MyBorderSize, MyBorderSize, 4288737448u);
-							width -= MyPlayerPositionPadding.Horizontal;
-							num3 -= MyPlayerPositionPadding.Vertical;
-							int num4 = (int)(MyPlayerDownload.Position * width / MyPlayerDownload.Size);
-							FillRectangle(x + MyPlayerPositionPadding.Left, y + MyPlayerRect.Height - num3 - MyPlayerPositionPadding.Top, num4, num3, 4288737448u);
+							BarHeight = MyPlayerPositionHeight;
+							DrawBorderLine(ImageX, ImageY + MyPlayerRect.Height - BarHeight, BarWidth, BarHeight, MyBorderSize, MyBorderSize, MyBorderSize, MyBorderSize, 4288737448u);
+							BarWidth -= MyPlayerPositionPadding.Horizontal;
+							BarHeight -= MyPlayerPositionPadding.Vertical;
+							int LoadedWidth = (int)(MyPlayerDownload.Position * BarWidth / MyPlayerDownload.Size);
+							FillRectangle(ImageX + MyPlayerPositionPadding.Left, ImageY + MyPlayerRect.Height - BarHeight - MyPlayerPositionPadding.Top, LoadedWidth, BarHeight, 4288737448u);
 						}
 					}
-					x += (MyPlayerRect.Width - MyWaitImageSize.Width) / 2;
-					y += (MyPlayerRect.Height - MyWaitImageSize.Height) / 2;
-					DrawImageShadowAlphaColorAlpha(x + MyWaitImageShadow.X, y + MyWaitImageShadow.Y, MyWaitImageSize.Width, MyWaitImageSize.Height, MyWaitImage, MyPlayerInternetWaitIndex * MyWaitImageSize.Width, 0, 1082163328u);
-					DrawImageAlpha(x, y, MyWaitImageSize.Width, MyWaitImageSize.Height, MyWaitImage, MyPlayerInternetWaitIndex * MyWaitImageSize.Width, 0);
+					ImageX += (MyPlayerRect.Width - MyWaitImageSize.Width) / 2;
+					ImageY += (MyPlayerRect.Height - MyWaitImageSize.Height) / 2;
+					DrawImageShadowAlphaColorAlpha(ImageX + MyWaitImageShadow.X, ImageY + MyWaitImageShadow.Y, MyWaitImageSize.Width, MyWaitImageSize.Height, MyWaitImage, MyPlayerInternetWaitIndex * MyWaitImageSize.Width, 0, 1082163328u);
+					DrawImageAlpha(ImageX, ImageY, MyWaitImageSize.Width, MyWaitImageSize.Height, MyWaitImage, MyPlayerInternetWaitIndex * MyWaitImageSize.Width, 0);
 				}
 			}
 		}
@@ -4221,62 +4221,62 @@ namespace TDDrawUser
 				MyTimer.Enabled = false;
 				return;
 			}
-			bool flag = false;
-			long milliTicks = IOTime.MilliTicks;
+			bool Redraw = false;
+			long Now = IOTime.MilliTicks;
 			if (MyTimerList.Count > 0)
 			{
-				foreach (TDHelpPageItem myTimer in MyTimerList)
+				foreach (TDHelpPageItem PageItem in MyTimerList)
 				{
-					if (myTimer.ImageTime >= milliTicks)
+					if (PageItem.ImageTime >= Now)
 					{
 						continue;
 					}
-					myTimer.ImageIndex++;
-					if (myTimer.ImageIndex == myTimer.ImageMemory.ItemCount)
+					PageItem.ImageIndex++;
+					if (PageItem.ImageIndex == PageItem.ImageMemory.ItemCount)
 					{
-						myTimer.ImageIndex = 0;
-						myTimer.ImageTime = milliTicks + myTimer.ImageStartTime;
+						PageItem.ImageIndex = 0;
+						PageItem.ImageTime = Now + PageItem.ImageStartTime;
 					}
 					else
 					{
-						myTimer.ImageTime = milliTicks + myTimer.ImageDisplayTime;
+						PageItem.ImageTime = Now + PageItem.ImageDisplayTime;
 					}
-					flag = true;
+					Redraw = true;
 				}
 			}
-			if (MyFieldImageThread != null && MyFieldImageThread.RunItem != null && MyFieldImageThread.WaitTime < milliTicks)
+			if (MyFieldImageThread != null && MyFieldImageThread.RunItem != null && MyFieldImageThread.WaitTime < Now)
 			{
-				MyFieldImageThread.WaitTime = milliTicks + 120;
-				TDHelpImage item = MyFieldImageThread.RunItem.Item;
-				item.WaitIndex++;
-				if (item.WaitIndex == 10)
+				MyFieldImageThread.WaitTime = Now + 120;
+				TDHelpImage LoadingImage = MyFieldImageThread.RunItem.Item;
+				LoadingImage.WaitIndex++;
+				if (LoadingImage.WaitIndex == 10)
 				{
-					item.WaitIndex = 0;
+					LoadingImage.WaitIndex = 0;
 				}
-				flag = true;
+				Redraw = true;
 			}
-			if (MyDownloadImage != null && MyDownloadImage.WaitTime < milliTicks)
+			if (MyDownloadImage != null && MyDownloadImage.WaitTime < Now)
 			{
-				MyDownloadImage.WaitTime = milliTicks + 120;
-				TDHelpImage item2 = MyDownloadImage.Item;
-				item2.WaitIndex++;
-				if (item2.WaitIndex == 10)
+				MyDownloadImage.WaitTime = Now + 120;
+				TDHelpImage DownloadingImage = MyDownloadImage.Item;
+				DownloadingImage.WaitIndex++;
+				if (DownloadingImage.WaitIndex == 10)
 				{
-					item2.WaitIndex = 0;
+					DownloadingImage.WaitIndex = 0;
 				}
-				flag = true;
+				Redraw = true;
 			}
-			if (MyPlayerInternetWait && MyPlayerInternetWaitTime < milliTicks)
+			if (MyPlayerInternetWait && MyPlayerInternetWaitTime < Now)
 			{
-				MyPlayerInternetWaitTime = milliTicks + 120;
+				MyPlayerInternetWaitTime = Now + 120;
 				MyPlayerInternetWaitIndex++;
 				if (MyPlayerInternetWaitIndex == 10)
 				{
 					MyPlayerInternetWaitIndex = 0;
 				}
-				flag = true;
+				Redraw = true;
 			}
-			if (MyFullScreenItem == null && flag)
+			if (MyFullScreenItem == null && Redraw)
 			{
 				DrawControl();
 			}
@@ -4507,24 +4507,24 @@ namespace TDDrawUser
 		private void DownloadImageThread_ResultEvent(TDThread Thread, object Object)
 		{
 			MyDownloadImageThread.RunNext();
-			TDHelpDownloadImage tDHelpDownloadImage = (TDHelpDownloadImage)Object;
-			if (tDHelpDownloadImage.Image != null)
+			TDHelpDownloadImage DownloadImage = (TDHelpDownloadImage)Object;
+			if (DownloadImage.Image != null)
 			{
-				tDHelpDownloadImage.Item.ImageMemory.Error = tDHelpDownloadImage.Error;
-				if (tDHelpDownloadImage.Error)
+				DownloadImage.Item.ImageMemory.Error = DownloadImage.Error;
+				if (DownloadImage.Error)
 				{
-					tDHelpDownloadImage.Item.ImageMemory.FilePath = null;
-					tDHelpDownloadImage.Item.ImageMode = TDDrawMode.Speed;
-					tDHelpDownloadImage.Item.Image = null;
+					DownloadImage.Item.ImageMemory.FilePath = null;
+					DownloadImage.Item.ImageMode = TDDrawMode.Speed;
+					DownloadImage.Item.Image = null;
 				}
 				else
 				{
-					if (tDHelpDownloadImage.SavePath != null)
+					if (DownloadImage.SavePath != null)
 					{
-						tDHelpDownloadImage.Item.ImageMemory.FilePath = tDHelpDownloadImage.SavePath;
+						DownloadImage.Item.ImageMemory.FilePath = DownloadImage.SavePath;
 					}
-					tDHelpDownloadImage.Item.ImageMode = tDHelpDownloadImage.Mode;
-					tDHelpDownloadImage.Item.Image = tDHelpDownloadImage.Image;
+					DownloadImage.Item.ImageMode = DownloadImage.Mode;
+					DownloadImage.Item.Image = DownloadImage.Image;
 				}
 				DrawControl();
 			}
@@ -4533,11 +4533,11 @@ namespace TDDrawUser
 		private void FieldImageThread_ResultEvent(TDThread Thread, object Object)
 		{
 			MyFieldImageThread.RunNext();
-			TDHelpFieldImage tDHelpFieldImage = (TDHelpFieldImage)Object;
-			if (!tDHelpFieldImage.Remove && tDHelpFieldImage.Item.ImageMemory.ImageByteArray == tDHelpFieldImage.ByteArray)
+			TDHelpFieldImage FieldImage = (TDHelpFieldImage)Object;
+			if (!FieldImage.Remove && FieldImage.Item.ImageMemory.ImageByteArray == FieldImage.ByteArray)
 			{
-				tDHelpFieldImage.Item.ImageMode = tDHelpFieldImage.Mode;
-				tDHelpFieldImage.Item.Image = tDHelpFieldImage.Image;
+				FieldImage.Item.ImageMode = FieldImage.Mode;
+				FieldImage.Item.Image = FieldImage.Image;
 				DrawControl();
 			}
 		}
@@ -4545,12 +4545,12 @@ namespace TDDrawUser
 		private void PageImageThread_ResultEvent(TDThread Thread, object Object)
 		{
 			MyPageImageThread.RunNext();
-			TDHelpPageImage tDHelpPageImage = (TDHelpPageImage)Object;
-			if (!tDHelpPageImage.Remove && tDHelpPageImage.Item.ImageByteArray == tDHelpPageImage.ByteArray)
+			TDHelpPageImage PageImage = (TDHelpPageImage)Object;
+			if (!PageImage.Remove && PageImage.Item.ImageByteArray == PageImage.ByteArray)
 			{
-				tDHelpPageImage.Item.DisplayImage = tDHelpPageImage.Image;
-				tDHelpPageImage.Item.DisplayImageMode = tDHelpPageImage.Mode;
-				tDHelpPageImage.Item.DisplayItemWidth = tDHelpPageImage.ItemWidth;
+				PageImage.Item.DisplayImage = PageImage.Image;
+				PageImage.Item.DisplayImageMode = PageImage.Mode;
+				PageImage.Item.DisplayItemWidth = PageImage.ItemWidth;
 				DrawControl();
 			}
 		}
@@ -4830,9 +4830,9 @@ namespace TDDrawUser
 			}
 			else
 			{
-				Size size = MyPage.UpdateSize(MyZoomFactor);
-				MyScroll.MaxX = size.Width + MyPagePadding.Horizontal;
-				MyScroll.MaxY = size.Height + MyPagePadding.Vertical;
+				Size PageSize = MyPage.UpdateSize(MyZoomFactor);
+				MyScroll.MaxX = PageSize.Width + MyPagePadding.Horizontal;
+				MyScroll.MaxY = PageSize.Height + MyPagePadding.Vertical;
 				OnResize();
 			}
 		}
@@ -4841,43 +4841,43 @@ namespace TDDrawUser
 		{
 			if (Item != null)
 			{
-				TDHelpPageLine tDHelpPageLine = null;
-				int num = 0;
-				int num2 = 0;
-				foreach (TDHelpPageLine item in MyPage.ItemList)
+				TDHelpPageLine FoundLine = null;
+				int ItemX = 0;
+				int LineY = 0;
+				foreach (TDHelpPageLine PageLine in MyPage.ItemList)
 				{
-					num = 0;
-					foreach (TDHelpPageItem item2 in item.ItemList)
+					ItemX = 0;
+					foreach (TDHelpPageItem PageItem in PageLine.ItemList)
 					{
-						if (item2 == Item)
+						if (PageItem == Item)
 						{
-							tDHelpPageLine = item;
+							FoundLine = PageLine;
 							break;
 						}
-						num += (int)(item2.Width * MyZoomFactor);
+						ItemX += (int)(PageItem.Width * MyZoomFactor);
 					}
-					if (tDHelpPageLine != null)
+					if (FoundLine != null)
 					{
 						break;
 					}
-					num2 += (int)(item.Height * MyZoomFactor);
+					LineY += (int)(PageLine.Height * MyZoomFactor);
 				}
-				if (tDHelpPageLine != null)
+				if (FoundLine != null)
 				{
-					num += MyPagePadding.Left;
-					num2 += MyPagePadding.Top;
+					ItemX += MyPagePadding.Left;
+					LineY += MyPagePadding.Top;
 					if (!MyUseLanguage)
 					{
 						if (UseHorizontal)
 						{
-							num -= (MyWidth - (int)(Item.Width * MyZoomFactor)) / 2;
+							ItemX -= (MyWidth - (int)(Item.Width * MyZoomFactor)) / 2;
 						}
 						if (UseVertical)
 						{
-							num2 -= (MyHeight - (int)(tDHelpPageLine.Height * MyZoomFactor)) / 2;
+							LineY -= (MyHeight - (int)(FoundLine.Height * MyZoomFactor)) / 2;
 						}
-						MyScroll.PosX = num;
-						MyScroll.PosY = num2;
+						MyScroll.PosX = ItemX;
+						MyScroll.PosY = LineY;
 					}
 				}
 			}
