@@ -2640,8 +2640,7 @@ namespace TDDrawUser
 			{
 				return Index_Nothing;
 			}
-			TDHelpPageType type = Item.Item.Type;
-			switch (type)
+			switch (Item.Item.Type)
 			{
 			case TDHelpPageType.Empty:
 				if (Item.UseAction)
@@ -2705,9 +2704,7 @@ namespace TDDrawUser
 			{
 				MyHoverVarious = HoverItem.Various;
 			}
-			int num = HoverIndex;
-			int num2 = num;
-			switch (num2)
+			switch (HoverIndex)
 			{
 			case Index_Nothing:
 				ShowCursor(Cursors.Default);
@@ -3040,8 +3037,7 @@ namespace TDDrawUser
 				return;
 			}
 			MyFullScreenIndex = HoverIndex;
-			int num = HoverIndex;
-			switch (num)
+			switch (HoverIndex)
 			{
 			case Index_Nothing:
 				ShowCursor(Cursors.Default);
