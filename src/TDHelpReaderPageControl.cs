@@ -1174,7 +1174,7 @@ namespace TDDrawUser
 				MyPlayerStripEndX = 5;
 				MyPlayerInternetWait = false;
 				MyPlayerThreadRun = false;
-				for (int i = 4; i < MyPlayerFieldArray.Length; i++)
+				for (int i = Index_Close; i < MyPlayerFieldArray.Length; i++)
 				{
 					MyPlayerFieldArray[i].Visible = false;
 				}
@@ -2674,7 +2674,7 @@ namespace TDDrawUser
 		{
 			int MouseX = MyMouseLocation.X;
 			int MouseY = MyMouseLocation.Y;
-			for (int i = 5; i < MyPlayerFieldArray.Length; i++)
+			for (int i = Index_Play; i < MyPlayerFieldArray.Length; i++)
 			{
 				TDField Field = MyPlayerFieldArray[i];
 				if (Field.Visible && MouseX >= Field.PosX && MouseX < Field.Right && MouseY >= Field.PosY && MouseY < Field.Bottom)
@@ -3892,7 +3892,7 @@ namespace TDDrawUser
 
 		private void DrawPlayerButtonStrip()
 		{
-			for (int Index = 8; Index >= 5; Index--)
+			for (int Index = Index_Sound; Index >= Index_Play; Index--)
 			{
 				TDField Field = MyPlayerFieldArray[Index];
 				if (Field.Visible)
