@@ -877,11 +877,11 @@ namespace TDDrawUser
 
 			MyPreviewPadding				= TDGlobalSetting.ZoomPadding( 30, 50, 30, 50 );
 			MyPreviewMinimumSize			= TDGlobalSetting.ZoomSize( 70, 70 );
-			MyPreviewTextPadding			= TDGlobalSetting.ZoomPadding( SymbolPageUp, 5, SymbolPageUp, 5 );
-			MyPreviewShadowLocation			= TDGlobalSetting.ZoomPoint( SymbolPageUp, SymbolPageUp );
+			MyPreviewTextPadding			= TDGlobalSetting.ZoomPadding( 10, 5, 10, 5 );
+			MyPreviewShadowLocation			= TDGlobalSetting.ZoomPoint( 10, 10 );
 			MyPreviewTextLocation			= TDGlobalSetting.ZoomPoint( -15, -30 );
 			MyPreviewTextShadowLocation		= TDGlobalSetting.ZoomPoint( 5, 5 );
-			MyPreviewAlphaBorderSize		= TDGlobalSetting.ZoomInt32( SymbolPageUp );
+			MyPreviewAlphaBorderSize		= TDGlobalSetting.ZoomInt32( 10 );
 
 			MyFont							= TDDrawFont.MenuFont;
 
@@ -903,7 +903,7 @@ namespace TDDrawUser
 			// Heights derived from the font are computed once here. Assigning Font later does not
 			// update them.
 			MyGroupHeight					= MyFont.Height + MyGroupTextPadding.Vertical;
-			MyToolHeight					= MyFont.Height + TDGlobalSetting.ZoomInt32( SymbolPageUp );
+			MyToolHeight					= MyFont.Height + TDGlobalSetting.ZoomInt32( 10 );
 
 			// The button image is centred vertically in the group header, with one extra pixel
 			// downward.
@@ -925,22 +925,22 @@ namespace TDDrawUser
 				( MyPageButtonSize.Height - MyControlImageStripSize.Height ) / 2 );
 
 			MyColumnItemHeight				= MyFont.Height + TDGlobalSetting.ZoomInt32( 9 );
-			MyColumnTextLeft				= TDGlobalSetting.ZoomInt32( SymbolPageUp );
-			MyColumnTextRight				= TDGlobalSetting.ZoomInt32( SymbolPageUp );
+			MyColumnTextLeft				= TDGlobalSetting.ZoomInt32( 10 );
+			MyColumnTextRight				= TDGlobalSetting.ZoomInt32( 10 );
 			MyColumnTextHorizontal			= TDGlobalSetting.ZoomInt32( 20 );
 			MyColumnMinWidth				= MyColumnTextHorizontal + TDGlobalSetting.ZoomInt32( 5 );
 			MyColumnSortImageLocation		= TDGlobalSetting.ZoomPoint( 2, 3 );
-			MyColumnSortWidth				= TDGlobalSetting.ZoomInt32( SymbolPreviewStop );
+			MyColumnSortWidth				= TDGlobalSetting.ZoomInt32( 15 );
 			MyColumnSizeDistance			= TDGlobalSetting.ZoomInt32( 5 );
 			MyColumnBorderSize				= TDGlobalSetting.ZoomInt32Min( 1 );
 
 			MyListBorderPadding				= TDGlobalSetting.ZoomPaddingMin( 1, 1, 1, 1 );
-			MyListImagePadding				= TDGlobalSetting.ZoomPadding( SymbolPageUp, SymbolPageUp, SymbolPageUp, SymbolPageUp );
-			MyListTextPadding				= TDGlobalSetting.ZoomPadding( SymbolPageUp, 5, SymbolPageUp, 5 );
+			MyListImagePadding				= TDGlobalSetting.ZoomPadding( 10, 10, 10, 10 );
+			MyListTextPadding				= TDGlobalSetting.ZoomPadding( 10, 5, 10, 5 );
 			MyListTextHeight				= MyFont.Height + TDGlobalSetting.ZoomInt32( 8 );
 			MyListTextLeft					= TDGlobalSetting.ZoomInt32( 5 );
 			MyListTextRight					= TDGlobalSetting.ZoomInt32( 5 );
-			MyListTextHorizontal			= TDGlobalSetting.ZoomInt32( SymbolPageUp );
+			MyListTextHorizontal			= TDGlobalSetting.ZoomInt32( 10 );
 			MyListTextDistanceY				= TDGlobalSetting.ZoomInt32( 2 );
 			MyListPreviewButtonLeft			= TDGlobalSetting.ZoomInt32( 3 );
 			MyListPreviewButtonBottom		= TDGlobalSetting.ZoomInt32( 4 );
@@ -948,12 +948,12 @@ namespace TDDrawUser
 			MyListOpenButtonBottom			= TDGlobalSetting.ZoomInt32( 4 );
 
 			MyThumbnailBorderPadding		= TDGlobalSetting.ZoomPaddingMin( 1, 1, 1, 1 );
-			MyThumbnailImagePadding			= TDGlobalSetting.ZoomPadding( SymbolPageUp, SymbolPageUp, SymbolPageUp, SymbolPageUp );
+			MyThumbnailImagePadding			= TDGlobalSetting.ZoomPadding( 10, 10, 10, 10 );
 			MyThumbnailTextPadding			= TDGlobalSetting.ZoomPadding( 5, 5, 5, 0 );
 			MyThumbnailTextHeight			= MyFont.Height + TDGlobalSetting.ZoomInt32( 4 );
 			MyThumbnailTextLeft				= TDGlobalSetting.ZoomInt32( 5 );
 			MyThumbnailTextRight			= TDGlobalSetting.ZoomInt32( 5 );
-			MyThumbnailTextHorizontal		= TDGlobalSetting.ZoomInt32( SymbolPageUp );
+			MyThumbnailTextHorizontal		= TDGlobalSetting.ZoomInt32( 10 );
 			MyThumbnailPreviewButtonLeft	= TDGlobalSetting.ZoomInt32( 3 );
 			MyThumbnailPreviewButtonBottom	= TDGlobalSetting.ZoomInt32( 4 );
 			MyThumbnailOpenButtonRight		= TDGlobalSetting.ZoomInt32( 4 );
@@ -964,7 +964,7 @@ namespace TDDrawUser
 			MyToolBorderSize				= TDGlobalSetting.ZoomInt32( 1 );
 			MyToolButtonImageY				= ( MyToolHeight - MyControlImageStripSize.Height ) / 2;
 			
-			MySelectCountTextPadding		= TDGlobalSetting.ZoomPadding( SymbolPageUp, 5, SymbolPageUp, 5 );
+			MySelectCountTextPadding		= TDGlobalSetting.ZoomPadding( 10, 5, 10, 5 );
 			MySelectCountShadowSize			= TDGlobalSetting.ZoomInt32( 5 );
 
 			//●リスト初期化
@@ -977,28 +977,28 @@ namespace TDDrawUser
 
 			//●プレイヤー初期化
 
-			MyPlayerImageStrip				= TDGlobalSetting.ZoomImage( Properties.Resources.ImageImageGroupPlayerSmall, Properties.Resources.ImageImageGroupPlayerMiddle, Properties.Resources.ImageImageGroupPlayerLarge, SymbolPageUp, 30 );
+			MyPlayerImageStrip				= TDGlobalSetting.ZoomImage( Properties.Resources.ImageImageGroupPlayerSmall, Properties.Resources.ImageImageGroupPlayerMiddle, Properties.Resources.ImageImageGroupPlayerLarge, 10, 30 );
 			// The player strip is drawn partly transparent, with full alpha reduced to 192.
 			MyPlayerImageStrip.ChangedAlpha( 255, 192 );
 
-			MyPlayerSymbolStrip				= TDGlobalSetting.ZoomImage( Properties.Resources.ImageImageGroupSymbolSmall, Properties.Resources.ImageImageGroupSymbolMiddle, Properties.Resources.ImageImageGroupSymbolLarge, SymbolOpenStop, SymbolOpenStop );
-			MyPlayerSymbolStripRect			= TDGlobalSetting.ZoomRectangle( 2, 7, SymbolOpenStop, SymbolOpenStop );
+			MyPlayerSymbolStrip				= TDGlobalSetting.ZoomImage( Properties.Resources.ImageImageGroupSymbolSmall, Properties.Resources.ImageImageGroupSymbolMiddle, Properties.Resources.ImageImageGroupSymbolLarge, 16, 16 );
+			MyPlayerSymbolStripRect			= TDGlobalSetting.ZoomRectangle( 2, 7, 16, 16 );
 
-			MyPlayerBackColorRect			= TDGlobalSetting.ZoomRectangle( 5, SymbolPageUp, SymbolPageUp, SymbolPageUp );
+			MyPlayerBackColorRect			= TDGlobalSetting.ZoomRectangle( 5, 10, 10, 10 );
 
 			MyPlayerRepeat					= true;
 			// The player starts at full volume, index 5 of 5.
 			MyPlayerVolumeIndex				= 5;
 
 			MyPlayerImageStripHeight		= TDGlobalSetting.ZoomInt32( 30 );
-			MyPlayerButtonWidth				= TDGlobalSetting.ZoomInt32( SymbolPageUp ) * 2;
-			MyPlayerBorderWidth				= TDGlobalSetting.ZoomInt32( SymbolPageUp );
-			MyPlayerSeperatorWidth			= TDGlobalSetting.ZoomInt32( SymbolPageUp );
+			MyPlayerButtonWidth				= TDGlobalSetting.ZoomInt32( 10 ) * 2;
+			MyPlayerBorderWidth				= TDGlobalSetting.ZoomInt32( 10 );
+			MyPlayerSeperatorWidth			= TDGlobalSetting.ZoomInt32( 10 );
 			MyPlayerTextPadding				= TDGlobalSetting.ZoomPadding( 5, 3, 5, 3 );
 			MyPlayerSliderBarHeight			= MyFont.Height + MyPlayerTextPadding.Vertical;
-			MyPlayerImagePadding			= TDGlobalSetting.ZoomPadding( SymbolPageUp, 5, SymbolPageUp, 5 );
+			MyPlayerImagePadding			= TDGlobalSetting.ZoomPadding( 10, 5, 10, 5 );
 			MyPlayerToolBarDistance			= TDGlobalSetting.ZoomInt32( 5 );
-			MyPlayerAudioTextDistance		= TDGlobalSetting.ZoomInt32( SymbolPageUp );
+			MyPlayerAudioTextDistance		= TDGlobalSetting.ZoomInt32( 10 );
 			MyPlayerSliderMouseDistanceX	= TDGlobalSetting.ZoomInt32( 5 );
 			// Video defaults to colour index 1, the black entry in the array below. The other
 			// modes default to 0, which is white.
