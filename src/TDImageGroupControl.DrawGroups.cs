@@ -303,9 +303,9 @@ namespace TDDrawUser {
                         int X = (MaxWidth - Width) / 2;
                         int Y = (MaxImageHeight - Height) / 2;
                         FillRectangleAlpha(X, Y, Width, Height, MyPlayerTextBackColor);
-                        DrawTextLine(MyFont, MyPlayerTextError, X + MyPlayerTextPadding.Left + SymbolPageUp, Y + MyPlayerTextPadding.Top, MyPlayerTextColor);
+                        DrawTextLine(MyFont, MyPlayerTextError, X + MyPlayerTextPadding.Left + 10, Y + MyPlayerTextPadding.Top, MyPlayerTextColor);
                         DrawRectangle(X, Y, Width, Height, MyPlayerSliderBorderColor);
-                        DrawImageTransparent(TDSymbolImages.StopLarge, X - SymbolOpenStop, Y - SymbolOpenStop);
+                        DrawImageTransparent(TDSymbolImages.StopLarge, X - 16, Y - 16);
                     }
                     return;
                 }
@@ -418,9 +418,9 @@ namespace TDDrawUser {
             DrawTextLine(MyFont, MyPlayerTextDuration, X + MyPreviewTextPadding.Left, Y + MyPreviewTextPadding.Top, MyPreviewTextColor);
             DrawBorderLine(X, Y, TextWidth, TextHeight, MyBorderSize, MyBorderSize, MyBorderSize, MyBorderSize, MyPreviewTextBorderColor);
             // The position label is right-aligned to the preview width. If that would overlap the
-            // duration label, it is placed just after that label instead, with a SymbolPageUp gap.
+            // duration label, it is placed just after that label instead, with a 10-pixel gap.
             int X2 = PosX + Width - TextWidth - MyPreviewTextLocation.X;
-            if (X + TextWidth + SymbolPageUp > X2) { X += TextWidth + SymbolPageUp; }
+            if (X + TextWidth + 10 > X2) { X += TextWidth + 10; }
             else { X = X2; }
             FillRectangleAlpha(X + MyPreviewTextShadowLocation.X, Y + MyPreviewTextShadowLocation.X, TextWidth, TextHeight, MyPreviewTextShadowColor);
             FillRectangle(X, Y, TextWidth, TextHeight, MyPreviewTextBackColor);

@@ -852,8 +852,8 @@ namespace TDDrawUser {
         Factor = 1;
       }
       int tmpWidth = Convert.ToInt32(ClientWidth * Factor);
-      if (tmpWidth < SymbolPageUp) {
-        tmpWidth = SymbolPageUp;
+      if (tmpWidth < 10) {
+        tmpWidth = 10;
       }
       foreach (TDImageGroupItem Item in this.MyItemList) {
         if (Item.HasColumnTool == false || Index >= Item.ColumnToolArray.Length) {

@@ -769,11 +769,11 @@ namespace TDDrawUser
             int w2 = Math.Abs(MyMouseRefPosY - MyMouseLocation.Y);
             int w3 = w1 > w2 ? w1 : w2;
             // Moves under 5 pixels are ignored; past that the cursor changes, and the drag only
-            // starts beyond SymbolPageUp pixels.
+            // starts beyond 10 pixels.
             if (w3 < 5) return;
 
             MyDevice.Cursor = Cursors.NoMove2D;
-            if (w3 < SymbolPageUp) return;
+            if (w3 < 10) return;
 
             if (MyRowItem != null)
             {
