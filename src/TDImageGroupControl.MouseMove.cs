@@ -421,9 +421,8 @@ namespace TDDrawUser {
     protected void ResizePlayer() {
       int tmpWidth = ClientWidth;
       this.MyPlayerHideIndex = 0;
-      // SymbolPreview acts here as the full button count of the bar, with four separators and a
-      // border on each side.
-      this.MyPlayerBarWidth = this.MyPlayerButtonWidth * SymbolPreview + this.MyPlayerSeperatorWidth * 4 + this.MyPlayerBorderWidth * 2;
+      // The full bar holds 12 buttons, four separators and a border on each side.
+      this.MyPlayerBarWidth = this.MyPlayerButtonWidth * 12 + this.MyPlayerSeperatorWidth * 4 + this.MyPlayerBorderWidth * 2;
       if (tmpWidth < this.MyPlayerBarWidth) {
         this.MyPlayerBarWidth -= this.MyPlayerButtonWidth * 2 + this.MyPlayerSeperatorWidth;
         this.MyPlayerHideIndex++;
