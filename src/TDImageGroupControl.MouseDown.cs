@@ -71,7 +71,7 @@ namespace TDDrawUser
 			else
 			{
 				barposx += DrawPlayerButton(true, TDImageGroupHoverType.StopButton, barposx, barposy, 9);
-				barposx += DrawPlayerButton(MyPlayerEnable && MyPlayerImage != null, TDImageGroupHoverType.ZoomButton, barposx, barposy, MyPlayerOrginalSize ? SymbolOpenStop : SymbolPreviewStop);
+				barposx += DrawPlayerButton(MyPlayerEnable && MyPlayerImage != null, TDImageGroupHoverType.ZoomButton, barposx, barposy, MyPlayerOrginalSize ? 16 : 15);
 			}
 
 			if (MyPlayerHideIndex < 3)
@@ -94,7 +94,7 @@ namespace TDDrawUser
 			barposx += DrawPlayerSeperator(barposx, barposy);
 			if (MyPlayerHideIndex < 1)
 			{
-				barposx += DrawPlayerButton(MyPlayerUsePosition, TDImageGroupHoverType.RepeatButton, barposx, barposy, MyPlayerRepeat ? SymbolPageDown : SymbolPreview);
+				barposx += DrawPlayerButton(MyPlayerUsePosition, TDImageGroupHoverType.RepeatButton, barposx, barposy, MyPlayerRepeat ? 11 : 12);
 				// The colour button shows the next background colour and wraps to the first one
 				// after the last.
 				barposx += DrawPlayerButtonColor(true, TDImageGroupHoverType.BackColorButton, barposx, barposy, 8, MyPlayerColorIndex + 1 >= MyPlayerBackColorArray.Length ? MyPlayerBackColorArray[0] : MyPlayerBackColorArray[MyPlayerColorIndex + 1]);
@@ -106,7 +106,7 @@ namespace TDDrawUser
 			{
 				if (MyPlayerUseVolume)
 				{
-					barposx += DrawPlayerButton(true, TDImageGroupHoverType.VolumeMuteButton, barposx, barposy, MyPlayerMute ? SymbolTitle : SymbolOpen);
+					barposx += DrawPlayerButton(true, TDImageGroupHoverType.VolumeMuteButton, barposx, barposy, MyPlayerMute ? 14 : 13);
 					barposx += DrawPlayerButton(MyPlayerMute == false && MyPlayerVolumeIndex > 0, TDImageGroupHoverType.VolumeNegButton, barposx, barposy, 6);
 					// The volume steps are bounded at 0 and 5, so the buttons grey out at either
 					// end.
@@ -114,13 +114,13 @@ namespace TDDrawUser
 				}
 				else
 				{
-					barposx += DrawPlayerButton(false, TDImageGroupHoverType.VolumeMuteButton, barposx, barposy, MyPlayerMute ? SymbolTitle : SymbolOpen);
+					barposx += DrawPlayerButton(false, TDImageGroupHoverType.VolumeMuteButton, barposx, barposy, MyPlayerMute ? 14 : 13);
 					barposx += DrawPlayerButton(false, TDImageGroupHoverType.VolumeNegButton, barposx, barposy, 6);
 					barposx += DrawPlayerButton(false, TDImageGroupHoverType.VolumePosButton, barposx, barposy, 7);
 				}
 			}
 
-			barposx += DrawPlayerVolume(!MyPlayerMute && MyPlayerUseVolume, barposx, barposy, SymbolTitleStop);
+			barposx += DrawPlayerVolume(!MyPlayerMute && MyPlayerUseVolume, barposx, barposy, 17);
 
 			DrawPlayerBorder(barposx, barposy, 1);
 
