@@ -338,31 +338,31 @@ namespace TDDrawUser
             switch ( MyHoverType )
             {
                 case TDImageGroupHoverType.PlayButton:
-                    if ( MyPlayerState == TDImageGroupPlayerState.Play ) { Text = MyLanguage[ 1 ]; }
-                    else { Text = MyLanguage[ 0 ]; }
+                    if ( MyPlayerState == TDImageGroupPlayerState.Play ) { Text = MyLanguage[ TDDrawControlLanguage.ImageGroupButtonPause ]; }
+                    else { Text = MyLanguage[ TDDrawControlLanguage.ImageGroupButtonPlay ]; }
                     break;
                 case TDImageGroupHoverType.StopButton:
-                    if ( MyPlayerState == TDImageGroupPlayerState.Stop ) { Text = MyLanguage[ SymbolOpenStop ]; }
-                    else { Text = MyLanguage[ 2 ]; }
+                    if ( MyPlayerState == TDImageGroupPlayerState.Stop ) { Text = MyLanguage[ TDDrawControlLanguage.ImageGroupButtonClose ]; }
+                    else { Text = MyLanguage[ TDDrawControlLanguage.ImageGroupButtonStop ]; }
                     break;
-                case TDImageGroupHoverType.PreviewButton: Text = MyLanguage[ 6 ]; break;
-                case TDImageGroupHoverType.PreviewStepButton: Text = MyLanguage[ SymbolOpen ]; break;
-                case TDImageGroupHoverType.NextButton: Text = MyLanguage[ 5 ]; break;
-                case TDImageGroupHoverType.NextStepButton: Text = MyLanguage[ SymbolPreview ]; break;
-                case TDImageGroupHoverType.BackColorButton: Text = MyLanguage[ SymbolPageDown ]; break;
+                case TDImageGroupHoverType.PreviewButton: Text = MyLanguage[ TDDrawControlLanguage.ImageGroupButtonPreview ]; break;
+                case TDImageGroupHoverType.PreviewStepButton: Text = MyLanguage[ TDDrawControlLanguage.ImageGroupButtonPreviewStep ]; break;
+                case TDImageGroupHoverType.NextButton: Text = MyLanguage[ TDDrawControlLanguage.ImageGroupButtonNext ]; break;
+                case TDImageGroupHoverType.NextStepButton: Text = MyLanguage[ TDDrawControlLanguage.ImageGroupButtonNextStep ]; break;
+                case TDImageGroupHoverType.BackColorButton: Text = MyLanguage[ TDDrawControlLanguage.ImageGroupButtonColor ]; break;
                 case TDImageGroupHoverType.VolumeMuteButton:
-                    if ( MyPlayerMute ) { Text = MyLanguage[ 3 ]; }
-                    else { Text = MyLanguage[ 4 ]; }
+                    if ( MyPlayerMute ) { Text = MyLanguage[ TDDrawControlLanguage.ImageGroupButtonMuteOn ]; }
+                    else { Text = MyLanguage[ TDDrawControlLanguage.ImageGroupButtonMuteOff ]; }
                     break;
-                case TDImageGroupHoverType.VolumePosButton: Text = MyLanguage[ SymbolTitle ]; break;
-                case TDImageGroupHoverType.VolumeNegButton: Text = MyLanguage[ SymbolPreviewStop ]; break;
+                case TDImageGroupHoverType.VolumePosButton: Text = MyLanguage[ TDDrawControlLanguage.ImageGroupButtonVolumePos ]; break;
+                case TDImageGroupHoverType.VolumeNegButton: Text = MyLanguage[ TDDrawControlLanguage.ImageGroupButtonVolumeNeg ]; break;
                 case TDImageGroupHoverType.RepeatButton:
-                    if ( MyPlayerRepeat ) { Text = MyLanguage[ 8 ]; }
-                    else { Text = MyLanguage[ 7 ]; }
+                    if ( MyPlayerRepeat ) { Text = MyLanguage[ TDDrawControlLanguage.ImageGroupButtonNoRepeat ]; }
+                    else { Text = MyLanguage[ TDDrawControlLanguage.ImageGroupButtonRepeat ]; }
                     break;
                 case TDImageGroupHoverType.ZoomButton:
-                    if ( MyPlayerOrginalSize ) { Text = MyLanguage[ SymbolPageUp ]; }
-                    else { Text = MyLanguage[ 9 ]; }
+                    if ( MyPlayerOrginalSize ) { Text = MyLanguage[ TDDrawControlLanguage.ImageGroupButtonNoOrginal ]; }
+                    else { Text = MyLanguage[ TDDrawControlLanguage.ImageGroupButtonOrginal ]; }
                     break;
             }
 

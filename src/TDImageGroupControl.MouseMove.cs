@@ -79,23 +79,23 @@ namespace TDDrawUser {
           break;
         case TDImageGroupHoverType.ButtonExpanded:
           this.MyDevice.Cursor = System.Windows.Forms.Cursors.Hand;
-          ShowTipText(this.MyGroupItem.Expanded ? this.MyLanguage[SymbolOpenDisable] : this.MyLanguage[SymbolTitleStop], this.MyGroupLocation.X, this.MyGroupLocation.Y, this.MyGroupButtonWidth, this.MyGroupHeight);
+          ShowTipText(this.MyGroupItem.Expanded ? this.MyLanguage[TDDrawControlLanguage.ImageGroupTipGroupReduce] : this.MyLanguage[TDDrawControlLanguage.ImageGroupTipGroupExpand], this.MyGroupLocation.X, this.MyGroupLocation.Y, this.MyGroupButtonWidth, this.MyGroupHeight);
           break;
         case TDImageGroupHoverType.ButtonToolExpanded:
           this.MyDevice.Cursor = System.Windows.Forms.Cursors.Hand;
-          ShowTipText(this.MyGroupItem.ExpandedTool ? this.MyLanguage[20] : this.MyLanguage[SymbolSlider], this.MyGroupLocation.X, this.MyGroupLocation.Y, this.MyGroupButtonWidth, this.MyGroupHeight);
+          ShowTipText(this.MyGroupItem.ExpandedTool ? this.MyLanguage[TDDrawControlLanguage.ImageGroupTipToolReduce] : this.MyLanguage[TDDrawControlLanguage.ImageGroupTipToolExpand], this.MyGroupLocation.X, this.MyGroupLocation.Y, this.MyGroupButtonWidth, this.MyGroupHeight);
           break;
         case TDImageGroupHoverType.ButtonColumn:
           this.MyDevice.Cursor = System.Windows.Forms.Cursors.Hand;
-          ShowTipText(this.MyLanguage[21], this.MyGroupLocation.X, this.MyGroupLocation.Y, this.MyGroupButtonWidth, this.MyGroupHeight); // column
+          ShowTipText(this.MyLanguage[TDDrawControlLanguage.ImageGroupTipColumn], this.MyGroupLocation.X, this.MyGroupLocation.Y, this.MyGroupButtonWidth, this.MyGroupHeight); // column
           break;
         case TDImageGroupHoverType.ButtonList:
           this.MyDevice.Cursor = System.Windows.Forms.Cursors.Hand;
-          ShowTipText(this.MyLanguage[22], this.MyGroupLocation.X, this.MyGroupLocation.Y, this.MyGroupButtonWidth, this.MyGroupHeight); // list
+          ShowTipText(this.MyLanguage[TDDrawControlLanguage.ImageGroupTipList], this.MyGroupLocation.X, this.MyGroupLocation.Y, this.MyGroupButtonWidth, this.MyGroupHeight); // list
           break;
         case TDImageGroupHoverType.ButtonThumbnail:
           this.MyDevice.Cursor = System.Windows.Forms.Cursors.Hand;
-          ShowTipText(this.MyLanguage[23], this.MyGroupLocation.X, this.MyGroupLocation.Y, this.MyGroupButtonWidth, this.MyGroupHeight); // thumbnail
+          ShowTipText(this.MyLanguage[TDDrawControlLanguage.ImageGroupTipThumbnail], this.MyGroupLocation.X, this.MyGroupLocation.Y, this.MyGroupButtonWidth, this.MyGroupHeight); // thumbnail
           break;
         case TDImageGroupHoverType.Group:
           this.MyDevice.Cursor = System.Windows.Forms.Cursors.Default;
