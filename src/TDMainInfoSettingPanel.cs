@@ -190,10 +190,10 @@ namespace TDDrawUser
             RowItem.AddRowSelectableImage(null, Visible ? 16 : -1); // Flag
             RowItem.AddRowSelectableText(Name);
             RowItem.AddRowSelectableText(Letter);
-            RowItem.AddRowSelectableImage(null, Visible ? Button_Count : -1); // Default
-            RowItem.AddRowSelectableImage(null, (Flags & TDMultiLanguageFlag.System) == TDMultiLanguageFlag.System ? Button_Count : -1);
-            RowItem.AddRowSelectableImage(null, (Flags & TDMultiLanguageFlag.Default) == TDMultiLanguageFlag.Default ? Button_Count : -1);
-            RowItem.AddRowSelectableImage(null, (Flags & TDMultiLanguageFlag.Automatic) == TDMultiLanguageFlag.Automatic ? Button_Count : -1);
+            RowItem.AddRowSelectableImage(null, Visible ? TDMainInfoWindow.Symbol_OK : -1); // Default
+            RowItem.AddRowSelectableImage(null, (Flags & TDMultiLanguageFlag.System) == TDMultiLanguageFlag.System ? TDMainInfoWindow.Symbol_OK : -1);
+            RowItem.AddRowSelectableImage(null, (Flags & TDMultiLanguageFlag.Default) == TDMultiLanguageFlag.Default ? TDMainInfoWindow.Symbol_OK : -1);
+            RowItem.AddRowSelectableImage(null, (Flags & TDMultiLanguageFlag.Automatic) == TDMultiLanguageFlag.Automatic ? TDMainInfoWindow.Symbol_OK : -1);
             RowItem.AddRowSelectableEmpty(); // Fill
             CreateColumnRow(Column_Language, RowItem);
             return RowItem;
@@ -705,9 +705,7 @@ namespace TDDrawUser
                 while (Wait.HasExited == false)
                 {
                     Application.DoEvents();
-                    // Button_Count is reused here as the sleep length, so the loop sleeps 15 ms
-                    // between polls. Changing the number of buttons also changes this delay.
-                    System.Threading.Thread.Sleep(Button_Count);
+                    System.Threading.Thread.Sleep(15);
                 }
                 if (IOFile.Exists(TDMultiLanguage.FilePath))
                 {
@@ -1092,7 +1090,7 @@ namespace TDDrawUser
                 Properties.Resources.ImageMainInfoWindowLarge, 20, 20);
 
             ControlLeft = 10;
-            ButtonTextBorder = Button_Count;
+            ButtonTextBorder = 15;
 
             InstallGroup(Group_Count);
             InstallLabel(Label_Count);
