@@ -167,7 +167,7 @@ namespace TDDrawUser
         {
             // Group
 
-            this.CreateGroup(Group_Question, null, null, 0, Group_Note);
+            this.CreateGroup(Group_Question, null, null, 0, TDDrawControlLanguage.MainInfoHelpPanelGroupTipHelp);
 
             this.CreateImage(Image_QuestionA, 1, null, 3);
             // The sample string seems to size the field's width, and 200 to set its limit; this
@@ -186,7 +186,7 @@ namespace TDDrawUser
             this.CreateImage(Image_QuestionE, 1, null, 3);
             this.CreateValueText(true, Value_QuestionE, "123456789012345678901234567890123456789012345678901234567890", 200);
 
-            this.CreateGroup(Group_Note, null, null, 1, Group_Note);
+            this.CreateGroup(Group_Note, null, null, 1, TDDrawControlLanguage.MainInfoHelpPanelGroupTipHelp);
 
             // Value
 
