@@ -310,18 +310,18 @@ namespace TDDrawUser
 					// buttons flat.
 					if (MyGroupIndex == Index)
 					{
-                        // Symbols 3 and 4 show collapsed and expanded, and 5 and 6 do the same for
-                        // the tool row.
-                        DrawGroupButton(MyHoverType == TDImageGroupHoverType.ButtonExpanded, MousePress, false, x, y, Item.Expanded ? 4 : 3);
+                        // An expanded group shows the reduce symbol and a collapsed one the expand
+                        // symbol, and the tool row does the same.
+                        DrawGroupButton(MyHoverType == TDImageGroupHoverType.ButtonExpanded, MousePress, false, x, y, Item.Expanded ? SymbolReduction : SymbolExpanded);
                         x += MyGroupButtonWidth;
-                        DrawGroupButton(MyHoverType == TDImageGroupHoverType.ButtonToolExpanded, MousePress, false, x, y, Item.ExpandedTool ? 6 : 5);
+                        DrawGroupButton(MyHoverType == TDImageGroupHoverType.ButtonToolExpanded, MousePress, false, x, y, Item.ExpandedTool ? SymbolToolReduction : SymbolToolExpanded);
                         x += MyGroupButtonWidth;
 					}
 					else
 					{
-						DrawGroupButton(false, false, false, x, y, Item.Expanded ? 4 : 3);
+						DrawGroupButton(false, false, false, x, y, Item.Expanded ? SymbolReduction : SymbolExpanded);
 						x += MyGroupButtonWidth;
-						DrawGroupButton(false, false, false, x, y, Item.ExpandedTool ? 6 : 5);
+						DrawGroupButton(false, false, false, x, y, Item.ExpandedTool ? SymbolToolReduction : SymbolToolExpanded);
 						x += MyGroupButtonWidth;
 					}
 				}
@@ -346,34 +346,34 @@ namespace TDDrawUser
 					{
 						// The view button for the group's current type is drawn as selected. Only
 						// enabled views take a slot.
-						DrawGroupButton(MyHoverType == TDImageGroupHoverType.ButtonColumn, MousePress, (Item.Type == TDImageGroupType.Column), x, y, 7);
+						DrawGroupButton(MyHoverType == TDImageGroupHoverType.ButtonColumn, MousePress, (Item.Type == TDImageGroupType.Column), x, y, SymbolColumn);
 						x += MyGroupButtonWidth;
 					}
 					if (Item.UseList)
 					{
-						DrawGroupButton(MyHoverType == TDImageGroupHoverType.ButtonList, MousePress, (Item.Type == TDImageGroupType.List), x, y, 8);
+						DrawGroupButton(MyHoverType == TDImageGroupHoverType.ButtonList, MousePress, (Item.Type == TDImageGroupType.List), x, y, SymbolList);
 						x += MyGroupButtonWidth;
 					}
 					if (Item.UseThumbnail)
 					{
-						DrawGroupButton(MyHoverType == TDImageGroupHoverType.ButtonThumbnail, MousePress, (Item.Type == TDImageGroupType.Thumbnail), x, y, 9);
+						DrawGroupButton(MyHoverType == TDImageGroupHoverType.ButtonThumbnail, MousePress, (Item.Type == TDImageGroupType.Thumbnail), x, y, SymbolThumbnail);
 					}
 				}
 				else
 				{
 					if (Item.UseColumn)
 					{
-						DrawGroupButton(false, false, (Item.Type == TDImageGroupType.Column), x, y, 7);
+						DrawGroupButton(false, false, (Item.Type == TDImageGroupType.Column), x, y, SymbolColumn);
 						x += MyGroupButtonWidth;
 					}
 					if (Item.UseList)
 					{
-						DrawGroupButton(false, false, (Item.Type == TDImageGroupType.List), x, y, 8);
+						DrawGroupButton(false, false, (Item.Type == TDImageGroupType.List), x, y, SymbolList);
 						x += MyGroupButtonWidth;
 					}
 					if (Item.UseThumbnail)
 					{
-						DrawGroupButton(false, false, (Item.Type == TDImageGroupType.Thumbnail), x, y, 9);
+						DrawGroupButton(false, false, (Item.Type == TDImageGroupType.Thumbnail), x, y, SymbolThumbnail);
 					}
 				}
 			}

@@ -259,7 +259,7 @@ namespace TDDrawUser
                     }
                     else
                     {
-                        DrawImageAlpha(ColumnPosX + MyColumnSortImageLocation.X, x + MyColumnSortImageLocation.Y, MyControlImageStripSize.Width, MyControlImageStripSize.Height, MyControlImageStrip, 2 * MyControlImageStripSize.Width, 0);
+                        DrawImageAlpha(ColumnPosX + MyColumnSortImageLocation.X, x + MyColumnSortImageLocation.Y, MyControlImageStripSize.Width, MyControlImageStripSize.Height, MyControlImageStrip, SymbolSortDisable * MyControlImageStripSize.Width, 0);
                     }
                     // Sortable columns lose MyColumnSortWidth to the glyph. The extra 2 pixels
                     // stop text from touching the right column divider.
