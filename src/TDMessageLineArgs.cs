@@ -223,7 +223,7 @@ namespace TDDrawUser {
                 case TDMessageLineStyleColor.Gray:
                     Item.BackColor = ButtonColorGray;
                     Item.BorderColor = BackColorGray;
-                    Item.HoverColor = 0xFFFFFFFF;
+                    Item.HoverColor = HoverColorGray;
                     Item.PressColor = PressColorGray;
                     Item.TopColorArray = MakeTopStyleColor(Height, TopColorGray, AlphaColorGray);
                     Item.BottomColorArray = MakeBottomStyleColor(Height, BottomColorGray, AlphaColorGray);
@@ -255,7 +255,7 @@ namespace TDDrawUser {
                 case TDMessageLineStyleColor.Yellow:
                     Item.BackColor = ButtonColorYellow;
                     Item.BorderColor = BackColorYellow;
-                    Item.HoverColor = 0xFFFFFFFF;
+                    Item.HoverColor = HoverColorYellow;
                     Item.PressColor = PressColorYellow;
                     Item.TopColorArray = MakeTopStyleColor(Height, TopColorYellow, AlphaColorYellow);
                     Item.BottomColorArray = MakeBottomStyleColor(Height, BottomColorYellow, AlphaColorYellow);
@@ -266,7 +266,7 @@ namespace TDDrawUser {
                 default:
                     Item.BackColor = ButtonColorGray;
                     Item.BorderColor = BackColorGray;
-                    Item.HoverColor = 0xFFFFFFFF;
+                    Item.HoverColor = HoverColorGray;
                     Item.PressColor = PressColorGray;
                     Item.TopColorArray = MakeTopStyleColor(Height, TopColorGray, AlphaColorGray);
                     Item.BottomColorArray = MakeBottomStyleColor(Height, BottomColorGray, AlphaColorGray);
