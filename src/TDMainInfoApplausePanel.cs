@@ -401,7 +401,7 @@ namespace TDDrawUser
                 this.LineBegin(false, 0, true, 1);
                 {
                     this.AddEmptyLine(false, 1, 0);
-                    this.AddButtonLine(false, 0);
+                    this.AddButtonLine(false, Button_Mail);
                     this.AddEmptyLine(false, 1, 0);
                 }
                 this.LineEnd();
@@ -413,8 +413,8 @@ namespace TDDrawUser
 
         protected override void OnInstallEnd()
         {
-            this.ButtonArray[0].BorderColor = TDDrawColor.GreenLight[15];
-            this.ButtonArray[0].DrawColor.UpdateStyle(
+            this.ButtonArray[Button_Mail].BorderColor = TDDrawColor.GreenLight[15];
+            this.ButtonArray[Button_Mail].DrawColor.UpdateStyle(
                 TDDrawColorStyle.DisabledButtonText, TDDrawColor.GreenLight);
         }
 

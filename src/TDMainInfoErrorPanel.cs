@@ -280,7 +280,7 @@ namespace TDDrawUser
             {
                 this.GroupBegin(false, 1, 0, Group_Place);
                 {
-                    this.LineBegin(true, 0, false, 0);
+                    this.LineBegin(true, Group_Place, false, 0);
                     {
                         this.AddLabelLine(true, 0, Label_PlaceHelp);
                     }
@@ -332,7 +332,7 @@ namespace TDDrawUser
 
                 this.GroupBegin(false, 1, 0, Group_Program);
                 {
-                    this.LineBegin(true, 1, false, 1);
+                    this.LineBegin(true, Group_Program, false, 1);
                     {
                         this.AddLabelLine(true, 0, Label_ProgramName);
                         this.AddValueLine(false, 1, Value_ProgramName);
@@ -345,7 +345,7 @@ namespace TDDrawUser
 
                 this.GroupBegin(false, 1, 0, Group_Reproducible);
                 {
-                    this.LineBegin(true, 2, false, 0);
+                    this.LineBegin(true, Group_Reproducible, false, 0);
                     {
                         this.AddCheckedLine(true, 0, Checked_ReproducibleYes);
                         this.AddCheckedLine(false, 0, Checked_ReproducibleNo);
@@ -356,7 +356,7 @@ namespace TDDrawUser
 
                 this.GroupBegin(false, 1, 1, Group_Description);
                 {
-                    this.LineBegin(true, 3, false, 0);
+                    this.LineBegin(true, Group_Description, false, 0);
                     {
                         this.AddLabelLine(true, 0, Label_DescriptionSystem);
                         this.AddLabelLine(false, 0, Label_DescriptionMemory);
@@ -371,7 +371,7 @@ namespace TDDrawUser
                 this.LineBegin(false, 0, true, 1);
                 {
                     this.AddEmptyLine(false, 1, 0);
-                    this.AddButtonLine(false, 0);
+                    this.AddButtonLine(false, Button_Mail);
                     this.AddEmptyLine(false, 1, 0);
                 }
                 this.LineEnd();
@@ -383,8 +383,8 @@ namespace TDDrawUser
 
         protected override void OnInstallEnd()
         {
-            this.ButtonArray[0].BorderColor = TDDrawColor.GreenLight[15];
-            this.ButtonArray[0].DrawColor.UpdateStyle(
+            this.ButtonArray[Button_Mail].BorderColor = TDDrawColor.GreenLight[15];
+            this.ButtonArray[Button_Mail].DrawColor.UpdateStyle(
                 TDDrawColorStyle.DisabledButtonText, TDDrawColor.GreenLight);
         }
 

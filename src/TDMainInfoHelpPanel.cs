@@ -115,12 +115,11 @@ namespace TDDrawUser
 
             TempBody = "Version=2" + Environment.NewLine;
             TempBody += "Language=" + TDDrawControlLanguage.TwoLetterISOLanguageName + Environment.NewLine;
-            // ValueArray positions 0 to 4 match Value_QuestionA to Value_QuestionE.
-            TempBody += "QuestionA=" + ValueArray[0].Value.ToString() + Environment.NewLine;
-            TempBody += "QuestionB=" + ValueArray[1].Value.ToString() + Environment.NewLine;
-            TempBody += "QuestionC=" + ValueArray[2].Value.ToString() + Environment.NewLine;
-            TempBody += "QuestionD=" + ValueArray[3].Value.ToString() + Environment.NewLine;
-            TempBody += "QuestionE=" + ValueArray[4].Value.ToString() + Environment.NewLine;
+            TempBody += "QuestionA=" + ValueArray[Value_QuestionA].Value.ToString() + Environment.NewLine;
+            TempBody += "QuestionB=" + ValueArray[Value_QuestionB].Value.ToString() + Environment.NewLine;
+            TempBody += "QuestionC=" + ValueArray[Value_QuestionC].Value.ToString() + Environment.NewLine;
+            TempBody += "QuestionD=" + ValueArray[Value_QuestionD].Value.ToString() + Environment.NewLine;
+            TempBody += "QuestionE=" + ValueArray[Value_QuestionE].Value.ToString() + Environment.NewLine;
             TempBody += "Note=" + TempText;
 
             TempGeneral = "mailto:" + TempAddress;
@@ -255,7 +254,7 @@ namespace TDDrawUser
                 this.LineBegin(false, 0, true, 1);
                 {
                     this.AddEmptyLine(false, 1, 0);
-                    this.AddButtonLine(false, 0);
+                    this.AddButtonLine(false, Button_Mail);
                     this.AddEmptyLine(false, 1, 0);
                 }
                 this.LineEnd();
@@ -267,8 +266,8 @@ namespace TDDrawUser
 
         protected override void OnInstallEnd()
         {
-            this.ButtonArray[0].BorderColor = TDDrawColor.GreenLight[15];
-            this.ButtonArray[0].DrawColor.UpdateStyle(
+            this.ButtonArray[Button_Mail].BorderColor = TDDrawColor.GreenLight[15];
+            this.ButtonArray[Button_Mail].DrawColor.UpdateStyle(
                 TDDrawColorStyle.DisabledButtonText, TDDrawColor.GreenLight);
         }
 
