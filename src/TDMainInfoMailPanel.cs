@@ -237,26 +237,25 @@ namespace TDDrawUser {
 
             // Все элементы управления группы 0.
 
-            GroupBegin(false,1,0,0);
+            GroupBegin(false,1,0,Group_Manufacturer);
 
-            // Each AddValue call places the value with the same index as its group: 0, 1 and 2.
-            AddValue(true,0, true,false, 1,0);
+            AddValue(true,Group_Manufacturer, true,false, 1,Value_Manufacturer);
 
             GroupEnd();
 
             // Все элементы управления группы 1.
 
-            GroupBegin(false,1,0,1);
+            GroupBegin(false,1,0,Group_Subject);
 
-            AddValue(true,1, true,false, 1,1);
+            AddValue(true,Group_Subject, true,false, 1,Value_MailSubject);
 
             GroupEnd();
 
             // Все элементы управления группы 2.
 
-            GroupBegin(false,1,1,2);
+            GroupBegin(false,1,1,Group_Message);
 
-            AddValue(true,2, true,false, 1,2);
+            AddValue(true,Group_Message, true,false, 1,Value_MailAddress);
 
             // Group 2 holds both the recipient address and the message text. The text grows to
             // fill the remaining space.
@@ -269,7 +268,7 @@ namespace TDDrawUser {
             LineBegin(false,0,true,1);
 
             AddEmptyLine( false,1, 0);
-            AddButtonLine(false,0);
+            AddButtonLine(false,Button_Mail);
             AddEmptyLine( false,1, 0);
 
             LineEnd();
