@@ -262,7 +262,7 @@ namespace TDDrawUser {
 
             // Все элементы управления группы 0.
 
-            GroupBegin(true,1,0,0);
+            GroupBegin(true,1,0,Group_Contact);
 
             LineBegin(false,0,true,0);
 
@@ -314,7 +314,7 @@ namespace TDDrawUser {
 
             // Все элементы управления группы 1.
 
-            GroupBegin(true,1,1,1);
+            GroupBegin(true,1,1,Group_Message);
 
             // The message control stretches to fill the remaining space and never shrinks below
             // its minimum size.
@@ -327,7 +327,7 @@ namespace TDDrawUser {
             LineBegin(false,0,true,1);
 
             AddEmptyLine( false,1, 0);
-            AddButtonLine(false,0);
+            AddButtonLine(false,Button_Mail);
             AddEmptyLine( false,1, 0);
 
             LineEnd();

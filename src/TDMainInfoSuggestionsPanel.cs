@@ -228,7 +228,7 @@ namespace TDDrawUser {
 
             // Все элементы управления группы 0.
 
-            GroupBegin(true,1,0,0);
+            GroupBegin(true,1,0,Group_Improvement);
 
             LineBegin(false,0,true,1);
 
@@ -262,7 +262,7 @@ namespace TDDrawUser {
 
             // Все элементы управления группы 1.
 
-            GroupBegin(true,1,1,1);
+            GroupBegin(true,1,1,Group_Note);
 
             // The note grows without limit in both directions and never shrinks below its own
             // minimum size.
@@ -275,7 +275,7 @@ namespace TDDrawUser {
             LineBegin(false,0,true,1);
 
             AddEmptyLine( false,1, 0);
-            AddButtonLine(false,0);
+            AddButtonLine(false,Button_Mail);
             AddEmptyLine( false,1, 0);
 
             LineEnd();
