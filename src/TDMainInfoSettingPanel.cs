@@ -187,7 +187,7 @@ namespace TDDrawUser
             // use. Flag bits decide the other marks; -1 means no image.
             bool Visible = (TDDrawControlLanguage.TwoLetterISOLanguageName == Letter);
 
-            RowItem.AddRowSelectableImage(null, Visible ? 16 : -1); // Flag
+            RowItem.AddRowSelectableImage(null, Visible ? TDMainInfoWindow.Symbol_Used : -1); // Flag
             RowItem.AddRowSelectableText(Name);
             RowItem.AddRowSelectableText(Letter);
             RowItem.AddRowSelectableImage(null, Visible ? TDMainInfoWindow.Symbol_OK : -1); // Default
@@ -203,7 +203,7 @@ namespace TDDrawUser
         {
             TDRowItem RowItem = new TDRowItem(Info);
 
-            RowItem.AddRowToggleSelectableImage(null, 17);
+            RowItem.AddRowToggleSelectableImage(null, TDMainInfoWindow.Symbol_FileExtensionEmpty);
             RowItem.AddRowToggleSelectableText(Info.Name);
             RowItem.AddRowToggleSelectableText(Info.Extension);
             RowItem.AddRowToggleSelectableText(Info.Description);
@@ -386,11 +386,11 @@ namespace TDDrawUser
                 {
                     if (FileExtensionEnabled)
                     {
-                        RowItem.ItemList[0].ImageIndex = 19; // FileExtensionFull
+                        RowItem.ItemList[0].ImageIndex = TDMainInfoWindow.Symbol_FileExtensionFull;
                     }
                     else
                     {
-                        RowItem.ItemList[0].ImageIndex = 18; // FileExtensionOK
+                        RowItem.ItemList[0].ImageIndex = TDMainInfoWindow.Symbol_FileExtensionOK;
                         UnregisterEnabled = true;
                     }
                 }
@@ -400,11 +400,11 @@ namespace TDDrawUser
                     // program and is shown as "full". In either case Install becomes possible.
                     if (FindRegistryKey(Info.Extension))
                     {
-                        RowItem.ItemList[0].ImageIndex = 19; // FileExtensionFull
+                        RowItem.ItemList[0].ImageIndex = TDMainInfoWindow.Symbol_FileExtensionFull;
                     }
                     else
                     {
-                        RowItem.ItemList[0].ImageIndex = 17; // FileExtensionEmpty
+                        RowItem.ItemList[0].ImageIndex = TDMainInfoWindow.Symbol_FileExtensionEmpty;
                     }
                     RegisterEnabled = true;
                 }
@@ -1047,7 +1047,7 @@ namespace TDDrawUser
                         SelectItem.ItemList[0].ImageIndex = -1;
                     }
                 }
-                RowItem.ItemList[0].ImageIndex = 16;
+                RowItem.ItemList[0].ImageIndex = TDMainInfoWindow.Symbol_Used;
             }
             else
             {
@@ -1119,16 +1119,16 @@ namespace TDDrawUser
             CreateValueTextReadOnly(Value_InfoVersion, MyFileVersion, ForeColor);
             CreateValueTextReadOnly(Value_InfoInternet, MyInternetPage, ForeColor);
 
-            CreateButtonImage(Button_InfoInternet, 5, null, 13);
+            CreateButtonImage(Button_InfoInternet, TDMainInfoWindow.Symbol_Internet, null, 13);
 
             // Group - DisplayFactor
 
             CreateGroup(Group_DisplayFactor, null, null, 1, 49);
 
             CreateButtonText(Button_DisplayFactorApply, null, null, 19, -1);
-            CreateButtonImage(Button_DisplayFactorOne, 7, null, 14);
-            CreateButtonImage(Button_DisplayFactorTwo, 8, null, 15);
-            CreateButtonImage(Button_DisplayFactorThree, 9, null, 16);
+            CreateButtonImage(Button_DisplayFactorOne, TDMainInfoWindow.Symbol_SizeOne, null, 14);
+            CreateButtonImage(Button_DisplayFactorTwo, TDMainInfoWindow.Symbol_SizeTwo, null, 15);
+            CreateButtonImage(Button_DisplayFactorThree, TDMainInfoWindow.Symbol_SizeThree, null, 16);
             // The limits 100..400 and step 1 hold the percent value, which is factor × 100. The
             // shown initial value is replaced by UpdateDisplayFactor.
             CreateValueDecimal(Value_DisplayFactor, 123.45M, 100M, 400M, 1M);
@@ -1137,7 +1137,7 @@ namespace TDDrawUser
             CreateChecked(Checked_DisplayFactorCalculate, null, null, 11, -1);
             CreateImage(true, false, false, false, Image_DisplayFactor, 100, 100, null, -1);
 
-            CreateButtonImage(Button_DisplayFactorReset, 10, null, 17);
+            CreateButtonImage(Button_DisplayFactorReset, TDMainInfoWindow.Symbol_Refresh, null, 17);
             CreateSlider(Slider_DisplayFactor, 100, 100, 400, 100, null, "%", null, -1);
 
             CreateLabel(Label_DisplayFactorMonitor, null, null, 7, -1);
@@ -1153,27 +1153,27 @@ namespace TDDrawUser
             CreateLabel(true, Label_DisplayFactorScreenSeparator, "x", null, -1, -1);
             CreateValueInt32(Value_DisplayFactorScreenHeight, 9000, 480, 9000, 1);
 
-            CreateButtonImage(Button_DisplayFactorCalculate, 11, null, 18);
+            CreateButtonImage(Button_DisplayFactorCalculate, TDMainInfoWindow.Symbol_Calculate, null, 18);
 
             // Group - Language
 
             CreateGroup(Group_Language, null, null, 2, 49);
 
             CreateButtonText(Button_LanguageApply, null, null, 20, -1);
-            CreateButtonImage(Button_LanguageSave, 13, null, 21);
-            CreateButtonImage(Button_LanguageEdit, 12, null, 22);
-            CreateButtonImage(Button_LanguageRemove, 14, null, 23);
+            CreateButtonImage(Button_LanguageSave, TDMainInfoWindow.Symbol_Save, null, 21);
+            CreateButtonImage(Button_LanguageEdit, TDMainInfoWindow.Symbol_Setting, null, 22);
+            CreateButtonImage(Button_LanguageRemove, TDMainInfoWindow.Symbol_Delete, null, 23);
             CreateValueTextReadOnly(Value_LanguageFile, " ", ForeColor);
-            CreateButtonImage(Button_LanguageInternet, 5, null, 24);
+            CreateButtonImage(Button_LanguageInternet, TDMainInfoWindow.Symbol_Internet, null, 24);
 
-            CreateColumn(true, true, true, 0, false, 0);
-            CreateColumnImage(true, 0, 10, null, -1); // Flag
-            CreateColumnSortable(true, 0, null, null, 26, -1); // Name
-            CreateColumnText(TDColumnStyleFlags.Nothing, 0, "    ", null, -1, -1); // Letter
-            CreateColumnImage(default(TDColumnStyleFlags), 0, null, null, 27, -1); // Default
-            CreateColumnImage(default(TDColumnStyleFlags), 0, null, null, 28, -1); // System
-            CreateColumnImage(default(TDColumnStyleFlags), 0, null, null, 29, -1); // User
-            CreateColumnImage(default(TDColumnStyleFlags), 0, null, null, 30, -1); // Automatic
+            CreateColumn(true, true, true, Column_Language, false, 0);
+            CreateColumnImage(true, Column_Language, 10, null, -1); // Flag
+            CreateColumnSortable(true, Column_Language, null, null, 26, -1); // Name
+            CreateColumnText(TDColumnStyleFlags.Nothing, Column_Language, "    ", null, -1, -1); // Letter
+            CreateColumnImage(default(TDColumnStyleFlags), Column_Language, null, null, 27, -1); // Default
+            CreateColumnImage(default(TDColumnStyleFlags), Column_Language, null, null, 28, -1); // System
+            CreateColumnImage(default(TDColumnStyleFlags), Column_Language, null, null, 29, -1); // User
+            CreateColumnImage(default(TDColumnStyleFlags), Column_Language, null, null, 30, -1); // Automatic
             CreateColumnEmpty(Column_Language);
 
             // Group - Setting
@@ -1191,17 +1191,17 @@ namespace TDDrawUser
             CreateButtonText(Button_FileExtensionInstall, null, null, 50, -1); // Add
             CreateButtonText(Button_FileExtensionRemove, null, null, 51, -1); // Remove
 
-            CreateColumn(true, true, true, 1, false, 0);
-            CreateColumnImage(true, 1, 10, null, -1); // Value
-            CreateColumnText(TDColumnStyleFlags.Nothing, 1, null, null, 31, -1); // Name
-            CreateColumnText(TDColumnStyleFlags.Nothing, 1, "       ", null, -1, -1); // Extension
-            CreateColumnText(TDColumnStyleFlags.Nothing, 1, null, null, 32, -1); // Description
+            CreateColumn(true, true, true, Column_FileExtension, false, 0);
+            CreateColumnImage(true, Column_FileExtension, 10, null, -1); // Value
+            CreateColumnText(TDColumnStyleFlags.Nothing, Column_FileExtension, null, null, 31, -1); // Name
+            CreateColumnText(TDColumnStyleFlags.Nothing, Column_FileExtension, "       ", null, -1, -1); // Extension
+            CreateColumnText(TDColumnStyleFlags.Nothing, Column_FileExtension, null, null, 32, -1); // Description
 
-            CreateImage(Image_FileExtensionEmpty, 17, null, -1);
+            CreateImage(Image_FileExtensionEmpty, TDMainInfoWindow.Symbol_FileExtensionEmpty, null, -1);
             CreateLabel(Label_FileExtensionEmpty, null, null, 52, -1);
-            CreateImage(Image_FileExtensionOK, 18, null, -1);
+            CreateImage(Image_FileExtensionOK, TDMainInfoWindow.Symbol_FileExtensionOK, null, -1);
             CreateLabel(Label_FileExtensionOK, null, null, 53, -1);
-            CreateImage(Image_FileExtensionFull, 19, null, -1);
+            CreateImage(Image_FileExtensionFull, TDMainInfoWindow.Symbol_FileExtensionFull, null, -1);
             CreateLabel(Label_FileExtensionFull, null, null, 54, -1);
         }
 
