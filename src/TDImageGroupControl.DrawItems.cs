@@ -46,7 +46,7 @@ namespace TDDrawUser
             DrawLineXColorArray(x, y, MaxWidth - x, MyToolColorArray);
             // Pressed looks are shown only while the left button is down. This flag is shared by
             // every tool, and each tool also checks whether it is the hovered one.
-            bool hover = MyMouseButton == MouseButtons.Left ? true : false;
+            bool MousePress = MyMouseButton == MouseButtons.Left ? true : false;
             TDImageGroupToolItem tool = null;
             // The x advance sits in the loop header, so it also runs after each "continue".
             // Skipped and Nothing tools still use up their Width. tool is assigned before the
@@ -71,7 +71,7 @@ namespace TDDrawUser
                                 {
                                     continue;
                                 }
-                                DrawToolUserButton(hovertool, hover, tool.Select, x, y, tool.Width, tool.ImageIndex);
+                                DrawToolUserButton(hovertool, MousePress, tool.Select, x, y, tool.Width, tool.ImageIndex);
                                 continue;
                             case TDImageGroupToolAction.ButtonPreview:
                                 // The toggle picks the "Stop" symbol while the item's preview is
@@ -79,31 +79,31 @@ namespace TDDrawUser
                                 // perform. ButtonOpen and ButtonTitle below work the same way.
                                 if (Item.UsePreview)
                                 {
-                                    DrawToolButton(tool.Enabled, hovertool, hover, false, x, y, tool.Width, SymbolPreviewStop);
+                                    DrawToolButton(tool.Enabled, hovertool, MousePress, false, x, y, tool.Width, SymbolPreviewStop);
                                 }
                                 else
                                 {
-                                    DrawToolButton(tool.Enabled, hovertool, hover, false, x, y, tool.Width, SymbolPreview);
+                                    DrawToolButton(tool.Enabled, hovertool, MousePress, false, x, y, tool.Width, SymbolPreview);
                                 }
                                 continue;
                             case TDImageGroupToolAction.ButtonOpen:
                                 if (Item.UseOpen)
                                 {
-                                    DrawToolButton(tool.Enabled, hovertool, hover, false, x, y, tool.Width, SymbolOpenStop);
+                                    DrawToolButton(tool.Enabled, hovertool, MousePress, false, x, y, tool.Width, SymbolOpenStop);
                                 }
                                 else
                                 {
-                                    DrawToolButton(tool.Enabled, hovertool, hover, false, x, y, tool.Width, SymbolOpen);
+                                    DrawToolButton(tool.Enabled, hovertool, MousePress, false, x, y, tool.Width, SymbolOpen);
                                 }
                                 continue;
                             case TDImageGroupToolAction.ButtonTitle:
                                 if (Item.UseTitle)
                                 {
-                                    DrawToolButton(tool.Enabled, hovertool, hover, false, x, y, tool.Width, SymbolTitleStop);
+                                    DrawToolButton(tool.Enabled, hovertool, MousePress, false, x, y, tool.Width, SymbolTitleStop);
                                 }
                                 else
                                 {
-                                    DrawToolButton(tool.Enabled, hovertool, hover, false, x, y, tool.Width, SymbolTitle);
+                                    DrawToolButton(tool.Enabled, hovertool, MousePress, false, x, y, tool.Width, SymbolTitle);
                                 }
                                 continue;
                             default:
@@ -222,22 +222,22 @@ namespace TDDrawUser
         }
 
         /// <summary>
-        /// Draws the sortable column header row of a column-view group. The variable x holds the
-        /// row's y coordinate; it is pinned and clamped the same way as the tool strip. Columns
-        /// before BeginIndex are skipped because they have scrolled off the left edge.
+        /// Draws the sortable column header row of a column-view group. The row's y coordinate,
+        /// RowY, is pinned and clamped the same way as the tool strip. Columns before BeginIndex
+        /// are skipped because they have scrolled off the left edge.
         /// </summary>
         protected void DrawColumnStrip(TDImageGroupItem Item, int Index, int BeginIndex, int ColumnPosX, int PosX, int PosY, int Width, int MaxWidth)
         {
-            int x = PosY + MyGroupHeight < 0 ? 0 : PosY + MyGroupHeight;
-            if (x + MyToolHeight > PosY + Item.Height)
+            int RowY = PosY + MyGroupHeight < 0 ? 0 : PosY + MyGroupHeight;
+            if (RowY + MyToolHeight > PosY + Item.Height)
             {
-                x = PosY + Item.Height - MyToolHeight;
+                RowY = PosY + Item.Height - MyToolHeight;
             }
-            FillRectangle(PosX, x, MyGroupPosX, MyToolHeight, MyToolBackColor);
-            DrawLineXColorArray(ColumnPosX, x, MaxWidth - ColumnPosX, MyToolColorArray);
+            FillRectangle(PosX, RowY, MyGroupPosX, MyToolHeight, MyToolBackColor);
+            DrawLineXColorArray(ColumnPosX, RowY, MaxWidth - ColumnPosX, MyToolColorArray);
             // Text is centred using MyGroupHeight rather than MyToolHeight, so column captions
             // line up with the header text metrics.
-            int y = x + (MyGroupHeight - Item.Font.Height) / 2;
+            int TextY = RowY + (MyGroupHeight - Item.Font.Height) / 2;
             for (int i = BeginIndex; i < Item.ColumnToolArray.Length; i++)
             {
                 var tool = Item.ColumnToolArray[i];
@@ -250,34 +250,34 @@ namespace TDDrawUser
                     {
                         if (tool.Unsort)
                         {
-                            DrawImageAlpha(ColumnPosX + MyColumnSortImageLocation.X, x + MyColumnSortImageLocation.Y, MyControlImageStripSize.Width, MyControlImageStripSize.Height, MyControlImageStrip, 0, 0);
+                            DrawImageAlpha(ColumnPosX + MyColumnSortImageLocation.X, RowY + MyColumnSortImageLocation.Y, MyControlImageStripSize.Width, MyControlImageStripSize.Height, MyControlImageStrip, 0, 0);
                         }
                         else
                         {
-                            DrawImageAlpha(ColumnPosX + MyColumnSortImageLocation.X, x + MyColumnSortImageLocation.Y, MyControlImageStripSize.Width, MyControlImageStripSize.Height, MyControlImageStrip, MyControlImageStripSize.Width, 0);
+                            DrawImageAlpha(ColumnPosX + MyColumnSortImageLocation.X, RowY + MyColumnSortImageLocation.Y, MyControlImageStripSize.Width, MyControlImageStripSize.Height, MyControlImageStrip, MyControlImageStripSize.Width, 0);
                         }
                     }
                     else
                     {
-                        DrawImageAlpha(ColumnPosX + MyColumnSortImageLocation.X, x + MyColumnSortImageLocation.Y, MyControlImageStripSize.Width, MyControlImageStripSize.Height, MyControlImageStrip, SymbolSortDisable * MyControlImageStripSize.Width, 0);
+                        DrawImageAlpha(ColumnPosX + MyColumnSortImageLocation.X, RowY + MyColumnSortImageLocation.Y, MyControlImageStripSize.Width, MyControlImageStripSize.Height, MyControlImageStrip, SymbolSortDisable * MyControlImageStripSize.Width, 0);
                     }
                     // Sortable columns lose MyColumnSortWidth to the glyph. The extra 2 pixels
                     // stop text from touching the right column divider.
                     int dw = tool.Width - MyColumnTextLeft - MyColumnSortWidth - 2;
-                    DrawTextLine(tool.Font, tool.Text, ColumnPosX + MyColumnSortWidth + MyColumnTextLeft, y, dw, tool.TextColor);
+                    DrawTextLine(tool.Font, tool.Text, ColumnPosX + MyColumnSortWidth + MyColumnTextLeft, TextY, dw, tool.TextColor);
                 }
                 else
                 {
                     int dw = tool.Width - MyColumnTextLeft - 2;
-                    DrawTextLine(tool.Font, tool.Text, ColumnPosX + MyColumnTextLeft, y, dw, tool.TextColor);
+                    DrawTextLine(tool.Font, tool.Text, ColumnPosX + MyColumnTextLeft, TextY, dw, tool.TextColor);
                 }
                 if (MyColumnBorderSize == 1)
                 {
-                    DrawLineY(ColumnPosX, x, MyToolHeight, MyToolBorderColor);
+                    DrawLineY(ColumnPosX, RowY, MyToolHeight, MyToolBorderColor);
                 }
                 else
                 {
-                    DrawRectangle(ColumnPosX - MyColumnBorderSize / 2, x, MyColumnBorderSize, MyToolHeight, MyToolBorderColor);
+                    DrawRectangle(ColumnPosX - MyColumnBorderSize / 2, RowY, MyColumnBorderSize, MyToolHeight, MyToolBorderColor);
                 }
                 ColumnPosX += tool.Width;
             }
@@ -285,11 +285,11 @@ namespace TDDrawUser
             // header row with a final divider.
             if (MyColumnBorderSize == 1)
             {
-                DrawLineY(ColumnPosX, x, MyToolHeight, MyToolBorderColor);
+                DrawLineY(ColumnPosX, RowY, MyToolHeight, MyToolBorderColor);
             }
             else
             {
-                FillRectangle(ColumnPosX - MyColumnBorderSize / 2, x, MyColumnBorderSize, MyToolHeight, MyToolBorderColor);
+                FillRectangle(ColumnPosX - MyColumnBorderSize / 2, RowY, MyColumnBorderSize, MyToolHeight, MyToolBorderColor);
             }
         }
 
@@ -447,10 +447,10 @@ namespace TDDrawUser
             int x = PosX;
             // A selected row that is not hovered gets a flat fill with no border. Only hovered
             // rows get the rounded border.
-            bool ov = MyRowItem == Item ? true : false;
+            bool Hover = MyRowItem == Item ? true : false;
             if (Item.Selected)
             {
-                if (ov)
+                if (Hover)
                 {
                     DrawItemBorder(PosX, PosY, Width, Height, MyHoverSelectColor, MyHoverSelectBorderColor);
                 }
@@ -459,7 +459,7 @@ namespace TDDrawUser
                     FillRectangle(PosX, PosY, Width, Height, MySelectColor);
                 }
             }
-            else if (ov)
+            else if (Hover)
             {
                 DrawItemBorder(PosX, PosY, Width, Height, MyHoverColor, MyHoverBorderColor);
             }
@@ -497,7 +497,7 @@ namespace TDDrawUser
                     {
                         // A clickable image shows as hovered only when this row is hovered and
                         // MySubIndex points to this column.
-                        DrawItemButton(ov && MySubIndex == i, tool.ItemImageLocation.X + x, tool.ItemImageLocation.Y + PosY, imagestript);
+                        DrawItemButton(Hover && MySubIndex == i, tool.ItemImageLocation.X + x, tool.ItemImageLocation.Y + PosY, imagestript);
                     }
                     else
                     {
@@ -573,10 +573,10 @@ namespace TDDrawUser
         /// </summary>
         protected void DrawItemList(bool UsePreview, bool UseOpen, TDImageGroupRowItem Item, int Index, int GroupIndex, int TextBeginIndex, int TextEndIndex, int TextPosX, int TextHeight, int ImageIndex, int PosX, int PosY, int Width, int Height, int MaxWidth, int MaxHeight)
         {
-            bool ov = MyRowItem == Item ? true : false;
+            bool Hover = MyRowItem == Item ? true : false;
             if (Item.Selected)
             {
-                if (ov)
+                if (Hover)
                 {
                     DrawItemBorder(PosX + MyListBorderPadding.Left, PosY + MyListBorderPadding.Top, Width - MyListBorderPadding.Horizontal, Height - MyListBorderPadding.Vertical, MyHoverSelectColor, MyHoverSelectBorderColor);
                 }
@@ -585,7 +585,7 @@ namespace TDDrawUser
                     DrawItemBorder(PosX + MyListBorderPadding.Left, PosY + MyListBorderPadding.Top, Width - MyListBorderPadding.Horizontal, Height - MyListBorderPadding.Vertical, MySelectColor, MySelectBorderColor);
                 }
             }
-            else if (ov)
+            else if (Hover)
             {
                 DrawItemBorder(PosX + MyListBorderPadding.Left, PosY + MyListBorderPadding.Top, Width - MyListBorderPadding.Horizontal, Height - MyListBorderPadding.Vertical, MyHoverColor, MyHoverBorderColor);
             }
@@ -621,7 +621,7 @@ namespace TDDrawUser
                     int ShadowY = Y + MyImageShadow;
                     // Hover lifts the image and drops the shadow in opposite directions, the same
                     // way as hovered buttons and text.
-                    if (ov)
+                    if (Hover)
                     {
                         X -= MyHoverSize;
                         Y -= MyHoverSize;
@@ -648,14 +648,14 @@ namespace TDDrawUser
                     }
                     if (UsePreview)
                     {
-                        DrawItemButton(ov && MyHoverType == TDImageGroupHoverType.ItemButtonPreview, PosX + MyListPreviewButtonLeft, PosY + Height - MyListPreviewButtonBottom - MyControlImageStripSize.Height, SymbolPreview);
+                        DrawItemButton(Hover && MyHoverType == TDImageGroupHoverType.ItemButtonPreview, PosX + MyListPreviewButtonLeft, PosY + Height - MyListPreviewButtonBottom - MyControlImageStripSize.Height, SymbolPreview);
                     }
                 }
             }
 
             if (UseOpen)
             {
-                DrawItemButton(ov && MyHoverType == TDImageGroupHoverType.ItemButtonOpen, TextPosX - MyListOpenButtonRight - MyControlImageStripSize.Width, PosY + Height - MyListOpenButtonBottom - MyControlImageStripSize.Height, SymbolOpen);
+                DrawItemButton(Hover && MyHoverType == TDImageGroupHoverType.ItemButtonOpen, TextPosX - MyListOpenButtonRight - MyControlImageStripSize.Width, PosY + Height - MyListOpenButtonBottom - MyControlImageStripSize.Height, SymbolOpen);
             }
             int TextInitY = PosY + MyListTextPadding.Top;
             // A 1-pixel divider is drawn as two neighbouring lines in colours A and B. Thicker
@@ -702,10 +702,10 @@ namespace TDDrawUser
         {
             // Because of operator precedence, the "||" part belongs to the false branch of the
             // conditional. The row test is only checked when this item is not MyRowItem.
-            bool ov = MyRowItem == Item ? true : false || (MyGroupIndex == GroupIndex && MyThumbnailHoverIndexY == IndexY);
+            bool Hover = MyRowItem == Item ? true : false || (MyGroupIndex == GroupIndex && MyThumbnailHoverIndexY == IndexY);
             if (Item.Selected)
             {
-                if (ov)
+                if (Hover)
                 {
                     DrawItemBorder(PosX + MyThumbnailBorderPadding.Left, PosY + MyThumbnailBorderPadding.Top, Width - MyThumbnailBorderPadding.Horizontal, Height - MyThumbnailBorderPadding.Vertical, MyHoverSelectColor, MyHoverSelectBorderColor);
                 }
@@ -714,7 +714,7 @@ namespace TDDrawUser
                     DrawItemBorder(PosX + MyThumbnailBorderPadding.Left, PosY + MyThumbnailBorderPadding.Top, Width - MyThumbnailBorderPadding.Horizontal, Height - MyThumbnailBorderPadding.Vertical, MySelectColor, MySelectBorderColor);
                 }
             }
-            else if (ov)
+            else if (Hover)
             {
                 DrawItemBorder(PosX + MyThumbnailBorderPadding.Left, PosY + MyThumbnailBorderPadding.Top, Width - MyThumbnailBorderPadding.Horizontal, Height - MyThumbnailBorderPadding.Vertical, MyHoverColor, MyHoverBorderColor);
             }
@@ -728,7 +728,7 @@ namespace TDDrawUser
                     int W = Image.Width, H = Image.Height;
                     int ShadowX = X + MyImageShadow;
                     int ShadowY = Y + MyImageShadow;
-                    if (ov)
+                    if (Hover)
                     {
                         X -= MyHoverSize;
                         Y -= MyHoverSize;
@@ -768,13 +768,13 @@ namespace TDDrawUser
                     }
                     if (UsePreview)
                     {
-                        DrawItemButton(ov && MyHoverType == TDImageGroupHoverType.ItemButtonPreview, PosX + MyThumbnailPreviewButtonLeft, PosY + Height - MyThumbnailPreviewButtonBottom - MyControlImageStripSize.Height, SymbolPreview);
+                        DrawItemButton(Hover && MyHoverType == TDImageGroupHoverType.ItemButtonPreview, PosX + MyThumbnailPreviewButtonLeft, PosY + Height - MyThumbnailPreviewButtonBottom - MyControlImageStripSize.Height, SymbolPreview);
                     }
                 }
             }
             if (UseOpen)
             {
-                DrawItemButton(ov && MyHoverType == TDImageGroupHoverType.ItemButtonOpen, PosX + Width - MyThumbnailOpenButtonRight - MyControlImageStripSize.Width, PosY + Height - MyThumbnailOpenButtonBottom - MyControlImageStripSize.Height, SymbolOpen);
+                DrawItemButton(Hover && MyHoverType == TDImageGroupHoverType.ItemButtonOpen, PosX + Width - MyThumbnailOpenButtonRight - MyControlImageStripSize.Width, PosY + Height - MyThumbnailOpenButtonBottom - MyControlImageStripSize.Height, SymbolOpen);
             }
             if (UseTitle)
             {
