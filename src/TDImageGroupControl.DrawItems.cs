@@ -165,8 +165,7 @@ namespace TDDrawUser
                 // marks the neutral point between the end ticks.
                 if (tool.MinValue < 0 && tool.MaxValue > 0)
                 {
-                    int mx = SX + GetToolSliderPosX(tool, 0);
-                    DrawLineY(mx, MY1, MY2, MyToolSliderColor);
+                    DrawLineY(SX + GetToolSliderPosX(tool, 0), MY1, MY2, MyToolSliderColor);
                 }
                 if (MyToolBorderSize == 1)
                 {
@@ -263,13 +262,11 @@ namespace TDDrawUser
                     }
                     // Sortable columns lose MyColumnSortWidth to the glyph. The extra 2 pixels
                     // stop text from touching the right column divider.
-                    int dw = tool.Width - MyColumnTextLeft - MyColumnSortWidth - 2;
-                    DrawTextLine(tool.Font, tool.Text, ColumnPosX + MyColumnSortWidth + MyColumnTextLeft, TextY, dw, tool.TextColor);
+                    DrawTextLine(tool.Font, tool.Text, ColumnPosX + MyColumnSortWidth + MyColumnTextLeft, TextY, tool.Width - MyColumnTextLeft - MyColumnSortWidth - 2, tool.TextColor);
                 }
                 else
                 {
-                    int dw = tool.Width - MyColumnTextLeft - 2;
-                    DrawTextLine(tool.Font, tool.Text, ColumnPosX + MyColumnTextLeft, TextY, dw, tool.TextColor);
+                    DrawTextLine(tool.Font, tool.Text, ColumnPosX + MyColumnTextLeft, TextY, tool.Width - MyColumnTextLeft - 2, tool.TextColor);
                 }
                 if (MyColumnBorderSize == 1)
                 {
