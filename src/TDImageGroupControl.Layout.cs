@@ -294,28 +294,28 @@ namespace TDDrawUser
         /// </summary>
         protected Rectangle GetVideoRect(int Width, int Height, int NewWidth, int NewHeight)
         {
-            long NewHeight2;
+            long NewWidth2;
 
             // A portrait source is tried at full target height first; if its scaled width
             // overflows, the full-width fit below is used instead.
             if (Width < Height)
             {
-                NewHeight2 = (long)Width * NewHeight / Height;
+                NewWidth2 = (long)Width * NewHeight / Height;
                 // Sizes are clamped to at least one pixel so a very thin source still yields a
                 // drawable rectangle.
-                if (NewHeight2 == 0) NewHeight2 = 1;
-                if (NewHeight2 <= NewWidth) return new Rectangle((int)(NewWidth - NewHeight2) / 2, 0, (int)NewHeight2, NewHeight);
+                if (NewWidth2 == 0) NewWidth2 = 1;
+                if (NewWidth2 <= NewWidth) return new Rectangle((int)(NewWidth - NewWidth2) / 2, 0, (int)NewWidth2, NewHeight);
             }
 
-            long NewWidth2 = (long)Height * NewWidth / Width;
-            if (NewWidth2 == 0) NewWidth2 = 1;
-            if (NewWidth2 <= NewHeight) return new Rectangle(0, (int)(NewHeight - NewWidth2) / 2, NewWidth, (int)NewWidth2);
+            long NewHeight2 = (long)Height * NewWidth / Width;
+            if (NewHeight2 == 0) NewHeight2 = 1;
+            if (NewHeight2 <= NewHeight) return new Rectangle(0, (int)(NewHeight - NewHeight2) / 2, NewWidth, (int)NewHeight2);
 
             // Reached only when the full-width fit is too tall, so the full-height fit is taken
             // even if it was not tried above.
-            NewHeight2 = (long)Width * NewHeight / Height;
-            if (NewHeight2 == 0) NewHeight2 = 1;
-            return new Rectangle((int)(NewWidth - NewHeight2) / 2, 0, (int)NewHeight2, NewHeight);
+            NewWidth2 = (long)Width * NewHeight / Height;
+            if (NewWidth2 == 0) NewWidth2 = 1;
+            return new Rectangle((int)(NewWidth - NewWidth2) / 2, 0, (int)NewWidth2, NewHeight);
         }
 
         /// <summary>
