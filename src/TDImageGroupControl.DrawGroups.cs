@@ -338,22 +338,22 @@ namespace TDDrawUser {
                 DurationX2 += GapForTextWidthHalf;
             }
 
-            int IoX1 = DurationX1 + DurationWidth;
-            int IoX2 = DurationX2 - DurationX1 - DurationWidth - MyBorderSize * 4;
+            int BarPosX = DurationX1 + DurationWidth;
+            int BarWidth = DurationX2 - DurationX1 - DurationWidth - MyBorderSize * 4;
             int PosX = 0, SliderX = 0;
             // A duration of 0 or 1 would divide by zero or leave nothing to scale, so the bar
             // stays empty. Otherwise the position maps linearly onto the bar. For example,
-            // duration 101, position 50 and IoX2 400 give 200.
+            // duration 101, position 50 and BarWidth 400 give 200.
             if (MyPlayerDuration > 1) {
-                PosX = Convert.ToInt32(MyPlayerPosition * IoX2 / (MyPlayerDuration - 1));
-                SliderX = Convert.ToInt32(MyPlayerSliderPosition * IoX2 / (MyPlayerDuration - 1));
+                PosX = Convert.ToInt32(MyPlayerPosition * BarWidth / (MyPlayerDuration - 1));
+                SliderX = Convert.ToInt32(MyPlayerSliderPosition * BarWidth / (MyPlayerDuration - 1));
             }
 
-            FillRectangleAlpha(IoX1 + MyBorderSize * 2, SliderY + MyBorderSize * 2, PosX, MyPlayerSliderBarHeight - MyBorderSize * 4, MyPlayerSliderColor);
-            FillRectangleAlpha(IoX1 + PosX + MyBorderSize * 2, SliderY + MyBorderSize * 2, IoX2 - PosX, MyPlayerSliderBarHeight - MyBorderSize * 4, MyPlayerSliderBackColor);
+            FillRectangleAlpha(BarPosX + MyBorderSize * 2, SliderY + MyBorderSize * 2, PosX, MyPlayerSliderBarHeight - MyBorderSize * 4, MyPlayerSliderColor);
+            FillRectangleAlpha(BarPosX + PosX + MyBorderSize * 2, SliderY + MyBorderSize * 2, BarWidth - PosX, MyPlayerSliderBarHeight - MyBorderSize * 4, MyPlayerSliderBackColor);
 
             // The separate slider mark is drawn only once it has moved off the left end.
-            if (SliderX > 0) DrawLineYAlpha(IoX1 + SliderX + MyBorderSize, SliderY + MyBorderSize * 2, MyPlayerSliderBarHeight - MyBorderSize * 4, MyPlayerSliderColor);
+            if (SliderX > 0) DrawLineYAlpha(BarPosX + SliderX + MyBorderSize, SliderY + MyBorderSize * 2, MyPlayerSliderBarHeight - MyBorderSize * 4, MyPlayerSliderColor);
 
             FillRectangleAlpha(DurationX1, SliderY, DurationWidth, MyPlayerSliderBarHeight, MyPlayerTextBackColor);
             FillRectangleAlpha(DurationX2, SliderY, DurationWidth, MyPlayerSliderBarHeight, MyPlayerTextBackColor);
@@ -363,11 +363,11 @@ namespace TDDrawUser {
             // A 1-pixel border uses single lines. Thicker borders need filled strips, placed so
             // that they meet the outer frame.
             if (MyBorderSize == 1) {
-                DrawLineY(IoX1, SliderY, MyPlayerSliderBarHeight, MyPlayerSliderBorderColor);
+                DrawLineY(BarPosX, SliderY, MyPlayerSliderBarHeight, MyPlayerSliderBorderColor);
                 DrawLineY(DurationX2 - 1, SliderY, MyPlayerSliderBarHeight, MyPlayerSliderBorderColor);
             }
             else {
-                FillRectangle(IoX1 + 1 - MyBorderSize, SliderY, MyBorderSize, MyPlayerSliderBarHeight, MyPlayerSliderBorderColor);
+                FillRectangle(BarPosX + 1 - MyBorderSize, SliderY, MyBorderSize, MyPlayerSliderBarHeight, MyPlayerSliderBorderColor);
                 FillRectangle(DurationX2 - 1, SliderY, MyBorderSize, MyPlayerSliderBarHeight, MyPlayerSliderBorderColor);
             }
         }
