@@ -452,42 +452,42 @@ namespace TDDrawUser
         {
             // GetItemIndex gives the group, the row, the end row and the thumbnail row under the
             // pointer; -1 means none.
-            int w1 = -1;
-            int w2 = -1;
-            int w3 = -1;
-            int w4 = -1;
-            GetItemIndex(ref w1, ref w2, ref w3, ref w4);
+            int GroupIndex = -1;
+            int BeginIndex = -1;
+            int EndIndex = -1;
+            int HoverIndexY = -1;
+            GetItemIndex(ref GroupIndex, ref BeginIndex, ref EndIndex, ref HoverIndexY);
             // Nothing to do while the pointer stays on the same row.
-            if (MyGroupIndex == w1 && MyItemIndex == w2) return;
+            if (MyGroupIndex == GroupIndex && MyItemIndex == BeginIndex) return;
 
-            MyGroupItem = w1 == -1 ? null : MyItemList[w1];
-            MyRowItem = w2 == -1 ? null : MyGroupItem.ItemList[w2];
+            MyGroupItem = GroupIndex == -1 ? null : MyItemList[GroupIndex];
+            MyRowItem = BeginIndex == -1 ? null : MyGroupItem.ItemList[BeginIndex];
             bool isTop = false;
             bool select = false;
             bool reset = false;
             // Below every item, the target is taken as the last row of the last group; this
             // assumes MyItemList is not empty.
-            if (w1 == -1)
+            if (GroupIndex == -1)
             {
-                w1 = MyItemList.Count - 1;
-                w2 = MyItemList[w1].ItemList.Count - 1;
-                w3 = w2;
+                GroupIndex = MyItemList.Count - 1;
+                BeginIndex = MyItemList[GroupIndex].ItemList.Count - 1;
+                EndIndex = BeginIndex;
             }
             // isTop is true when the pointer is above the anchor where the drag began.
-            if (MySelectGroupIndex == w1)
+            if (MySelectGroupIndex == GroupIndex)
             {
-                if (MySelectBeginIndex > w2) isTop = true;
+                if (MySelectBeginIndex > BeginIndex) isTop = true;
             }
-            else if (MySelectGroupIndex > w1)
+            else if (MySelectGroupIndex > GroupIndex)
             {
                 isTop = true;
             }
             // select says whether the pointer moved away from the anchor, which grows the range;
             // reset says whether rows between the old and new pointer rows, or the whole old range
             // when the drag crosses the anchor, must be unselected.
-            if (MyGroupIndex == w1)
+            if (MyGroupIndex == GroupIndex)
             {
-                if (MyItemIndex > w2)
+                if (MyItemIndex > BeginIndex)
                 {
                     select = isTop;
                     reset = MySelectTop != isTop || !isTop;
@@ -498,7 +498,7 @@ namespace TDDrawUser
                     select = !isTop;
                 }
             }
-            else if (MyGroupIndex > w1)
+            else if (MyGroupIndex > GroupIndex)
             {
                 select = isTop;
                 reset = MySelectTop != isTop || !isTop;
@@ -525,17 +525,17 @@ namespace TDDrawUser
                 {
                     if (reset)
                     {
-                        r5 = w1;
+                        r5 = GroupIndex;
                         r6 = MySelectGroupIndex;
-                        r7 = w2;
+                        r7 = BeginIndex;
                         r8 = MySelectEndIndex;
                         if (r7 == -1) r7 = 0;
                     }
                     else
                     {
-                        r5 = w1;
+                        r5 = GroupIndex;
                         r6 = MyGroupIndex;
-                        r7 = w2;
+                        r7 = BeginIndex;
                         r8 = MyItemIndex;
                         if (r7 == -1) r7 = 0;
                     }
@@ -545,16 +545,16 @@ namespace TDDrawUser
                     if (reset)
                     {
                         r5 = MySelectGroupIndex;
-                        r6 = w1;
+                        r6 = GroupIndex;
                         r7 = MySelectBeginIndex;
-                        r8 = w2;
+                        r8 = BeginIndex;
                     }
                     else
                     {
                         r5 = MyGroupIndex;
-                        r6 = w1;
+                        r6 = GroupIndex;
                         r7 = MyItemIndex;
-                        r8 = w3;
+                        r8 = EndIndex;
                         if (r7 == -1) r7 = 0;
                     }
                 }
@@ -575,9 +575,9 @@ namespace TDDrawUser
                     else
                     {
                         r1 = MyGroupIndex;
-                        r2 = w1;
+                        r2 = GroupIndex;
                         r3 = MyItemIndex;
-                        r4 = w2 - 1;
+                        r4 = BeginIndex - 1;
                         if (r3 == -1) r3 = 0;
                     }
                 }
@@ -593,9 +593,9 @@ namespace TDDrawUser
                     }
                     else
                     {
-                        r1 = w1;
+                        r1 = GroupIndex;
                         r2 = MyGroupIndex;
-                        r3 = w3 + 1;
+                        r3 = EndIndex + 1;
                         r4 = MyItemEndIndex;
                     }
                 }
@@ -603,11 +603,11 @@ namespace TDDrawUser
             // Unselecting runs first so that a shared boundary row ends up selected.
             if (reset) SetGroupSelected(false, r1, r2, r3, r4);
             if (select) SetGroupSelected(true, r5, r6, r7, r8);
-            MyGroupIndex = w1;
-            MyItemIndex = w2;
-            MyItemEndIndex = w3;
+            MyGroupIndex = GroupIndex;
+            MyItemIndex = BeginIndex;
+            MyItemEndIndex = EndIndex;
             MySubIndex = -1;
-            MyThumbnailHoverIndexY = w4;
+            MyThumbnailHoverIndexY = HoverIndexY;
             if (MultiSelectEvent != null) MultiSelectEvent(TDImageGroupAction.Move, -1);
         }
         /// <summary>
@@ -780,7 +780,7 @@ namespace TDDrawUser
                 // Dragging a row that is not selected replaces the selection with that row alone.
                 if (!MyRowSelectList.Contains(MyRowItem))
                 {
-                    foreach (TDImageGroupRowItem w4 in MyRowSelectList) w4.Selected = false;
+                    foreach (TDImageGroupRowItem RowItem in MyRowSelectList) RowItem.Selected = false;
                     MyRowSelectList.Clear();
                     MyRowSelectList.Add(MyRowItem);
                 }
