@@ -213,8 +213,7 @@ namespace TDDrawUser
             // edge of the last visible group.
             for (int i = MyGroupBeginIndex; i < MyGroupEndIndex; i++)
             {
-                TDImageGroupItem w2 = MyItemList[i];
-                w1 += w2.Height;
+                w1 += MyItemList[i].Height;
             }
             // If that edge lines up exactly with the client bottom, scroll by the next group's
             // full height; otherwise scroll only by the overflow.
