@@ -99,10 +99,8 @@ namespace TDDrawUser
 						// The hit width is widened by MyPlayerSliderMouseDistanceX on both ends so
 						// the thumb can be caught just outside the track.
 						SliderWidth = SliderSize - j - i + MyPlayerSliderMouseDistanceX * 2;
-						// Y is reused here to hold the left edge of the slider hit area, not a
-						// vertical position.
-						Y = j + i - MyPlayerSliderMouseDistanceX;
-						if (X >= Y && X < Y + SliderWidth)
+						int SliderLeft = j + i - MyPlayerSliderMouseDistanceX;
+						if (X >= SliderLeft && X < SliderLeft + SliderWidth)
 							return TDImageGroupHoverType.PlayerSlider;
 						else
 							return TDImageGroupHoverType.PlayerSliderBar;
