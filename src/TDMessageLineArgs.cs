@@ -1690,9 +1690,9 @@ namespace TDDrawUser {
             // The content height is the larger of the font and image heights. The width adds the
             // image, the DistanceX gap and the text, so a 16-pixel image, gap 10 and 50-pixel text
             // give 76 plus paddings.
-            int ConnHeight = MyFont.Height > Image.Height ? MyFont.Height : Image.Height;
+            int ContentHeight = MyFont.Height > Image.Height ? MyFont.Height : Image.Height;
             Item.Width = DistancePadding.Horizontal + BorderPadding.Horizontal + Image.Width + DistanceX + Item.TextWidth;
-            Item.Height = DistancePadding.Vertical + BorderPadding.Vertical + ConnHeight;
+            Item.Height = DistancePadding.Vertical + BorderPadding.Vertical + ContentHeight;
             MyItemList.Add(Item);
         }
         public void AddImageText(bool UseImageRightSize, TDDraw.TDDrawMode ImageMode, TDDraw.TDDrawImage Image, int DistanceX, string Text, string TipText, int DistanceTop, int DistanceBottom) {
@@ -1715,9 +1715,9 @@ namespace TDDrawUser {
             Item.BorderPadding = BorderPadding;
             Item.DistancePadding = new System.Windows.Forms.Padding(DistancePadding.Left, DistanceTop, DistancePadding.Right, DistanceBottom);
             Item.TextWidth = MyFont.GetTextWidth(Text);
-            int ConnHeight = Item.Font.Height > Image.Height ? Item.Font.Height : Image.Height;
+            int ContentHeight = Item.Font.Height > Image.Height ? Item.Font.Height : Image.Height;
             Item.Width = Item.DistancePadding.Horizontal + BorderPadding.Horizontal + Image.Width + Item.DistanceX + Item.TextWidth;
-            Item.Height = Item.DistancePadding.Vertical + BorderPadding.Vertical + ConnHeight;
+            Item.Height = Item.DistancePadding.Vertical + BorderPadding.Vertical + ContentHeight;
             MyItemList.Add(Item);
         }
         public void AddImageText(bool UseImageRightSize, TDDraw.TDDrawMode ImageMode, TDDraw.TDDrawImage Image, int DistanceX, string Text, string TipText, System.Windows.Forms.Padding DistancePadding) {
@@ -1738,9 +1738,9 @@ namespace TDDrawUser {
             Item.BorderPadding = BorderPadding;
             Item.DistancePadding = DistancePadding;
             Item.TextWidth = MyFont.GetTextWidth(Text);
-            int ConnHeight = Item.Font.Height > Image.Height ? Item.Font.Height : Image.Height;
+            int ContentHeight = Item.Font.Height > Image.Height ? Item.Font.Height : Image.Height;
             Item.Width = Item.DistancePadding.Horizontal + BorderPadding.Horizontal + Image.Width + Item.DistanceX + Item.TextWidth;
-            Item.Height = Item.DistancePadding.Vertical + BorderPadding.Vertical + ConnHeight;
+            Item.Height = Item.DistancePadding.Vertical + BorderPadding.Vertical + ContentHeight;
             MyItemList.Add(Item);
         }
 
@@ -1758,9 +1758,9 @@ namespace TDDrawUser {
             Item.UseImageRightSide = UseImageRightSize;
             Item.NewLine = NewLine;
             Item.ColumnIndex = ColumnIndex;
-            int ConnHeight = MyFont.Height > Image.Height ? MyFont.Height : Image.Height;
+            int ContentHeight = MyFont.Height > Image.Height ? MyFont.Height : Image.Height;
             Item.Width = DistancePadding.Horizontal + BorderPadding.Horizontal + Image.Width + DistanceX + Item.TextWidth;
-            Item.Height = DistancePadding.Vertical + BorderPadding.Vertical + ConnHeight;
+            Item.Height = DistancePadding.Vertical + BorderPadding.Vertical + ContentHeight;
             MyItemList.Add(Item);
         }
         public void AddImageTextColumn(bool NewLine, bool UseImageRightSize, int ColumnIndex, TDDraw.TDDrawMode ImageMode, TDDraw.TDDrawImage Image, int DistanceX, string Text, string TipText, int DistanceTop, int DistanceBottom) {
@@ -1779,9 +1779,9 @@ namespace TDDrawUser {
             Item.ColumnIndex = ColumnIndex;
             Item.DistanceX = DistanceX;
             Item.DistancePadding = new System.Windows.Forms.Padding(DistancePadding.Left, DistanceTop, DistancePadding.Right, DistanceBottom);
-            int ConnHeight = Item.Font.Height > Image.Height ? Item.Font.Height : Image.Height;
+            int ContentHeight = Item.Font.Height > Image.Height ? Item.Font.Height : Image.Height;
             Item.Width = Item.DistancePadding.Horizontal + BorderPadding.Horizontal + Image.Width + Item.DistanceX + Item.TextWidth;
-            Item.Height = Item.DistancePadding.Vertical + BorderPadding.Vertical + ConnHeight;
+            Item.Height = Item.DistancePadding.Vertical + BorderPadding.Vertical + ContentHeight;
             MyItemList.Add(Item);
         }
         public void AddImageTextColumn(bool NewLine, bool UseImageRightSize, int ColumnIndex, TDDraw.TDDrawMode ImageMode, TDDraw.TDDrawImage Image, int DistanceX, string Text, string TipText, System.Windows.Forms.Padding DistancePadding) {
@@ -1800,9 +1800,9 @@ namespace TDDrawUser {
             Item.ColumnIndex = ColumnIndex;
             Item.DistanceX = DistanceX;
             Item.DistancePadding = DistancePadding;
-            int ConnHeight = Item.Font.Height > Image.Height ? Item.Font.Height : Image.Height;
+            int ContentHeight = Item.Font.Height > Image.Height ? Item.Font.Height : Image.Height;
             Item.Width = Item.DistancePadding.Horizontal + BorderPadding.Horizontal + Image.Width + Item.DistanceX + Item.TextWidth;
-            Item.Height = Item.DistancePadding.Vertical + BorderPadding.Vertical + ConnHeight;
+            Item.Height = Item.DistancePadding.Vertical + BorderPadding.Vertical + ContentHeight;
             MyItemList.Add(Item);
         }
 
@@ -1814,12 +1814,12 @@ namespace TDDrawUser {
             Item.UseImageRightSide = UseImageRightSize;
             Item.NewLine = true;
             Item.ColumnIndex = -1;
-            int ConnHeight = MyFont.Height > Image.Height ? MyFont.Height : Image.Height;
+            int ContentHeight = MyFont.Height > Image.Height ? MyFont.Height : Image.Height;
             Item.Width = DistancePadding.Horizontal + BorderPadding.Horizontal + Image.Width + DistanceX + Item.TextWidth;
-            Item.Height = DistancePadding.Vertical + BorderPadding.Vertical + ConnHeight;
+            Item.Height = DistancePadding.Vertical + BorderPadding.Vertical + ContentHeight;
             // The gradient height uses the combined content height, so the taller of image and
             // text drives it.
-            SetItemStyleColor(Style, Item, Item.BorderPadding.Vertical / 2 + (ConnHeight / 4));
+            SetItemStyleColor(Style, Item, Item.BorderPadding.Vertical / 2 + (ContentHeight / 4));
             MyItemList.Add(Item);
         }
         public void AddImageTextStyle(bool UseImageRightSize, TDDraw.TDDrawMode ImageMode, TDDraw.TDDrawImage Image, int DistanceX, string Text, string TipText, TDMessageLineStyleColor Style, int DistanceTop, int DistanceBottom) {
@@ -1832,10 +1832,10 @@ namespace TDDrawUser {
             Item.ColumnIndex = -1;
             Item.DistanceX = DistanceX;
             Item.DistancePadding = new System.Windows.Forms.Padding(DistancePadding.Left, DistanceTop, DistancePadding.Right, DistanceBottom);
-            int ConnHeight = Item.Font.Height > Image.Height ? Item.Font.Height : Image.Height;
+            int ContentHeight = Item.Font.Height > Image.Height ? Item.Font.Height : Image.Height;
             Item.Width = Item.DistancePadding.Horizontal + BorderPadding.Horizontal + Image.Width + Item.DistanceX + Item.TextWidth;
-            Item.Height = Item.DistancePadding.Vertical + BorderPadding.Vertical + ConnHeight;
-            SetItemStyleColor(Style, Item, Item.BorderPadding.Vertical / 2 + (ConnHeight / 4));
+            Item.Height = Item.DistancePadding.Vertical + BorderPadding.Vertical + ContentHeight;
+            SetItemStyleColor(Style, Item, Item.BorderPadding.Vertical / 2 + (ContentHeight / 4));
             MyItemList.Add(Item);
         }
         public void AddImageTextStyle(bool UseImageRightSize, TDDraw.TDDrawMode ImageMode, TDDraw.TDDrawImage Image, int DistanceX, string Text, string TipText, TDMessageLineStyleColor Style, System.Windows.Forms.Padding DistancePadding) {
@@ -1848,10 +1848,10 @@ namespace TDDrawUser {
             Item.ColumnIndex = -1;
             Item.DistanceX = DistanceX;
             Item.DistancePadding = DistancePadding;
-            int ConnHeight = Item.Font.Height > Image.Height ? Item.Font.Height : Image.Height;
+            int ContentHeight = Item.Font.Height > Image.Height ? Item.Font.Height : Image.Height;
             Item.Width = Item.DistancePadding.Horizontal + BorderPadding.Horizontal + Image.Width + Item.DistanceX + Item.TextWidth;
-            Item.Height = Item.DistancePadding.Vertical + BorderPadding.Vertical + ConnHeight;
-            SetItemStyleColor(Style, Item, Item.BorderPadding.Vertical / 2 + (ConnHeight / 4));
+            Item.Height = Item.DistancePadding.Vertical + BorderPadding.Vertical + ContentHeight;
+            SetItemStyleColor(Style, Item, Item.BorderPadding.Vertical / 2 + (ContentHeight / 4));
             MyItemList.Add(Item);
         }
 
@@ -1869,10 +1869,10 @@ namespace TDDrawUser {
             Item.UseImageRightSide = UseImageRightSize;
             Item.NewLine = NewLine;
             Item.ColumnIndex = ColumnIndex;
-            int ConnHeight = MyFont.Height > Image.Height ? MyFont.Height : Image.Height;
+            int ContentHeight = MyFont.Height > Image.Height ? MyFont.Height : Image.Height;
             Item.Width = DistancePadding.Horizontal + BorderPadding.Horizontal + Image.Width + DistanceX + Item.TextWidth;
-            Item.Height = DistancePadding.Vertical + BorderPadding.Vertical + ConnHeight;
-            SetItemStyleColor(Style, Item, Item.BorderPadding.Vertical / 2 + (ConnHeight / 4));
+            Item.Height = DistancePadding.Vertical + BorderPadding.Vertical + ContentHeight;
+            SetItemStyleColor(Style, Item, Item.BorderPadding.Vertical / 2 + (ContentHeight / 4));
             MyItemList.Add(Item);
         }
         public void AddImageTextStyleColumn(bool NewLine, bool UseImageRightSize, int ColumnIndex, TDDraw.TDDrawMode ImageMode, TDDraw.TDDrawImage Image, int DistanceX, string Text, string TipText, TDMessageLineStyleColor Style, int DistanceTop, int DistanceBottom) {
@@ -1891,10 +1891,10 @@ namespace TDDrawUser {
             Item.ColumnIndex = ColumnIndex;
             Item.DistanceX = DistanceX;
             Item.DistancePadding = new System.Windows.Forms.Padding(DistancePadding.Left, DistanceTop, DistancePadding.Right, DistanceBottom);
-            int ConnHeight = Item.Font.Height > Image.Height ? Item.Font.Height : Image.Height;
+            int ContentHeight = Item.Font.Height > Image.Height ? Item.Font.Height : Image.Height;
             Item.Width = Item.DistancePadding.Horizontal + BorderPadding.Horizontal + Image.Width + Item.DistanceX + Item.TextWidth;
-            Item.Height = Item.DistancePadding.Vertical + BorderPadding.Vertical + ConnHeight;
-            SetItemStyleColor(Style, Item, Item.BorderPadding.Vertical / 2 + (ConnHeight / 4));
+            Item.Height = Item.DistancePadding.Vertical + BorderPadding.Vertical + ContentHeight;
+            SetItemStyleColor(Style, Item, Item.BorderPadding.Vertical / 2 + (ContentHeight / 4));
             MyItemList.Add(Item);
         }
         public void AddImageTextStyleColumn(bool NewLine, bool UseImageRightSize, int ColumnIndex, TDDraw.TDDrawMode ImageMode, TDDraw.TDDrawImage Image, int DistanceX, string Text, string TipText, TDMessageLineStyleColor Style, System.Windows.Forms.Padding DistancePadding) {
@@ -1913,10 +1913,10 @@ namespace TDDrawUser {
             Item.ColumnIndex = ColumnIndex;
             Item.DistanceX = DistanceX;
             Item.DistancePadding = DistancePadding;
-            int ConnHeight = Item.Font.Height > Image.Height ? Item.Font.Height : Image.Height;
+            int ContentHeight = Item.Font.Height > Image.Height ? Item.Font.Height : Image.Height;
             Item.Width = Item.DistancePadding.Horizontal + BorderPadding.Horizontal + Image.Width + Item.DistanceX + Item.TextWidth;
-            Item.Height = Item.DistancePadding.Vertical + BorderPadding.Vertical + ConnHeight;
-            SetItemStyleColor(Style, Item, Item.BorderPadding.Vertical / 2 + (ConnHeight / 4));
+            Item.Height = Item.DistancePadding.Vertical + BorderPadding.Vertical + ContentHeight;
+            SetItemStyleColor(Style, Item, Item.BorderPadding.Vertical / 2 + (ContentHeight / 4));
             MyItemList.Add(Item);
         }
 
@@ -1945,10 +1945,10 @@ namespace TDDrawUser {
             Item.TextWidth = Item.Font.GetTextWidth(Text);
             Item.BorderPadding = BorderPadding.Equals(new System.Windows.Forms.Padding()) ? this.BorderPadding : BorderPadding;
             Item.DistancePadding = DistancePadding.Equals(new System.Windows.Forms.Padding()) ? this.DistancePadding : DistancePadding;
-            int ConnHeight = Item.Font.Height > Image.Height ? Item.Font.Height : Image.Height;
+            int ContentHeight = Item.Font.Height > Image.Height ? Item.Font.Height : Image.Height;
             Item.Width = Item.DistancePadding.Horizontal + Item.BorderPadding.Horizontal + Image.Width + Item.DistanceX + Item.TextWidth;
-            Item.Height = Item.DistancePadding.Vertical + Item.BorderPadding.Vertical + ConnHeight;
-            SetItemStyleColor(Style, Item, Item.BorderPadding.Vertical / 2 + (ConnHeight / 4));
+            Item.Height = Item.DistancePadding.Vertical + Item.BorderPadding.Vertical + ContentHeight;
+            SetItemStyleColor(Style, Item, Item.BorderPadding.Vertical / 2 + (ContentHeight / 4));
             MyItemList.Add(Item);
         }
 
@@ -1962,9 +1962,9 @@ namespace TDDrawUser {
             Item.ColumnIndex = -1;
             // If the font and strip heights are equal, the strip height is taken. The result is
             // the same either way.
-            int ConnHeight = MyFont.Height <= ImageStripItemSize.Height ? ImageStripItemSize.Height : MyFont.Height;
+            int ContentHeight = MyFont.Height <= ImageStripItemSize.Height ? ImageStripItemSize.Height : MyFont.Height;
             Item.Width = DistancePadding.Horizontal + BorderPadding.Horizontal + ImageStripItemSize.Width + DistanceX + Item.TextWidth;
-            Item.Height = DistancePadding.Vertical + BorderPadding.Vertical + ConnHeight;
+            Item.Height = DistancePadding.Vertical + BorderPadding.Vertical + ContentHeight;
             MyItemList.Add(Item);
         }
         public void AddImageStripText(bool UseImageRightSize, int ImageStripIndex, int DistanceX, string Text, string TipText, int DistanceTop, int DistanceBottom) {
@@ -1977,9 +1977,9 @@ namespace TDDrawUser {
             Item.ColumnIndex = -1;
             Item.DistanceX = DistanceX;
             Item.DistancePadding = new System.Windows.Forms.Padding(DistancePadding.Left, DistanceTop, DistancePadding.Right, DistanceBottom);
-            int ConnHeight = Item.Font.Height <= ImageStripItemSize.Height ? ImageStripItemSize.Height : Item.Font.Height;
+            int ContentHeight = Item.Font.Height <= ImageStripItemSize.Height ? ImageStripItemSize.Height : Item.Font.Height;
             Item.Width = Item.DistancePadding.Horizontal + BorderPadding.Horizontal + ImageStripItemSize.Width + Item.DistanceX + Item.TextWidth;
-            Item.Height = Item.DistancePadding.Vertical + BorderPadding.Vertical + ConnHeight;
+            Item.Height = Item.DistancePadding.Vertical + BorderPadding.Vertical + ContentHeight;
             MyItemList.Add(Item);
         }
         public void AddImageStripText(bool UseImageRightSize, int ImageStripIndex, int DistanceX, string Text, string TipText, System.Windows.Forms.Padding DistancePadding) {
@@ -1992,9 +1992,9 @@ namespace TDDrawUser {
             Item.ColumnIndex = -1;
             Item.DistanceX = DistanceX;
             Item.DistancePadding = DistancePadding;
-            int ConnHeight = Item.Font.Height <= ImageStripItemSize.Height ? ImageStripItemSize.Height : Item.Font.Height;
+            int ContentHeight = Item.Font.Height <= ImageStripItemSize.Height ? ImageStripItemSize.Height : Item.Font.Height;
             Item.Width = Item.DistancePadding.Horizontal + BorderPadding.Horizontal + ImageStripItemSize.Width + Item.DistanceX + Item.TextWidth;
-            Item.Height = Item.DistancePadding.Vertical + BorderPadding.Vertical + ConnHeight;
+            Item.Height = Item.DistancePadding.Vertical + BorderPadding.Vertical + ContentHeight;
             MyItemList.Add(Item);
         }
 
@@ -2012,11 +2012,11 @@ namespace TDDrawUser {
             Item.UseImageRightSide = UseImageRightSize;
             Item.NewLine = NewLine;
             Item.ColumnIndex = ColumnIndex;
-            int ConnHeight = Item.Font.Height <= ImageStripItemSize.Height ? ImageStripItemSize.Height : Item.Font.Height;
+            int ContentHeight = Item.Font.Height <= ImageStripItemSize.Height ? ImageStripItemSize.Height : Item.Font.Height;
             // This overload uses Item.DistanceX, copied from the bar, for the gap between icon and
             // text.
             Item.Width = DistancePadding.Horizontal + BorderPadding.Horizontal + ImageStripItemSize.Width + Item.DistanceX + Item.TextWidth;
-            Item.Height = DistancePadding.Vertical + BorderPadding.Vertical + ConnHeight;
+            Item.Height = DistancePadding.Vertical + BorderPadding.Vertical + ContentHeight;
             MyItemList.Add(Item);
         }
         public void AddImageStripTextColumn(bool NewLine, bool UseImageRightSize, int ColumnIndex, int ImageStripIndex, int DistanceX, string Text, string TipText, int DistanceTop, int DistanceBottom) {
@@ -2035,9 +2035,9 @@ namespace TDDrawUser {
             Item.ColumnIndex = ColumnIndex;
             Item.DistanceX = DistanceX;
             Item.DistancePadding = new System.Windows.Forms.Padding(DistancePadding.Left, DistanceTop, DistancePadding.Right, DistanceBottom);
-            int ConnHeight = Item.Font.Height <= ImageStripItemSize.Height ? ImageStripItemSize.Height : Item.Font.Height;
+            int ContentHeight = Item.Font.Height <= ImageStripItemSize.Height ? ImageStripItemSize.Height : Item.Font.Height;
             Item.Width = Item.DistancePadding.Horizontal + BorderPadding.Horizontal + ImageStripItemSize.Width + Item.DistanceX + Item.TextWidth;
-            Item.Height = Item.DistancePadding.Vertical + BorderPadding.Vertical + ConnHeight;
+            Item.Height = Item.DistancePadding.Vertical + BorderPadding.Vertical + ContentHeight;
             MyItemList.Add(Item);
         }
         public void AddImageStripTextColumn(bool NewLine, bool UseImageRightSize, int ColumnIndex, int ImageStripIndex, int DistanceX, string Text, string TipText, System.Windows.Forms.Padding DistancePadding) {
@@ -2056,9 +2056,9 @@ namespace TDDrawUser {
             Item.ColumnIndex = ColumnIndex;
             Item.DistanceX = DistanceX;
             Item.DistancePadding = DistancePadding;
-            int ConnHeight = Item.Font.Height <= ImageStripItemSize.Height ? ImageStripItemSize.Height : Item.Font.Height;
+            int ContentHeight = Item.Font.Height <= ImageStripItemSize.Height ? ImageStripItemSize.Height : Item.Font.Height;
             Item.Width = Item.DistancePadding.Horizontal + BorderPadding.Horizontal + ImageStripItemSize.Width + Item.DistanceX + Item.TextWidth;
-            Item.Height = Item.DistancePadding.Vertical + BorderPadding.Vertical + ConnHeight;
+            Item.Height = Item.DistancePadding.Vertical + BorderPadding.Vertical + ContentHeight;
             MyItemList.Add(Item);
         }
 
@@ -2070,10 +2070,10 @@ namespace TDDrawUser {
             Item.UseImageRightSide = UseImageRightSize;
             Item.NewLine = true;
             Item.ColumnIndex = -1;
-            int ConnHeight = Item.Font.Height <= ImageStripItemSize.Height ? ImageStripItemSize.Height : Item.Font.Height;
+            int ContentHeight = Item.Font.Height <= ImageStripItemSize.Height ? ImageStripItemSize.Height : Item.Font.Height;
             Item.Width = DistancePadding.Horizontal + BorderPadding.Horizontal + ImageStripItemSize.Width + Item.DistanceX + Item.TextWidth;
-            Item.Height = DistancePadding.Vertical + BorderPadding.Vertical + ConnHeight;
-            SetItemStyleColor(Style, Item, Item.BorderPadding.Vertical / 2 + (ConnHeight / 4));
+            Item.Height = DistancePadding.Vertical + BorderPadding.Vertical + ContentHeight;
+            SetItemStyleColor(Style, Item, Item.BorderPadding.Vertical / 2 + (ContentHeight / 4));
             MyItemList.Add(Item);
         }
         public void AddImageStripTextStyle(bool UseImageRightSize, int ImageStripIndex, int DistanceX, string Text, string TipText, TDMessageLineStyleColor Style, int DistanceTop, int DistanceBottom) {
@@ -2086,10 +2086,10 @@ namespace TDDrawUser {
             Item.ColumnIndex = -1;
             Item.DistanceX = DistanceX;
             Item.DistancePadding = new System.Windows.Forms.Padding(DistancePadding.Left, DistanceTop, DistancePadding.Right, DistanceBottom);
-            int ConnHeight = Item.Font.Height <= ImageStripItemSize.Height ? ImageStripItemSize.Height : Item.Font.Height;
+            int ContentHeight = Item.Font.Height <= ImageStripItemSize.Height ? ImageStripItemSize.Height : Item.Font.Height;
             Item.Width = Item.DistancePadding.Horizontal + BorderPadding.Horizontal + ImageStripItemSize.Width + Item.DistanceX + Item.TextWidth;
-            Item.Height = Item.DistancePadding.Vertical + BorderPadding.Vertical + ConnHeight;
-            SetItemStyleColor(Style, Item, Item.BorderPadding.Vertical / 2 + (ConnHeight / 4));
+            Item.Height = Item.DistancePadding.Vertical + BorderPadding.Vertical + ContentHeight;
+            SetItemStyleColor(Style, Item, Item.BorderPadding.Vertical / 2 + (ContentHeight / 4));
             MyItemList.Add(Item);
         }
         public void AddImageStripTextStyle(bool UseImageRightSize, int ImageStripIndex, int DistanceX, string Text, string TipText, TDMessageLineStyleColor Style, System.Windows.Forms.Padding DistancePadding) {
@@ -2102,10 +2102,10 @@ namespace TDDrawUser {
             Item.ColumnIndex = -1;
             Item.DistanceX = DistanceX;
             Item.DistancePadding = DistancePadding;
-            int ConnHeight = Item.Font.Height <= ImageStripItemSize.Height ? ImageStripItemSize.Height : Item.Font.Height;
+            int ContentHeight = Item.Font.Height <= ImageStripItemSize.Height ? ImageStripItemSize.Height : Item.Font.Height;
             Item.Width = Item.DistancePadding.Horizontal + BorderPadding.Horizontal + ImageStripItemSize.Width + Item.DistanceX + Item.TextWidth;
-            Item.Height = Item.DistancePadding.Vertical + BorderPadding.Vertical + ConnHeight;
-            SetItemStyleColor(Style, Item, Item.BorderPadding.Vertical / 2 + (ConnHeight / 4));
+            Item.Height = Item.DistancePadding.Vertical + BorderPadding.Vertical + ContentHeight;
+            SetItemStyleColor(Style, Item, Item.BorderPadding.Vertical / 2 + (ContentHeight / 4));
             MyItemList.Add(Item);
         }
 
@@ -2123,10 +2123,10 @@ namespace TDDrawUser {
             Item.UseImageRightSide = UseImageRightSize;
             Item.NewLine = NewLine;
             Item.ColumnIndex = ColumnIndex;
-            int ConnHeight = Item.Font.Height <= ImageStripItemSize.Height ? ImageStripItemSize.Height : Item.Font.Height;
+            int ContentHeight = Item.Font.Height <= ImageStripItemSize.Height ? ImageStripItemSize.Height : Item.Font.Height;
             Item.Width = DistancePadding.Horizontal + BorderPadding.Horizontal + ImageStripItemSize.Width + Item.DistanceX + Item.TextWidth;
-            Item.Height = DistancePadding.Vertical + BorderPadding.Vertical + ConnHeight;
-            SetItemStyleColor(Style, Item, Item.BorderPadding.Vertical / 2 + (ConnHeight / 4));
+            Item.Height = DistancePadding.Vertical + BorderPadding.Vertical + ContentHeight;
+            SetItemStyleColor(Style, Item, Item.BorderPadding.Vertical / 2 + (ContentHeight / 4));
             MyItemList.Add(Item);
         }
         public void AddImageStripTextStyleColumn(bool NewLine, bool UseImageRightSize, int ColumnIndex, int ImageStripIndex, int DistanceX, string Text, string TipText, TDMessageLineStyleColor Style, int DistanceTop, int DistanceBottom) {
@@ -2145,10 +2145,10 @@ namespace TDDrawUser {
             Item.ColumnIndex = ColumnIndex;
             Item.DistanceX = DistanceX;
             Item.DistancePadding = new System.Windows.Forms.Padding(DistancePadding.Left, DistanceTop, DistancePadding.Right, DistanceBottom);
-            int ConnHeight = Item.Font.Height <= ImageStripItemSize.Height ? ImageStripItemSize.Height : Item.Font.Height;
+            int ContentHeight = Item.Font.Height <= ImageStripItemSize.Height ? ImageStripItemSize.Height : Item.Font.Height;
             Item.Width = Item.DistancePadding.Horizontal + BorderPadding.Horizontal + ImageStripItemSize.Width + Item.DistanceX + Item.TextWidth;
-            Item.Height = Item.DistancePadding.Vertical + BorderPadding.Vertical + ConnHeight;
-            SetItemStyleColor(Style, Item, Item.BorderPadding.Vertical / 2 + (ConnHeight / 4));
+            Item.Height = Item.DistancePadding.Vertical + BorderPadding.Vertical + ContentHeight;
+            SetItemStyleColor(Style, Item, Item.BorderPadding.Vertical / 2 + (ContentHeight / 4));
             MyItemList.Add(Item);
         }
         public void AddImageStripTextStyleColumn(bool NewLine, bool UseImageRightSize, int ColumnIndex, int ImageStripIndex, int DistanceX, string Text, string TipText, TDMessageLineStyleColor Style, System.Windows.Forms.Padding DistancePadding) {
@@ -2167,10 +2167,10 @@ namespace TDDrawUser {
             Item.ColumnIndex = ColumnIndex;
             Item.DistanceX = DistanceX;
             Item.DistancePadding = DistancePadding;
-            int ConnHeight = Item.Font.Height <= ImageStripItemSize.Height ? ImageStripItemSize.Height : Item.Font.Height;
+            int ContentHeight = Item.Font.Height <= ImageStripItemSize.Height ? ImageStripItemSize.Height : Item.Font.Height;
             Item.Width = Item.DistancePadding.Horizontal + BorderPadding.Horizontal + ImageStripItemSize.Width + Item.DistanceX + Item.TextWidth;
-            Item.Height = Item.DistancePadding.Vertical + BorderPadding.Vertical + ConnHeight;
-            SetItemStyleColor(Style, Item, Item.BorderPadding.Vertical / 2 + (ConnHeight / 4));
+            Item.Height = Item.DistancePadding.Vertical + BorderPadding.Vertical + ContentHeight;
+            SetItemStyleColor(Style, Item, Item.BorderPadding.Vertical / 2 + (ContentHeight / 4));
             MyItemList.Add(Item);
         }
 
@@ -2202,10 +2202,10 @@ namespace TDDrawUser {
             Item.TextWidth = Item.Font.GetTextWidth(Text);
             Item.BorderPadding = BorderPadding.Equals(new System.Windows.Forms.Padding()) ? this.BorderPadding : BorderPadding;
             Item.DistancePadding = DistancePadding.Equals(new System.Windows.Forms.Padding()) ? this.DistancePadding : DistancePadding;
-            int ConnHeight = Item.Font.Height <= ImageStripItemSize.Height ? ImageStripItemSize.Height : Item.Font.Height;
+            int ContentHeight = Item.Font.Height <= ImageStripItemSize.Height ? ImageStripItemSize.Height : Item.Font.Height;
             Item.Width = Item.DistancePadding.Horizontal + Item.BorderPadding.Horizontal + ImageStripItemSize.Width + Item.DistanceX + Item.TextWidth;
-            Item.Height = Item.DistancePadding.Vertical + Item.BorderPadding.Vertical + ConnHeight;
-            SetItemStyleColor(Style, Item, Item.BorderPadding.Vertical / 2 + (ConnHeight / 4));
+            Item.Height = Item.DistancePadding.Vertical + Item.BorderPadding.Vertical + ContentHeight;
+            SetItemStyleColor(Style, Item, Item.BorderPadding.Vertical / 2 + (ContentHeight / 4));
             MyItemList.Add(Item);
         }
 
