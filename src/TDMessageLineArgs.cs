@@ -111,9 +111,9 @@ namespace TDDrawUser {
             MyItemList = new System.Collections.Generic.List<TDMessageLineItem>();
         }
         /// <summary>
-        /// Chains to this() first, so MyFont and BorderPadding already hold their defaults when
-        /// line 108 reads them. A column count below 1 is raised to 1, so the clamp to
-        /// MyColumnCount - 1 in the Add methods never goes below 0.
+        /// Chains to this() first, so MyFont and BorderPadding already hold their defaults when the
+        /// SetStyleColor call below reads them. A column count below 1 is raised to 1, so the clamp
+        /// to MyColumnCount - 1 in the Add methods never goes below 0.
         /// </summary>
         public TDMessageLineArgs(TDMessageLineStyleColor Style, int ColumnCount) : this() {
             if (ColumnCount < 1) {
