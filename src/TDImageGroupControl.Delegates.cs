@@ -175,16 +175,16 @@ namespace TDDrawUser
             // Zero width or height draws nothing. The colour array needs at least four entries.
             if (Image == null || ColorArray == null || Width == 0 || Height == 0) return;
 
-            TDDrawSurface sf = new TDDrawSurface(Image);
+            TDDrawSurface Surface = new TDDrawSurface(Image);
 
             UInt32[] XColorArray = TDDrawSurface.CreateRoundColor(Height, 0.5, 0.5, TDDrawSurface.GetColorS(ColorArray[0]), TDDrawSurface.GetColorS(ColorArray[1]), TDDrawSurface.GetColorS(ColorArray[2]), TDDrawSurface.GetColorS(ColorArray[3]));
 
-            sf.DrawLineXColorArray(0, 0, Width, XColorArray);
+            Surface.DrawLineXColorArray(0, 0, Width, XColorArray);
 
             // The inner rounded rectangle is inset by Distance on every side, so the width shrinks
             // by twice Distance. With Width 40 and Distance 3 it is 34 wide. The vertical radius
             // is five sixths of Round.
-            sf.FillRectangleRound(Distance, Distance, Width - (Distance << 1), Height - (Distance << 1), Round, Round * 5 / 6, Color);
+            Surface.FillRectangleRound(Distance, Distance, Width - (Distance << 1), Height - (Distance << 1), Round, Round * 5 / 6, Color);
         }
 
         #endregion
