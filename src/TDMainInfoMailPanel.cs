@@ -200,7 +200,7 @@ namespace TDDrawUser {
 
             // Общий цвет текста.
 
-            var GroupColor = (uint)0xFFFAFFFA;
+            var GroupColor = 0xFFFAFFFA;
 
             CreateGroup(Group_Manufacturer, null, null, 0, 3);
 
