@@ -171,9 +171,7 @@ namespace TDDrawUser
         {
             try
             {
-                FileVersionInfo Version = FileVersionInfo.GetVersionInfo(Application.ExecutablePath);
-
-                return Version.FileVersion;
+                return FileVersionInfo.GetVersionInfo(Application.ExecutablePath).FileVersion;
             }
             catch (Exception Catch) { }
 

@@ -314,8 +314,7 @@ namespace TDDrawUser
         {
             try
             {
-                System.Diagnostics.FileVersionInfo FileVersion = System.Diagnostics.FileVersionInfo.GetVersionInfo(Application.ExecutablePath);
-                return FileVersion.FileVersion;
+                return System.Diagnostics.FileVersionInfo.GetVersionInfo(Application.ExecutablePath).FileVersion;
             }
             catch (Exception)
             {
