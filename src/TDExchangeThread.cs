@@ -308,6 +308,16 @@ namespace TDDrawUser
             MyMessage.Clear();
         }
 
+        /// <summary>
+        /// True when Target is Folder itself or lies under it, ignoring letter case and a trailing
+        /// separator. Example: "C:\A\B" lies under "C:\A\", and the sibling "C:\AB" does not.
+        /// </summary>
+        internal static bool IsSameOrUnder(string Target, string Folder)
+        {
+            Folder = Folder.TrimEnd(IODirectory.DirectorySeparatorChar);
+            return Target.TrimEnd(IODirectory.DirectorySeparatorChar).Equals(Folder, StringComparison.OrdinalIgnoreCase) || Target.StartsWith(Folder + IODirectory.DirectorySeparator, StringComparison.OrdinalIgnoreCase);
+        }
+
         private void DirectoryCopy(TDExchangeItem Item)
         {
             if (!IODirectory.Exists(Item.Source))
@@ -333,7 +343,7 @@ namespace TDDrawUser
             // A destination that is the source or lies under it would copy the folder into itself
             // and recurse, so it is refused. Example: source "C:\A\" trims to "C:\A", and "C:\A\B"
             // lies under it. The test ignores letter case, and a sibling such as "C:\AB" is allowed.
-            if (((string)Item.Destination).TrimEnd(IODirectory.DirectorySeparatorChar).Equals(Item.Source.TrimEnd(IODirectory.DirectorySeparatorChar), StringComparison.OrdinalIgnoreCase) || ((string)Item.Destination).StartsWith(Item.Source.TrimEnd(IODirectory.DirectorySeparatorChar) + IODirectory.DirectorySeparator, StringComparison.OrdinalIgnoreCase))
+            if (IsSameOrUnder((string)Item.Destination, Item.Source))
             {
                 Item.Error = IOSystemErrorType.DestinationExits;
                 Item.Message = MyDestDirectoryExitsCombine;

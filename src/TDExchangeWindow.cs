@@ -1417,7 +1417,7 @@ namespace TDDrawUser
 								break;
 							}
 
-							if(Destination.TrimEnd(IODirectory.DirectorySeparatorChar).Equals(Item.Source.TrimEnd(IODirectory.DirectorySeparatorChar), StringComparison.OrdinalIgnoreCase) || Destination.StartsWith(Item.Source.TrimEnd(IODirectory.DirectorySeparatorChar) + IODirectory.DirectorySeparator, StringComparison.OrdinalIgnoreCase))
+							if(TDExchangeThread.IsSameOrUnder(Destination, Item.Source))
 							{
 								Error = true;
 								break;
@@ -1460,7 +1460,7 @@ namespace TDDrawUser
 								break;
 							}
 
-							if(Destination.TrimEnd(IODirectory.DirectorySeparatorChar).Equals(Item.Source.TrimEnd(IODirectory.DirectorySeparatorChar), StringComparison.OrdinalIgnoreCase) || Destination.StartsWith(Item.Source.TrimEnd(IODirectory.DirectorySeparatorChar) + IODirectory.DirectorySeparator, StringComparison.OrdinalIgnoreCase))
+							if(TDExchangeThread.IsSameOrUnder(Destination, Item.Source))
 							{
 								Error = true;
 								break;
