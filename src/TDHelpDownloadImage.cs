@@ -32,12 +32,12 @@ namespace TDDrawUser
     public TDDrawMode Mode;
     public TDDrawImage Image;
 
-    public TDHelpDownloadImage(TDHelpImage Item)
+    public TDHelpDownloadImage(TDHelpImage Item, double ZoomFactor)
     {
       this.Url = Item.ImageMemory.Url;
       this.FilePath = Item.ImageMemory.FilePath;
-      this.Width = Item.Width;
-      this.Height = Item.Height;
+      this.Width = (int)(Item.Width * ZoomFactor);
+      this.Height = (int)(Item.Height * ZoomFactor);
       this.Item = Item;
     }
   }

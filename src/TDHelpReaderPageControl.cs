@@ -2092,7 +2092,7 @@ namespace TDDrawUser
 					}
 					else
 					{
-						MyDownloadImageList.Add(new TDHelpDownloadImage(ImageItem));
+						MyDownloadImageList.Add(new TDHelpDownloadImage(ImageItem, MyZoomFactor));
 						return;
 					}
 				}
@@ -2100,7 +2100,7 @@ namespace TDDrawUser
 				{
 					StartDownloadImageThread();
 				}
-				MyDownloadImageThread.AddItem(new TDHelpDownloadImage(ImageItem));
+				MyDownloadImageThread.AddItem(new TDHelpDownloadImage(ImageItem, MyZoomFactor));
 				MyDownloadImageThread.RunNext();
 			}
 		}

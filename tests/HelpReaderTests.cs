@@ -404,6 +404,19 @@ namespace TDDrawUser.Tests
                 Assert.Equal(Color.SteelBlue.ToArgb(), UiDriver.BackBuffer(Window).GetPixel(Centre.X - 70, Centre.Y).ToArgb());
                 Assert.Equal(Requests, MyRequests);
             });
+
+            // At another display size it is made at the page's zoom, as the other pictures are
+            double Zoom = TDGlobalSetting.ZoomFactor;
+            UiDriver.RunSta(() => TDGlobalSetting.ZoomFactor = 1.5);
+            try
+            {
+                ShowExample("Zoomed", "Download", Window =>
+                {
+                    TDHelpImage Download = (TDHelpImage)Item(Window, "Download").Item;
+                    Assert.True(UiDriver.WaitFor(() => Download.Image != null && Download.Image.Width == (int)(Download.Width * 1.5), 10));
+                });
+            }
+            finally { UiDriver.RunSta(() => TDGlobalSetting.ZoomFactor = Zoom); }
         }
 
         // A picture scaled to another size (another display size, a downloaded picture of another
