@@ -64,8 +64,8 @@ namespace TDDrawUser
                 case TDImageGroupHoverType.StopButton:
                     // A second stop while already stopped, or any stop while the player is
                     // disabled, asks for Close instead of Stop.
-                    bool stop = !MyPlayerEnable || MyPlayerState == TDImageGroupPlayerState.Stop;
-                    if (PlayerButtonEvent != null) PlayerButtonEvent(true, MyHoverType, stop ? TDImageGroupPlayerState.Close : TDImageGroupPlayerState.Stop);
+                    MyPlayerStopClose = !MyPlayerEnable || MyPlayerState == TDImageGroupPlayerState.Stop;
+                    if (PlayerButtonEvent != null) PlayerButtonEvent(true, MyHoverType, MyPlayerStopClose ? TDImageGroupPlayerState.Close : TDImageGroupPlayerState.Stop);
                     break;
                 case TDImageGroupHoverType.PlayButton:
                     MyPlayerUseThumbnail = false;
@@ -345,9 +345,10 @@ namespace TDDrawUser
                     if (PlayerButtonEvent != null) PlayerButtonEvent(false, MyHoverType, MyPlayerRowItem);
                     break;
                 case TDImageGroupHoverType.StopButton:
-                    // Applies the same stop-or-close rule as the press, this time to the stored
-                    // state.
-                    MyPlayerState = !MyPlayerEnable || MyPlayerState == TDImageGroupPlayerState.Stop ? TDImageGroupPlayerState.Close : TDImageGroupPlayerState.Stop;
+                    // Applies the stop-or-close choice of the press to the stored state. The
+                    // player may have reported its stop in between, which must not turn it into a
+                    // close.
+                    MyPlayerState = MyPlayerStopClose ? TDImageGroupPlayerState.Close : TDImageGroupPlayerState.Stop;
                     if (MyPlayerState == TDImageGroupPlayerState.Close)
                     {
                         // Close returns without repainting or raising the stop event.

@@ -370,6 +370,8 @@ namespace TDDrawUser
         protected Int64 MyPlayerPosition = 0;
         protected Int64 MyPlayerSliderPosition = 0;
         protected TDImageGroupPlayerState MyPlayerState = TDImageGroupPlayerState.Close;
+        // The stop button's choice on the press, close rather than stop, which its release applies
+        protected Boolean MyPlayerStopClose = false;
         protected TDImageGroupPlayerMode MyPlayerMode = TDImageGroupPlayerMode.None;
         protected TDImageGroupItem MyPlayerGroupItem = null;
         protected TDImageGroupRowItem MyPlayerRowItem = null;

@@ -415,6 +415,38 @@ namespace TDDrawUser.Tests
             }));
         }
 
+        // A click on the player's stop button stops a sound that plays, also when the player reports
+        // its stop before the button is let go; only a click on a stopped player closes it.
+        [Fact]
+        public void PlayerStopButtonStopsASound()
+        {
+            using (BinaryWriter Writer = new BinaryWriter(File.Create(MyRoot + "tone.wav")))
+            {
+                // 30 s of silence, 8 kHz 16-bit mono
+                Writer.Write(System.Text.Encoding.ASCII.GetBytes("RIFF"));
+                Writer.Write(36 + 480000);
+                Writer.Write(System.Text.Encoding.ASCII.GetBytes("WAVEfmt "));
+                foreach (int Value in new[] { 16, 1 | 1 << 16, 8000, 16000, 2 | 16 << 16 }) Writer.Write(Value);
+                Writer.Write(System.Text.Encoding.ASCII.GetBytes("data"));
+                Writer.Write(480000);
+                Writer.Write(new byte[480000]);
+            }
+            UiDriver.RunSta(() => UiDriver.RunModal(() => TDFileThumbnailWindow.ShowDialog(TDFileThumbnailAction.Nothing, MyRoot), Window =>
+            {
+                Assert.True(UiDriver.WaitFor(() => FileRows(Window).Find(Row => Row.Name == "tone.wav")?.UpdateID == 1));
+                Point Preview = FilePoint(Window, "tone.wav", TDImageGroupHoverType.ItemButtonPreview);
+                UiDriver.Click(Window, Preview.X, Preview.Y);
+                Assert.True(UiDriver.WaitFor(() => Files(Window).PlayerShow && Files(Window).PlayerState == TDImageGroupPlayerState.Play));
+                Point Stop = PanePoint(Window, "the stop button", (Row, Hover) => Hover == TDImageGroupHoverType.StopButton);
+                UiDriver.MouseDown(Window, Stop.X, Stop.Y);
+                Assert.True(UiDriver.WaitFor(() => Files(Window).PlayerState == TDImageGroupPlayerState.Stop));
+                UiDriver.MouseUp(Window, Stop.X, Stop.Y);
+                Assert.True(Files(Window).PlayerShow);
+                UiDriver.Click(Window, Stop.X, Stop.Y);
+                Assert.False(Files(Window).PlayerShow);
+            }));
+        }
+
         // The info panel's read-only box takes the marked file's write permission away.
         [Fact]
         public void InfoPanelSetsTheAttribute()
