@@ -547,7 +547,7 @@ namespace TDDrawUser
                         r5 = MySelectGroupIndex;
                         r6 = GroupIndex;
                         r7 = MySelectBeginIndex;
-                        r8 = BeginIndex;
+                        r8 = EndIndex;
                     }
                     else
                     {

@@ -415,6 +415,30 @@ namespace TDDrawUser.Tests
             }));
         }
 
+        // A drag in the margin of the thumbnails marks whole rows: from the second row up to the first
+        // and then, in one move, down to the third, it ends with the second and third rows marked.
+        [Fact]
+        public void MarginDragMarksWholeThumbnailRows()
+        {
+            for (int Index = 0; Index < 30; Index++) MakePicture("p" + Index.ToString("00") + ".png");
+            UiDriver.RunSta(() => UiDriver.RunModal(() => TDFileThumbnailWindow.ShowDialog(TDFileThumbnailAction.Nothing, MyRoot), Window =>
+            {
+                Assert.True(UiDriver.WaitFor(() => Files(Window).RowCount == 30));
+                Point[] Margin = new Point[3];
+                for (int Line = 0; Line < 3; Line++)
+                {
+                    Margin[Line] = PanePoint(Window, "margin " + Line, (Row, Hover) => Hover == TDImageGroupHoverType.MultiSelect && UiDriver.Get<int>(Files(Window), "MyThumbnailHoverIndexY") == Line);
+                }
+                UiDriver.MouseDown(Window, Margin[1].X, Margin[1].Y);
+                UiDriver.MouseMove(Window, Margin[0].X, Margin[0].Y, MouseButtons.Left);
+                UiDriver.MouseMove(Window, Margin[2].X, Margin[2].Y, MouseButtons.Left);
+                UiDriver.MouseUp(Window, Margin[2].X, Margin[2].Y);
+                int CountX = ((TDImageGroupItem)UiDriver.Get<IList>(Files(Window), "MyItemList")[0]).ThumbnailImageCountX;
+                List<TDFileGroupRow> Rows = FileRows(Window);
+                Assert.Equal(Enumerable.Range(CountX, 2 * CountX), Enumerable.Range(0, Rows.Count).Where(Index => Rows[Index].Selected));
+            }));
+        }
+
         // A click on the player's stop button stops a sound that plays, also when the player reports
         // its stop before the button is let go; only a click on a stopped player closes it.
         [Fact]
