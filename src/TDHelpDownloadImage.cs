@@ -36,8 +36,8 @@ namespace TDDrawUser
     {
       this.Url = Item.ImageMemory.Url;
       this.FilePath = Item.ImageMemory.FilePath;
-      this.Width = (int)(Item.Width * ZoomFactor);
-      this.Height = (int)(Item.Height * ZoomFactor);
+      this.Width = TDGlobalSetting.ZoomInt32Min(ZoomFactor, Item.Width);
+      this.Height = TDGlobalSetting.ZoomInt32Min(ZoomFactor, Item.Height);
       this.Item = Item;
     }
   }
